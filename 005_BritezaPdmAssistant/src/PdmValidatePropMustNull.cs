@@ -1,0 +1,22 @@
+using Briteza.Base.Object;
+
+namespace Briteza.Pdm.Assistant
+{
+    /// <summary>
+    /// 必须为空的属性校验
+    /// </summary>
+    class PdmValidatePropMustNull : PdmBaseValidateProp
+    {
+        internal PdmValidatePropMustNull(BritezaObject _jobjCfg)
+            : base(_jobjCfg)
+        {
+        }
+
+        internal override bool ValidateProp(BritezaObject _jobjTar)
+        {
+            string strTarProp = m_jobjCfg.GetPropVal("propName");
+            // Whitespace-only values count as empty.
+            return string.IsNullOrWhiteSpace(_jobjTar.GetPropVal(strTarProp));
+        }
+    }
+}
