@@ -107,7 +107,24 @@ namespace Briteza.Workflow.Global
             /// Values 5 to 7 are not defined here, so an integer read from storage in that range
             /// will not match a named member.
             /// </summary>
-            与指定节点的人员相同=8
+            与指定节点的人员相同=8,
+
+            // 其他窗口对同样取值的叫法
+            CanSelectPerson=3,
+            指定岗位=3,
+            CanSelectPersonInRange=4,
+            绑定岗位=4,
+            SpecifiedPerson=8,
+            指定的初始化人=8
+        }
+        /// <summary>
+        /// 节点的投递方式，取值同 NodeAccepterType
+        /// </summary>
+        public enum NodeDeliveryWay
+        {
+            Appoint=3,
+            Bind=4,
+            TransferNode=8
         }
         /// <summary>
         /// 节点执行的类型选择器的类型
@@ -119,7 +136,15 @@ namespace Briteza.Workflow.Global
             Emp =2,
             SQL=3,
             Url=4,
-            GenerUserSelecter=5
+            GenerUserSelecter=5,
+
+            // 其他窗口对同样取值的叫法
+            SameDeptWithFromNodeBinding=1,
+            Department=1,
+            绑定部门=1,
+            AcceptFromNodeBinding=2,
+            Person=2,
+            绑定人员=2
         }
         /// <summary>
         /// 运行模式.
@@ -146,6 +171,10 @@ namespace Briteza.Workflow.Global
             /// 子线程
             /// </summary>
             子线程=4,
+            /// <summary>
+            /// 合流的另一叫法（提交时取合流节点的接收人）.
+            /// </summary>
+            SplitMerge = 1,
         }
         /// <summary>
         /// 待办任务的状态(进程的状态)

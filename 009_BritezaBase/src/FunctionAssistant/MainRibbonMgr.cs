@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Briteza.Base.Configuration;
+using Briteza.Base.FormsEx;
+using Briteza.Base.Global;
+
+namespace Briteza.Base.FunctionAssistant
+{
+    /// <summary>
+    /// 主窗口 Ribbon 按钮的执行：按配置从程序目录的程序集里反射创建类，内嵌为页签、弹出窗口或调用其公共方法。
+    /// </summary>
+    public class MainRibbonMgr
+    {
+        // 主窗口的全部按钮
+        public IList<RibbonItemInfo> m_lstRibbonItem = new List<RibbonItemInfo>();
+        Form m_frmMain;
+        TabControl m_tabControl;
+
+        public MainRibbonMgr(Form _frmMain, TabControl _tabControl)
+        {
+            m_frmMain = _frmMain;
+            m_tabControl = _tabControl;
+        }
+
+        /// <summary>
+        /// 点击显示名称或真实名称为 _strName 的按钮。
+        /// </summary>
+        public object ClickRibbonBtn(string _strName)
+        {
+            RibbonItemInfo item = m_lstRibbonItem.FirstOrDefault(i => i.m_strDisplayName == _strName || i.m_strInterName == _strName);
+            if (item == null)
+            {
+                throw new ITMException(emErrorCodeLevel.Error, "主界面没有配置按钮[" + _strName + "]");
+            }
+            return ClickRibbonItem(item);
+        }
+
+        public object ClickRibbonItem(RibbonItemInfo _item)
+        {
+            // 已内嵌的页签直接切换过去
+            foreach (TabPage page in m_tabControl.TabPages)
+            {
+                if (page.Tag == _item)
+                {
+                    m_tabControl.SelectedTab = page;
+                    (page.Controls[0] as BritezaFormInUltralTab)?.RibbonClick();
+                    return page.Controls[0];
+                }
+            }
+            string file = _item.m_strAssemblyName;
+            if (!file.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) && !file.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
+            {
+                file += ".dll";
+            }
+            Type type = Assembly.LoadFrom(Path.Combine(SinglePathMgr.GetInstance().GetBasePath_App(), file)).GetType(_item.m_strClass, true);
+            try
+            {
+                MethodInfo method = _item.m_strMethod.Length == 0 ? null : type.GetMethod(_item.m_strMethod);
+                if (method != null)
+                {
+                    return method.Invoke(method.IsStatic ? null : Activator.CreateInstance(type), method.GetParameters().Length == 0 ? null : new object[] { _item.m_lstParam });
+                }
+                Form frm = (Form)Activator.CreateInstance(type);
+                if (frm is BritezaForm && !(frm as BritezaForm).IsRibbonItemShow())
+                {
+                    frm.Dispose();
+                    throw new ITMException(emErrorCodeLevel.Warning, "没有[" + _item.m_strDisplayName + "]的权限");
+                }
+                if (_item.m_bIsEmbedTab)
+                {
+                    TabPage page = new TabPage(_item.m_strDisplayName) { Tag = _item };
+                    frm.TopLevel = false;
+                    frm.FormBorderStyle = FormBorderStyle.None;
+                    frm.Dock = DockStyle.Fill;
+                    page.Controls.Add(frm);
+                    m_tabControl.TabPages.Add(page);
+                    m_tabControl.SelectedTab = page;
+                    frm.Show();
+                }
+                else
+                {
+                    frm.Show(m_frmMain);
+                }
+                return frm;
+            }
+            catch (TargetInvocationException ex) when (ex.InnerException != null)
+            {
+                throw ex.InnerException;
+            }
+        }
+    }
+
+    /// <summary>
+    /// 主窗口的一个 Ribbon 按钮：所在 tab 和 panel，打开的程序集、类、方法和参数。
+    /// </summary>
+    public class RibbonItemInfo
+    {
+        public string m_strTabInterName = "";
+        public string m_strTab = "";
+        public string m_strPanel = "";
+        public string m_strInterName = "";
+        public string m_strDisplayName = "";
+        public string m_strAssemblyName = "";
+        public string m_strClass = "";
+        public bool m_bIsEmbedTab;
+        public string m_strMethod = "";
+        public bool m_bInitShow;
+        public List<string> m_lstParam = new List<string>();
+    }
+}

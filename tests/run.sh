@@ -1,0 +1,8 @@
+#!/usr/bin/env bash
+# Runs the xunit tests under Mono and Xvfb; tests that need the server start the stand-in on a free port with a fresh database.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+bash stubs/PdmServer/postgres.sh
+dotnet build tests/PdmTests.csproj -nologo -v q
+export MONO_IOMAP=all
+xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/PdmTests.dll -parallel none "$@"
