@@ -37,6 +37,9 @@ namespace PdmServer
             using (var ctx = new Ctx(ds, meta, "system"))
             {
                 Seed(ctx);
+                // 各 *Service 的默认数据：static void Seed(Ctx)
+                foreach (var t in typeof(Db).Assembly.GetTypes().Where(t => t.Name.EndsWith("Service")))
+                    t.GetMethod("Seed", new[] { typeof(Ctx) })?.Invoke(null, new object[] { ctx });
                 ctx.Commit();
             }
             return ds;

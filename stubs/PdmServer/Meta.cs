@@ -62,7 +62,11 @@ namespace PdmServer
         public static Meta Load(string path)
         {
             var meta = new Meta();
-            var root = JObject.Parse(File.ReadAllText(path));
+            // MetaModel.json 与同目录下的 MetaModel.*.json（各部分的类与关系）合并
+            var root = new JObject();
+            foreach (var f in Directory.GetFiles(Path.GetDirectoryName(path), "MetaModel*.json").OrderBy(f => f, StringComparer.Ordinal))
+                foreach (var p in JObject.Parse(File.ReadAllText(f)).Properties())
+                    if (p.Value is JArray a) { if (root[p.Name] is JArray b) b.Merge(a); else root[p.Name] = a; }
             foreach (JObject c in root["classes"])
             {
                 var cls = new MetaCls

@@ -41,11 +41,9 @@ namespace PdmServer
             var meta = Meta.Load(Path.Combine(AppContext.BaseDirectory, "MetaModel.json"));
             NpgsqlDataSource ds = Db.Open(builder.Configuration.GetConnectionString("Pdm"), db, meta);
 
-            LoginService.Register();
-            PersistenceService.Register();
-            QueryService.Register();
-            ExecuteSqlService.Register();
-            CommonService.Register();
+            // 每个 *Service 类用自己的 Register() 登记接口
+            foreach (var t in typeof(Program).Assembly.GetTypes().Where(t => t.Name.EndsWith("Service")))
+                t.GetMethod("Register", Type.EmptyTypes)?.Invoke(null, null);
             MetaService.Register(meta);
 
             var app = builder.Build();
