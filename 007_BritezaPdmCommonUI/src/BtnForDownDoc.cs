@@ -241,28 +241,28 @@ select Cur_Objid from Pdm_RecycleBin where Par_Objid='{0}' and Par_Type='{1}' an
             #region 是否有下载权限
             if (strType.Equals("PdmDocumentRev", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (RightObjDocumentHelper.Documentation.CheckDownload(jobj))
+                if (RightObjDocumentHelper.Documentation.CheckDownload(jobj, null))
                 {
                     return true;
                 }
             }
             else if (strType.Equals("PdmCappDocumentRev", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (RightObjCappDocumentHelper.Documentation.CheckDownload(jobj))
+                if (RightObjCappDocumentHelper.Documentation.CheckDownload(jobj, null))
                 {
                     return true;
                 }
             }
             else if (strType.Equals("PdmDrawingRev", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (RightObjDrawingHelper.Documentation.CheckDownload(jobj))
+                if (RightObjDrawingHelper.Documentation.CheckDownload(jobj, null))
                 {
                     return true;
                 }
             }
             else if (strType.Equals("Pdm3DDocumentRev", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (RightObj3DDocumentHelper.Documentation.CheckDownload(jobj))
+                if (RightObj3DDocumentHelper.Documentation.CheckDownload(jobj, null))
                 {
                     return true;
                 }

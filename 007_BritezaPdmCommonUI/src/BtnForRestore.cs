@@ -117,28 +117,28 @@ namespace Briteza.Pdm.CommonUI
             #region 是否有创建权限
             if (strType.Equals("PdmDocumentRev", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (RightObjDocumentHelper.Base.CheckCreate(jobj))
+                if (RightObjDocumentHelper.Base.CheckCreate(jobj, null))
                 {
                     return true;
                 }
             }
             else if (strType.Equals("PdmCappDocumentRev", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (RightObjCappDocumentHelper.Base.CheckCreate(jobj))
+                if (RightObjCappDocumentHelper.Base.CheckCreate(jobj, null))
                 {
                     return true;
                 }
             }
             else if (strType.Equals("PdmDrawingRev", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (RightObjDrawingHelper.Base.CheckCreate(jobj))
+                if (RightObjDrawingHelper.Base.CheckCreate(jobj, null))
                 {
                     return true;
                 }
             }
             else if (strType.Equals("Pdm3DDocumentRev", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (RightObj3DDocumentHelper.Base.CheckCreate(jobj))
+                if (RightObj3DDocumentHelper.Base.CheckCreate(jobj, null))
                 {
                     return true;
                 }

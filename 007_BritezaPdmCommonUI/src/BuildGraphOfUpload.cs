@@ -93,7 +93,7 @@ namespace Briteza.Pdm.CommonUI
             if (_jgraph == null || _jgraph.roots.Count == 0)
                 throw new QUALEFENException(emErrorCodeLevel.LogicValidateError, "导入数据异常");
 
-            BritezaGraph jgraph = new PdmUploadExtendControlHelper().ExtendControl(_jgraph, ref strError);
+            BritezaGraph jgraph = new PdmUploadExtendControlHelper().ExtendControl(_jgraph, out strError);
             if (!string.IsNullOrEmpty(strError))
                 throw new QUALEFENException(emErrorCodeLevel.WanningAlert, strError);
 
@@ -122,7 +122,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 //插件
                 IList<BritezaObject> lstJobjLocked = lstJobj.Where(o => Briteza.Pdm.EngineIntegration.IntegrationInfo.IsSupportIntegration(o.GetPropVal("name"), "Extract")).ToList();
-                if (!PdmUploadValidateHelper.ValidatePropWithoutForce(lstJobj, ref strError))
+                if (!PdmUploadValidateHelper.ValidatePropWithoutForce(lstJobj, out strError))
                     throw new QUALEFENException(emErrorCodeLevel.WanningAlert, strError);
             }
             return _jgraph;

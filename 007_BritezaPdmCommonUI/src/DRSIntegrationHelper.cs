@@ -105,7 +105,7 @@ namespace Briteza.Pdm.CommonUI
             }
             finally
             {
-                if (whBar != null || whBar.IsFinish == false)
+                if (whBar != null && whBar.IsFinish == false)
                 {
                     whBar.Finish();
                 }
@@ -168,7 +168,7 @@ namespace Briteza.Pdm.CommonUI
             }
             finally
             {
-                if (whBar != null || whBar.IsFinish == false)
+                if (whBar != null && whBar.IsFinish == false)
                 {
                     whBar.Finish();
                 }

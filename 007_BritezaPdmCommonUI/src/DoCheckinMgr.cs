@@ -140,8 +140,8 @@ namespace Briteza.Pdm.CommonUI
                 object oCfg = JsonConvert.DeserializeObject( JsonConvert.SerializeObject( new { aaa = true, bbb = true } ) );
                 // Extraction must come before upload so the rebuilt structure is what gets
                 // uploaded and merged.
-                pipeline.Enqueue( new DoUpload_Prev_Integration( m_frm, _jobjParent.type, "Pdm3DDocumentRev", oCfg ) );
-                pipeline.Enqueue( new DoUpload_Prev_AfterExtractBuildStructure( m_frm, _jobjParent.type, "Pdm3DDocumentRev", oCfg ) );
+                pipeline.Enqueue( new DoUpload_Prev_Integration( m_frm, _jobjParent.type, "Pdm3DDocumentRev", oCfg, new Dictionary<string, object>(), "", "" ) );
+                pipeline.Enqueue( new DoUpload_Prev_AfterExtractBuildStructure( m_frm, _jobjParent.type, "Pdm3DDocumentRev", oCfg, new Dictionary<string, object>(), "", "" ) );
             }
             //重新上传文件
             pipeline.Enqueue( new DoUpload_Upload( "Pdm3DDocumentRev", m_frm ) );

@@ -69,7 +69,7 @@ namespace Briteza.Pdm.CommonUI
                     return true;
                 }).ToList();
 
-                if (!PdmUploadValidateHelper.ValidatePropWithoutForce(jobjs, ref strError))
+                if (!PdmUploadValidateHelper.ValidatePropWithoutForce(jobjs, out strError))
                 {
                     throw new ITMException(emErrorCodeLevel.Error, strError);
                 }

@@ -486,19 +486,19 @@ namespace Briteza.Pdm.CommonUI
             string strDocType = _objDocRev.type;
             if (strDocType.Equals(BritezaPdmBaseConstant.ITF_Type_PdmDocumentRev, StringComparison.CurrentCultureIgnoreCase))
             {
-                return RightObjDocumentHelper.Base.CheckView(_objDocRev);
+                return RightObjDocumentHelper.Base.CheckView(_objDocRev, _lstJobjDocPath);
             }
             else if (strDocType.Equals(BritezaPdmBaseConstant.ITF_Type_PdmDrawingRev, StringComparison.CurrentCultureIgnoreCase))
             {
-                return RightObjDrawingHelper.Base.CheckView(_objDocRev);
+                return RightObjDrawingHelper.Base.CheckView(_objDocRev, _lstJobjDocPath);
             }
             else if (strDocType.Equals(BritezaPdmBaseConstant.ITF_Type_Pdm3DDocumentRev, StringComparison.CurrentCultureIgnoreCase))
             {
-                return RightObj3DDocumentHelper.Base.CheckView(_objDocRev);
+                return RightObj3DDocumentHelper.Base.CheckView(_objDocRev, _lstJobjDocPath);
             }
             else if (strDocType.Equals(BritezaPdmBaseConstant.ITF_Type_PdmCappDocumentRev, StringComparison.CurrentCultureIgnoreCase))
             {
-                return RightObjCappDocumentHelper.Base.CheckView(_objDocRev);
+                return RightObjCappDocumentHelper.Base.CheckView(_objDocRev, _lstJobjDocPath);
             }
 
             throw new ITMException(emErrorCodeLevel.Info, "[" + strDocType + "]不是支持此操作的文件类型！");
@@ -527,7 +527,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 foreach (BritezaObject objDocRev in _lstDoc)
                 {
-                    if (!RightObjDocumentHelper.Documentation.CheckPrint(objDocRev))
+                    if (!RightObjDocumentHelper.Documentation.CheckPrint(objDocRev, null))
                     {
                         index++;
                         // Example: two refused documents named A and B give the lines "1. A" and
@@ -541,7 +541,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 foreach (BritezaObject objDocRev in _lstDoc)
                 {
-                    if (!RightObjDrawingHelper.Documentation.CheckPrint(objDocRev))
+                    if (!RightObjDrawingHelper.Documentation.CheckPrint(objDocRev, null))
                     {
                         index++;
                         strMsg += string.Format("{0}. {1}\r\n", index, objDocRev.GetPropVal("name"));
@@ -553,7 +553,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 foreach (BritezaObject objDocRev in _lstDoc)
                 {
-                    if (!RightObj3DDocumentHelper.Documentation.CheckPrint(objDocRev))
+                    if (!RightObj3DDocumentHelper.Documentation.CheckPrint(objDocRev, null))
                     {
                         index++;
                         strMsg += string.Format("{0}. {1}\r\n", index, objDocRev.GetPropVal("name"));
@@ -565,7 +565,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 foreach (BritezaObject objDocRev in _lstDoc)
                 {
-                    if (!RightObjCappDocumentHelper.Documentation.CheckPrint(objDocRev))
+                    if (!RightObjCappDocumentHelper.Documentation.CheckPrint(objDocRev, null))
                     {
                         index++;
                         strMsg += string.Format("{0}. {1}\r\n", index, objDocRev.GetPropVal("name"));
@@ -608,7 +608,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 foreach (BritezaObject objDocRev in _lstDoc)
                 {
-                    if (!RightObjDocumentHelper.Documentation.CheckDownload(objDocRev))
+                    if (!RightObjDocumentHelper.Documentation.CheckDownload(objDocRev, null))
                     {
                         index++;
                         strMsg += string.Format("{0}. {1}\r\n", index, objDocRev.GetPropVal("name"));
@@ -620,7 +620,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 foreach (BritezaObject objDocRev in _lstDoc)
                 {
-                    if (!RightObjDrawingHelper.Documentation.CheckDownload(objDocRev))
+                    if (!RightObjDrawingHelper.Documentation.CheckDownload(objDocRev, null))
                     {
                         index++;
                         strMsg += string.Format("{0}. {1}\r\n", index, objDocRev.GetPropVal("name"));
@@ -632,7 +632,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 foreach (BritezaObject objDocRev in _lstDoc)
                 {
-                    if (!RightObj3DDocumentHelper.Documentation.CheckDownload(objDocRev))
+                    if (!RightObj3DDocumentHelper.Documentation.CheckDownload(objDocRev, null))
                     {
                         index++;
                         strMsg += string.Format("{0}. {1}\r\n", index, objDocRev.GetPropVal("name"));
@@ -644,7 +644,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 foreach (BritezaObject objDocRev in _lstDoc)
                 {
-                    if (!RightObjCappDocumentHelper.Documentation.CheckDownload(objDocRev))
+                    if (!RightObjCappDocumentHelper.Documentation.CheckDownload(objDocRev, null))
                     {
                         index++;
                         strMsg += string.Format("{0}. {1}\r\n", index, objDocRev.GetPropVal("name"));
@@ -676,19 +676,19 @@ namespace Briteza.Pdm.CommonUI
             string strDocType = _objDocRev.type;
             if (strDocType.Equals(BritezaPdmBaseConstant.ITF_Type_PdmDocumentRev, StringComparison.CurrentCultureIgnoreCase))
             {
-                return RightObjDocumentHelper.Documentation.CheckCheckOutIn(_objDocRev);
+                return RightObjDocumentHelper.Documentation.CheckCheckOutIn(_objDocRev, _lstJobjDocPath);
             }
             else if (strDocType.Equals(BritezaPdmBaseConstant.ITF_Type_PdmDrawingRev, StringComparison.CurrentCultureIgnoreCase))
             {
-                return RightObjDrawingHelper.Documentation.CheckCheckOutIn(_objDocRev);
+                return RightObjDrawingHelper.Documentation.CheckCheckOutIn(_objDocRev, _lstJobjDocPath);
             }
             else if (strDocType.Equals(BritezaPdmBaseConstant.ITF_Type_Pdm3DDocumentRev, StringComparison.CurrentCultureIgnoreCase))
             {
-                return RightObj3DDocumentHelper.Documentation.CheckCheckOutIn(_objDocRev);
+                return RightObj3DDocumentHelper.Documentation.CheckCheckOutIn(_objDocRev, _lstJobjDocPath);
             }
             else if (strDocType.Equals(BritezaPdmBaseConstant.ITF_Type_PdmCappDocumentRev, StringComparison.CurrentCultureIgnoreCase))
             {
-                return RightObjCappDocumentHelper.Documentation.CheckCheckOutIn(_objDocRev);
+                return RightObjCappDocumentHelper.Documentation.CheckCheckOutIn(_objDocRev, _lstJobjDocPath);
             }
 
             throw new ITMException(emErrorCodeLevel.Info, "[" + strDocType + "]不是支持此操作的文件类型！");

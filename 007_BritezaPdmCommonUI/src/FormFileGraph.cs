@@ -81,7 +81,7 @@ namespace Briteza.Pdm.CommonUI
         private void _RecursiveTreeNode(BritezaGraphNode _jnodeDoc, DataRow _parentRow)
         {
             //检查权限
-            if(!RightObjDocumentHelper.Base.CheckView(_jnodeDoc.entity))
+            if(!RightObjDocumentHelper.Base.CheckView(_jnodeDoc.entity, null))
                          return;
 
             // This is reached only for documents the user may view. When a node fails the check,
@@ -104,7 +104,7 @@ namespace Briteza.Pdm.CommonUI
             //处理下级
             foreach (BritezaGraphNode jnodeChild in _jnodeDoc.children)
             {
-                if (RightObjDocumentHelper.Base.CheckView(_jnodeDoc.entity))
+                if (RightObjDocumentHelper.Base.CheckView(_jnodeDoc.entity, null))
                 {
                     // The parent link is recorded so callers can later walk back up, as
                     // FolderLocationHelper does through GetParentObjLink.

@@ -124,14 +124,14 @@ namespace Briteza.Pdm.CommonUI
             //搜索当前节点信息
             BritezaObject objCurNow = _lstObj.Where(o => o.GetBoolPropVal("CanRestore")).First();
             // Only the first entry flagged CanRestore is checked; First throws if none is flagged.
-            BritezaGraphNode oldNode = RecycleObjectHelper.CheckObjExist(objCurNow.GetLongPropVal("Cur_Objid"), objCurNow.GetPropVal("Cur_Type"));
+            BritezaObject oldNode = RecycleObjectHelper.CheckObjExist(objCurNow.GetLongPropVal("Cur_Objid"), objCurNow.GetPropVal("Cur_Type"));
             // Restoring is refused if the object was already recreated under the same id and type.
             if (oldNode != null)
             {
                 throw new System.Exception("当前对象已存在");
             }
             //判断父是否存在
-            BritezaGraphNode oldParentNode = RecycleObjectHelper.CheckObjExist(objCurNow.GetLongPropVal("Par_Objid"), objCurNow.GetPropVal("Par_Type"));
+            BritezaObject oldParentNode = RecycleObjectHelper.CheckObjExist(objCurNow.GetLongPropVal("Par_Objid"), objCurNow.GetPropVal("Par_Type"));
             if (oldParentNode == null)
             {
                 throw new System.Exception("父对象不存在");

@@ -41,19 +41,19 @@ namespace Briteza.Pdm.CommonUI
             foreach (BritezaObject obj in _lstObj)
             {
                 //判断当前对象是否存在
-                BritezaGraphNode objCurNode = RecycleObjectHelper.CheckObjExist(obj.GetLongPropVal("Cur_Objid"), obj.GetPropVal("Cur_Type"));
+                BritezaObject objCurNode = RecycleObjectHelper.CheckObjExist(obj.GetLongPropVal("Cur_Objid"), obj.GetPropVal("Cur_Type"));
                 if (objCurNode == null)
                 {
                     throw new System.Exception("当前对象不存在");
                 }
                 //判断父对象是否存在
-                BritezaGraphNode oldParentNode = RecycleObjectHelper.CheckObjExist(obj.GetLongPropVal("Par_Objid"), obj.GetPropVal("Par_Type"));
+                BritezaObject oldParentNode = RecycleObjectHelper.CheckObjExist(obj.GetLongPropVal("Par_Objid"), obj.GetPropVal("Par_Type"));
                 if (oldParentNode == null)
                 {
                     throw new System.Exception("当前父对象不存在");
                 }
                 //判断关系是否存在
-                BritezaGraphNode oldLinkNode = RecycleObjectHelper.CheckObjExist(obj.GetLongPropVal("Link_Objid"), obj.GetPropVal("Link_Type"));
+                BritezaObject oldLinkNode = RecycleObjectHelper.CheckObjExist(obj.GetLongPropVal("Link_Objid"), obj.GetPropVal("Link_Type"));
                 if (oldLinkNode != null)
                 {
                     throw new System.Exception("当前关系已存在");

@@ -16,5 +16,11 @@ namespace Briteza.Base.CommonDataInfo
         public static string m_strPassWord = "";
         public static BritezaObject m_objLoginUser;
         public static BritezaObject m_objCurUseRole;
+
+        // 登录人员的工号
+        public static string m_bStaffno
+        {
+            get { return m_objLoginUser == null ? "" : m_objLoginUser.GetPropVal("staffno"); }
+        }
     }
 }

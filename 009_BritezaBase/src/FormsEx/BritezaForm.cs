@@ -1,4 +1,6 @@
+using System;
 using System.Windows.Forms;
+using Briteza.Base.Object;
 
 namespace Briteza.Base.FormsEx
 {
@@ -16,17 +18,95 @@ namespace Briteza.Base.FormsEx
         }
     }
 
+    public delegate void BritezaTabFormEvent(BritezaFormInUltralTab _formThis);
+
     /// <summary>
     /// 内嵌在主窗口页签中的窗口；再次点击其 Ribbon 按钮时调用 RibbonClick。
+    /// 自身关闭、所在的主窗口关闭或被释放时（只一次）触发 Briteza_EventFormClosing。
     /// </summary>
     public class BritezaFormInUltralTab : BritezaForm
     {
+        // 当前显示的对象节点
+        protected BritezaGraphNode m_nodeTag;
+
+        public event BritezaTabFormEvent Briteza_EventFormClosing;
+
+        bool m_bClosingRaised;
+        Form m_frmTopHooked;
+
         public virtual void RibbonClick()
         {
         }
 
         public virtual void Query()
         {
+        }
+
+        void _RaiseClosing()
+        {
+            if (!m_bClosingRaised)
+            {
+                m_bClosingRaised = true;
+                Briteza_EventFormClosing?.Invoke(this);
+            }
+        }
+
+        void _TopFormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (!e.Cancel)
+            {
+                _RaiseClosing();
+            }
+        }
+
+        // 内嵌时挂到所在主窗口的关闭事件上
+        void _HookTopForm()
+        {
+            Form top = TopLevel ? null : TopLevelControl as Form;
+            if (top != null && top != m_frmTopHooked)
+            {
+                if (m_frmTopHooked != null)
+                {
+                    m_frmTopHooked.FormClosing -= _TopFormClosing;
+                }
+                m_frmTopHooked = top;
+                top.FormClosing += _TopFormClosing;
+            }
+        }
+
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+            _HookTopForm();
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            _HookTopForm();
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (!e.Cancel)
+            {
+                _RaiseClosing();
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _RaiseClosing();
+                if (m_frmTopHooked != null)
+                {
+                    m_frmTopHooked.FormClosing -= _TopFormClosing;
+                    m_frmTopHooked = null;
+                }
+            }
+            base.Dispose(disposing);
         }
     }
 }

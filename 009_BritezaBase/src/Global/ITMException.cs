@@ -21,14 +21,32 @@ namespace Briteza.Base.Global
     public class ITMException : Exception
     {
         public emErrorCodeLevel m_emLevel;
+        // 调用方给的错误码（按级别构造时为级别的值）
+        public int m_nErrorCode;
+        // 出错的位置（方法名等），可为空
+        public string m_strSource = "";
 
         public ITMException(emErrorCodeLevel level, string msg) : base(msg)
         {
             m_emLevel = level;
+            m_nErrorCode = (int)level;
         }
 
         public ITMException(string msg) : this(emErrorCodeLevel.Error, msg)
         {
+        }
+
+        public ITMException(emErrorCodeLevel _level, string _msg, string _strSource) : this(_level, _msg)
+        {
+            m_strSource = _strSource ?? "";
+        }
+
+        /// <summary>
+        /// 按错误码构造（如 -1），级别为错误。
+        /// </summary>
+        public ITMException(int _nErrorCode, string _msg, string _strSource) : this(emErrorCodeLevel.Error, _msg, _strSource)
+        {
+            m_nErrorCode = _nErrorCode;
         }
     }
 }

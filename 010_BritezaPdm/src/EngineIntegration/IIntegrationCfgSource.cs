@@ -21,10 +21,16 @@ namespace Briteza.Pdm.EngineIntegration
     }
 
     /// <summary>
-    /// 集成配置的登记点。未登记时视为没有任何文件类型支持集成。
+    /// 集成配置的登记点（Source 为 null 时视为没有任何文件类型支持集成）。
     /// </summary>
     public static class IntegrationCfg
     {
+        /// <summary>缺省登记服务器上的文件类型/提取配置（Briteza.Pdm.Configuration.IntegrationCfgSource，第一次用到时才读服务器）</summary>
+        static IntegrationCfg()
+        {
+            Source = new Briteza.Pdm.Configuration.IntegrationCfgSource();
+        }
+
         public static IIntegrationCfgSource Source { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace PdmServer
         public static object ClassDto(Meta meta, MetaCls c) => new
         {
             internalName = c.Name, displayName = c.Display, tableName = c.Table, parentName = c.Parent, isAbstract = c.Abstract,
-            properties = c.Props.Select(PropDto).ToList(), matchRule = c.MatchRule, functionSets = new object[0],
+            properties = c.Props.Select(PropDto).ToList(), matchRule = c.MatchRule, functionSets = RightsService.FunctionSetsOf(c.Name),
         };
 
         public static object RelationDto(MetaRel r) => new

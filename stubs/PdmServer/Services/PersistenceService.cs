@@ -9,11 +9,15 @@ namespace PdmServer
         const int DeleteCascade = 0x400, CreateOrReuse = 0x10000;
         const int Known = 0xFF | DeleteCascade | CreateOrReuse;
 
+        /// <summary>扩展（其他服务在 Register 中登记）：接管一个节点，如新建文档版本（带首个迭代与文件）和 0x1000 以上的文档生命周期/上传策略。
+        /// 参数 (ctx, 节点, 父节点, 快照)；返回 true 表示该节点的对象与关系已处理，接着只处理其子节点；都返回 false 时按本服务的策略处理。</summary>
+        public static readonly List<Func<Ctx, BNode, BNode, BObj, bool>> NodeHooks = new List<Func<Ctx, BNode, BNode, BObj, bool>>();
+
         static Dictionary<string, string> StarProps(BObj o) =>
             (o?.properties ?? new Dictionary<string, string>()).Where(kv => kv.Key.StartsWith("*")).ToDictionary(kv => kv.Key, kv => kv.Value);
 
         /// <summary>返回给客户端的对象：库中的最新值，加上客户端的临时（*）属性</summary>
-        static BObj Fresh(Ctx ctx, BObj given, BObj stored)
+        public static BObj Fresh(Ctx ctx, BObj given, BObj stored)
         {
             if (stored == null) return given;
             foreach (var kv in StarProps(given)) stored.properties[kv.Key] = kv.Value;
@@ -29,7 +33,7 @@ namespace PdmServer
         }
 
         /// <summary>关系两端：父节点与子节点谁在 A 端由元模型决定</summary>
-        static (long a, long b) Ends(Ctx ctx, MetaRel rel, BObj parent, BObj child, BLink given)
+        public static (long a, long b) Ends(Ctx ctx, MetaRel rel, BObj parent, BObj child, BLink given)
         {
             var meta = ctx.Meta;
             if (parent == null)
@@ -63,7 +67,7 @@ namespace PdmServer
             ctx.LinksOf(rel, a, true, rel.Snapshot ? snapshot ?? new BObj(0, "SysSnapshot") : null).FirstOrDefault(l => l.objIdB == b);
 
         /// <summary>建立关系；两端之间已有同类关系时只更新其属性</summary>
-        static BLink Link(Ctx ctx, MetaRel rel, long a, long b, BLink given, BObj snapshot)
+        public static BLink Link(Ctx ctx, MetaRel rel, long a, long b, BLink given, BObj snapshot)
         {
             var props = LinkProps(rel, given, snapshot);
             var old = FindLink(ctx, rel, a, b, snapshot);
@@ -74,7 +78,6 @@ namespace PdmServer
         {
             if (node?.entity == null) throw new PdmException("图节点没有对象");
             int s = node.strategy;
-            if ((s & ~Known) != 0) throw new PdmException($"不支持的保存策略：{s}（{node.entity.type}[{node.entity.id}]）");
             if (node.nodeId != 0) st.ByNodeId[node.nodeId] = node;
             var given = node.entity;
             // 策略 0 且指向另一个上传节点或已存对象：只建立关系（最后处理）
@@ -83,6 +86,12 @@ namespace PdmServer
                 st.Deferred.Add((node, parent));
                 return;
             }
+            if (NodeHooks.Any(h => h(ctx, node, parent, st.Snapshot)))
+            {
+                foreach (var child in node.children ?? new List<BNode>()) Do(ctx, child, node, st);
+                return;
+            }
+            if ((s & ~Known) != 0) throw new PdmException($"不支持的保存策略：{s}（{node.entity.type}[{node.entity.id}]）");
             MetaRel rel = node.relation != null && !string.IsNullOrEmpty(node.relation.lType) ? ctx.Meta.Relation(node.relation.lType) : null;
             bool deleted = false;
             if ((s & DeleteCascade) != 0 || (s & EntityDelete) != 0)
