@@ -105,7 +105,7 @@ namespace Briteza.Pdm.BusinessModule
         private void _InitialGrid()
         {
             ugridTmplateDoc.Initialize("PDM_项目统计文档.xml");
-            if (!ugridTmplateDoc.CreateDataTable(ref m_dataTableDoc))
+            if (!ugridTmplateDoc.CreateDataTable(out m_dataTableDoc))
             {
                 // When the table cannot be created, the grid is left unbound and m_dataTableDoc
                 // stays null.
@@ -468,7 +468,7 @@ namespace Briteza.Pdm.BusinessModule
                 // An empty path means no file was written, so no prompt is shown.
                 if (!String.IsNullOrEmpty(strPath))
                 {
-                    DialogResult drTmp = BritezaFormMessage.Show("输出报表成功，是否查看！", Global.emMessageType.Question);
+                    DialogResult drTmp = BritezaFormMessage.Show("输出报表成功，是否查看！", Base.Global.emMessageType.Question);
                     if (drTmp == DialogResult.Yes)
                     {
                         FileHelper.OpenFolderAndSelectFile(strPath);
@@ -564,7 +564,7 @@ namespace Briteza.Pdm.BusinessModule
                     {
                         // Out-of-range pages are reported through the catch below, and the current
                         // page stays unchanged.
-                        throw new Base.Global.ITMException(Global.emErrorCodeLevel.PopMessage, string.Format("输入的页数[{0}]不在范围内！", nCurrentPage));
+                        throw new Base.Global.ITMException(Base.Global.emErrorCodeLevel.PopMessage, string.Format("输入的页数[{0}]不在范围内！", nCurrentPage));
                     }
                 }
             }

@@ -59,7 +59,7 @@ namespace Briteza.Pdm.BusinessModule
         private void _InitControl()
         {
             this.ultraGridRight.Initialize(m_strGridXml, "", m_strGridLayout, true);
-            if (!this.ultraGridRight.CreateDataTable(ref m_datatable))
+            if (!this.ultraGridRight.CreateDataTable(out m_datatable))
             {
                 return;
             }

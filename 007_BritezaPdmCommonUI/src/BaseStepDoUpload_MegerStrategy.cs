@@ -16,7 +16,7 @@ namespace Briteza.Pdm.CommonUI
     /// 上传合并策略步骤基类：把待上传的图与服务器上的数据比对（TryBatchDo，按 _GetMatchRelation 的关系），
     /// 按比对结果给每个节点定保存策略：
     ///   服务器没有的：新建；与本次另一个上传文档相同的：参照那个节点；与库中其他位置的文档相同（内容也相同）的：借用；
-    ///   父对象下已有的：由 _DoUpGrade 决定（升版、修订或忽略）；服务器有、本次没有上传的：保持不变。
+    ///   父对象下已有的：由 _DoUpGrade 决定（升版、修订或忽略）；服务器有、本次没有上传的：不进结果图（保持不变）。
     /// 忽略、借用、升版的文件列出来请用户确认，确认后返回只有一个根节点的结果图。
     /// </summary>
     public abstract class BaseStepDoUpload_MegerStrategy : BaseStepDoUpload
@@ -202,12 +202,8 @@ namespace Briteza.Pdm.CommonUI
             }
             else if (_diff.left != null && _diff.right == null)
             {
-                // 服务器上有、本次没有上传的：保持不变
-                _node.nodeId = _diff.left.nodeId;
-                _node.entity = _diff.left.entity;
-                _node.relation = _diff.left.relation;
-                _node.strategy = (int)emUploadStrategy.ENSURE_NODE_STRATEGY_IGNORE;
-                bCheckChild = false;
+                // 服务器上有、本次没有上传的：不放进结果图（保持不变）
+                return;
             }
             else if (_diff.left != null && _diff.right != null)
             {

@@ -32,6 +32,11 @@ namespace Briteza.Pdm.CommonUI
             {
                 throw new ITMException(emErrorCodeLevel.Error, "未指定上传的目标！");
             }
+            if (m_jnodeTarget.entity.id == 0)
+            {
+                // 树的虚根（如“通用文档”）不是库中的对象，不能挂文档
+                throw new ITMException(emErrorCodeLevel.Warning, "请选择一个具体的文件夹或零件作为上传的目标！");
+            }
             BritezaGraphNode jnodeRoot = new BritezaGraphNode { entity = new BritezaObject(m_jnodeTarget.entity) };
             // 目标对象已存在：只作为挂载的锚点
             jnodeRoot.strategy = BritezaStrategyCodes.EntityIgnore | BritezaStrategyCodes.RelationIgnore;

@@ -69,8 +69,8 @@ namespace Briteza.Pdm.CommonUI
                         revItrCfg.startItr,
                         revItrCfg.mapRev,
                         revItrCfg.extendRevFlag,
-                        ref strCustomRev,
-                        ref strCustomItr);
+                        out strCustomRev,
+                        out strCustomItr);
 
                     // The target property names come from the configuration, not from fixed names.
                     jgn.entity.SetPropVal(revItrCfg.customRev, strCustomRev);

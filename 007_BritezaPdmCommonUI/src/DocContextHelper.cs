@@ -329,7 +329,7 @@ namespace Briteza.Pdm.CommonUI
                 // opening the tree, and neither present means the location cannot be shown.
                 if (BritezaBaseAppInfo.m_mainRibbonMgr != null)
                 {
-                    ((BritezaBaseAppInfo.m_mainRibbonMgr as MainRibbonMgr).ClickRibbonBtn("文档结构树"));
+                    (BritezaBaseAppInfo.m_mainRibbonMgr as MainRibbonMgr).ClickRibbonBtn("文档结构树");
                 }
                 else if (BritezaBaseAppInfo.m_mainRibbonApp != null)
                 {
@@ -345,7 +345,7 @@ namespace Briteza.Pdm.CommonUI
                 //定位引用结构
                 if (BritezaBaseAppInfo.m_mainRibbonMgr != null)
                 {
-                    ((BritezaBaseAppInfo.m_mainRibbonMgr as MainRibbonMgr).ClickRibbonBtn("产品结构树"));
+                    (BritezaBaseAppInfo.m_mainRibbonMgr as MainRibbonMgr).ClickRibbonBtn("产品结构树");
                 }
                 else if (BritezaBaseAppInfo.m_mainRibbonApp != null)
                 {

@@ -542,11 +542,11 @@ namespace Briteza.Pdm.CommonUI
             #endregion
             #region
             //查询exb、dwg、sldprt文件类型
-            BritezaFilterItem ji = new BritezaFilterItem { logic = emCONDITIONLOGIC.或, op = emCONDITIONOP.等于, propName = "FileExt", propValue = "exb" };
-            BritezaFilterItem ju = new BritezaFilterItem { logic = emCONDITIONLOGIC.或, op = emCONDITIONOP.等于, propName = "FileExt", propValue = "dwg" };
-            BritezaFilterItem jp = new BritezaFilterItem { logic = emCONDITIONLOGIC.或, op = emCONDITIONOP.等于, propName = "FileExt", propValue = "sldprt" };
+            BritezaFilterItem ji = new BritezaFilterItem { logic = emCONDITIONLOGIC.或, op = emCONDITIONOP.包含, propName = "FileExt", propValue = "exb" };
+            BritezaFilterItem ju = new BritezaFilterItem { logic = emCONDITIONLOGIC.或, op = emCONDITIONOP.包含, propName = "FileExt", propValue = "dwg" };
+            BritezaFilterItem jp = new BritezaFilterItem { logic = emCONDITIONLOGIC.或, op = emCONDITIONOP.包含, propName = "FileExt", propValue = "sldprt" };
             // The three filter items are joined with "或" (or), so the query returns file types
-            // whose FileExt equals exb, dwg or sldprt. If none of these file types exist yet, no
+            // whose FileExt contains exb, dwg or sldprt (stored as ".exb;"). If none of these file types exist yet, no
             // rules are created, so file types must be initialised first.
             IList<BritezaObject> typelist = query.QueryObject<BritezaObject>("SysFileTypeCfg", new List<BritezaFilterItem> { ji, ju, jp }, null);
 

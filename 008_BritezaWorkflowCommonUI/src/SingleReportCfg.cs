@@ -16,6 +16,29 @@ namespace Briteza.Workflow.CommonUI
     /// </summary>
     public class SingleReportCfg
     {
+        /// <summary>报表配置（Report 节点）的属性名</summary>
+        public enum emXmlPropNameNode
+        {
+            name,
+            templatename,
+            DisplayName,
+            beginrow,
+            counterType,
+            pageRows,
+            IsExportColumn,
+            IsExportRoot,
+            AssemblyName,
+            AssemblyClass,
+            AssemblyMethod,
+            AssemblyParam,
+        }
+
+        /// <summary>序号方式：Addition 1、2、3...；Tree 1、1.1、1.1.2...</summary>
+        public enum emCounterType
+        {
+            Addition = 0,
+            Tree = 1,
+        }
 
         /// <summary>
         /// The file is first read on the first GetCfg call.

@@ -75,9 +75,24 @@ namespace Briteza.Base.DataHandler
         #region 自定义版本/迭代号
         // 系统迭代号形如 "B.3"：版本 B（字母序号，A 起）、迭代 3。
         // 自定义版本按起始版本 startRev 的样式编号：startRev 为数字时版本为数字（startRev + 版本序号），
-        // 为字母时为字母（A 起的序号相加），为空时与系统版本相同；得到的版本若在 mapRev 中有映射则用映射值。
-        // 自定义迭代号 = 系统迭代 - 1 + startItr；extendRevFlag 为真时迭代号带版本前缀（"版本.迭代"）。
+        // 为字母时为字母（A 起的序号相加），为空时与系统版本相同；得到的版本若在映射 mapRev 中则换成映射值。
+        // mapRev 写作 "原版本:新版本;原版本:新版本"（分隔符也可用 ","、"="），如 "I:J;O:P" 跳过字母 I、O。
+        // 自定义迭代号 = 系统迭代 - 1 + startItr；extendRevFlag 为真（"1"/"true"/"是"）时迭代号带版本前缀（"版本.迭代"）。
         // 差值（delta）"dr_di" 记录自定义号与系统号的差：版本序号差 dr、迭代差 di；有差值时按差值计算。
+
+        static IDictionary<string, string> _ParseMapRev(string _strMapRev)
+        {
+            Dictionary<string, string> dic = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (string pair in (_strMapRev ?? "").Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] arr = pair.Split(new[] { ':', '=' }, 2);
+                if (arr.Length == 2 && arr[0].Trim().Length > 0)
+                {
+                    dic[arr[0].Trim()] = arr[1].Trim();
+                }
+            }
+            return dic;
+        }
 
         static void _SplitItr(string _strItr, out string _strRev, out int _nItr)
         {
@@ -116,9 +131,11 @@ namespace Briteza.Base.DataHandler
         /// <summary>
         /// 按系统迭代号计算自定义版本和迭代号。
         /// </summary>
-        public static void CalculateCustemRevItr(string _strSysItr, string _strStartRev, int _nStartItr, IDictionary<string, string> _mapRev,
-            bool _bExtendRevFlag, out string _strCustomRev, out string _strCustomItr)
+        public static void CalculateCustemRevItr(string _strSysItr, string _strStartRev, int _nStartItr, string _strMapRev,
+            string _strExtendRevFlag, out string _strCustomRev, out string _strCustomItr)
         {
+            IDictionary<string, string> _mapRev = _ParseMapRev(_strMapRev);
+            bool _bExtendRevFlag = ConvertToBool(_strExtendRevFlag);
             string sysRev;
             int nItr;
             _SplitItr(_strSysItr, out sysRev, out nItr);
@@ -133,9 +150,11 @@ namespace Briteza.Base.DataHandler
         /// 按系统迭代号和差值重新计算自定义版本、迭代号；差值为空时与 CalculateCustemRevItr 相同。
         /// _bUpdateDelta 为真时返回按结果重算的差值，否则原样返回 _strDelta。
         /// </summary>
-        public static void ReCalculateDeltaRev(string _strSysItr, string _strDelta, string _strStartRev, int _nStartItr, IDictionary<string, string> _mapRev,
-            bool _bExtendRevFlag, bool _bUpdateDelta, out string _strCustomRev, out string _strCustomItr, out string _strNewDelta)
+        public static void ReCalculateDeltaRev(string _strSysItr, string _strDelta, string _strStartRev, int _nStartItr, string _strMapRev,
+            string _strExtendRevFlag, bool _bUpdateDelta, out string _strCustomRev, out string _strCustomItr, out string _strNewDelta)
         {
+            IDictionary<string, string> _mapRev = _ParseMapRev(_strMapRev);
+            bool _bExtendRevFlag = ConvertToBool(_strExtendRevFlag);
             string sysRev;
             int nItr;
             _SplitItr(_strSysItr, out sysRev, out nItr);
@@ -152,7 +171,7 @@ namespace Briteza.Base.DataHandler
             {
                 dr = string.IsNullOrEmpty(_strStartRev) ? 0 : _RevIndex(_strStartRev);
                 di = _nStartItr - 1;
-                CalculateCustemRevItr(_strSysItr, _strStartRev, _nStartItr, _mapRev, _bExtendRevFlag, out _strCustomRev, out _strCustomItr);
+                CalculateCustemRevItr(_strSysItr, _strStartRev, _nStartItr, _strMapRev, _strExtendRevFlag, out _strCustomRev, out _strCustomItr);
             }
             _strNewDelta = _bUpdateDelta ? dr + "_" + di : _strDelta;
         }
@@ -161,9 +180,11 @@ namespace Briteza.Base.DataHandler
         /// 手工给定自定义迭代号时，计算它与系统迭代号的差值（返回 "dr_di"），_strNewRev 得到其自定义版本。
         /// extendRevFlag 为假（迭代号不带版本）时版本差为 0，_strNewRev 为空时取系统版本。
         /// </summary>
-        public static string CalculateDeltaRevNo(string _strNewCustomItr, string _strSysItr, IDictionary<string, string> _mapRev,
-            bool _bExtendRevFlag, ref string _strNewRev)
+        public static string CalculateDeltaRevNo(string _strNewCustomItr, string _strSysItr, string _strMapRev,
+            string _strExtendRevFlag, ref string _strNewRev)
         {
+            IDictionary<string, string> _mapRev = _ParseMapRev(_strMapRev);
+            bool _bExtendRevFlag = ConvertToBool(_strExtendRevFlag);
             string sysRev, customRev;
             int nSysItr, nCustomItr;
             _SplitItr(_strSysItr, out sysRev, out nSysItr);

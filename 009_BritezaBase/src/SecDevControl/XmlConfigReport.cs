@@ -24,12 +24,7 @@ namespace Briteza.Base.SecDevControl
         /// <summary>勾选列的属性名</summary>
         public const string SelectProp = "选择";
 
-        public string m_strFileFullName = "";
         private readonly List<XmlConfigColumnItem> m_lstItem = new List<XmlConfigColumnItem>();
-
-        public XmlConfigReport(string _strFileName) : this(_strFileName, true, false)
-        {
-        }
 
         /// <param name="_strFileName">文件名（在列表配置目录中查找）或完整路径</param>
         /// <param name="_bMustExist">文件不存在时是否报错；否则为空配置</param>
@@ -45,7 +40,6 @@ namespace Briteza.Base.SecDevControl
                 }
                 return;
             }
-            m_strFileFullName = strPath;
             XmlDocument doc = new XmlDocument();
             doc.Load(strPath);
             foreach (XmlNode node in doc.DocumentElement.ChildNodes)
@@ -73,12 +67,6 @@ namespace Briteza.Base.SecDevControl
         {
             return m_lstItem.FirstOrDefault(o => string.Equals(o.m_strClassName, _strClassName ?? "", StringComparison.OrdinalIgnoreCase)
                 && string.Equals(o.m_strPropName, _strPropName, StringComparison.OrdinalIgnoreCase));
-        }
-
-        /// <summary>按显示名取列；没有时为 null</summary>
-        public XmlConfigColumnItem GetListItemByDisplayName(string _strDisplayName)
-        {
-            return m_lstItem.FirstOrDefault(o => string.Equals(o.m_strDisplayName, _strDisplayName, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>本地列表配置目录（用户保存的布局等）</summary>
@@ -143,10 +131,6 @@ namespace Briteza.Base.SecDevControl
         public bool m_bReadOnly;
         /// <summary>内部值 → 显示值</summary>
         public Dictionary<string, string> m_dicInternal2DisplayVal = new Dictionary<string, string>();
-
-        public XmlConfigColumnItem()
-        {
-        }
 
         public XmlConfigColumnItem(XmlNode _node)
         {

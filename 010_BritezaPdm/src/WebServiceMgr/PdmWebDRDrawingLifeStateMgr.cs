@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Briteza.Base.Object;
+using Briteza.Pdm.WebServiceMgr.Service;
 using Briteza.Base.WebServiceMgr;
 
 namespace Briteza.Pdm.WebServiceMgr

@@ -3,9 +3,9 @@ using System.Linq;
 using Briteza.Base.Object;
 using Briteza.Base.WebServiceMgr;
 
-namespace Briteza.Pdm.WebServiceMgr
+namespace Briteza.Pdm.WebServiceMgr.Service
 {
-    /// <summary>PdmWebDR*Mgr 共用的调用与结果整理</summary>
+    /// <summary>PdmWebDR*Mgr 共用的服务调用与结果整理（父节点、引用路径、检出清单）</summary>
     internal static class PdmWebDRHelper
     {
         /// <summary>调用并取节点列表，各节点的子孙设好父节点</summary>

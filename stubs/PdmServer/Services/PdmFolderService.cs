@@ -295,12 +295,12 @@ namespace PdmServer
             Program.Reg("PdmWebDRTreeMgr", "TreeCacheLoad", c => TreeCacheLoad(c.Ctx, c.Raw(0)));
             // DocAllMultiQuery(Excel 行, 配置项, 文档类) -> 每行一个结果
             Program.Reg("PdmWebDRDocAllMgr", "DocAllMultiQuery", c => DocAllMultiQuery(c.Ctx, c.Arg<List<BObj>>(0), c.Arg<List<BObj>>(1), c.Str(2)));
-            // DocAllGetLocation(对象, 范围位, 含借用位置, 只要树) -> 位置链列表，或（只要树时）反向树（客户端 PdmLocationHelper 用）
+            // DocAllGetLocation(对象, 范围位, 含借用位置, 只要树) -> 到达任何顶层的位置链列表，或（只要树时）反向树（客户端 PdmLocationHelper 用）
             Program.Reg("PdmWebDRDocAllMgr", "DocAllGetLocation", c =>
             {
                 var o = c.Arg<BObj>(0) ?? throw new PdmException("对象为空");
                 int scope = c.Arg<int>(1);
-                return c.Arg<bool>(3) ? (object)new List<BNode> { PdmLocation.Tree(c.Ctx, o, scope) } : PdmLocation.Chains(c.Ctx, o, scope, c.Arg<bool>(2));
+                return c.Arg<bool>(3) ? (object)new List<BNode> { PdmLocation.Tree(c.Ctx, o, scope) } : PdmLocation.Chains(c.Ctx, o, scope, c.Arg<bool>(2), true);
             });
         }
     }

@@ -188,6 +188,7 @@ namespace PdmServer
             var all = persons.ToList();
             foreach (var p in NodeAccepters(ctx, workId, to.NodeID, "merge")) if (!all.Any(x => x.Get("staffno") == p.Get("staffno"))) all.Add(p);
             Exec(ctx, "delete from WF_NodeAccepter where WorkID = {0} and FK_Node = {1} and Kind = 'merge'", workId, to.NodeID);
+            Exec(ctx, "update WF_GenerWorkFlow set SenderText = {0} where WorkID = {1}", MyName(c), workId);
             foreach (var p in all)
             {
                 CreateWork(ctx, inst, to, p, Me(c), MyName(c));

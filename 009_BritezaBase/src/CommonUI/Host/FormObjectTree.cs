@@ -227,6 +227,12 @@ namespace Briteza.Base.CommonUI
         /// </summary>
         public UltraTreeNode LocationOnTree(IList<BritezaGraphNode> _lstPathRoot2Leaf, out IList<BritezaGraphNode> _lstNotFound)
         {
+            return LocationOnTree(_lstPathRoot2Leaf, out _lstNotFound, true);
+        }
+
+        /// <param name="_bSelectWhenPartial">路径没有全部找到时是否也选中走到的节点</param>
+        public UltraTreeNode LocationOnTree(IList<BritezaGraphNode> _lstPathRoot2Leaf, out IList<BritezaGraphNode> _lstNotFound, bool _bSelectWhenPartial)
+        {
             _lstNotFound = new List<BritezaGraphNode>();
             UltraTreeNode nodeFound = null;
             int i = 0;
@@ -256,7 +262,7 @@ namespace Briteza.Base.CommonUI
             {
                 _lstNotFound.Add(_lstPathRoot2Leaf[i]);
             }
-            if (nodeFound != null)
+            if (nodeFound != null && (_bSelectWhenPartial || _lstNotFound.Count == 0))
             {
                 SelectTreeNode(nodeFound, true);
             }

@@ -155,7 +155,7 @@ namespace Briteza.Base.CommonUI
         {
             _CheckLoaded();
             IList<BritezaGraphNode> lstNotFound;
-            UltraTreeNode node = m_frmObjectTree.LocationOnTree(_lstNodeTreePath, out lstNotFound);
+            UltraTreeNode node = m_frmObjectTree.LocationOnTree(_lstNodeTreePath, out lstNotFound, false);
             if (node == null || lstNotFound.Count > 0)
             {
                 BritezaGraphNode nodeMiss = lstNotFound.Count > 0 ? lstNotFound[0] : null;
@@ -231,9 +231,22 @@ namespace Briteza.Base.CommonUI
             BritezaTreeCache cache = cacheMgr == null ? null : cacheMgr.LoadCacheData();
             if (cache != null)
             {
+                // 虚拟节点（id 为 0）后台重读不到，重读后补回它们缓存的属性（如根节点名称）
+                Dictionary<string, Dictionary<string, string>> dctVirtual = cache.GetAllNodes()
+                    .Where(n => n.data != null && n.data.entity != null && n.data.entity.id == 0)
+                    .GroupBy(n => n.data.GetKeyString(), StringComparer.OrdinalIgnoreCase)
+                    .ToDictionary(g => g.Key, g => new Dictionary<string, string>(g.First().data.entity.properties), StringComparer.OrdinalIgnoreCase);
                 try
                 {
                     cache = VirtualDefault_TreeCacheReload(cache);
+                    foreach (BritezaTreeCacheNode node in cache == null ? new List<BritezaTreeCacheNode>() : cache.GetAllNodes())
+                    {
+                        Dictionary<string, string> props;
+                        if (node.data != null && node.data.entity != null && node.data.entity.id == 0 && dctVirtual.TryGetValue(node.data.GetKeyString(), out props))
+                        {
+                            node.data.entity.AppendProp(props, false);
+                        }
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -289,7 +289,14 @@ namespace Briteza.Base.CommonUI
             }
             if (InvokeRequired)
             {
-                Invoke(_action);
+                try
+                {
+                    Invoke(_action);
+                }
+                catch (Exception) when (IsDisposed || Disposing)
+                {
+                    // 加载期间界面已关闭
+                }
             }
             else
             {

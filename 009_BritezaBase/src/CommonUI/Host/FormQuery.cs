@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Briteza.Base.FormsEx;
+using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Global;
 using Briteza.Base.Object;
 using Briteza.Base.ObjectRef;
@@ -24,7 +24,7 @@ namespace Briteza.Base.CommonUI
 
     /// <summary>
     /// 对象查询：选类型，按名称（包含）查询，双击结果把该对象交给 Briteza_EventDoubleClick（通常用来定位）。
-    /// 类型 "超链接" 时输入框里粘贴超链接，从中取出对象键 "类名.id"（最后一个为目标对象）。
+    /// 类型 "超链接" 时输入框里粘贴超链接（jrjpdm://应用/类:id/...），定位路径的最后一个对象为目标。
     /// 给了起始节点（id 不为 0）时只列出在该节点之下的对象。
     /// </summary>
     public class FormQuery : BritezaForm
@@ -160,17 +160,12 @@ namespace Briteza.Base.CommonUI
             return new WebQueryMgr(null).QueryObject<BritezaObject>(_strType, lstFilter, lstOrder);
         }
 
-        /// <summary>超链接里的对象键 "类名.id"，最后一个为目标对象</summary>
+        /// <summary>超链接（jrjpdm://应用/类:id/...）中定位路径的最后一个对象</summary>
         private IList<BritezaObject> _QueryHyperLink(string _strLink)
         {
-            MatchCollection matches = Regex.Matches(_strLink, @"([A-Za-z][A-Za-z0-9_]*)\.(\d+)");
-            if (matches.Count == 0)
-            {
-                throw new ITMException(emErrorCodeLevel.Warning, "超链接中没有对象信息！");
-            }
-            Match last = matches[matches.Count - 1];
-            BritezaObject obj = new BritezaObject(long.Parse(last.Groups[2].Value), last.Groups[1].Value);
-            return new List<BritezaObject> { new WebPersistenceMgr(null).Load<BritezaObject>(obj) };
+            emProtocolApp app;
+            IList<BritezaGraphNode> lstPath = BritezaIEProtocolHelper.ParseProtocolInfo_HyperLink(_strLink, out app);
+            return new List<BritezaObject> { new WebPersistenceMgr(null).Load<BritezaObject>(lstPath.Last().entity) };
         }
 
         /// <summary>沿结构关系向上反查，看起始节点是否在对象的上级中</summary>

@@ -128,7 +128,8 @@ namespace Briteza.Base.CommonUI
                 }
                 if (nodeSelect != null)
                 {
-                    nodeSelect.Selected = true;
+                    // 只恢复选中状态，不触发选中事件（宿主此时可能还没建好）
+                    m_tree.SelectedNodes.AddRange(new[] { nodeSelect }, true);
                     nodeSelect.BringIntoView();
                 }
             }
@@ -214,7 +215,7 @@ namespace Briteza.Base.CommonUI
         {
             BritezaTreeCache cache = GetTreeCache();
             Directory.CreateDirectory(Path.GetDirectoryName(m_strFile));
-            File.WriteAllText(m_strFile, JsonConvert.SerializeObject(cache), Encoding.UTF8);
+            File.WriteAllText(m_strFile, JsonConvert.SerializeObject(cache), new UTF8Encoding(false));
         }
     }
 }
