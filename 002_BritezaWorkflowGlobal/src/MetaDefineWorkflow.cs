@@ -99,22 +99,21 @@ namespace Briteza.Workflow.Global
             按角色=0,
             按部门=1,
             按SQL=2,
+            // 其他窗口对同样取值的叫法。同值成员按此顺序声明，ToString 才仍得原来的名称（FormLaunchFlow 按名称比较）
+            CanSelectPerson=3,
+            指定岗位=3,
             按本节点绑定的人员=3,
 
+            CanSelectPersonInRange=4,
+            绑定岗位=4,
             由上一步发送人选择=4,
 
             /// <summary>
             /// Values 5 to 7 are not defined here, so an integer read from storage in that range
             /// will not match a named member.
             /// </summary>
-            与指定节点的人员相同=8,
-
-            // 其他窗口对同样取值的叫法
-            CanSelectPerson=3,
-            指定岗位=3,
-            CanSelectPersonInRange=4,
-            绑定岗位=4,
             SpecifiedPerson=8,
+            与指定节点的人员相同=8,
             指定的初始化人=8
         }
         /// <summary>

@@ -7,7 +7,8 @@ using Briteza.Base.Object;
 namespace Briteza.Pdm.CommonUI
 {
     /// <summary>
-    /// 去掉不上传的文档：合并策略步骤的结果中带着服务器上已有、本次没有上传的文档节点（没有本地文件路径），
+    /// 去掉不上传的文档：合并策略步骤的结果中带着服务器上已有、本次没有上传的文档节点（没有上传步骤写上的本地路径 *fullpath*，
+    /// 只在客户端的属性，服务器返回的对象不带），
     /// 它们（连同子节点）从图中去掉，之后的步骤和保存只处理本次上传的文档。
     /// </summary>
     public abstract class BaseStepDoUpload_RemoveNotUploadDoc : BaseStepDoUpload
@@ -55,13 +56,12 @@ namespace Briteza.Pdm.CommonUI
             }
         }
 
-        /// <summary>文档类节点，且没有本地文件（不是本次上传的）</summary>
+        /// <summary>文档类节点，且没有 *fullpath*（不是本次上传的）</summary>
         protected virtual bool _IsNotUploadDoc(BritezaGraphNode _jnode)
         {
             return _jnode.entity != null
                 && string.Equals(_jnode.entity.type, DocClass.internalName, StringComparison.OrdinalIgnoreCase)
-                && string.IsNullOrEmpty(_jnode.entity.GetPropVal("*fullpath*"))
-                && string.IsNullOrEmpty(_jnode.entity.GetPropVal("fullpath"));
+                && string.IsNullOrEmpty(_jnode.entity.GetPropVal("*fullpath*"));
         }
     }
 }

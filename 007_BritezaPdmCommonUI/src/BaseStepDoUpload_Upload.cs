@@ -13,7 +13,7 @@ namespace Briteza.Pdm.CommonUI
     /// <summary>
     /// 上传步骤：把图中文档类节点的本地文件传到服务器（FormUploadFiles 显示进度），
     /// 并把文件的 MD5 写到节点上（服务器按 MD5 找到上传的文件，挂到文档版次下）。
-    /// 本地文件依次取 *fullpath*、fullpath，检入时取出库目录(*path) + 文件名（Creo 取最新的 .N 版本）；
+    /// 本地文件依次取 *fullpath*、出库目录(*path) + 文件名（检入时；Creo 取最新的 .N 版本）、fullpath；
     /// 找到的路径同时写回 fullpath 与 *fullpath*，后面的步骤据此判断节点是否参与上传。
     /// </summary>
     public abstract class BaseStepDoUpload_Upload : BaseStepDoUpload
@@ -94,13 +94,14 @@ namespace Briteza.Pdm.CommonUI
         protected virtual string _GetLocalFile(BritezaObject _jobj)
         {
             string strPath = _jobj.GetPropVal("*fullpath*");
+            if (string.IsNullOrEmpty(strPath) && !string.IsNullOrEmpty(_jobj.GetPropVal("*path")) && !string.IsNullOrEmpty(_jobj.GetPropVal("name")))
+            {
+                // 出库的文档：出库目录下的文件（服务器对象上的 fullpath 可能是当初上传时的路径）
+                strPath = CreoFileHelper.GetLastFile(Path.Combine(_jobj.GetPropVal("*path"), _jobj.GetPropVal("name")));
+            }
             if (string.IsNullOrEmpty(strPath))
             {
                 strPath = _jobj.GetPropVal("fullpath");
-            }
-            if (string.IsNullOrEmpty(strPath) && !string.IsNullOrEmpty(_jobj.GetPropVal("*path")) && !string.IsNullOrEmpty(_jobj.GetPropVal("name")))
-            {
-                strPath = CreoFileHelper.GetLastFile(Path.Combine(_jobj.GetPropVal("*path"), _jobj.GetPropVal("name")));
             }
             return string.IsNullOrEmpty(strPath) ? "" : Path.GetFullPath(strPath);
         }

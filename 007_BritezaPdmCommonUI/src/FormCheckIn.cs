@@ -13,7 +13,7 @@ namespace Briteza.Pdm.CommonUI
     /// </summary>
     public class FormCheckIn : BritezaForm
     {
-        readonly TextBox m_tbDescription = new TextBox { Dock = DockStyle.Fill, Multiline = true, ScrollBars = ScrollBars.Vertical };
+        readonly TextBox m_tbDescription = new TextBox { Dock = DockStyle.Fill, Multiline = true, AcceptsReturn = true, ScrollBars = ScrollBars.Vertical };
         readonly CheckBox m_cbReExtract = new CheckBox { Text = "重新提取属性", AutoSize = true };
 
         /// <summary>入库说明</summary>
@@ -50,6 +50,7 @@ namespace Briteza.Pdm.CommonUI
             Controls.Add(lv);
             Controls.Add(gb);
             Controls.Add(panel);
+            AcceptButton = btnOK;
             CancelButton = btnCancel;
         }
     }

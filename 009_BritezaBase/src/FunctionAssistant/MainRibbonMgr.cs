@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Briteza.Base.CommonUI;
 using Briteza.Base.Configuration;
 using Briteza.Base.FormsEx;
 using Briteza.Base.Global;
@@ -41,12 +42,17 @@ namespace Briteza.Base.FunctionAssistant
 
         public object ClickRibbonItem(RibbonItemInfo _item)
         {
-            // 已内嵌的页签直接切换过去
+            // 已内嵌的同一个类的窗口：按钮直接切换过去，方法在这个窗口上执行
             foreach (TabPage page in m_tabControl.TabPages)
             {
-                if (page.Tag == _item)
+                RibbonItemInfo open = page.Tag as RibbonItemInfo;
+                if (open == _item || (_item.m_strMethod.Length > 0 && open.m_strClass == _item.m_strClass && open.m_strAssemblyName == _item.m_strAssemblyName))
                 {
                     m_tabControl.SelectedTab = page;
+                    if (_item.m_strMethod.Length > 0)
+                    {
+                        return _Invoke(page.Controls[0], page.Controls[0].GetType(), _item);
+                    }
                     (page.Controls[0] as BritezaFormInUltralTab)?.RibbonClick();
                     return page.Controls[0];
                 }
@@ -60,9 +66,9 @@ namespace Briteza.Base.FunctionAssistant
             try
             {
                 MethodInfo method = _item.m_strMethod.Length == 0 ? null : type.GetMethod(_item.m_strMethod);
-                if (method != null)
+                if (method != null && (method.IsStatic || !typeof(Form).IsAssignableFrom(type)))
                 {
-                    return method.Invoke(method.IsStatic ? null : Activator.CreateInstance(type), method.GetParameters().Length == 0 ? null : new object[] { _item.m_lstParam });
+                    return _Invoke(method.IsStatic ? null : Activator.CreateInstance(type), type, _item);
                 }
                 Form frm = (Form)Activator.CreateInstance(type);
                 if (frm is BritezaForm && !(frm as BritezaForm).IsRibbonItemShow())
@@ -70,7 +76,11 @@ namespace Briteza.Base.FunctionAssistant
                     frm.Dispose();
                     throw new ITMException(emErrorCodeLevel.Warning, "没有[" + _item.m_strDisplayName + "]的权限");
                 }
-                if (_item.m_bIsEmbedTab)
+                if (frm is FormObjectTreeMain)
+                {
+                    (frm as FormObjectTreeMain).m_lstParam = _item.m_lstParam;
+                }
+                if (_item.m_bIsEmbedTab || method != null)
                 {
                     TabPage page = new TabPage(_item.m_strDisplayName) { Tag = _item };
                     frm.TopLevel = false;
@@ -80,12 +90,26 @@ namespace Briteza.Base.FunctionAssistant
                     m_tabControl.TabPages.Add(page);
                     m_tabControl.SelectedTab = page;
                     frm.Show();
+                    (frm as BritezaFormInUltralTab)?.RibbonClick();
                 }
                 else
                 {
                     frm.Show(m_frmMain);
                 }
-                return frm;
+                return method != null ? _Invoke(frm, type, _item) : frm;
+            }
+            catch (TargetInvocationException ex) when (ex.InnerException != null)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        object _Invoke(object _target, Type _type, RibbonItemInfo _item)
+        {
+            MethodInfo method = _type.GetMethod(_item.m_strMethod);
+            try
+            {
+                return method.Invoke(_target, method.GetParameters().Length == 0 ? null : new object[] { _item.m_lstParam });
             }
             catch (TargetInvocationException ex) when (ex.InnerException != null)
             {

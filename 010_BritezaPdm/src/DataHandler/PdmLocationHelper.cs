@@ -24,7 +24,7 @@ namespace Briteza.Pdm.DataHandler
         /// <param name="_strError">没有位置时的说明，否则为 ""</param>
         /// <param name="_lstPathPrefix">加在每条链顶层之上的节点（如所在的上级系统路径），可为 null</param>
         /// <param name="_bForceCombine">要求的顶层类型下没有位置时，返回到达任何顶层的位置</param>
-        /// <param name="_bToProductCls">要到产品大类的位置（经零件、产品）</param>
+        /// <param name="_bToProductCls">要到产品大类的位置（文档经零件、文件夹经产品向上）</param>
         /// <param name="_bToFolder">要到顶层文件夹的位置；与 _bToProductCls 都为 false 时不限顶层</param>
         public static IList<BritezaGraphNode> GetLocationForShow(IList<BritezaObject> _lstObj, bool _bCurrentRev, bool _bWithReference,
             out string _strPath, out string _strPathId, out string _strError,
@@ -59,11 +59,12 @@ namespace Briteza.Pdm.DataHandler
             return lstAll;
         }
 
-        /// <summary>对象的位置树：根为对象，子节点为其父对象（entity 带 *reference 是/否，relation 为父子间的关系），逐级向上</summary>
-        /// <param name="_bToPart">经零件（零件下的文档、零件 BOM、文件夹下的零件）</param>
-        /// <param name="_bToProduct">经产品与产品大类</param>
+        /// <summary>对象的位置树：根为对象，子节点为其父对象（entity 带 *reference 是/否，relation 为父子间的关系），逐级向上。
+        /// 文档层次、文件夹层次、零件 BOM（零件、文件夹、产品之下）与产品大类总是向上走</summary>
+        /// <param name="_bToPart">文档经其所属零件向上</param>
+        /// <param name="_bToProduct">文件夹经其所属产品向上</param>
         /// <param name="_bOnlyOriginal">不走借用关系</param>
-        /// <param name="_bToFolder">经文件夹</param>
+        /// <param name="_bToFolder">文档经其所在文件夹向上</param>
         public static BritezaGraphNode GetLocation(BritezaObject _obj, IList<BritezaGraphNode> _lstPathPrefix = null,
             bool _bToPart = false, bool _bToProduct = false, bool _bOnlyOriginal = false, bool _bToFolder = true)
         {

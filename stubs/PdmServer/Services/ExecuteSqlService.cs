@@ -41,6 +41,14 @@ namespace PdmServer
                         continue;
                     }
                 }
+                // SQL Server 的 LIKE 默认不分大小写
+                if ((ch == 'l' || ch == 'L') && i + 4 <= sql.Length && string.Compare(sql, i, "like", 0, 4, StringComparison.OrdinalIgnoreCase) == 0
+                    && (i == 0 || !char.IsLetterOrDigit(sql[i - 1]) && sql[i - 1] != '_') && (i + 4 == sql.Length || !char.IsLetterOrDigit(sql[i + 4]) && sql[i + 4] != '_'))
+                {
+                    sb.Append("ilike");
+                    i += 3;
+                    continue;
+                }
                 sb.Append(ch);
             }
             string s = sb.ToString();

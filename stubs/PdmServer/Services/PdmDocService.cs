@@ -46,7 +46,7 @@ namespace PdmServer
                                 | OpQueryOrCreate | OpCheckOut | OpUpdate | OpCheckIn | OpCreatePartRev | OpCreateDocument | OpCreateEPM;
 
         /// <summary>由服务器维护、不从客户端对象抄到版本上的属性</summary>
-        static readonly string[] s_sysProps = { "id", "objid", "extprops", "revno", "itrno", "lifestate", "lock", "creator", "creationdate", "lastmodifier", "lastmodifydate", "md5", "filesize", "pdf_objid", "RevChangeFlag" };
+        static readonly string[] s_sysProps = { "id", "objid", "extprops", "revno", "itrno", "lifestate", "lock", "creator", "creationdate", "lastmodifier", "lastmodifydate", "md5", "filesize", "pdf_objid", "RevChangeFlag", "fullpath" };
 
         public static MetaRel Rel(Ctx ctx, string name) => ctx.Meta.Relation(name);
 

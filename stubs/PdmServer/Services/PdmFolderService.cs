@@ -9,18 +9,18 @@ namespace PdmServer
         // 向上走的范围（按位）
         public const int ToFolder = 1, ToPart = 2, ToProduct = 4, OnlyOriginal = 8;
 
-        /// <summary>向上走的关系：文档层次与文件夹、产品大类层次总是走；其余按范围</summary>
+        /// <summary>向上走的关系：文档层次、文件夹层次、零件的 BOM（零件、文件夹、产品之下）、产品大类总是走；
+        /// 文档到文件夹（ToFolder）、文档到零件（ToPart）、文件夹到产品（ToProduct）按范围</summary>
         static List<MetaRel> UpRels(Ctx ctx, int scope)
         {
-            var names = new List<string> { "PdmFolderHierarchy", "PlmProductClassHierarchy" };
+            var names = new List<string> { "PdmFolderHierarchy", "PdmPartPartLink", "PdmFolderPart", "PdmProductPartLink", "PlmProductClassProduct", "PlmProductClassHierarchy" };
             foreach (var k in DocKind.All)
             {
                 names.Add(k.Hierarchy);
                 if ((scope & ToFolder) != 0) names.Add(k.FolderRel);
                 if ((scope & ToPart) != 0) names.Add(k.PartRel);
             }
-            if ((scope & ToPart) != 0) names.AddRange(new[] { "PdmPartPartLink", "PdmFolderPart" });
-            if ((scope & ToProduct) != 0) names.AddRange(new[] { "PdmProductPartLink", "PdmProductFolderLink", "PlmProductClassProduct" });
+            if ((scope & ToProduct) != 0) names.Add("PdmProductFolderLink");
             return names.Select(ctx.Meta.Relation).ToList();
         }
 

@@ -18,7 +18,7 @@ namespace Briteza.Pdm.WebServiceMgr.DrawingAndRelease
         }
 
         /// <summary>对象的位置（PdmLocationHelper 用）：_bTreeOnly 时为一个反向树（根为对象，子节点为父对象，逐级向上），否则为位置链列表</summary>
-        /// <param name="_nScope">向上走的范围：1 文件夹，2 零件，4 产品与产品大类，8 不走借用关系</param>
+        /// <param name="_nScope">向上走的范围：1 文档到文件夹，2 文档到零件，4 文件夹到产品，8 不走借用关系（文档层次、文件夹层次、零件 BOM、产品大类总是走）</param>
         internal static List<BritezaGraphNode> DocAllGetLocation(BritezaObject _obj, int _nScope, bool _bWithReference, bool _bTreeOnly)
         {
             return PdmWebDRHelper.Nodes(SERVICE, "DocAllGetLocation", _obj, _nScope, _bWithReference, _bTreeOnly);
