@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Briteza.Base.CommonDataInfo;
 using Briteza.Base.Configuration;
 using Briteza.Base.FunctionAssistant;
+using Briteza.Base.WebServiceMgr;
 using Briteza.Pdm.CommonUI;
 using Briteza.Pdm.Configuration;
 using Xunit;
@@ -13,6 +14,7 @@ namespace PdmTests
     /// <summary>
     /// J1: the main window builds its ribbon from RibbonSetting.xml and opens an item's class by reflection.
     /// </summary>
+    [Collection("server")]
     public class MainWindowTests
     {
         [Fact]
@@ -24,6 +26,7 @@ namespace PdmTests
     <Item InterName=""Hidden"" DisplayName=""隐藏"" _Hide=""True"" />
     <Item InterName=""Window"" DisplayName=""窗口"" AssemblyName=""Briteza.Pdm.CommonUI"" Class=""Briteza.Pdm.CommonUI.MainForm"" />
   </Panel></Table></Ribbon>");
+            WebLoginMgr.Login("admin", "admin");
             SingleRibbonMgr.GetInstance().ReloadData();
             using (FormMainRibbon frm = new FormMainRibbon())
             {

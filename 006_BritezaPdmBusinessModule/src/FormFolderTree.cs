@@ -1358,7 +1358,7 @@ namespace Briteza.Pdm.BusinessModule
                 }
                 if (folderDoc != null)
                 {
-                    if (!RightObjDocumentHelper.Base.CheckView(folderDoc))
+                    if (!RightObjDocumentHelper.Base.CheckView(folderDoc, null))
                     {
                         BritezaFormMessage.Show(this, string.Format("没有对文档【{0}】的查看权限，无法定位！", new BritezaObjectRef(folderDoc).GetLabel()));
                         return;
@@ -1368,7 +1368,7 @@ namespace Briteza.Pdm.BusinessModule
                 {
                     if (folderPart != null)
                     {
-                        if (!RightObjPartHelper.Base.CheckView(folderPart))
+                        if (!RightObjPartHelper.Base.CheckView(folderPart, null))
                         {
                             BritezaFormMessage.Show(this, string.Format("没有对零件【{0}】的查看权限，无法定位！", new BritezaObjectRef(folderPart).GetLabel()));
                             return;
@@ -1378,7 +1378,7 @@ namespace Briteza.Pdm.BusinessModule
                     {
                         if (entityNode != null)
                         {
-                            if (!RightObjFolderHelper.Base.CheckView(entityNode))
+                            if (!RightObjFolderHelper.Base.CheckView(entityNode, null))
                             {
                                 BritezaFormMessage.Show(this, string.Format("没有对文件夹【{0}】的查看权限，无法定位！", new BritezaObjectRef(entityNode).GetLabel()));
                                 return;

@@ -300,7 +300,7 @@ namespace Briteza.Pdm.BusinessModule
                     obj.SetPropVal(@"downloadfile_name",obj.GetPropVal(@"name"));
                     // The permission result is passed to the downloader as the string flag "1" or
                     // "0".
-                    if (RightObjDocumentHelper.Documentation.CheckDownload(objDoc))
+                    if (RightObjDocumentHelper.Documentation.CheckDownload(objDoc, null))
                     {
                         obj.SetPropVal(@"right_flag", @"1");   //下载权限
                     }
@@ -341,9 +341,9 @@ namespace Briteza.Pdm.BusinessModule
             BritezaObject objDoc=new PdmDocumentRevRef(_objRaw, null, null).currentItr;
 
             //文档后处理：嵌入文档身份，如果是内部版本则加入水印
-            PdmDocumentHelper.RewriteDoc(objDoc, _strPathFile);
+            PdmDocumentHelper.RewriteDoc(objDoc, _strPathFile, PdmDocumentHelper.emDownloadType.下载);
             //文档后处理：给文档加入数字签名
-            PdmDocumentHelper.SignatureDoc(objDoc, _strPathFile);
+            PdmDocumentHelper.SignatureDoc(objDoc, _strPathFile, PdmDocumentHelper.emDownloadType.下载);
                         
             // Watermarking and identity rewriting run first and the signature last, both on the
             // file already written at this path.

@@ -11,6 +11,7 @@ using Briteza.Base.FormsEx;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
 using Briteza.Base.DataHandler;
+using Briteza.Workflow.FormEx;
 
 namespace Briteza.Pdm.CommonUI
 {

@@ -23,6 +23,12 @@ namespace Briteza.Base.SecDevControl
         public List<XmlConfigColumnItem> m_lstConfigReport = new List<XmlConfigColumnItem>();
         private XmlConfigReport m_report;
 
+        /// <summary>默认充满所在容器（FormDocAreaTree 在代码里建好后直接加入窗口，不另设 Dock）</summary>
+        public BritezaUltraGridTree()
+        {
+            Dock = System.Windows.Forms.DockStyle.Fill;
+        }
+
         /// <summary>读取列配置，建数据表（带层次关系）并绑定</summary>
         /// <param name="_strXls">导出用的 Excel 模板名</param>
         /// <param name="_bHideKeyColumn">隐藏 keyid、parentkeyid 列</param>

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Briteza.Base.Configuration;
+using Briteza.Base.DataHandler;
 using Briteza.Base.FormsEx;
 using Briteza.Base.FunctionAssistant;
 
@@ -38,8 +39,10 @@ namespace Briteza.Pdm.Configuration
                 }
             };
             _BuildRibbon();
+            FormClosing += (s, e) => _AttachMainApp("DoActionBeforeExit");
             Load += (s, e) =>
             {
+                _AttachMainApp("DoActionBeforeLoad");
                 foreach (RibbonItemInfo item in SingleRibbonMgr.GetInstance().m_lstRibbonItem)
                 {
                     if (item.m_bIsEmbedTab && item.m_bInitShow)
@@ -48,6 +51,21 @@ namespace Briteza.Pdm.Configuration
                     }
                 }
             };
+        }
+
+        /// <summary>
+        /// 主窗口加载前、退出前挂接的动作（自动检入、下载、同步、任务监视）：由 Briteza.Pdm.CommonUI 的 AttachMainAppMgr 按配置执行。
+        /// </summary>
+        void _AttachMainApp(string _strMethod)
+        {
+            try
+            {
+                ReflectHelper.InvokeAssemblyMethod("Briteza.Pdm.CommonUI.dll", "Briteza.Pdm.CommonUI.AttachMainAppMgr", _strMethod, new object[] { this });
+            }
+            catch (Exception ex)
+            {
+                BritezaFormMessage.Show(this, ex);
+            }
         }
 
         void _BuildRibbon()
