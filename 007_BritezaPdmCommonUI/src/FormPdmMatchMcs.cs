@@ -449,9 +449,8 @@ namespace Briteza.Pdm.CommonUI
                     }
                     BritezaGraphNode nodeUpd = new BritezaGraphNode();
                     nodeUpd.entity = data.objData;
-                    // Writes the code directly into the caller's record object, into the property
-                    // that the rule's CodeMapThirdProp names. The change stays in the record even
-                    // if nothing later in this handler uses graphUpdate.
+                    // Writes the code into the caller's record object, into the property that the
+                    // rule's CodeMapThirdProp names; graphUpdate saves it below.
                     nodeUpd.entity.SetPropVal(data.objMatchRule.GetPropVal("CodeMapThirdProp"), data.strMatchCode);
                     // 130 is the update strategy that graphUpdate gives to each node.
                     nodeUpd.strategy = 130;
@@ -461,6 +460,7 @@ namespace Briteza.Pdm.CommonUI
                 {
                     throw new Exception("当前没有可更新的对象!请重新设置规则匹配!");
                 }
+                new Base.WebServiceMgr.WebPersistenceMgr(null).BatchDo(null, graphUpdate, true);
                 btnExeUpdate.Enabled = false;
                 MessageBox.Show("更新完成!");
                 // Read by the caller after ShowDialog returns, to tell whether any record was

@@ -14,7 +14,7 @@ namespace Briteza.Base.Object
     public class BritezaObject
     {
         public long id;
-        public string type;
+        public string type = "";
         private Dictionary<string, string> m_properties = PropBag.New();
 
         /// <summary>属性包（不区分大小写）；赋值时复制到新的不区分大小写的字典</summary>

@@ -221,7 +221,7 @@ namespace Briteza.Base.SecDevControl
         public IList<BritezaObject> GetListResultOfPropGrid()
         {
             BritezaObject obj = m_obj == null ? new BritezaObject() : new BritezaObject(m_obj);
-            if (obj.type == null)
+            if (string.IsNullOrEmpty(obj.type))
             {
                 obj.type = m_lstCfg.Select(c => c.m_strClassName).FirstOrDefault(s => s.Length > 0) ?? "";
             }

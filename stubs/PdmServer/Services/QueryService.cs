@@ -76,6 +76,16 @@ namespace PdmServer
             }
             if (ends.Count == 0) throw new PdmException($"类 {obj.type} 没有角色或关系：{role}");
             var res = new List<BNode>();
+            if (obj.id == 0)
+            {
+                // 虚根（id 0）在父端：该关系中没有父的顶层对象（同 QueryObjectGraph 的虚根），不带关系
+                foreach (var (rel, fromA) in ends.Where(e => e.fromA))
+                {
+                    var topIds = ctx.TopObjects(rel, snapshot).Select(o => o.id).ToArray();
+                    if (topIds.Length > 0) res.AddRange(ctx.Query(rel.ClassB, filters, orders, topIds).Select(o => new BNode { entity = o }));
+                }
+                return res;
+            }
             foreach (var (rel, fromA) in ends)
             {
                 var links = ctx.LinksOf(rel, obj.id, fromA, snapshot);

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace PdmTests
+{
+    /// <summary>
+    /// UI helpers for tests: answer message boxes (recording their text) and let queued window messages run.
+    /// </summary>
+    static class TestUi
+    {
+        public static readonly List<string> Messages = new List<string>();
+
+        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        /// <summary>
+        /// Until disposed, closes every message box shown on this thread (clicking its first button, e.g. OK or Yes) and records its text.
+        /// </summary>
+        public static IDisposable AnswerMessageBoxes()
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
+                    Messages.Add(string.Join(" ", All(f).Where(c => !(c is Button)).Select(c => c.Text)));
+                    Button b = All(f).OfType<Button>().FirstOrDefault();
+                    if (b != null)
+                    {
+                        b.PerformClick();
+                    }
+                    else
+                    {
+                        f.Close();
+                    }
+                }
+            };
+            timer.Start();
+            return new Stopper(timer);
+        }
+
+        class Stopper : IDisposable
+        {
+            System.Windows.Forms.Timer m_timer;
+            public Stopper(System.Windows.Forms.Timer _timer) { m_timer = _timer; }
+            public void Dispose() { m_timer.Stop(); m_timer.Dispose(); }
+        }
+
+        /// <summary>
+        /// Runs queued window messages for about _ms milliseconds.
+        /// </summary>
+        public static void Pump(int _ms = 200)
+        {
+            for (DateTime end = DateTime.Now.AddMilliseconds(_ms); DateTime.Now < end; Thread.Sleep(10))
+            {
+                Application.DoEvents();
+            }
+        }
+    }
+}
