@@ -2,14 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Briteza.Base.CommonDataInfo;
 using Briteza.Base.DataHandler;
+using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Global;
 using Briteza.Base.Object;
 using Briteza.Base.WebServiceMgr;
 using Briteza.Pdm.CommonUI;
+using Briteza.Pdm.Configuration;
 using Briteza.Pdm.ObjectRef;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace PdmTests
@@ -153,18 +157,7 @@ namespace PdmTests
             BritezaObject doc = DocNamed(folder, a);
             string strOutDir = Path.Combine(m_strDir, "out");
             DocContextHelper helper = new DocContextHelper(null);
-            using (TestUi.AnswerMessageBoxes())
-            {
-                RibbonEditorTests.OnDialog<FormCheckOut>(dlg =>
-                {
-                    List<TextBox> tbs = Controls(dlg).OfType<TextBox>().ToList();
-                    tbs[0].Text = strOutDir;
-                    tbs[1].Text = "修改尺寸";
-                    Controls(dlg).OfType<RadioButton>().First(r => r.Text == "出库并下载").Checked = true;
-                    Controls(dlg).OfType<Button>().First(b => b.Text == "出库").PerformClick();
-                });
-                helper.CheckOut(doc);
-            }
+            CheckOut(helper, doc, strOutDir, "修改尺寸");
             string strLocal = Path.Combine(strOutDir, Path.GetFileName(a));
             Assert.Equal(CommonFunction.GetMD5HashFromFile(a), CommonFunction.GetMD5HashFromFile(strLocal));
             Assert.Equal("1", Reload(doc).GetPropVal("lifestate"));
@@ -177,7 +170,7 @@ namespace PdmTests
             try
             {
                 WebLoginMgr.Login(strUser, "pw");
-                Assert.Throws<ITMException>(() => CheckIn(helper, doc, "别人入库"));
+                Assert.Contains("只有检出人", Assert.Throws<ITMException>(() => CheckIn(helper, doc, "别人入库")).Message);
             }
             finally
             {
@@ -191,11 +184,10 @@ namespace PdmTests
             Assert.Equal("2", doc2.GetPropVal("itrno"));
             Assert.Equal(CommonFunction.GetMD5HashFromFile(strLocal).ToLowerInvariant(), Md5(doc2));
 
+            CheckOut(helper, doc2, null, "");
+            Assert.Equal("1", Reload(doc).GetPropVal("lifestate"));
             using (TestUi.AnswerMessageBoxes())
             {
-                RibbonEditorTests.OnDialog<FormCheckOut>(dlg => Controls(dlg).OfType<Button>().First(b => b.Text == "出库").PerformClick());
-                helper.CheckOut(doc2);
-                Assert.Equal("1", Reload(doc).GetPropVal("lifestate"));
                 helper.CancelCheckOut(doc2);
             }
             Assert.Equal("0", Reload(doc).GetPropVal("lifestate"));
@@ -214,6 +206,92 @@ namespace PdmTests
                 });
                 _helper.CheckIn(_doc);
             }
+        }
+
+        /// <summary>Checks the document out through the check-out dialog: downloaded into _strDir, or not downloaded when it is null.</summary>
+        static void CheckOut(DocContextHelper _helper, BritezaObject _doc, string _strDir, string _strReason)
+        {
+            using (TestUi.AnswerMessageBoxes())
+            {
+                RibbonEditorTests.OnDialog<FormCheckOut>(dlg =>
+                {
+                    List<TextBox> tbs = Controls(dlg).OfType<TextBox>().ToList();
+                    tbs[0].Text = _strDir ?? "";
+                    tbs[1].Text = _strReason;
+                    Controls(dlg).OfType<RadioButton>().First(r => r.Text == (_strDir == null ? "只出库不下载" : "出库并下载")).Checked = true;
+                    Controls(dlg).OfType<Button>().First(b => b.Text == "出库").PerformClick();
+                });
+                _helper.CheckOut(_doc);
+            }
+        }
+
+        /// <summary>Sets (or with null removes) a system parameter on the server and drops the client's cached parameters.</summary>
+        static void SetParam(string _strApp, string _strKey, string _strValue)
+        {
+            WebCommonMgr mgr = new WebCommonMgr(null);
+            string strText = mgr.ConfigGet(SysSystemParameterHelper.m_strCfgPath);
+            Dictionary<string, Dictionary<string, string>> dic = string.IsNullOrWhiteSpace(strText) ? new Dictionary<string, Dictionary<string, string>>()
+                : JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, string>>>(strText);
+            if (!dic.ContainsKey(_strApp)) dic[_strApp] = new Dictionary<string, string>();
+            if (_strValue == null) dic[_strApp].Remove(_strKey); else dic[_strApp][_strKey] = _strValue;
+            mgr.ConfigSave(SysSystemParameterHelper.m_strCfgPath, JsonConvert.SerializeObject(dic));
+            typeof(SysSystemParameterHelper).GetField("m_dicParam", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        /// <summary>
+        /// J20: closing the main window runs the auto check-in (AutoCheckinDocType 1 = documents): the user confirms the list;
+        /// a changed checked-out file is checked in as a new iteration, an unchanged one has its check-out cancelled.
+        /// </summary>
+        [Fact]
+        public void ClosingMainWindowAutoChecksInChangedAndCancelsUnchanged()
+        {
+            BritezaGraphNode folder = NewFolder();
+            string a = LocalFile("ac_" + Guid.NewGuid().ToString("N") + ".txt", "a1");
+            string b = LocalFile("au_" + Guid.NewGuid().ToString("N") + ".txt", "b1");
+            Upload(folder, a, b);
+            BritezaObject docA = DocNamed(folder, a), docB = DocNamed(folder, b);
+            string strOutDir = Path.Combine(m_strDir, "out");
+            DocContextHelper helper = new DocContextHelper(null);
+            CheckOut(helper, docA, strOutDir, "");
+            CheckOut(helper, docB, strOutDir, "");
+            File.WriteAllText(Path.Combine(strOutDir, Path.GetFileName(a)), "a2");
+
+            List<string> lstListed = new List<string>();
+            SetParam("PDM", "AutoCheckinDocType", "1");
+            try
+            {
+                Timer timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "自动入库");
+                    if (dlg == null) return;
+                    timer.Stop();
+                    // 只处理本测试出库的文档
+                    foreach (ListViewItem item in Controls(dlg).OfType<ListView>().First().Items)
+                    {
+                        lstListed.Add(item.Text);
+                        item.Checked = item.Text == docA.GetPropVal("name") || item.Text == docB.GetPropVal("name");
+                    }
+                    Controls(dlg).OfType<Button>().First(o => o.Text == "入库").PerformClick();
+                };
+                using (TestUi.AnswerMessageBoxes())
+                using (FormMainRibbon frm = new FormMainRibbon())
+                {
+                    frm.Show();
+                    timer.Start();
+                    frm.Close();
+                    timer.Dispose();
+                }
+            }
+            finally
+            {
+                SetParam("PDM", "AutoCheckinDocType", null);
+            }
+            Assert.Contains(docA.GetPropVal("name"), lstListed);
+            BritezaObject a2 = Reload(docA), b2 = Reload(docB);
+            Assert.Equal(new[] { "0", "2" }, new[] { a2.GetPropVal("lifestate"), a2.GetPropVal("itrno") });
+            Assert.Equal(CommonFunction.GetMD5HashFromFile(Path.Combine(strOutDir, Path.GetFileName(a))).ToLowerInvariant(), Md5(a2));
+            Assert.Equal(new[] { "0", "1" }, new[] { b2.GetPropVal("lifestate"), b2.GetPropVal("itrno") });
         }
     }
 }

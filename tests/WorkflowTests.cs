@@ -97,7 +97,7 @@ namespace PdmTests
                 TestUi.Pump();
                 All(frm).OfType<RadioButton>().First(r => r.Text == "文档审批流程").Checked = true;
                 SelectTab(frm, "选择节点");
-                Console.WriteLine("DBG " + string.Join(" | ", TestUi.Messages) + " :: " + string.Join(",", All(frm).Select(c => c.GetType().Name).Distinct()));
+                Console.WriteLine("DBG " + typeof(FormLaunchFlow).GetField("m_jobjCurFlow", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(frm) + "/" + typeof(FormLaunchFlow).GetField("m_formNode", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(frm) + "/" + typeof(FormLaunchFlow).GetField("m_jobjSelectedFlow", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(frm) + string.Join(";", All(frm).OfType<UltraTabControl>().Select(t => t.SelectedTab?.Text + "/" + string.Join(",", t.Tabs.Select(x => x.Text + x.Visible)))) + string.Join(" | ", TestUi.Messages) + " :: " + string.Join(",", All(frm).Select(c => c.GetType().Name).Distinct()));
                 RibbonEditorTests.OnDialog<FormSelectAccepters>(dlg =>
                 {
                     All(dlg).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
