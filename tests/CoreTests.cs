@@ -59,6 +59,44 @@ namespace PdmTests
             return strPath;
         }
 
+        /// <summary>Answers the next open-file dialog (Mono's CommonDialog form) with _strPath</summary>
+        internal static void AnswerFileDialog(string _strPath)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName.EndsWith("CommonDialog+DialogForm"));
+                if (dlg != null)
+                {
+                    timer.Stop();
+                    dlg.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = _strPath;
+                    ((Button)dlg.AcceptButton).PerformClick();
+                }
+            };
+            timer.Start();
+        }
+
+        internal static IEnumerable<Control> All(Control _c) => _c.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        internal static void Click(Control _root, string _strButton) => Find<Button>(_root, _strButton).PerformClick();
+
+        /// <summary>Types into text boxes and picks combo items (or types, if the combo lacks the item): name, value, name, value ...</summary>
+        internal static void Fill(Control _root, params string[] _kv)
+        {
+            for (int i = 0; i < _kv.Length; i += 2)
+            {
+                Control c = Find<Control>(_root, _kv[i]);
+                if (c is ComboBox cb && cb.Items.Contains(_kv[i + 1])) cb.SelectedItem = _kv[i + 1];
+                else c.Text = _kv[i + 1];
+            }
+        }
+
+        /// <summary>The tree node whose Tag is the stored object _lId (or a graph node of it)</summary>
+        internal static UltraTreeNode NodeOf(Control _root, string _strTree, long _lId) => AllNodes(Find<UltraTree>(_root, _strTree).Nodes.Cast<UltraTreeNode>())
+            .SingleOrDefault(n => ((n.Tag as BritezaObject) ?? (n.Tag as BritezaGraphNode)?.entity)?.id == _lId);
+
+        internal static IEnumerable<UltraTreeNode> AllNodes(IEnumerable<UltraTreeNode> _nodes) => _nodes.SelectMany(n => new[] { n }.Concat(AllNodes(n.Nodes.Cast<UltraTreeNode>())));
+
         static IList<string> ChildNames(BritezaObject _folder) =>
             new WebQueryMgr(null).QueryRelatedGraphNode(null, _folder, "PdmParentFolder").Select(n => n.entity.GetPropVal("name")).OrderBy(s => s).ToList();
 
@@ -96,10 +134,10 @@ namespace PdmTests
 
             Assert.Equal(new[] { "A" + g, "B" + g }, ChildNames(root));
             BritezaGraph down = new WebQueryMgr(null).QueryObjectGraph(null, root, new List<string> { "PdmFolderHierarchy" });
-            Assert.Equal(new[] { "R" + g, "A" + g, "A1" + g, "B" + g }, down.GetAllNodes().Select(n => n.entity.GetPropVal("name")).OrderBy(s => s));
-            // the location of a folder, as FormRelatedFolders finds it: from the folder up to the top
+            Assert.Equal(new[] { "R" + g, "A" + g, "A1" + g, "B" + g }, down.GetAllNodes().Select(n => n.entity.GetPropVal("name")));
+            // the location of a folder as FormFolderList finds it: from the top folder down (reversed, it is the path the tree locates)
             IList<BritezaGraphNode> path = FolderLocationHelper.GetFolderLocation(new WebQueryMgr(null).ReverseQueryObjectGraph(null, a1, new List<string> { "PdmFolderHierarchy" }));
-            Assert.Equal(new[] { a1.id, a.id, root.id }, path.Select(n => n.entity.id));
+            Assert.Equal(new[] { root.id, a.id, a1.id }, path.Select(n => n.entity.id));
 
             // anchor 136, update 130, delete with its relation 68
             BritezaObject rename = new BritezaObject(a.id, "PdmFolder");
@@ -120,26 +158,27 @@ namespace PdmTests
             BritezaObject parent = new WebPersistenceMgr(null).Store(Obj("PdmFolder", "name", "P" + g));
             void Sync(string _strXlsx)
             {
+                int nMsg = TestUi.Messages.Count;
                 using (TestUi.AnswerMessageBoxes())
                 using (FormFolderFormExcel frm = new FormFolderFormExcel(new BritezaGraphNode { entity = parent }))
                 {
                     frm.Show();
-                    Find<TextBox>(frm, "textBoxExcelPathFile").Text = _strXlsx;
-                    Find<Button>(frm, "btnSync").PerformClick();
+                    Fill(frm, "textBoxExcelPathFile", _strXlsx);
+                    Click(frm, "btnSync");
                     TestUi.Pump(300);
                 }
-                Assert.Equal("导入成功!", TestUi.Messages.Last().Trim());
+                Assert.Equal(new[] { "导入成功!" }, TestUi.Messages.Skip(nMsg));
             }
             Sync(WriteXlsx(new[] { "层级", "名称", "描述" }, new[] { "1", "F1" + g, "d1" }, new[] { "1.1", "F11" + g, "d11" }, new[] { "2", "F2" + g, "d2" }));
             BritezaGraph first = new WebQueryMgr(null).QueryObjectGraph(null, parent, new List<string> { "PdmFolderHierarchy" });
             Dictionary<string, BritezaObject> before = first.GetAllNodes().Skip(1).ToDictionary(n => n.entity.GetPropVal("name"), n => n.entity);
-            Assert.Equal(new[] { "F1" + g, "F11" + g, "F2" + g }, before.Keys.OrderBy(s => s));
+            Assert.Equal(new[] { "F1" + g, "F11" + g, "F2" + g }.OrderBy(s => s), before.Keys.OrderBy(s => s));
             Assert.Equal(new[] { "F11" + g }, ChildNames(before["F1" + g]));
 
             Sync(WriteXlsx(new[] { "层级", "名称", "描述" }, new[] { "1", "F1" + g, "d1" }, new[] { "1.1", "F11" + g, "d11" }, new[] { "2", "F2" + g, "d2x" }, new[] { "3", "F3" + g, "d3" }));
             BritezaGraph second = new WebQueryMgr(null).QueryObjectGraph(null, parent, new List<string> { "PdmFolderHierarchy" });
             Dictionary<string, BritezaObject> after = second.GetAllNodes().Skip(1).ToDictionary(n => n.entity.GetPropVal("name"), n => n.entity);
-            Assert.Equal(new[] { "F1" + g, "F11" + g, "F2" + g, "F3" + g }, after.Keys.OrderBy(s => s));
+            Assert.Equal(new[] { "F1" + g, "F11" + g, "F2" + g, "F3" + g }.OrderBy(s => s), after.Keys.OrderBy(s => s));
             Assert.All(before, kv => Assert.Equal(kv.Value.id, after[kv.Key].id));
             Assert.Equal("d2x", after["F2" + g].GetPropVal("description"));
             Assert.Equal("d11", after["F11" + g].GetPropVal("description"));

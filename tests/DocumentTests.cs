@@ -9,9 +9,13 @@ using Briteza.Base.DataHandler;
 using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Global;
 using Briteza.Base.Object;
+using Briteza.Base.SecDevControl;
 using Briteza.Base.WebServiceMgr;
+using Briteza.Pdm.Assistant;
+using Briteza.Pdm.CommonDataInfo;
 using Briteza.Pdm.CommonUI;
 using Briteza.Pdm.Configuration;
+using Briteza.Pdm.FormsEx;
 using Briteza.Pdm.ObjectRef;
 using Newtonsoft.Json;
 using Xunit;
@@ -22,7 +26,7 @@ namespace PdmTests
     /// J17-J22, J27: documents — upload, check-out/in, auto check-in, clipboard, download, recycle bin — through the running server stand-in.
     /// </summary>
     [Collection("server")]
-    public class DocumentTests
+    public class DocumentTests : IDisposable
     {
         readonly string m_strDir = Path.Combine(Path.GetTempPath(), "pdmdoc_" + Guid.NewGuid().ToString("N"));
 
@@ -32,12 +36,18 @@ namespace PdmTests
             Directory.CreateDirectory(m_strDir);
         }
 
-        string LocalFile(string _strName, string _strText)
+        public void Dispose() => Directory.Delete(m_strDir, true);
+
+        string LocalFile(string _strPrefix, string _strText)
         {
-            string strPath = Path.Combine(m_strDir, _strName);
+            string strPath = Path.Combine(m_strDir, _strPrefix + Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(strPath, _strText);
             return strPath;
         }
+
+        static IEnumerable<Control> Controls(Control _c) => _c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
+
+        static void Click(Form _dlg, string _strButton) => Controls(_dlg).OfType<Button>().First(b => b.Text == _strButton).PerformClick();
 
         static BritezaGraphNode NewFolder()
         {
@@ -46,10 +56,17 @@ namespace PdmTests
             return new BritezaGraphNode { entity = new WebPersistenceMgr(null).Store(obj) };
         }
 
-        static IList<BritezaGraphNode> Docs(BritezaGraphNode _folder) =>
-            new WebQueryMgr(null).QueryRelatedGraphNode(null, _folder.entity, "PdmFolderDocument");
+        static IList<BritezaGraphNode> Docs(BritezaGraphNode _folder) => new WebQueryMgr(null).QueryRelatedGraphNode(null, _folder.entity, "PdmFolderDocument");
 
-        /// <summary>Uploads the files into the folder through the upload dialog (as the document lists open it); null when it did not finish.</summary>
+        static BritezaGraphNode DocNode(BritezaGraphNode _folder, string _strPath) => Docs(_folder).Single(o => o.entity.GetPropVal("name") == Path.GetFileName(_strPath));
+
+        static BritezaObject Reload(BritezaObject _doc) => new WebPersistenceMgr(null).Load(new BritezaObject(_doc.id, _doc.type));
+
+        static string Md5(BritezaObject _doc) => new PdmDocumentRevRef(_doc).MD5.ToLowerInvariant();
+
+        static string Md5(string _strFile) => CommonFunction.GetMD5HashFromFile(_strFile).ToLowerInvariant();
+
+        /// <summary>Uploads into the folder through the upload dialog (as the document lists open it); null when it did not finish.</summary>
         static BritezaGraph Upload(BritezaGraphNode _folder, params string[] _arrPath)
         {
             using (TestUi.AnswerMessageBoxes())
@@ -57,74 +74,77 @@ namespace PdmTests
             {
                 RibbonEditorTests.OnDialog<FormUploadDocument>(dlg =>
                 {
-                    Controls(dlg).OfType<Button>().First(b => b.Text == "上传").PerformClick();
-                    if (dlg.DialogResult != DialogResult.OK)
-                    {
-                        dlg.Close();
-                    }
+                    Click(dlg, "上传");
+                    if (dlg.DialogResult != DialogResult.OK) dlg.Close();
                 });
                 return frm.ShowDialog() == DialogResult.OK ? frm.ResultGraph : null;
             }
         }
 
-        static IEnumerable<Control> Controls(Control _c) => _c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
-
-        static BritezaObject DocNamed(BritezaGraphNode _folder, string _strPath) =>
-            Docs(_folder).Select(o => o.entity).Single(o => o.GetPropVal("name") == Path.GetFileName(_strPath));
-
-        static string Md5(BritezaObject _doc) => new PdmDocumentRevRef(_doc).MD5.ToLowerInvariant();
-
         /// <summary>
-        /// J17: local files uploaded into a folder become documents with their md5; a changed re-upload is a new iteration
-        /// of the same document, an unchanged one is ignored (nothing to upload).
+        /// J17: local files uploaded into a folder become documents with their md5; a changed re-upload is a new iteration of the
+        /// same document; an unchanged one is ignored. Same name elsewhere: borrowed when the content is equal, refused when not.
         /// </summary>
         [Fact]
-        public void UploadCreatesDocumentsReuploadMakesNewIterationOrIsIgnored()
+        public void UploadCreatesReuploadIteratesSameNameBorrowsOrIsIgnored()
         {
-            BritezaGraphNode folder = NewFolder();
-            string a = LocalFile("a_" + Guid.NewGuid().ToString("N") + ".txt", "one");
-            string b = LocalFile("b_" + Guid.NewGuid().ToString("N") + ".txt", "two");
+            BritezaGraphNode folder = NewFolder(), f2 = NewFolder(), f3 = NewFolder();
+            string a = LocalFile("a_", "one"), b = LocalFile("b_", "two");
             Assert.NotNull(Upload(folder, a, b));
-            Assert.Equal(new[] { Path.GetFileName(a), Path.GetFileName(b) }, Docs(folder).Select(o => o.entity.GetPropVal("name")).OrderBy(o => o));
-            BritezaObject docA = DocNamed(folder, a);
-            Assert.Equal(CommonFunction.GetMD5HashFromFile(a).ToLowerInvariant(), Md5(docA));
+            Assert.Equal(new[] { a, b }.Select(Path.GetFileName), Docs(folder).Select(o => o.entity.GetPropVal("name")).OrderBy(o => o));
+            BritezaObject docA = DocNode(folder, a).entity;
+            Assert.Equal(Md5(a), Md5(docA));
 
             File.WriteAllText(a, "one, changed");
             Assert.NotNull(Upload(folder, a));
-            BritezaObject docA2 = DocNamed(folder, a);
-            Assert.Equal(docA.id, docA2.id);
-            Assert.Equal("2", docA2.GetPropVal("itrno"));
-            Assert.Equal(CommonFunction.GetMD5HashFromFile(a).ToLowerInvariant(), Md5(docA2));
+            BritezaObject docA2 = DocNode(folder, a).entity;
+            Assert.Equal(new[] { docA.id.ToString(), "2", Md5(a) }, new[] { docA2.id.ToString(), docA2.GetPropVal("itrno"), Md5(docA2) });
 
             TestUi.Messages.Clear();
             Assert.Null(Upload(folder, a));
-            Assert.NotEmpty(TestUi.Messages);
-            Assert.Equal("2", DocNamed(folder, a).GetPropVal("itrno"));
-        }
-
-        /// <summary>
-        /// J17 same-name rules: a file named like a document elsewhere is borrowed when its content is the same
-        /// (reference link to that document), and ignored with a notice when it differs.
-        /// </summary>
-        [Fact]
-        public void SameNameElsewhereIsBorrowedWhenEqualAndIgnoredWhenDifferent()
-        {
-            BritezaGraphNode f1 = NewFolder(), f2 = NewFolder(), f3 = NewFolder();
-            string strName = "s_" + Guid.NewGuid().ToString("N") + ".txt";
-            string a = LocalFile(strName, "same");
-            Assert.NotNull(Upload(f1, a));
-            BritezaObject doc = DocNamed(f1, a);
+            Assert.Contains(TestUi.Messages, m => m.Contains("没有需要上传的文件") && m.Contains("无更改"));
+            Assert.Equal("2", DocNode(folder, a).entity.GetPropVal("itrno"));
 
             Assert.NotNull(Upload(f2, a));
             BritezaGraphNode borrowed = Assert.Single(Docs(f2));
-            Assert.Equal(doc.id, borrowed.entity.id);
-            Assert.Equal("1", borrowed.relation.GetPropVal("reference"));
+            Assert.Equal(new[] { docA.id.ToString(), "1" }, new[] { borrowed.entity.id.ToString(), borrowed.relation.GetPropVal("reference") });
 
             File.WriteAllText(a, "different");
             TestUi.Messages.Clear();
             Assert.Null(Upload(f3, a));
-            Assert.NotEmpty(TestUi.Messages);
+            Assert.Contains(TestUi.Messages, m => m.Contains("重名但内容不同"));
             Assert.Empty(Docs(f3));
+        }
+
+        /// <summary>Checks out through the check-out dialog: downloaded into _strDir, or not downloaded when it is null.</summary>
+        static void CheckOut(DocContextHelper _helper, BritezaObject _doc, string _strDir, string _strReason)
+        {
+            using (TestUi.AnswerMessageBoxes())
+            {
+                RibbonEditorTests.OnDialog<FormCheckOut>(dlg =>
+                {
+                    List<TextBox> tbs = Controls(dlg).OfType<TextBox>().ToList();
+                    tbs[0].Text = _strDir ?? "";
+                    tbs[1].Text = _strReason;
+                    Controls(dlg).OfType<RadioButton>().First(r => r.Text == (_strDir == null ? "只出库不下载" : "出库并下载")).Checked = true;
+                    Click(dlg, "出库");
+                    if (dlg.DialogResult != DialogResult.OK) dlg.Close();
+                });
+                _helper.CheckOut(_doc);
+            }
+        }
+
+        static void CheckIn(DocContextHelper _helper, BritezaObject _doc, string _strDescription)
+        {
+            using (TestUi.AnswerMessageBoxes())
+            {
+                RibbonEditorTests.OnDialog<FormCheckIn>(dlg =>
+                {
+                    Controls(dlg).OfType<TextBox>().First().Text = _strDescription;
+                    Click(dlg, "入库");
+                });
+                _helper.CheckIn(_doc);
+            }
         }
 
         /// <summary>A new user in the administrators' role (all rights), so that only the document rules stop them.</summary>
@@ -132,38 +152,36 @@ namespace PdmTests
         {
             string strName = "u_" + Guid.NewGuid().ToString("N").Substring(0, 8);
             BritezaObject person = new BritezaObject(0, "SysPerson");
-            person.SetPropVal("name", strName);
-            person.SetPropVal("staffno", strName);
-            person.SetPropVal("password", "pw");
-            person = new WebPersistenceMgr(null).Store(person);
-            BritezaGraphNode role = new BritezaGraphNode { entity = new BritezaObject(BritezaBaseLoginInfo.m_objCurUseRole), strategy = BritezaStrategyCodes.EntityIgnore | BritezaStrategyCodes.RelationIgnore };
-            role.AddChildNode(new BritezaGraphNode { entity = person, strategy = BritezaStrategyCodes.EntityIgnore | BritezaStrategyCodes.RelationCreate, relation = new BritezaLink { lType = "SysRolePerson" } });
+            person.AppendProp(new Dictionary<string, string> { ["name"] = strName, ["staffno"] = strName, ["password"] = "pw" });
+            BritezaGraphNode role = new BritezaGraphNode { entity = BritezaBaseLoginInfo.m_objCurUseRole, strategy = BritezaStrategyCodes.EntityIgnore | BritezaStrategyCodes.RelationIgnore };
+            role.AddChildNode(new BritezaGraphNode
+            {
+                entity = new WebPersistenceMgr(null).Store(person),
+                strategy = BritezaStrategyCodes.EntityIgnore | BritezaStrategyCodes.RelationCreate,
+                relation = new BritezaLink { lType = "SysRolePerson" },
+            });
             new WebPersistenceMgr(null).BatchDo(null, new BritezaGraph { roots = { role } }, true);
             return strName;
         }
 
-        static BritezaObject Reload(BritezaObject _doc) => new WebPersistenceMgr(null).Load(new BritezaObject(_doc.id, _doc.type));
-
         /// <summary>
         /// J18/J19: check-out through the dialog (with a reason, downloading to a folder) marks the document checked out by the user;
-        /// check-in of the changed local file is a new iteration with its md5; another user's check-in is refused; cancel restores.
+        /// another user's check-in is refused; check-in of the changed local file is a new iteration with its md5; cancel restores.
         /// </summary>
         [Fact]
         public void CheckOutWithReasonCheckInNewIterationOthersRefusedCancelRestores()
         {
             BritezaGraphNode folder = NewFolder();
-            string a = LocalFile("c_" + Guid.NewGuid().ToString("N") + ".txt", "v1");
+            string a = LocalFile("c_", "v1"), strOutDir = Path.Combine(m_strDir, "out");
             Upload(folder, a);
-            BritezaObject doc = DocNamed(folder, a);
-            string strOutDir = Path.Combine(m_strDir, "out");
+            BritezaObject doc = DocNode(folder, a).entity;
             DocContextHelper helper = new DocContextHelper(null);
             CheckOut(helper, doc, strOutDir, "修改尺寸");
             string strLocal = Path.Combine(strOutDir, Path.GetFileName(a));
-            Assert.Equal(CommonFunction.GetMD5HashFromFile(a), CommonFunction.GetMD5HashFromFile(strLocal));
+            Assert.Equal(Md5(a), Md5(strLocal));
             Assert.Equal("1", Reload(doc).GetPropVal("lifestate"));
             BritezaGraphNode locker = Assert.Single(new WebQueryMgr(null).QueryRelatedGraphNode(null, doc, "PdmDocumentRevLocker"));
-            Assert.Equal("admin", locker.entity.GetPropVal("name"));
-            Assert.Equal("修改尺寸", locker.relation.GetPropVal("reason"));
+            Assert.Equal(new[] { "admin", "修改尺寸" }, new[] { locker.entity.GetPropVal("name"), locker.relation.GetPropVal("reason") });
 
             File.WriteAllText(strLocal, "v2");
             string strUser = NewAdminUser();
@@ -180,9 +198,7 @@ namespace PdmTests
 
             CheckIn(helper, doc, "改为 v2");
             BritezaObject doc2 = Reload(doc);
-            Assert.Equal("0", doc2.GetPropVal("lifestate"));
-            Assert.Equal("2", doc2.GetPropVal("itrno"));
-            Assert.Equal(CommonFunction.GetMD5HashFromFile(strLocal).ToLowerInvariant(), Md5(doc2));
+            Assert.Equal(new[] { "0", "2", Md5(strLocal) }, new[] { doc2.GetPropVal("lifestate"), doc2.GetPropVal("itrno"), Md5(doc2) });
 
             CheckOut(helper, doc2, null, "");
             Assert.Equal("1", Reload(doc).GetPropVal("lifestate"));
@@ -190,48 +206,17 @@ namespace PdmTests
             {
                 helper.CancelCheckOut(doc2);
             }
-            Assert.Equal("0", Reload(doc).GetPropVal("lifestate"));
-            Assert.Equal("2", Reload(doc).GetPropVal("itrno"));
+            Assert.Equal(new[] { "0", "2" }, new[] { Reload(doc).GetPropVal("lifestate"), Reload(doc).GetPropVal("itrno") });
             Assert.Empty(new WebQueryMgr(null).QueryRelatedGraphNode(null, doc, "PdmDocumentRevLocker"));
         }
 
-        static void CheckIn(DocContextHelper _helper, BritezaObject _doc, string _strDescription)
-        {
-            using (TestUi.AnswerMessageBoxes())
-            {
-                RibbonEditorTests.OnDialog<FormCheckIn>(dlg =>
-                {
-                    Controls(dlg).OfType<TextBox>().First().Text = _strDescription;
-                    Controls(dlg).OfType<Button>().First(b => b.Text == "入库").PerformClick();
-                });
-                _helper.CheckIn(_doc);
-            }
-        }
-
-        /// <summary>Checks the document out through the check-out dialog: downloaded into _strDir, or not downloaded when it is null.</summary>
-        static void CheckOut(DocContextHelper _helper, BritezaObject _doc, string _strDir, string _strReason)
-        {
-            using (TestUi.AnswerMessageBoxes())
-            {
-                RibbonEditorTests.OnDialog<FormCheckOut>(dlg =>
-                {
-                    List<TextBox> tbs = Controls(dlg).OfType<TextBox>().ToList();
-                    tbs[0].Text = _strDir ?? "";
-                    tbs[1].Text = _strReason;
-                    Controls(dlg).OfType<RadioButton>().First(r => r.Text == (_strDir == null ? "只出库不下载" : "出库并下载")).Checked = true;
-                    Controls(dlg).OfType<Button>().First(b => b.Text == "出库").PerformClick();
-                });
-                _helper.CheckOut(_doc);
-            }
-        }
-
-        /// <summary>Sets (or with null removes) a system parameter on the server and drops the client's cached parameters.</summary>
+        /// <summary>Sets (null: removes) a system parameter on the server and drops the client's cached parameters.</summary>
         static void SetParam(string _strApp, string _strKey, string _strValue)
         {
             WebCommonMgr mgr = new WebCommonMgr(null);
             string strText = mgr.ConfigGet(SysSystemParameterHelper.m_strCfgPath);
-            Dictionary<string, Dictionary<string, string>> dic = string.IsNullOrWhiteSpace(strText) ? new Dictionary<string, Dictionary<string, string>>()
-                : JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, string>>>(strText);
+            var dic = new Dictionary<string, Dictionary<string, string>>(string.IsNullOrWhiteSpace(strText) ? new Dictionary<string, Dictionary<string, string>>()
+                : JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, string>>>(strText), StringComparer.OrdinalIgnoreCase);
             if (!dic.ContainsKey(_strApp)) dic[_strApp] = new Dictionary<string, string>();
             if (_strValue == null) dic[_strApp].Remove(_strKey); else dic[_strApp][_strKey] = _strValue;
             mgr.ConfigSave(SysSystemParameterHelper.m_strCfgPath, JsonConvert.SerializeObject(dic));
@@ -239,59 +224,197 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J20: closing the main window runs the auto check-in (AutoCheckinDocType 1 = documents): the user confirms the list;
+        /// J20: closing the main window runs the auto check-in (AutoCheckinDocType 1 = documents); the user confirms the list;
         /// a changed checked-out file is checked in as a new iteration, an unchanged one has its check-out cancelled.
         /// </summary>
         [Fact]
         public void ClosingMainWindowAutoChecksInChangedAndCancelsUnchanged()
         {
             BritezaGraphNode folder = NewFolder();
-            string a = LocalFile("ac_" + Guid.NewGuid().ToString("N") + ".txt", "a1");
-            string b = LocalFile("au_" + Guid.NewGuid().ToString("N") + ".txt", "b1");
+            string a = LocalFile("ac_", "a1"), b = LocalFile("au_", "b1"), strOutDir = Path.Combine(m_strDir, "out");
             Upload(folder, a, b);
-            BritezaObject docA = DocNamed(folder, a), docB = DocNamed(folder, b);
-            string strOutDir = Path.Combine(m_strDir, "out");
+            BritezaObject docA = DocNode(folder, a).entity, docB = DocNode(folder, b).entity;
             DocContextHelper helper = new DocContextHelper(null);
             CheckOut(helper, docA, strOutDir, "");
             CheckOut(helper, docB, strOutDir, "");
             File.WriteAllText(Path.Combine(strOutDir, Path.GetFileName(a)), "a2");
 
             List<string> lstListed = new List<string>();
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "自动入库");
+                if (dlg == null) return;
+                timer.Stop();
+                // 只处理本测试出库的文档
+                foreach (ListViewItem item in Controls(dlg).OfType<ListView>().First().Items)
+                {
+                    lstListed.Add(item.Text);
+                    item.Checked = item.Text == docA.GetPropVal("name") || item.Text == docB.GetPropVal("name");
+                }
+                Click(dlg, "入库");
+            };
             SetParam("PDM", "AutoCheckinDocType", "1");
             try
             {
-                Timer timer = new Timer { Interval = 50 };
-                timer.Tick += (s, e) =>
-                {
-                    Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == "自动入库");
-                    if (dlg == null) return;
-                    timer.Stop();
-                    // 只处理本测试出库的文档
-                    foreach (ListViewItem item in Controls(dlg).OfType<ListView>().First().Items)
-                    {
-                        lstListed.Add(item.Text);
-                        item.Checked = item.Text == docA.GetPropVal("name") || item.Text == docB.GetPropVal("name");
-                    }
-                    Controls(dlg).OfType<Button>().First(o => o.Text == "入库").PerformClick();
-                };
                 using (TestUi.AnswerMessageBoxes())
                 using (FormMainRibbon frm = new FormMainRibbon())
                 {
                     frm.Show();
                     timer.Start();
                     frm.Close();
-                    timer.Dispose();
                 }
             }
             finally
             {
+                timer.Dispose();
                 SetParam("PDM", "AutoCheckinDocType", null);
             }
             Assert.Contains(docA.GetPropVal("name"), lstListed);
             BritezaObject a2 = Reload(docA), b2 = Reload(docB);
-            Assert.Equal(new[] { "0", "2" }, new[] { a2.GetPropVal("lifestate"), a2.GetPropVal("itrno") });
-            Assert.Equal(CommonFunction.GetMD5HashFromFile(Path.Combine(strOutDir, Path.GetFileName(a))).ToLowerInvariant(), Md5(a2));
+            Assert.Equal(new[] { "0", "2", Md5(Path.Combine(strOutDir, Path.GetFileName(a))) }, new[] { a2.GetPropVal("lifestate"), a2.GetPropVal("itrno"), Md5(a2) });
             Assert.Equal(new[] { "0", "1" }, new[] { b2.GetPropVal("lifestate"), b2.GetPropVal("itrno") });
+        }
+
+        /// <summary>A context-menu action as the document tree calls it: [folder → selected documents, form]</summary>
+        static void Menu(string _strClass, BritezaGraphNode _folder, params BritezaGraphNode[] _arrSelected)
+        {
+            BritezaGraphNode root = new BritezaGraphNode(_folder);
+            _arrSelected.ToList().ForEach(root.AddChildNode);
+            PdmReflectHelper.ContextMenuClick(_strClass, new object[] { new BritezaGraph { roots = { root } }, null });
+        }
+
+        /// <summary>
+        /// J21: a cut document moves to the folder it is pasted in and the clipboard empties; a borrowed one stays and gets a
+        /// reference link in the target; pasting where the document already is, or with nothing held, is refused.
+        /// </summary>
+        [Fact]
+        public void CutMovesBorrowReferencesAndPasteRefusesDuplicatesAndEmptyClipboard()
+        {
+            BritezaGraphNode f1 = NewFolder(), f2 = NewFolder();
+            string a = LocalFile("x_", "x"), b = LocalFile("y_", "y");
+            Upload(f1, a, b);
+            BritezaGraphNode nodeA = DocNode(f1, a), nodeB = DocNode(f1, b);
+
+            Menu("CutDocumentClick", f1, nodeA);
+            Assert.Equal(emPdmClipboardHandleTypeEx.剪切, PdmClipboardEx.Instance.GetHandleType());
+            Menu("PasteDocumentClick", f2);
+            Assert.Equal(new[] { nodeB.entity.id }, Docs(f1).Select(o => o.entity.id));
+            Assert.Equal(new[] { nodeA.entity.id }, Docs(f2).Select(o => o.entity.id));
+            Assert.Null(PdmClipboardEx.Instance.GetClipInfo());
+            Assert.Throws<ITMException>(() => Menu("PasteDocumentClick", f1));
+
+            Menu("RefDocumentClick", f1, nodeB);
+            Menu("PasteDocumentClick", f2);
+            Assert.Equal("1", Docs(f2).Single(o => o.entity.id == nodeB.entity.id).relation.GetPropVal("reference"));
+            Assert.Contains(Docs(f1), o => o.entity.id == nodeB.entity.id);
+            Assert.Equal(emPdmClipboardHandleTypeEx.借用, PdmClipboardEx.Instance.GetHandleType());
+            Assert.Contains("已有文档", Assert.Throws<ITMException>(() => Menu("PasteDocumentClick", f2)).Message);
+            Assert.Equal(3, Docs(f2).Count + Docs(f1).Count);
+            PdmClipboardEx.Instance.CleanClip();
+        }
+
+        /// <summary>Runs a recycle-bin grid button (BtnFor*) on a grid whose current row is the recycle record; the row goes on success.</summary>
+        static void GridButton(IBritezaGridScript_Button _btn, BritezaObject _record)
+        {
+            using (Form frm = new Form())
+            {
+                BritezaGrid grid = new BritezaGrid { Dock = DockStyle.Fill };
+                frm.Controls.Add(grid);
+                frm.Show();
+                grid.Grid.Columns.Add("name", "name");
+                grid.Grid.Rows.Add(_record.GetPropVal("name"));
+                grid.Grid.CurrentCell = grid.Grid.Rows[0].Cells[0];
+                _btn.JGrid = grid;
+                _btn.CurRowData = new BritezaGraphNode { entity = _record };
+                _btn.DoAction();
+                Assert.Equal(0, grid.Grid.Rows.Count);
+            }
+        }
+
+        static IList<BritezaObject> RecycleRecords(BritezaObject _doc) =>
+            new WebExecuteSqlMgr().ExecuteSql("PDM", "select * from Pdm_RecycleBin where Cur_Objid='" + _doc.id + "'");
+
+        /// <summary>
+        /// J27: deleting a document records it in the recycle bin (as Sys/EnableRecycleObject and RecycleExtend.xml configure);
+        /// restore brings it back into its folder with its file; purge removes the records.
+        /// </summary>
+        [Fact]
+        public void DeleteMovesToRecycleBinRestoreBringsBackPurgeRemoves()
+        {
+            const string strCfg = "PDM/Default/RecycleExtend.xml";
+            string strOldCfg = new WebCommonMgr(null).ConfigGet(strCfg);
+            new WebCommonMgr(null).ConfigSave(strCfg, @"<ExtendCfg><Recycle_Delete>
+  <Item type=""PdmDocumentRev"" assemblyname=""Briteza.Pdm.CommonUI.dll"" classname=""Briteza.Pdm.CommonUI.RecycleObj_PdmDocumentRev"" />
+</Recycle_Delete></ExtendCfg>");
+            SingleRecycleObjCfg.Instance.InitData();
+            SetParam("SYS", "EnableRecycleObject", "PdmDocumentRev");
+            try
+            {
+                BritezaGraphNode folder = NewFolder();
+                string a = LocalFile("r_", "recycled");
+                Upload(folder, a);
+                BritezaGraphNode node = Docs(folder).Single();
+                TestUi.Messages.Clear();
+                using (TestUi.AnswerMessageBoxes())
+                {
+                    Menu("DeleteDocumentClick", folder, node);
+                    Assert.Empty(Docs(folder));
+                    BritezaObject record = RecycleRecords(node.entity).Single(o => o.GetBoolPropVal("CanRestore"));
+                    Assert.Equal(folder.entity.id, record.GetLongPropVal("Par_Objid"));
+                    GridButton(new BtnForRestore(), record);
+                    Assert.Single(TestUi.Messages);
+                }
+                BritezaGraphNode restored = Assert.Single(Docs(folder));
+                Assert.Equal(new[] { node.entity.id.ToString(), Md5(a) }, new[] { restored.entity.id.ToString(), Md5(restored.entity) });
+                Assert.Empty(RecycleRecords(node.entity));
+
+                using (TestUi.AnswerMessageBoxes())
+                {
+                    Menu("DeleteDocumentClick", folder, restored);
+                    GridButton(new BtnForDelete(), RecycleRecords(node.entity).Single(o => o.GetBoolPropVal("CanRestore")));
+                }
+                Assert.Empty(RecycleRecords(node.entity));
+                Assert.Empty(Docs(folder));
+            }
+            finally
+            {
+                SetParam("SYS", "EnableRecycleObject", null);
+                new WebCommonMgr(null).ConfigSave(strCfg, strOldCfg);
+                SingleRecycleObjCfg.Instance.InitData();
+            }
+        }
+
+        /// <summary>
+        /// J22: the document menu's download (通用下载器) saves the current file into the chosen folder with its md5;
+        /// the closing question (open the folder?) is answered No.
+        /// </summary>
+        [Fact]
+        public void DownloadSavesTheCurrentFileIntoTheChosenFolder()
+        {
+            BritezaGraphNode folder = NewFolder();
+            string a = LocalFile("d_", "download me"), strDir = Path.Combine(m_strDir, "download");
+            Upload(folder, a);
+            // 消息框答最后一个按钮（“否”/“确定”）：不打开下载目录
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList()
+                .ForEach(box => Controls(box).OfType<Button>().Last().PerformClick());
+            timer.Start();
+            RibbonEditorTests.OnDialog<FormCommonDownloader>(dlg =>
+            {
+                Controls(dlg).OfType<TextBox>().First().Text = strDir;
+                Click(dlg, "下载");
+                dlg.Close();
+            });
+            try
+            {
+                Menu("DownloadDocumentClick", folder, Docs(folder).Single());
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            Assert.Equal(Md5(a), Md5(Path.Combine(strDir, Path.GetFileName(a))));
         }
     }
 }

@@ -25,7 +25,9 @@ namespace PdmTests
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
                 {
-                    Messages.Add(string.Join(" ", All(f).Where(c => !(c is Button)).Select(c => c.Text)));
+                    // Mono's MessageBoxForm draws its text (field msgbox_text) instead of holding it in a label
+                    string strText = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) as string;
+                    Messages.Add(strText ?? string.Join(" ", All(f).Where(c => !(c is Button)).Select(c => c.Text)));
                     Button b = All(f).OfType<Button>().FirstOrDefault();
                     if (b != null)
                     {

@@ -6,30 +6,30 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Briteza.Base.CommonDataInfo;
 using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
 using Briteza.Base.WebServiceMgr;
 using Briteza.Pdm.CommonUI;
+using Briteza.ThirdParty.ChromeControl;
 using Briteza.Workflow.CommonUI;
+using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTabControl;
 using Xunit;
 
 namespace PdmTests
 {
     /// <summary>
-    /// J39-J45: a flow launched on a document through 008's forms, found by FormTaskQuery, opened, submitted, transferred,
-    /// commented and tracked, against the server stand-in's workflow engine (flow 1 "文档审批流程" of FlowTemplates.json).
+    /// J39-J45: flow 1 "文档审批流程" (FlowTemplates.json: 审核 -> 批准 -> 归档) launched on a document through FormLaunchFlow,
+    /// found by FormTaskQuery, handled from the todo list (FormTaskTodo -> FormTaskInformation -> FormSubmitTask / FormTransferTask),
+    /// commented and tracked, against the server stand-in's workflow engine.
     /// </summary>
     [Collection("server")]
     public class WorkflowTests
     {
-        // ---------- UI helpers ----------
         internal static IEnumerable<Control> All(Control _c) => _c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
-        internal static T Find<T>(Control _root, string _name = null) where T : Control =>
-            All(_root).OfType<T>().First(c => _name == null || c.Name == _name);
+        internal static T Find<T>(Control _root, string _name = null) where T : Control => All(_root).OfType<T>().First(c => _name == null || c.Name == _name);
 
         internal static void Click(Control _root, string _text)
         {
@@ -37,27 +37,40 @@ namespace PdmTests
             TestUi.Pump(100);
         }
 
-        static void SelectTab(Control _root, string _text)
+        internal static void SelectTab(Control _root, string _text)
         {
             All(_root).OfType<UltraTabControl>().SelectMany(t => t.Tabs).First(t => t.Text == _text).Selected = true;
             TestUi.Pump(100);
         }
 
-        /// <summary>A left mouse press in the middle of a grid row, as the user gives it.</summary>
-        static void PressRow(BritezaUltraGrid _grid, int _row)
+        /// <summary>Raises a protected On... handler of a control, as the user's mouse would.</summary>
+        static void Raise(Control _c, string _method, EventArgs _e) =>
+            typeof(Control).GetMethod(_method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { _e.GetType() }, null).Invoke(_c, new object[] { _e });
+
+        /// <summary>Answers the next file dialog (Mono's CommonDialog form) with _strPath.</summary>
+        static void OnFileDialog(string _strPath)
         {
-            DataGridView dgv = All(_grid).OfType<DataGridView>().First();
-            Rectangle rect = dgv.GetRowDisplayRectangle(_row, true);
-            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(dgv, new object[] { new MouseEventArgs(MouseButtons.Left, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0) });
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
+                if (dlg != null)
+                {
+                    timer.Stop();
+                    All(dlg).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = _strPath;
+                    Click(dlg, "Open");
+                }
+            };
+            timer.Start();
         }
 
-        static string Box(string _contains) => TestUi.Messages.LastOrDefault(m => m.Contains(_contains));
+        internal static bool Said(string _text) => TestUi.Messages.Any(m => m.Contains(_text));
 
-        // ---------- data through the managers ----------
+        internal static string NewKey() => Guid.NewGuid().ToString("N").Substring(0, 10);
+
         internal static BritezaObject NewPerson(string _prefix)
         {
-            string key = Guid.NewGuid().ToString("N").Substring(0, 8);
+            string key = NewKey();
             BritezaObject obj = new BritezaObject(0, "SysPerson");
             obj.SetPropVal("name", _prefix + key);
             obj.SetPropVal("staffno", "p" + key);
@@ -67,28 +80,26 @@ namespace PdmTests
 
         internal static void SignIn(BritezaObject _person) => WebLoginMgr.Login(_person.GetPropVal("staffno"), "pw");
 
-        /// <summary>A folder holding one document whose file has the given content; returns the stored document.</summary>
+        /// <summary>A new folder holding one new document (file content _content); returns the stored document.</summary>
         internal static BritezaObject NewDocInFolder(string _fileName, string _content, out BritezaObject _folder)
         {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "_" + _fileName);
+            string path = Path.Combine(Path.GetTempPath(), NewKey() + "_" + _fileName);
             File.WriteAllText(path, _content);
-            BritezaObject file = FileUploadHelper.RawUpload(path, null);
             BritezaGraphNode root = new BritezaGraphNode { entity = new BritezaObject(0, "PdmFolder"), strategy = 0x001 };
-            root.entity.SetPropVal("name", "目录" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            root.entity.SetPropVal("name", "目录" + NewKey());
             BritezaObject doc = new BritezaObject(0, "PdmDocumentRev");
-            doc.SetPropVal("name", Path.GetFileNameWithoutExtension(_fileName) + Guid.NewGuid().ToString("N").Substring(0, 6) + Path.GetExtension(_fileName));
-            doc.SetPropVal("md5", file.GetPropVal("md5"));
+            doc.SetPropVal("name", NewKey() + _fileName);
+            doc.SetPropVal("md5", FileUploadHelper.RawUpload(path, null).GetPropVal("md5"));
             root.children.Add(new BritezaGraphNode { entity = doc, strategy = 0x011, relation = new BritezaLink { lType = "PdmFolderDocument" } });
-            BritezaGraph g = new BritezaGraph();
-            g.roots.Add(root);
-            BritezaGraphNode saved = new WebPersistenceMgr(null).BatchDo(null, g, true).roots[0];
+            BritezaGraph graph = new BritezaGraph();
+            graph.roots.Add(root);
+            BritezaGraphNode saved = new WebPersistenceMgr(null).BatchDo(null, graph, true).roots[0];
             _folder = saved.entity;
             return saved.children[0].entity;
         }
 
-        // ---------- the user's steps ----------
-        /// <summary>The signed-in user launches "文档审批流程" on _doc through FormLaunchFlow, sending it to admin at 审核.</summary>
-        static BritezaObject Launch(BritezaObject _doc, string _title)
+        /// <summary>The signed-in user launches "文档审批流程" on _doc through FormLaunchFlow, picking admin at 审核.</summary>
+        internal static BritezaObject Launch(BritezaObject _doc, string _title)
         {
             using (TestUi.AnswerMessageBoxes())
             using (FormLaunchFlow frm = new FormLaunchFlow(new List<BritezaObject> { _doc }))
@@ -97,70 +108,106 @@ namespace PdmTests
                 TestUi.Pump();
                 All(frm).OfType<RadioButton>().First(r => r.Text == "文档审批流程").Checked = true;
                 SelectTab(frm, "选择节点");
-                Console.WriteLine("DBG " + typeof(FormLaunchFlow).GetField("m_jobjCurFlow", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(frm) + "/" + typeof(FormLaunchFlow).GetField("m_formNode", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(frm) + "/" + typeof(FormLaunchFlow).GetField("m_jobjSelectedFlow", BindingFlags.NonPublic|BindingFlags.Instance).GetValue(frm) + string.Join(";", All(frm).OfType<UltraTabControl>().Select(t => t.SelectedTab?.Text + "/" + string.Join(",", t.Tabs.Select(x => x.Text + x.Visible)))) + string.Join(" | ", TestUi.Messages) + " :: " + string.Join(",", All(frm).Select(c => c.GetType().Name).Distinct()));
-                RibbonEditorTests.OnDialog<FormSelectAccepters>(dlg =>
+                Modal<FormSelectAccepters>(() => Click(Find<FormStartToSingleNode>(frm), "..."), dlg =>
                 {
                     All(dlg).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
                     Click(dlg, "确定(&O)");
                 });
-                Click(Find<FormStartToSingleNode>(frm), "...");
                 Find<TextBox>(frm, "textBoxTitle").Text = _title;
                 Click(frm, "启动(&S)");
-                Assert.True(frm.WFInstance != null, "launch failed: " + string.Join(" | ", TestUi.Messages.Skip(Math.Max(0, TestUi.Messages.Count - 3))));
+                Assert.True(frm.WFInstance != null, "launch failed: " + TestUi.Messages.LastOrDefault());
                 return frm.WFInstance;
             }
         }
 
-        /// <summary>FormTaskQuery searched by 发起人; returns the task rows of both grids for _title.</summary>
+        /// <summary>FormTaskQuery searched by 发起人: the tasks titled _title in its todo and finished grids; _onTodoRow gets the todo grid and the row.</summary>
         static void Query(string _starterName, string _title, out IList<BritezaObject> _todo, out IList<BritezaObject> _finished, Action<FormTaskQuery, BritezaUltraGrid, int> _onTodoRow = null)
         {
             using (FormTaskQuery frm = new FormTaskQuery())
             {
                 frm.Show();
-                Find<Infragistics.Win.UltraWinEditors.UltraTextEditor>(frm, "teText").Text = _starterName;
+                Find<UltraTextEditor>(frm, "teText").Text = _starterName;
                 All(frm).OfType<CheckBox>().First(c => c.Text == "发起人").Checked = true;
                 Find<Button>(frm, "btnQuery").PerformClick();
                 TestUi.Pump();
-                IList<BritezaObject> Rows(string _grid) => Find<BritezaUltraGrid>(frm, _grid).Rows.Select(r => r.Cells["绑定对象"].Value as BritezaObject)
-                    .Where(o => o.GetPropVal("title") == _title).ToList();
-                _todo = Rows("ugTodoTask");
-                _finished = Rows("ugFinishTask");
-                BritezaUltraGrid todo = Find<BritezaUltraGrid>(frm, "ugTodoTask");
-                int row = todo.Rows.Select(r => r.Cells["绑定对象"].Value as BritezaObject).ToList().FindIndex(o => o.GetPropVal("title") == _title);
-                _onTodoRow?.Invoke(frm, todo, row);
+                List<BritezaObject> Rows(string _grid) => Find<BritezaUltraGrid>(frm, _grid).Rows.Select(r => r.Cells["绑定对象"].Value as BritezaObject).ToList();
+                _todo = Rows("ugTodoTask").Where(o => o.GetPropVal("title") == _title).ToList();
+                _finished = Rows("ugFinishTask").Where(o => o.GetPropVal("title") == _title).ToList();
+                _onTodoRow?.Invoke(frm, Find<BritezaUltraGrid>(frm, "ugTodoTask"), Rows("ugTodoTask").FindIndex(o => o.GetPropVal("title") == _title));
                 frm.Hide();
             }
         }
 
-        static BritezaObject TodoOf(string _starterName, string _title, string _staffno)
-        {
-            Query(_starterName, _title, out IList<BritezaObject> todo, out _);
-            return todo.Single(t => t.GetPropVal("fk_emp") == _staffno);
-        }
-
-        static void Submit(BritezaObject _task, string _toNode, string _comment, string _expect)
+        /// <summary>
+        /// The signed-in user opens _title from the todo list (FormTaskTodo) and runs _act on the task window; a dialog it leaves open
+        /// (a refused submit) is closed so the test goes on.
+        /// </summary>
+        internal static void FromTodo(string _title, Action<FormTaskInformation> _act)
         {
             using (TestUi.AnswerMessageBoxes())
-            using (FormTaskInformation info = new FormTaskInformation(_task))
+            using (FormTaskTodo todo = new FormTaskTodo())
             {
-                info.Show();
+                todo.Show();
                 TestUi.Pump();
-                using (FormSubmitTask frm = new FormSubmitTask(_task, false, info.m_formTab))
-                {
-                    frm.Show();
-                    TestUi.Pump();
-                    if (_toNode != null)
-                    {
-                        All(frm).OfType<RadioButton>().First(r => r.Text == _toNode).Checked = true;
-                    }
-                    Find<TextBox>(frm, "textBoxComment").Text = _comment;
-                    frm.buttonSure_Click(null, EventArgs.Empty);
-                    TestUi.Pump();
-                    Assert.True(frm.DialogResult == DialogResult.OK, "submit failed: " + TestUi.Messages.LastOrDefault());
-                    Assert.NotNull(Box(_expect));
-                }
-                info.Hide();
+                ListViewItem item = todo.m_listTask.Items.Cast<ListViewItem>().Single(i => i.Text == _title);
+                item.Selected = true;
+                Modal(() => Raise(todo.m_listTask, "OnDoubleClick", EventArgs.Empty), _act);
+                todo.Hide();
             }
+        }
+
+        /// <summary>
+        /// _open shows a modal dialog of type T; _step then runs on it and the dialog is closed afterwards, so a failing step
+        /// cannot leave the test hanging; the failure is rethrown once _open returns.
+        /// </summary>
+        internal static void Modal<T>(Action _open, Action<T> _step) where T : Form
+        {
+            Exception failure = null;
+            Action arm = null;
+            arm = () => RibbonEditorTests.OnDialog<T>(dlg =>
+            {
+                // a message box or a wait window shown while the dialog loads runs window messages: wait for the dialog's own loop
+                if (Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name.Contains("MessageBox"))
+                    || new System.Diagnostics.StackTrace().GetFrames().Any(f => f.GetMethod().Name == "OnLoad" && typeof(Form).IsAssignableFrom(f.GetMethod().DeclaringType)))
+                {
+                    arm();
+                    return;
+                }
+                try
+                {
+                    TestUi.Pump();
+                    _step(dlg);
+                }
+                catch (Exception ex)
+                {
+                    failure = ex;
+                }
+                finally
+                {
+                    dlg.Close();
+                }
+            });
+            arm();
+            _open();
+            if (failure != null)
+            {
+                throw new Exception(typeof(T).Name + ": " + failure.Message, failure);
+            }
+        }
+
+        /// <summary>From the todo list: 提交 in the task window, choosing _toNode (null at the last node) and writing _comment.</summary>
+        static void Submit(string _title, string _toNode, string _comment)
+        {
+            FromTodo(_title, info =>
+            {
+                Modal<FormSubmitTask>(() => Click(info, "提交"), dlg =>
+                {
+                    All(dlg).OfType<RadioButton>().FirstOrDefault(r => r.Text == _toNode)?.PerformClick();
+                    Find<TextBox>(dlg, "textBoxComment").Text = _comment;
+                    Find<Button>(dlg, "buttonSure").PerformClick();
+                    TestUi.Pump(100);
+                });
+            });
         }
 
         [Fact]
@@ -172,7 +219,7 @@ namespace PdmTests
                 BritezaObject starter = NewPerson("发起人");
                 SignIn(starter);
                 BritezaObject doc = NewDocInFolder("审批图.txt", "内容", out _);
-                string title = "审批-" + Guid.NewGuid().ToString("N");
+                string title = "审批-" + NewKey();
                 BritezaObject inst = Launch(doc, title);
 
                 WebLoginMgr.Login("admin", "admin");
@@ -181,10 +228,11 @@ namespace PdmTests
                 {
                     Query(starter.GetPropVal("name"), title, out IList<BritezaObject> todo, out IList<BritezaObject> finished, (frm, grid, row) =>
                     {
-                        PressRow(grid, row);
+                        DataGridView dgv = All(grid).OfType<DataGridView>().First();
+                        Rectangle rect = dgv.GetRowDisplayRectangle(row, true);
+                        Raise(dgv, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0));
                         TestUi.Pump();
                         opened = Find<SplitContainer>(frm, "splitContainer1").Panel2.Controls.OfType<FormTaskInformation>().Single();
-                        Assert.True(opened.m_bReadOnly);
                         FormRelatedDocs pane = Assert.IsType<FormRelatedDocs>(opened.m_formTab);
                         DataTable rows = (DataTable)Find<BritezaUltraGridTree>(pane, "utRelatedDocs").DataSource;
                         Assert.Contains(rows.Rows.Cast<DataRow>(), r => r.ItemArray.Contains(doc.GetPropVal("name")));
@@ -194,11 +242,139 @@ namespace PdmTests
                         new[] { task.GetPropVal("fk_emp"), task.GetPropVal("fk_node"), task.GetPropVal("nodename"), task.GetPropVal("wfinstanceid") });
                     Assert.Empty(finished);
                 }
-                Assert.NotNull(opened);
+                Assert.True(opened.m_bReadOnly);
             }
             finally
             {
                 WebLoginMgr.Login("admin", "admin");
+            }
+        }
+
+        /// <summary>
+        /// J41/J42/J43: admin submits 审核 to 批准 and hands 批准 over to a new person, who submits it to 归档 (the starter's);
+        /// the starter ends the flow at that last node; FormTaskQuery then lists it as finished only.
+        /// </summary>
+        [Fact]
+        public void SubmitTransferAndFinishCarryTheTaskToTheEnd()
+        {
+            try
+            {
+                WebLoginMgr.Login("admin", "admin");
+                BritezaObject starter = NewPerson("发起人"), heir = NewPerson("接手人");
+                SignIn(starter);
+                string title = "移交-" + NewKey();
+                Launch(NewDocInFolder("图纸.txt", "x", out _), title);
+
+                WebLoginMgr.Login("admin", "admin");
+                Submit(title, "批准", "审核通过");
+                Assert.True(Said("任务提交成功"), TestUi.Messages.LastOrDefault());
+                FromTodo(title, info =>
+                {
+                    Assert.Equal("103", info.m_formTab.m_objTask.GetPropVal("fk_node"));
+                    Modal<FormTransferTask>(() => Click(info, "移交"), dlg =>
+                    {
+                        CheckedListBox persons = Find<CheckedListBox>(dlg);
+                        persons.SetItemChecked(persons.Items.Cast<BritezaObject>().ToList().FindIndex(p => p.GetPropVal("staffno") == heir.GetPropVal("staffno")), true);
+                        Find<TextBox>(dlg, "textBoxComment").Text = "请代批";
+                        Click(dlg, "移交(&T)");
+                    });
+                });
+                Assert.True(Said("移交成功！接收人：" + heir.GetPropVal("name")), TestUi.Messages.LastOrDefault());
+
+                SignIn(heir);
+                Submit(title, "归档", "批准");
+                SignIn(starter);
+                Submit(title, null, "归档完成");
+                Assert.True(Said("流程结束"), TestUi.Messages.LastOrDefault());
+
+                Query(starter.GetPropVal("name"), title, out IList<BritezaObject> todo, out IList<BritezaObject> finished);
+                Assert.Empty(todo);
+                Assert.Equal("归档", Assert.Single(finished).GetPropVal("nodename"));
+            }
+            finally
+            {
+                WebLoginMgr.Login("admin", "admin");
+            }
+        }
+
+        /// <summary>
+        /// J44/J45: in the task window the 评论 tab adds a comment with an attachment (read back from the server),
+        /// 流程处理信息 lists the start step, and 日志 shows the engine's track page of this instance.
+        /// </summary>
+        [Fact]
+        public void CommentWithAttachmentTrackAndHistoryShowInTheTaskWindow()
+        {
+            try
+            {
+                WebLoginMgr.Login("admin", "admin");
+                BritezaObject starter = NewPerson("发起人");
+                SignIn(starter);
+                string title = "评论-" + NewKey();
+                BritezaObject inst = Launch(NewDocInFolder("说明.txt", "x", out _), title);
+                string attach = Path.Combine(Path.GetTempPath(), "附件" + NewKey() + ".txt");
+                File.WriteAllText(attach, "附件内容");
+
+                WebLoginMgr.Login("admin", "admin");
+                FromTodo(title, info =>
+                {
+                    SelectTab(info, "评论");
+                    FormTaskComment comments = Find<FormTaskComment>(info);
+                    OnFileDialog(attach);
+                    Click(comments, "添加附件(&A)");
+                    Find<TextBox>(comments, "textBoxComment").Text = "请补充尺寸";
+                    Click(comments, "添加评论(&C)");
+                    CtrlComment comment = All(comments).OfType<CtrlComment>().Single();
+                    Assert.Equal("请补充尺寸", Find<TextBox>(comment).Text);
+                    Assert.Equal(Path.GetFileName(attach), Assert.Single(comment.ListgnodeAttachment).entity.GetPropVal("name"));
+
+                    SelectTab(info, "流程处理信息");
+                    DataTable history = (DataTable)Find<BritezaUltraGrid>(Find<FormLoadTaskComment>(info)).DataSource;
+                    Assert.Contains(history.Rows.Cast<DataRow>(), r => (string)r["节点"] == "提交审批" && (string)r["处理人"] == starter.GetPropVal("name") && (string)r["发送到"] == "审核" && (string)r["接收人"] == "admin");
+
+                    SelectTab(info, "日志");
+                    Assert.Contains("WorkID=" + inst.GetPropVal("workid"), All(Find<FormTaskTrack>(info)).OfType<LinkLabel>().Single().Text);
+                });
+            }
+            finally
+            {
+                WebLoginMgr.Login("admin", "admin");
+            }
+        }
+
+        /// <summary>
+        /// J39 rules: the flows offered are those whose note names the object's type (or is blank), and a launch without a recipient is refused.
+        /// </summary>
+        [Fact]
+        public void LaunchOffersTheFlowsOfTheObjectTypeAndNeedsARecipient()
+        {
+            WebLoginMgr.Login("admin", "admin");
+            BritezaObject part = new BritezaObject(0, "PlmPart");
+            part.SetPropVal("name", "零件" + NewKey());
+            part = new WebPersistenceMgr(null).Store(part);
+            BritezaObject doc = NewDocInFolder("规则.txt", "x", out _);
+            using (TestUi.AnswerMessageBoxes())
+            {
+                foreach (BritezaObject obj in new[] { part, doc })
+                {
+                    using (FormLaunchFlow frm = new FormLaunchFlow(new List<BritezaObject> { obj }))
+                    {
+                        frm.Show();
+                        TestUi.Pump();
+                        string[] offered = obj == part ? new[] { "BOM审批流程", "通用审批流程" } : new[] { "会签流程", "文档审批流程", "通用审批流程" };
+                        Assert.Equal(offered.OrderBy(f => f), All(frm).OfType<RadioButton>().Select(r => r.Text).OrderBy(f => f));
+                        if (obj == doc)
+                        {
+                            All(frm).OfType<RadioButton>().First(r => r.Text == "文档审批流程").Checked = true;
+                            SelectTab(frm, "选择节点");
+                            Find<TextBox>(frm, "textBoxTitle").Text = "无接收人";
+                            TestUi.Messages.Clear();
+                            Click(frm, "启动(&S)");
+                            Assert.Null(frm.WFInstance);
+                            Assert.True(Said("没有选择提交节点或者提交的节点没有选择接收人"), TestUi.Messages.LastOrDefault());
+                        }
+                        frm.Hide();
+                    }
+                }
             }
         }
     }

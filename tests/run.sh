@@ -5,4 +5,4 @@ cd "$(dirname "$0")/.."
 bash stubs/PdmServer/postgres.sh
 dotnet build tests/PdmTests.csproj -nologo -v q
 export MONO_IOMAP=all
-timeout 1800 xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/PdmTests.dll -parallel none "$@"
+timeout 1800 xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/PdmTests.dll -parallel none -noshadow "$@"

@@ -163,7 +163,7 @@ namespace Briteza.Pdm.BusinessModule
                     // documents.
                     if (jgNode.entity.GetPropVal("fromTemplateName").Equals(jgchild.ToString(), StringComparison.CurrentCultureIgnoreCase))
                     {
-                        _RecursiveAddDoc(jgraphDoc.roots[0],jgraphDoc.roots[0].children,jgchild.children, lstReturn);
+                        _RecursiveAddDoc(jgNode,jgraphDoc.roots[0].children,jgchild.children, lstReturn);
                     }
                 }
             }

@@ -193,7 +193,7 @@ namespace Briteza.Pdm.BusinessModule
                 //匹配项目结构树中的文件夹
                 if (OneBritezaGraphNode.entity.GetPropVal("fromTemplateName").Equals(jgnodeTmp.ToString(), StringComparison.CurrentCultureIgnoreCase))
                 {
-                    _RecursiveAddDoc(jgraphFolderDoc.roots[0], jgraphFolderDoc.roots[0].children, jgnodeTmp.children);
+                    _RecursiveAddDoc(OneBritezaGraphNode, jgraphFolderDoc.roots[0].children, jgnodeTmp.children);
                 }
             }
             }

@@ -211,7 +211,8 @@ namespace Briteza.Pdm.CommonUI
             bool bCheckFolder = false;
             foreach (UltraTreeNode utnodeFolder in utFolderList.Nodes[0].Nodes)
             {
-                utnodeFolder.CheckedState = CheckState.Checked;
+                if (utnodeFolder.CheckedState != CheckState.Checked)
+                    continue;
                 bCheckFolder = true;
                 break;
             }

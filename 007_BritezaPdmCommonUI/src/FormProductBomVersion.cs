@@ -533,8 +533,8 @@ namespace Briteza.Pdm.CommonUI
 
         private void FormProductBomVersion_FormClosing(object sender, FormClosingEventArgs e)
         {
-            long nOldID = m_OriSnapshot.id;
-            long nNewID = m_jobjCurrentSnapshot.id;
+            long nOldID = m_OriSnapshot == null ? 0 : m_OriSnapshot.id;
+            long nNewID = m_jobjCurrentSnapshot == null ? 0 : m_jobjCurrentSnapshot.id;
         }
 
         private void btnSave_Click(object sender, EventArgs e)

@@ -16,6 +16,24 @@ namespace Briteza.Base.FormsEx
         {
             return true;
         }
+
+        /// <summary>
+        /// 是否顶层窗口。先设 Visible = true 再设 TopLevel = false（嵌入页签的写法）时窗口仍应显示；
+        /// Mono 改为非顶层时会把窗口隐藏，这里按改之前的显示状态恢复。
+        /// </summary>
+        public new bool TopLevel
+        {
+            get { return base.TopLevel; }
+            set
+            {
+                bool bVisible = Visible;
+                base.TopLevel = value;
+                if (!value && bVisible && !Visible)
+                {
+                    Visible = true;
+                }
+            }
+        }
     }
 
     public delegate void BritezaTabFormEvent(BritezaFormInUltralTab _formThis);

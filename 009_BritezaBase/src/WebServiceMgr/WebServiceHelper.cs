@@ -21,6 +21,15 @@ namespace Briteza.Base.WebServiceMgr
 
         static readonly JsonSerializer s_serializer = JsonSerializer.Create(new JsonSerializerSettings());
 
+        // 发送时的环检测按引用比较：图节点、对象按对象键比较相等，同一对象在图中出现两次（如还原回收站时）不是环
+        static readonly JsonSerializerSettings s_settingsSend = new JsonSerializerSettings { EqualityComparer = new _ReferenceComparer() };
+
+        sealed class _ReferenceComparer : System.Collections.IEqualityComparer
+        {
+            bool System.Collections.IEqualityComparer.Equals(object _x, object _y) { return ReferenceEquals(_x, _y); }
+            int System.Collections.IEqualityComparer.GetHashCode(object _obj) { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(_obj); }
+        }
+
         /// <summary>调用并把 result 转成 T（result 为 null 时返回 default(T)）</summary>
         public static T Call<T>(string _strService, string _strMethod, params object[] _args)
         {
@@ -38,7 +47,7 @@ namespace Briteza.Base.WebServiceMgr
             string strUrl = BritezaBaseLoginInfo.m_strPreHttp + BritezaBaseLoginInfo.m_strServiceIP + "/" + BritezaBaseLoginInfo.m_strServiceFolder
                 + "/api/" + _strService + "/" + _strMethod;
             // 只传一个 null 实参时 params 数组本身是 null
-            string strBody = JsonConvert.SerializeObject(_args ?? new object[] { null });
+            string strBody = JsonConvert.SerializeObject(_args ?? new object[] { null }, s_settingsSend);
             string strReply;
             try
             {

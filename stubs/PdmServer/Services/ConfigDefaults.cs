@@ -93,10 +93,10 @@ namespace PdmServer
         static BObj FileType(string name, string type, string ext, string sign, string write, string extract) =>
             Obj("SysFileTypeCfg", ("Name", name), ("Type", type), ("FileExt", ext), ("IsSupportSignature", sign), ("IsSupportWrite", write), ("IsSupportExtract", extract));
 
-        /// <summary>文件类型：扩展名带点、分号结尾；签名/反写/提取只对有集成程序的类型打开</summary>
+        /// <summary>文件类型：扩展名带点、分号结尾；签名/反写/提取只对有集成程序且支持该操作的类型打开（UGHelper.Write 未实现，UG 不反写）</summary>
         public static List<BObj> FileTypes() => new List<BObj>
         {
-            FileType("UG", "UG/NX模型与工程图", ".prt;", "True", "True", "True"),
+            FileType("UG", "UG/NX模型与工程图", ".prt;", "True", "False", "True"),
             FileType("AutoCAD", "AutoCAD图纸", ".dwg;.dxf;", "False", "False", "False"),
             FileType("CAXA", "CAXA图纸", ".exb;", "False", "False", "False"),
             FileType("Creo", "Creo模型与工程图", ".asm;.drw;.frm;", "False", "False", "False"),

@@ -78,6 +78,13 @@ namespace PdmServer
             });
         }
 
+        static string SingleClass(Ctx ctx, string sql)
+        {
+            var classes = Regex.Matches(sql, @"\b(?:from|join)\s+([A-Za-z_]\w*)", RegexOptions.IgnoreCase)
+                .Select(m => ctx.Meta.ClassOfTable(m.Groups[1].Value)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            return classes.Count == 1 ? classes[0] : null;
+        }
+
         /// <summary>执行 SQL，每行一个对象：列 -> 属性；objid 列 -> id，其所在表 -> 类型</summary>
         public static List<BObj> Execute(Ctx ctx, string sql)
         {
@@ -116,6 +123,8 @@ namespace PdmServer
                     }
                     rows.AddRange(pending);
                     if (oid != 0) pending.ForEach(o => o.type = "#" + oid);
+                    // UNION 等集合运算的列不带来源表：FROM/JOIN 只引用一个类的表时，行是该类的对象
+                    else if (idCol >= 0) pending.ForEach(o => o.type = SingleClass(ctx, pg));
                 } while (r.NextResult());
             }
             // 读完结果后再查表名（同一连接不能并行两个读取器）

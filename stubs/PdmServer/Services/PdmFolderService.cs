@@ -79,14 +79,19 @@ namespace PdmServer
             return res.OrderBy(n => n.entity.Get("*reference") == "是" ? 1 : 0).ToList();
         }
 
-        /// <summary>文档的引用路径：每条从顶层（文件夹、产品等）到文档；节点的 relation 是它到下一个节点的关系（带 LCREATIONDATE 建立日期）</summary>
+        /// <summary>文档的引用路径：每条从顶层（文件夹、产品等）到文档，经零件的只到零件为止（零件在产品中的位置由 PartGetReferenceInfo 另查）；
+        /// 节点的 relation 是它到下一个节点的关系（带 LCREATIONDATE 建立日期）</summary>
         public static List<List<BNode>> ReferenceInfo(Ctx ctx, BObj doc)
         {
             var res = new List<List<BNode>>();
+            var seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             foreach (var chain in Chains(ctx, doc, ToFolder | ToPart | ToProduct, true, true))
             {
                 var lst = new List<BNode>();
                 for (var n = chain; n != null; n = n.children.FirstOrDefault()) lst.Insert(0, n);
+                int part = lst.FindLastIndex(lst.Count - 2, n => n.entity.type.Equals("PlmPart", StringComparison.OrdinalIgnoreCase));
+                if (part > 0) lst = lst.Skip(part).ToList();
+                if (!seen.Add(string.Join("^", lst.Select(n => n.entity.type + "." + n.entity.id)))) continue;
                 // 反向树里父节点的 relation 就是它与下一级（更靠近文档的）对象的关系
                 foreach (var n in lst)
                 {

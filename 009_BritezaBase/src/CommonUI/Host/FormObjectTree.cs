@@ -252,6 +252,20 @@ namespace Briteza.Base.CommonUI
                 string strKey = _lstPathRoot2Leaf[i].GetKeyString();
                 UltraTreeNode nodeChild = nodes.FirstOrDefault(n =>
                     string.Equals((n.Tag as BritezaGraphNode)?.GetKeyString(), strKey, StringComparison.OrdinalIgnoreCase));
+                if (nodeChild == null && nodeFound == null)
+                {
+                    // 服务器给出的位置从顶层对象开始，树上的顶层对象挂在 id 为 0 的虚根（如“产品大类”“通用文档”）之下
+                    foreach (UltraTreeNode nodeRoot in m_tree.Nodes.Cast<UltraTreeNode>().Where(n => (n.Tag as BritezaGraphNode)?.entity?.id == 0))
+                    {
+                        nodeRoot.Expanded = true;
+                        nodeChild = nodeRoot.Nodes.Cast<UltraTreeNode>().FirstOrDefault(n =>
+                            string.Equals((n.Tag as BritezaGraphNode)?.GetKeyString(), strKey, StringComparison.OrdinalIgnoreCase));
+                        if (nodeChild != null)
+                        {
+                            break;
+                        }
+                    }
+                }
                 if (nodeChild == null)
                 {
                     break;

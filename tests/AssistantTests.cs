@@ -1,0 +1,362 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Briteza.Base.CommonDataInfo;
+using Briteza.Base.Global;
+using Briteza.Base.Object;
+using Briteza.Base.SecDevControl;
+using Briteza.Base.WebServiceMgr;
+using Briteza.Pdm.Assistant;
+using Briteza.Pdm.CommonUI;
+using Briteza.Pdm.Configuration;
+using Briteza.Pdm.Global;
+using Infragistics.Win.UltraWinListView;
+using Infragistics.Win.UltraWinTree;
+using Xunit;
+using static PdmTests.CoreTests;
+
+namespace PdmTests
+{
+    /// <summary>
+    /// Issue 5, part 005: the configuration forms (J4-J8), folders from Excel (J16), rights checks (J29),
+    /// and the property rules and file filters the upload rests on.
+    /// </summary>
+    [Collection("server")]
+    public class AssistantTests
+    {
+        public AssistantTests()
+        {
+            WebLoginMgr.Login("admin", "admin");
+        }
+
+        static IList<BritezaObject> Query(string _strClass, string _strProp, string _strVal) =>
+            new WebQueryMgr(null).QueryObject<BritezaObject>(_strClass, new List<BritezaFilterItem> { new BritezaFilterItem { propName = _strProp, op = emCONDITIONOP.EQ, propValue = _strVal } });
+
+        static BritezaObject Load(BritezaObject _obj) => new WebPersistenceMgr(null).Load(new BritezaObject(_obj.id, _obj.type));
+
+        /// <summary>J4: FormObjectUIMgrCfg refuses a row without name, stores a new row, and after reopening shows it in its tree, updates and deletes it</summary>
+        [Fact]
+        public void ObjectUiCfgAddsShowsAfterReopenUpdatesAndDeletesOnTheServer()
+        {
+            string g = Uid();
+            using (TestUi.AnswerMessageBoxes())
+            {
+                using (FormObjectUIMgrCfg frm = new FormObjectUIMgrCfg())
+                {
+                    frm.Show();
+                    int nCount = new WebQueryMgr(null).QueryObject<BritezaObject>("SysObjectUICfg").Count;
+                    Click(frm, "btnAdd");
+                    Assert.Equal("名称不能为空！！！", TestUi.Messages.Last());
+                    Assert.Equal(nCount, new WebQueryMgr(null).QueryObject<BritezaObject>("SysObjectUICfg").Count);
+                    Fill(frm, "textname", "UI" + g, "cmbInner", "Mes", "cmbInner2", "Area_BOM", "cmbAssemblyname", "Briteza.Pdm.CommonUI.dll",
+                        "cmbAssemblyclass", "Briteza.Pdm.CommonUI.FormPrintLogManage", "cmbIsEnable", "是");
+                    Click(frm, "btnAdd");
+                }
+                BritezaObject stored = Assert.Single(Query("SysObjectUICfg", "name", "UI" + g));
+                Assert.Equal(new[] { "Mes_Area_BOM", "Briteza.Pdm.CommonUI.FormPrintLogManage" }, new[] { stored.GetPropVal("InnerName"), stored.GetPropVal("AssemblyClass") });
+                Assert.True(stored.GetBoolPropVal("IsEnable"));
+
+                using (FormObjectUIMgrCfg frm = new FormObjectUIMgrCfg())
+                {
+                    frm.Show();
+                    UltraTreeNode node = NodeOf(frm, "ultraTree", stored.id);
+                    Assert.Equal(new[] { "UI" + g, "Mes_Area_BOM", "MES_AREA" }, new[] { node.Text, node.Parent.Text, node.Parent.Parent.Text });
+                    node.Selected = true;
+                    Assert.Equal(new[] { "UI" + g, "Mes_Area_BOM" }, new[] { Find<TextBox>(frm, "textname").Text, Find<TextBox>(frm, "textInnername").Text });
+                    Fill(frm, "textname", "UI2" + g);
+                    Click(frm, "btnUpdate");
+                    Assert.Equal("UI2" + g, Load(stored).GetPropVal("name"));
+
+                    NodeOf(frm, "ultraTree", stored.id).Selected = true;
+                    Click(frm, "btnDelete");
+                    Assert.Null(Load(stored));
+                    Assert.Null(NodeOf(frm, "ultraTree", stored.id));
+                }
+            }
+        }
+
+        /// <summary>J5: FormObjectPropMgrCfg stores a property row built from its fields; reopened, the row shows its values and is deleted</summary>
+        [Fact]
+        public void ObjectPropCfgAddsAPropertyRowThatShowsAfterReopenAndDeletes()
+        {
+            string g = Uid();
+            string strList = emPropertyGridValueType.下拉列表.ToString();
+            using (TestUi.AnswerMessageBoxes())
+            {
+                using (FormObjectPropMgrCfg frm = new FormObjectPropMgrCfg())
+                {
+                    frm.Show();
+                    Fill(frm, "txtname", "重量" + g, "cmbInner1", "Mes", "cmbInner2", "part", "cmbInner3", "t" + g, "txtClassName", "PlmPart", "txtPropName", "weight",
+                        "cmbType", strList, "txtData", "A:轻;B:重;", "cmbIsEnable", "是");
+                    Click(frm, "btnAdd");
+                }
+                BritezaObject stored = Assert.Single(Query("SysObjectPropCfg", "name", "重量" + g));
+                Assert.Equal(new[] { "Mes_part_t" + g, "PlmPart", "weight", "1", "A:轻;B:重;" },
+                    new[] { "InnerName", "ClassName", "PropName", "WndType", "WndMapData" }.Select(p => stored.GetPropVal(p)));
+
+                using (FormObjectPropMgrCfg frm = new FormObjectPropMgrCfg())
+                {
+                    frm.Show();
+                    UltraTreeNode node = NodeOf(frm, "ultraTree", stored.id);
+                    Assert.Equal(new[] { "重量" + g, "Mes_part_t" + g, "MES" }, new[] { node.Text, node.Parent.Text, node.Parent.Parent.Text });
+                    node.Selected = true;
+                    Assert.Equal(new[] { "weight", strList, "是" }, new[] { "txtPropName", "cmbType", "cmbIsEnable" }.Select(c => Find<Control>(frm, c).Text));
+                    Click(frm, "btnDelete");
+                }
+                Assert.Empty(Query("SysObjectPropCfg", "name", "重量" + g));
+            }
+        }
+
+        /// <summary>J6: FormFilleTypeCfg refuses a row without extension, saves the completed one ("x;"), shows it when reopened and deletes it</summary>
+        [Fact]
+        public void FileTypeCfgRefusesAnIncompleteRowSavesCompletedExtensionAndDeletes()
+        {
+            string g = Uid();
+            DataGridViewRow Row(Form _frm) => Find<DataGridView>(_frm, "dataGridFileType").Rows.Cast<DataGridViewRow>().SingleOrDefault(r => (r.Cells["ColumnFileName"].Value as string) == "T" + g);
+            using (TestUi.AnswerMessageBoxes())
+            {
+                using (FormFilleTypeCfg frm = new FormFilleTypeCfg())
+                {
+                    frm.Show();
+                    Assert.Contains(Find<DataGridView>(frm, "dataGridFileType").Rows.Cast<DataGridViewRow>(), r => (r.Cells["ColumnFileExtension"].Value as string) == ".dwg;.dxf;");
+                    Click(frm, "buttonAdd");
+                    DataGridView grid = Find<DataGridView>(frm, "dataGridFileType");
+                    DataGridViewRow row = grid.Rows[grid.Rows.Count - 1];
+                    row.Cells["ColumnFileName"].Value = "T" + g;
+                    row.Cells["ColumnFileType"].Value = "测试";
+                    Click(frm, "buttonDataGridSave");
+                    Assert.Equal("第" + grid.Rows.Count + "行数据不全！", TestUi.Messages.Last());
+                    Assert.Empty(Query("SysFileTypeCfg", "Name", "T" + g));
+                    row.Cells["ColumnFileExtension"].Value = ".t" + g;
+                    row.Cells["ColumnIsSupportSignature"].Value = true;
+                    Click(frm, "buttonDataGridSave");
+                    Assert.Equal("保存成功！", TestUi.Messages.Last());
+                }
+                BritezaObject stored = Assert.Single(Query("SysFileTypeCfg", "Name", "T" + g));
+                Assert.Equal(".t" + g + ";", stored.GetPropVal("FileExt"));
+                Assert.True(stored.GetBoolPropVal("IsSupportSignature"));
+                Assert.False(stored.GetBoolPropVal("IsSupportWrite"));
+
+                using (FormFilleTypeCfg frm = new FormFilleTypeCfg())
+                {
+                    frm.Show();
+                    DataGridViewRow row = Row(frm);
+                    Assert.Equal(".t" + g + ";", row.Cells["ColumnFileExtension"].Value);
+                    Assert.Equal(true, row.Cells["ColumnIsSupportSignature"].Value);
+                    Find<DataGridView>(frm, "dataGridFileType").CurrentCell = row.Cells["ColumnFileType"];
+                    Click(frm, "buttonDelete");
+                    Click(frm, "buttonDataGridSave");
+                }
+                Assert.Empty(Query("SysFileTypeCfg", "Name", "T" + g));
+            }
+        }
+
+        /// <summary>J7: FormEmpSignatureCfg saves a person's signature text and picture (uploaded) and shows both when reopened</summary>
+        [Fact]
+        public void EmpSignatureSavesTextAndPictureAndShowsThemWhenReopened()
+        {
+            string g = Uid();
+            BritezaObject person = new WebPersistenceMgr(null).Store(Obj("SysPerson", "name", "P" + g, "staffno", "s" + g));
+            string strPng = Path.Combine(Path.GetTempPath(), "sign_" + g + ".png");
+            using (Bitmap bmp = new Bitmap(16, 8))
+            {
+                bmp.SetPixel(3, 3, Color.Red);
+                bmp.Save(strPng, ImageFormat.Png);
+            }
+            FormEmpSignatureCfg Open()
+            {
+                FormEmpSignatureCfg frm = new FormEmpSignatureCfg();
+                frm.Show();
+                UltraListView lv = Find<UltraListView>(frm, "ultraLVEmps");
+                lv.SelectedItems.Add(lv.Items.Single(i => (i.Tag as BritezaObject)?.id == person.id));
+                TestUi.Pump(200);
+                return frm;
+            }
+            using (TestUi.AnswerMessageBoxes())
+            {
+                using (FormEmpSignatureCfg frm = Open())
+                {
+                    Fill(frm, "tbInputSign", "签名" + g);
+                    AnswerFileDialog(strPng);
+                    Click(frm, "btnUpdatePic");
+                    Click(frm, "btnEnter");
+                    Assert.Equal("保存完毕！", TestUi.Messages.Last());
+                }
+                BritezaObject saved = Load(person);
+                Assert.Equal("签名" + g, saved.GetPropVal("signContent"));
+                Assert.False(string.IsNullOrEmpty(saved.GetPropVal("signPicture")));
+                using (FormEmpSignatureCfg frm = Open())
+                {
+                    Assert.Equal("签名" + g, Find<TextBox>(frm, "tbInputSign").Text);
+                    Assert.True(Find<CheckBox>(frm, "cbExist").Checked);
+                    Assert.Equal(File.ReadAllBytes(strPng), File.ReadAllBytes(Find<PictureBox>(frm, "picBoxShow").ImageLocation));
+                }
+            }
+        }
+
+        /// <summary>J8: FormAddinPackageMgr adds a package tab, creates its version on the server, refuses an older version, deletes it with its tab</summary>
+        [Fact]
+        public void AddinPackageIsCreatedWithItsVersionRefusesAnOlderOneAndIsDeletedWithItsTab()
+        {
+            string g = "插件" + Uid();
+            FormAddinPackage Shown(Form _frm) => _frm.Controls.Find("FormAddinPackage", true).Cast<FormAddinPackage>().Single(f => f.Visible);
+            IList<BritezaObject> Stored() => Query("SysAddin", "name", g);
+            using (TestUi.AnswerMessageBoxes())
+            {
+                using (FormAddinPackageMgr frm = new FormAddinPackageMgr())
+                {
+                    frm.Show();
+                    RibbonEditorTests.OnDialog<Briteza.Base.FormsEx.FormInputMsg>(dlg =>
+                    {
+                        dlg.Controls.OfType<TextBox>().Single().Text = g;
+                        dlg.Controls.OfType<Button>().Single(b => b.Text == "确定").PerformClick();
+                    });
+                    All(Find<BritezaTabPanel>(frm, "tabPanel")).OfType<Button>().Single(b => b.Text == "+").PerformClick();
+                    FormAddinPackage page = Shown(frm);
+                    Assert.Equal("0.0", Find<TextBox>(page, "tbVersionNo").Text);
+                    Fill(page, "tbVersionNo", "1.2", "tbDesc", "说明" + g);
+                    Click(page, "btnCreateVerNo");
+                }
+                Assert.Equal("1.2", Assert.Single(Stored()).GetPropVal("VersionNo"));
+
+                using (FormAddinPackageMgr frm = new FormAddinPackageMgr())
+                {
+                    frm.Show();
+                    ListBox tabs = All(Find<BritezaTabPanel>(frm, "tabPanel")).OfType<ListBox>().Single();
+                    tabs.SelectedItem = g;
+                    FormAddinPackage page = Shown(frm);
+                    Assert.Equal(new[] { "1.2", "说明" + g }, new[] { Find<TextBox>(page, "tbVersionNo").Text, Find<TextBox>(page, "tbDesc").Text });
+                    Fill(page, "tbVersionNo", "1.1");
+                    Click(page, "btnCreateVerNo");
+                    Assert.Equal("版本号需要比当前版本号新，才可以创建！", TestUi.Messages.Last());
+                    Assert.Equal("1.2", Assert.Single(Stored()).GetPropVal("VersionNo"));
+
+                    All(Find<BritezaTabPanel>(frm, "tabPanel")).OfType<Button>().Single(b => b.Text == "-").PerformClick();
+                    Assert.DoesNotContain(g, tabs.Items.Cast<string>());
+                }
+                Assert.Empty(Stored());
+            }
+        }
+
+        /// <summary>J16: FormFolderBatchCreate makes one folder per sheet row under the chosen folder, skipping repeated values of the check column</summary>
+        [Fact]
+        public void FolderBatchCreateMakesOneFolderPerDistinctRowUnderTheChosenFolder()
+        {
+            string g = Uid();
+            BritezaObject parent = new WebPersistenceMgr(null).Store(Obj("PdmFolder", "name", "P" + g));
+            string strXlsx = WriteXlsx(new[] { "名称", "说明" }, new[] { "A" + g, "x" }, new[] { "B" + g, "y" }, new[] { "A" + g, "z" });
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderBatchCreate frm = new FormFolderBatchCreate())
+            {
+                frm.Show();
+                NodeOf(frm, "utFolderTree", parent.id).Selected = true;
+                AnswerFileDialog(strXlsx);
+                Click(frm, "btnSelect");
+                DataGridView rules = Find<DataGridView>(frm, "dgvMatchRule");
+                Assert.Equal(new[] { "名称", "说明" }, rules.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["colExcel"].Value));
+                rules.Rows[0].Cells["colCheck"].Value = true;
+                rules.Rows[0].Cells["colFolder"].Value = "名称|name";
+                rules.Rows[1].Cells["colCheck"].Value = true;
+                rules.Rows[1].Cells["colFolder"].Value = "描述|description";
+                Find<RadioButton>(frm, "rbExcel").Checked = true;
+                Fill(frm, "combCheckRepeat", "名称");
+                Click(frm, "btnSure");
+                Assert.Equal("创建成功！", TestUi.Messages.Last());
+            }
+            IList<BritezaGraphNode> children = new WebQueryMgr(null).QueryRelatedGraphNode(null, parent, "PdmParentFolder");
+            Assert.Equal(new[] { "A" + g + ":x", "B" + g + ":y" }, children.Select(n => n.entity.GetPropVal("name") + ":" + n.entity.GetPropVal("description")).OrderBy(s => s));
+        }
+
+        /// <summary>The property rules of ImportValidate.xml (server config) as the upload runs them: forced and non-forced rules split the checks</summary>
+        [Fact]
+        public void UploadPropertyRulesReportEveryFailureAndSplitForcedFromOthers()
+        {
+            const string CfgPath = "PDM/Import/ImportValidate.xml";
+            WebCommonMgr cfg = new WebCommonMgr(null);
+            string strOld = cfg.ConfigGet(CfgPath);
+            try
+            {
+                cfg.ConfigSave(CfgPath, "<ImportValidate><Class type=\"PdmCappDocumentRev\">"
+                    + "<Rule validateType=\"0\" propName=\"name\" displayName=\"名称\" errMessage=\"名称不能为空\" ForceValidate=\"True\" />"
+                    + "<Rule validateType=\"3\" propName=\"weight\" displayName=\"重量\" ForceValidate=\"False\" />"
+                    + "<Rule validateType=\"4\" propName=\"plandate\" displayName=\"计划日期\" errMessage=\"不是日期\" />"
+                    + "</Class></ImportValidate>");
+                SingleImportValidateCfg.GetInstance().ForceInitWhenNextUse();
+                BritezaObject good = Obj("PdmCappDocumentRev", "name", "ok" + Uid(), "weight", "1.5", "plandate", "2024-03-01");
+                BritezaObject bad = Obj("PdmCappDocumentRev", "name", "", "weight", "abc", "plandate", "someday");
+                string msg;
+                IEnumerable<string> Failed(string _strMsg) => _strMsg.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(l => System.Text.RegularExpressions.Regex.Match(l, @"的属性\[(.*?)\]").Groups[1].Value);
+                Assert.True(PdmUploadValidateHelper.ValidateProp(new[] { good, Obj("PdmFolder") }, out msg));
+                Assert.Equal("", msg);
+
+                Assert.False(PdmUploadValidateHelper.ValidateProp(new[] { good, bad }, out msg));
+                Assert.Equal(new[] { "[名称]数据不符合要求:名称不能为空", "[重量]数据不符合要求:" + emImportValidateType.必须为数字, "[计划日期]数据不符合要求:不是日期" },
+                    msg.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Substring(l.IndexOf("的属性") + 3)));
+
+                Assert.False(PdmUploadValidateHelper.ValidatePropOnlyForce(new[] { bad }, out msg));
+                Assert.Equal(new[] { "名称" }, Failed(msg));
+                Assert.False(PdmUploadValidateHelper.ValidatePropWithoutForce(new[] { bad }, out msg));
+                Assert.Equal(new[] { "重量", "计划日期" }, Failed(msg));
+                Assert.True(PdmUploadValidateHelper.ValidatePropWithoutForce(new[] { Obj("PdmCappDocumentRev", "weight", "7", "plandate", "2024-03-01") }, out msg));
+            }
+            finally
+            {
+                cfg.ConfigSave(CfgPath, strOld);
+                SingleImportValidateCfg.GetInstance().ForceInitWhenNextUse();
+            }
+        }
+
+        /// <summary>ImportFolder lists a local folder through FilterManager: design files only, the latest Creo version of each name</summary>
+        [Fact]
+        public void ImportFolderKeepsDesignFilesAndTheLatestCreoVersion()
+        {
+            string strDir = Path.Combine(Path.GetTempPath(), "import_" + Uid());
+            Directory.CreateDirectory(strDir);
+            foreach (string f in new[] { "a.prt.1", "a.prt.12", "a.prt.3", "b.dwg", "c.txt", "d.docx" })
+            {
+                File.WriteAllText(Path.Combine(strDir, f), f);
+            }
+            FilterManager filters = new FilterManager();
+            filters.AddFilter(new FilterGetDesignFile());
+            filters.AddFilter(new FilterGetLatestCreo());
+            UltraTreeNode folder = Assert.Single(new ImportFolder().GetTreeNode(new[] { strDir }, filters));
+            Assert.Equal(new[] { "a.prt.12", "b.dwg" }, folder.Nodes.Cast<UltraTreeNode>().Select(n => Path.GetFileName(n.Text)).OrderBy(s => s));
+        }
+
+        /// <summary>J29: rights decided by the stored role rights; the administrator may do everything</summary>
+        [Fact]
+        public void RightsAllowAdminAndRefuseAUserWhoseRoleLacksTheRight()
+        {
+            string g = Uid();
+            WebPersistenceMgr mgr = new WebPersistenceMgr(null);
+            BritezaObject doc = mgr.Store(Obj("PdmDocumentRev", "name", "doc" + g));
+            Assert.True(RightObjDocumentHelper.Base.CheckView(doc, null));
+            Assert.True(RightObjDocumentHelper.Documentation.CheckDownload(doc, null));
+            Assert.True(PdmMgrRightHelper.CheckObjMgr());
+
+            BritezaGraph graph = new BritezaGraph();
+            graph.roots.Add(Node(Obj("SysRole", "name", "R" + g), 129, null,
+                Node(Obj("SysPerson", "name", "u" + g, "staffno", "u" + g, "password", "pw" + g), 17, "SysRolePerson"),
+                Node(Obj("SysRightsFunction", "AppDomain", "PDM", "ModuleName", "FolderMgr", "FunctionSetName", "Base", "FunctionName", "View", "ClassName", "PdmDocumentRev", "EnableFlag", "1"), 17, "SysRoleRights")));
+            mgr.BatchDo(null, graph, true);
+            try
+            {
+                WebLoginMgr.Login("u" + g, "pw" + g);
+                Assert.Equal("R" + g, BritezaBaseLoginInfo.m_objCurUseRole.GetPropVal("name"));
+                Assert.True(RightObjDocumentHelper.Base.CheckView(doc, null));
+                Assert.False(RightObjDocumentHelper.Base.CheckRemove(doc, null));
+                Assert.False(RightObjDocumentHelper.Documentation.CheckDownload(doc, null));
+                Assert.False(PdmMgrRightHelper.CheckObjMgr());
+                Assert.False(PdmMgrRightHelper.CheckRoleMgr());
+            }
+            finally
+            {
+                WebLoginMgr.Login("admin", "admin");
+            }
+        }
+    }
+}

@@ -1,0 +1,300 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Briteza.Base.CommonUI;
+using Briteza.Base.Object;
+using Briteza.Base.SecDevControl;
+using Briteza.Base.WebServiceMgr;
+using Briteza.Pdm.BusinessModule;
+using Briteza.Pdm.CommonUI;
+using Briteza.Pdm.FormsEx;
+using Briteza.Pdm.WebServiceMgr;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinTabControl;
+using Infragistics.Win.UltraWinTree;
+using Xunit;
+
+namespace PdmTests
+{
+    /// <summary>
+    /// J31-J33, J35, J37: the product structure tree, BOM baselines, child BOM editing, folders into products, role members.
+    /// </summary>
+    [Collection("server")]
+    public class ProductTests
+    {
+        public ProductTests()
+        {
+            WebLoginMgr.Login("admin", "admin");
+        }
+
+        /// <summary>A product under a new top product class, with the given parts (name, child names...) in its working BOM.</summary>
+        static BritezaObject Product(out BritezaObject _cls, params string[][] _arrParts)
+        {
+            _cls = Data.Store(Data.Obj("PlmProductClassification", "name", Data.Name("C")));
+            BritezaObject product = Data.Link(_cls, "PlmProductClassProduct", Data.Obj("PlmProduct", "name", Data.Name("P")));
+            AddParts(product, _arrParts);
+            return product;
+        }
+
+        /// <summary>Merges parts into the product's working BOM: each array is a top part followed by its children.</summary>
+        static void AddParts(BritezaObject _product, params string[][] _arrParts)
+        {
+            List<BritezaGraphNode> lst = _arrParts.Select(a =>
+            {
+                BritezaGraphNode top = new BritezaGraphNode { entity = Data.Obj("PlmPart", "name", a[0]), relation = new BritezaLink { lType = "PdmProductPartLink" } };
+                foreach (string strChild in a.Skip(1))
+                {
+                    top.AddChildNode(new BritezaGraphNode { entity = Data.Obj("PlmPart", "name", strChild), relation = new BritezaLink { lType = "PdmPartPartLink" } });
+                }
+                return top;
+            }).ToList();
+            PdmWebDRProductMgr.ProductInputEBom(_product.id, 0, lst, emGraphMergeMode.Merge);
+        }
+
+        static UltraTreeNode Find(IEnumerable<UltraTreeNode> _nodes, long _lId) => _nodes.FirstOrDefault(n => (n.Tag as BritezaGraphNode)?.entity.id == _lId);
+
+        static IEnumerable<UltraTreeNode> All(UltraTreeNode _node) => new[] { _node }.Concat(_node.Nodes.Cast<UltraTreeNode>().SelectMany(All));
+
+        static IList<string> Names(IEnumerable<UltraTreeNode> _nodes) => _nodes.Select(n => (n.Tag as BritezaGraphNode).entity.GetPropVal("name")).OrderBy(s => s).ToList();
+
+        /// <summary>
+        /// J31/J32: the product structure tree lists a product class with its product; the product's "BOM版本" page (from the
+        /// SysObjectUICfg rows) lists the empty version and the baselines with the current one preselected, and loads the BOM
+        /// as each baseline holds it.
+        /// </summary>
+        [Fact]
+        public void ProductTreeListsClassAndProductAndItsPageLoadsEachBaseline()
+        {
+            string a = Data.Name("A"), a1 = Data.Name("A1"), b = Data.Name("B");
+            BritezaObject cls;
+            BritezaObject product = Product(out cls, new[] { a, a1 });
+            BritezaObject sn = PdmWebDRProductMgr.ProductUpgradeBOM(product.id, 0, true);
+            AddParts(product, new[] { b });
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormProductMainTree frm = new FormProductMainTree())
+            {
+                frm.Show();
+                frm.Refresh();
+                FormObjectTree tree = frm.GetTreeControl();
+                UltraTreeNode nodeCls = Find(tree.GetTree().Nodes.Cast<UltraTreeNode>().SelectMany(All), cls.id);
+                nodeCls.Expanded = true;
+                UltraTreeNode nodeProduct = Find(nodeCls.Nodes.Cast<UltraTreeNode>(), product.id);
+                tree.SelectTreeNode(nodeProduct, true);
+
+                FormObjectUISnapshot_Product page = null;
+                Assert.True(Data.WaitFor(() => (page = Data.Controls(frm).OfType<FormObjectUISnapshot_Product>().FirstOrDefault()) != null
+                    && Data.Field<UltraComboEditor>(page, "cbBomVersion").Items.Count > 0));
+                UltraComboEditor combo = Data.Field<UltraComboEditor>(page, "cbBomVersion");
+                Assert.Equal(new long[] { 0, sn.id }, combo.Items.Cast<ValueListItem>().Select(i => (i.DataValue as BritezaObject).id));
+                Assert.Equal(sn.id, (combo.SelectedItem.DataValue as BritezaObject).id);
+
+                Button load = Data.Field<Button>(page, "btnLoad");
+                FormObjectTree bom = Data.Field<FormObjectTree>(page, "m_frmObjectTree");
+                load.PerformClick();
+                Assert.Equal(new[] { a, a1 }.OrderBy(s => s), Names(All(bom.GetRootNode()).Skip(1)));
+                combo.SelectedItem = combo.Items[0];
+                load.PerformClick();
+                Assert.Equal(new[] { a, a1, b }.OrderBy(s => s), Names(All(bom.GetRootNode()).Skip(1)));
+                frm.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
+
+        /// <summary>
+        /// J32: the BOM version dialog adds baselines (each new one current), refuses to delete the current one while others
+        /// exist, deletes an older one, and sets the empty version current again.
+        /// </summary>
+        [Fact]
+        public void BomVersionDialogAddsDeletesAndSetsCurrent()
+        {
+            BritezaObject cls;
+            BritezaObject product = Product(out cls, new[] { Data.Name("A") });
+            WebSnapshotMgr mgr = new WebSnapshotMgr(null);
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormProductBomVersion frm = new FormProductBomVersion(product))
+            {
+                frm.Show();
+                UltraComboEditor combo = Data.Field<UltraComboEditor>(frm, "cbBomVersion");
+                Button Btn(string _strName) => Data.Field<Button>(frm, _strName);
+                Btn("btnUpgradeBOM").PerformClick();
+                Btn("btnUpgradeBOM").PerformClick();
+                IList<BritezaObject> lstSn = mgr.GetAllSnapshot((short)SnapshotType.ProductBOM, product);
+                Assert.Equal(2, lstSn.Count);
+                BritezaObject snOld = lstSn.OrderBy(o => o.id).First(), snNew = lstSn.OrderBy(o => o.id).Last();
+                Assert.Equal(snNew.id, mgr.GetCurrentSnapshot((short)SnapshotType.ProductBOM, product).id);
+                Assert.Equal(new long[] { 0, snOld.id, snNew.id }, combo.Items.Cast<ValueListItem>().Select(i => (i.DataValue as BritezaObject).id));
+                Assert.Equal(snNew.id, (combo.SelectedItem.DataValue as BritezaObject).id);
+                Assert.False(Btn("btnBOMDelete").Enabled);
+
+                combo.SelectedItem = combo.Items.Cast<ValueListItem>().Single(i => (i.DataValue as BritezaObject).id == snOld.id);
+                Btn("btnBOMDelete").PerformClick();
+                Assert.Equal(new[] { snNew.id }, mgr.GetAllSnapshot((short)SnapshotType.ProductBOM, product).Select(o => o.id));
+
+                combo.SelectedItem = combo.Items[0];
+                Btn("btnSetAsCurVer").PerformClick();
+                BritezaObject cur = mgr.GetCurrentSnapshot((short)SnapshotType.ProductBOM, product);
+                Assert.True(cur == null || cur.id == 0);
+                Assert.Equal(0, (combo.SelectedItem.DataValue as BritezaObject).id);
+                frm.Close();
+            }
+        }
+
+        static IList<BritezaGraphNode> Children(BritezaObject _sn, BritezaObject _parent, string _strRel) =>
+            new WebQueryMgr(null).QueryObjectGraph(_sn, _parent, new List<string> { _strRel }, null, false).roots[0].children;
+
+        /// <summary>
+        /// J33: the child BOM page of a part in a baseline lists its children there; the quantity edited on the selected row is
+        /// saved to that baseline only, the working BOM keeps its own.
+        /// </summary>
+        [Fact]
+        public void ChildBomPageSavesEditedRowsInItsBaseline()
+        {
+            string x = Data.Name("X"), y = Data.Name("Y"), z = Data.Name("Z");
+            BritezaObject cls;
+            BritezaObject product = Product(out cls, new[] { x, y, z });
+            BritezaObject sn = PdmWebDRProductMgr.ProductUpgradeBOM(product.id, 0, true);
+            BritezaObject part = Children(sn, product, "PdmProductPartLink").Single().entity;
+            part.SetPropVal("*currentSN", sn.id.ToString());
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (Form host = new Form())
+            using (FormPartChildBom_Part page = new FormPartChildBom_Part())
+            {
+                page.InitDataBeforeShow(new BritezaGraphNode { entity = part }, null, null, "");
+                host.Controls.Add(page);
+                host.Show();
+                page.ShowMe();
+                DataGridView grid = Data.Field<BritezaGrid>(page, "m_jgrid").Grid;
+                Assert.Equal(new[] { y, z }.OrderBy(t => t), grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["name"].Value).OrderBy(t => t));
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["name"].Value == y);
+                row.Cells["Link__count"].Value = "3";
+                grid.ClearSelection();
+                row.Selected = true;
+                Data.Field<Button>(page, "btnSave").PerformClick();
+                host.Close();
+            }
+            Assert.Single(TestUi.Messages); // 当前选中已更新
+            Assert.Equal("3", Children(sn, part, "PdmPartPartLink").Single(n => n.entity.GetPropVal("name") == y).relation.GetPropVal("count"));
+            Assert.NotEqual("3", Children(new BritezaObject(0, "SysSnapshot"), part, "PdmPartPartLink").Single(n => n.entity.GetPropVal("name") == y).relation.GetPropVal("count"));
+        }
+
+        /// <summary>
+        /// J35: the checked sub-folders of a folder become products of the chosen product class; an unchecked one does not, nor
+        /// one whose name (the chosen duplicate check) a product of the class already has.
+        /// </summary>
+        [Fact]
+        public void FoldersToQcpMakesProductsOfCheckedNewSubFolders()
+        {
+            BritezaObject cls;
+            BritezaObject existing = Product(out cls);
+            BritezaObject folder = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("F")));
+            string s1 = Data.Name("S1"), s2 = Data.Name("S2");
+            foreach (string strName in new[] { s1, s2, existing.GetPropVal("name") })
+            {
+                Data.Link(folder, "PdmFolderHierarchy", Data.Obj("PdmFolder", "name", strName));
+            }
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFoldersToQcp frm = new FormFoldersToQcp(folder))
+            {
+                frm.Show();
+                UltraTreeNode nodeFolder = Data.Field<UltraTree>(frm, "utFolderList").Nodes[0];
+                nodeFolder.Nodes.Cast<UltraTreeNode>().Single(n => (n.Tag as BritezaGraphNode).entity.GetPropVal("name") == s1).CheckedState = CheckState.Unchecked;
+                UltraTree treeCls = Data.Field<UltraTree>(frm, "utProductClass");
+                treeCls.Nodes.Cast<UltraTreeNode>().SelectMany(All).Single(n => (n.Tag as BritezaGraphNode).entity.id == cls.id).Selected = true;
+                ComboBox combo = Data.Field<ComboBox>(frm, "comBCheckRepeat");
+                combo.SelectedItem = combo.Items.Cast<string>().First(i => i.EndsWith("|name"));
+                Data.Field<Button>(frm, "btnSure").PerformClick();
+                frm.Close();
+            }
+            Assert.Equal(new[] { existing.GetPropVal("name"), s2 }.OrderBy(t => t),
+                Children(null, cls, "PlmProductClassProduct").Select(n => n.entity.GetPropVal("name")).OrderBy(t => t));
+        }
+
+        /// <summary>
+        /// J37: in role and user administration a role's tab adds a user as a member (moved to the members list, shown under the
+        /// role in the tree) and removes them again.
+        /// </summary>
+        [Fact]
+        public void RoleTabAddsAndRemovesAMember()
+        {
+            BritezaObject role = Data.Store(Data.Obj("SysRole", "name", Data.Name("r")));
+            BritezaObject user = ViewTests.NewUser(Data.Store(Data.Obj("SysRole", "name", Data.Name("o"))));
+            IList<long> Members() => new WebQueryMgr(null).QueryRelatedGraphNode(null, role, "SysRoleOfPerson", null, null, false).Select(n => n.entity.id).ToList();
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormRoleUserMgr frm = new FormRoleUserMgr())
+            {
+                frm.Show();
+                UltraTree tree = Data.Field<BritezaUltraTree>(frm, "ultraTreeRole");
+                UltraTreeNode nodeRole = tree.Nodes.Cast<UltraTreeNode>().Single(n => (n.Tag as BritezaGraphNode)?.entity.id == role.id);
+                nodeRole.Selected = true;
+                FormMemberMgr members = null;
+                Assert.True(Data.WaitFor(() => (members = Data.Controls(frm).OfType<FormMemberMgr>().FirstOrDefault()) != null, 3000));
+                Data.Controls(frm).OfType<UltraTabControl>().Select(t => t.Tabs.Cast<UltraTab>().FirstOrDefault(u => u.Text == "成员")).Single(u => u != null).Selected = true;
+                BritezaUltraGrid left = Data.Field<BritezaUltraGrid>(members, "m_gridLeft"), right = Data.Field<BritezaUltraGrid>(members, "m_gridRight");
+                UltraGridRow Row(BritezaUltraGrid _grid) => _grid.Rows.Cast<UltraGridRow>().SingleOrDefault(r => (_grid.GetRowBindObj(r) as BritezaGraphNode)?.entity.id == user.id);
+                Button Btn(string _strText) => Data.Controls(members).OfType<Button>().Single(b => b.Text == _strText);
+
+                Row(left).Selected = true;
+                Btn(">").PerformClick();
+                Assert.Equal(new[] { user.id }, Members());
+                Assert.Null(Row(left));
+                Assert.NotNull(Row(right));
+                Assert.NotNull(nodeRole.Nodes.Cast<UltraTreeNode>().SingleOrDefault(n => (n.Tag as BritezaGraphNode)?.entity.id == user.id));
+
+                Row(right).Selected = true;
+                Btn("<").PerformClick();
+                Assert.Empty(Members());
+                Assert.NotNull(Row(left));
+                frm.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
+
+        /// <summary>
+        /// J38: person/role/department maintenance adds a role from the role branch's menu through its property dialog (listed
+        /// under the branch, the count in its label follows) and deletes it again; adding on a non-branch node is refused.
+        /// </summary>
+        [Fact]
+        public void RoleAddedAndDeletedInPersonRoleDepartmentMaintenance()
+        {
+            string strName = Data.Name("role");
+            IList<BritezaObject> Roles() => new WebQueryMgr(null).QueryObject<BritezaObject>("SysRole", null, null).Where(o => o.GetPropVal("name") == strName).ToList();
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormUserRoleOrgMgr frm = new FormUserRoleOrgMgr())
+            {
+                frm.Show();
+                UltraTreeNode root = Data.Field<UltraTreeNode>(frm, "m_treeNodeRootRole");
+                void Menu(string _strItem, UltraTreeNode _node)
+                {
+                    typeof(FormUserRoleOrgMgr).GetField("m_curSelTreeNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(frm, _node);
+                    typeof(FormUserRoleOrgMgr).GetMethod(_strItem + "ToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { null, null });
+                }
+                RibbonEditorTests.OnDialog<FormPersonInfoMgr>(dlg =>
+                {
+                    Data.Field<BritezaPropertyGrid>(dlg, "propertyGrid").FillData(Data.Obj("SysRole", "name", strName), null);
+                    Data.Controls(dlg).OfType<Button>().First(b => b.Text.StartsWith("确定")).PerformClick();
+                });
+                Menu("新增人员角色部门", root);
+                BritezaObject role = Assert.Single(Roles());
+                UltraTreeNode node = root.Nodes.Cast<UltraTreeNode>().Single(n => (n.Tag as BritezaGraphNode).entity.id == role.id);
+                Assert.Equal("角色(" + root.Nodes.Count + ")", root.Text);
+                Assert.Single(TestUi.Messages); // 新建成功
+
+                Menu("新增人员角色部门", node);
+                Assert.Equal(2, TestUi.Messages.Count); // 无效的操作
+                Menu("删除D", node);
+                Assert.Empty(Roles());
+                Assert.DoesNotContain(node, root.Nodes.Cast<UltraTreeNode>());
+                frm.Close();
+            }
+        }
+    }
+}

@@ -1,0 +1,374 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Briteza.Base.CommonUI;
+using Briteza.Base.Global;
+using Briteza.Base.Object;
+using Briteza.Base.SecDevControl;
+using Briteza.Base.WebServiceMgr;
+using Briteza.Pdm.Assistant;
+using Briteza.Pdm.BusinessModule;
+using Briteza.Pdm.CommonUI;
+using Briteza.Pdm.WebServiceMgr;
+using Infragistics.Win.UltraWinGrid;
+using Infragistics.Win.UltraWinTabControl;
+using Infragistics.Win.UltraWinTree;
+using Xunit;
+
+namespace PdmTests
+{
+    /// <summary>Test data through the server calls, and the forms' private parts the tests look into.</summary>
+    static class Data
+    {
+        public static string Name(string _strPrefix) => _strPrefix + "_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        public static BritezaObject Obj(string _strType, params string[] _arrKeyVal)
+        {
+            BritezaObject obj = new BritezaObject(0, _strType);
+            for (int i = 0; i < _arrKeyVal.Length; i += 2)
+            {
+                obj.SetPropVal(_arrKeyVal[i], _arrKeyVal[i + 1]);
+            }
+            return obj;
+        }
+
+        public static BritezaObject Store(BritezaObject _obj) => new WebPersistenceMgr(null).Store(_obj);
+
+        /// <summary>Links _child (stored first when new) under _parent by _strRel; returns the child as stored.</summary>
+        public static BritezaObject Link(BritezaObject _parent, string _strRel, BritezaObject _child, params string[] _arrRelKeyVal)
+        {
+            BritezaLink link = new BritezaLink { lType = _strRel };
+            for (int i = 0; i < _arrRelKeyVal.Length; i += 2)
+            {
+                link.SetPropVal(_arrRelKeyVal[i], _arrRelKeyVal[i + 1]);
+            }
+            BritezaGraphNode root = new BritezaGraphNode { entity = _parent, strategy = 136 };
+            root.AddChildNode(new BritezaGraphNode { entity = _child, relation = link, strategy = _child.id == 0 ? 17 : BritezaStrategyCodes.EntityIgnore | BritezaStrategyCodes.RelationCreate });
+            return new WebPersistenceMgr(null).BatchDo(null, new BritezaGraph { roots = { root } }, true).roots[0].children[0].entity;
+        }
+
+        public static T Field<T>(object _obj, string _strName) =>
+            (T)_obj.GetType().GetField(_strName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(_obj);
+
+        public static IEnumerable<Control> Controls(Control _c) => _c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
+
+        /// <summary>Pumps messages until _cond holds (at most _ms).</summary>
+        public static bool WaitFor(Func<bool> _cond, int _ms = 10000)
+        {
+            for (DateTime end = DateTime.Now.AddMilliseconds(_ms); DateTime.Now < end; TestUi.Pump(50))
+            {
+                if (_cond())
+                {
+                    return true;
+                }
+            }
+            return _cond();
+        }
+
+        /// <summary>Bound objects of a grid/tree data table, in row order.</summary>
+        public static IList<BritezaGraphNode> Rows(DataTable _dt) =>
+            _dt.Rows.Cast<DataRow>().Select(r => r["绑定对象"] as BritezaGraphNode).Where(n => n != null).ToList();
+    }
+
+    /// <summary>
+    /// J13-J15, J23, J24, J30: the document structure tree, folder handlers, object pages (history, where-used) and object rights.
+    /// </summary>
+    [Collection("server")]
+    public class ViewTests
+    {
+        public ViewTests()
+        {
+            WebLoginMgr.Login("admin", "admin");
+        }
+
+        static UltraTreeNode Find(UltraTreeNodesCollection _nodes, long _lId) =>
+            _nodes.Cast<UltraTreeNode>().FirstOrDefault(n => (n.Tag as BritezaGraphNode)?.entity.id == _lId);
+
+        static FormPdmFolderTree Tree(FormFolderTree _frm) => Data.Field<FormPdmFolderTree>(_frm, "m_frmPdmFolderTree");
+
+        /// <summary>
+        /// J13: the document structure tree lists the server's top folders; a folder expands to its sub-folders and its tab's
+        /// document tree lists its documents. Reopened, the tree comes from its cache (expanded as left, new folders not yet
+        /// shown) until it is refreshed.
+        /// </summary>
+        [Fact]
+        public void FolderTreeListsFoldersTabShowsDocumentsAndReopensFromCache()
+        {
+            BritezaObject top = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("T")));
+            BritezaObject sub = Data.Link(top, "PdmFolderHierarchy", Data.Obj("PdmFolder", "name", Data.Name("S")));
+            BritezaObject doc = Data.Link(top, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            {
+                using (FormFolderTree frm = new FormFolderTree())
+                {
+                    frm.Show();
+                    frm.Refresh();
+                    UltraTreeNode nodeTop = Find(Tree(frm).GetRootNode().Nodes, top.id);
+                    Tree(frm).SelectTreeNode(nodeTop.Tag as BritezaGraphNode);
+                    nodeTop.Expanded = true;
+                    Assert.NotNull(Find(nodeTop.Nodes, sub.id));
+
+                    FormDocAreaTree area = Assert.IsType<FormDocAreaTree>(Data.Field<FormFolderAssociation>(frm, "m_frmFolderAssociation").GetCurForm());
+                    Assert.True(Data.WaitFor(() => Data.Field<DataTable>(area, "m_dataTable") != null));
+                    Assert.Equal(new[] { doc.id }, Data.Rows(Data.Field<DataTable>(area, "m_dataTable")).Select(n => n.entity.id));
+                    frm.Close();
+                }
+                BritezaObject top2 = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("T")));
+                using (FormFolderTree frm = new FormFolderTree())
+                {
+                    frm.Show();
+                    UltraTreeNode nodeTop = Find(Tree(frm).GetRootNode().Nodes, top.id);
+                    Assert.True(nodeTop.Expanded);
+                    Assert.NotNull(Find(nodeTop.Nodes, sub.id));
+                    Assert.Null(Find(Tree(frm).GetRootNode().Nodes, top2.id));
+                    frm.Refresh();
+                    Assert.NotNull(Find(Tree(frm).GetRootNode().Nodes, top2.id));
+                    frm.Close();
+                }
+            }
+            Assert.Empty(TestUi.Messages);
+        }
+
+        /// <summary>
+        /// J14/J15: the folder tree with object pages lists the top folders; a selected folder's document list page (made from
+        /// the SysObjectUICfg rows) shows its documents; the tree's context menu deletes the folder (DeleteFolderClick) and the
+        /// tree drops it.
+        /// </summary>
+        [Fact]
+        public void FolderMainTreeShowsDocumentPageAndDeletesThroughItsMenu()
+        {
+            BritezaObject top = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("T")));
+            BritezaObject doc = Data.Link(top, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderMainTree frm = new FormFolderMainTree())
+            {
+                frm.Show();
+                FormObjectTree tree = frm.GetTreeControl();
+                UltraTreeNode node = Find(tree.GetRootNode().Nodes, top.id);
+                tree.SelectTreeNode(node, true);
+                FormObjectUIDocList list = null;
+                Assert.True(Data.WaitFor(() => (list = Data.Controls(frm).OfType<FormObjectUIDocList>().FirstOrDefault(f => f.Visible)) != null
+                    && Data.Field<BritezaUltraGrid>(list, "ultraGridDoc").Rows.Count > 0));
+                Assert.Equal(new[] { doc.id }, Data.Field<BritezaUltraGrid>(list, "ultraGridDoc").Rows.Cast<UltraGridRow>().Select(r => (r.Cells["绑定对象"].Value as BritezaGraphNode).entity.id));
+
+                BritezaContextMenuStrip menu = tree.On_Briteza_EventLoadMenu(new List<UltraTreeNode> { node });
+                menu.Items.OfType<BritezaContextMenuItem>().First(i => i.Text == "删除文件夹").DoClickAction(emBritezaContextMenuItemClickType.ContextMenu);
+                Assert.Null(new WebPersistenceMgr(null).Load(top));
+                Assert.Null(Find(tree.GetRootNode().Nodes, top.id));
+                frm.Close();
+            }
+            Assert.Single(TestUi.Messages); // 删除前的确认
+        }
+
+        static IList<string> SubFolders(BritezaObject _folder) =>
+            PdmWebDRFolderMgr.FolderGetSubFolder(_folder.id).Select(n => n.entity.GetPropVal("name")).ToList();
+
+        /// <summary>Renames a folder in place as the user does: edits the tree node's label and ends the edit.</summary>
+        static void RenameInPlace(UltraTreeNode _node, string _strName)
+        {
+            TreeNode tn = Data.Field<TreeNode>(_node, "m_tn");
+            tn.BeginEdit();
+            TestUi.Pump(100);
+            Data.Controls(tn.TreeView).OfType<TextBox>().First().Text = _strName;
+            tn.EndEdit(false);
+            TestUi.Pump(100);
+        }
+
+        /// <summary>
+        /// J15: in the document structure tree a folder is created under the selected folder through the tree's configured
+        /// context menu (CreateFolderClick and its property dialog), renamed in place and deleted with its documents through
+        /// the ribbon command (DeleteFolderClick); a duplicate or invalid name and a delete on the root are refused.
+        /// </summary>
+        [Fact]
+        public void FolderCreatedRenamedAndDeletedFromTheStructureTree()
+        {
+            BritezaObject top = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("T")));
+            string strNew = Data.Name("N"), strRenamed = Data.Name("R");
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderTree frm = new FormFolderTree())
+            {
+                frm.Show();
+                frm.Refresh();
+                FormPdmFolderTree tree = Tree(frm);
+                UltraTreeNode nodeTop = Find(tree.GetRootNode().Nodes, top.id);
+                tree.SelectTreeNode(nodeTop.Tag as BritezaGraphNode);
+                Action<string> create = strName =>
+                {
+                    BritezaGraph param = (BritezaGraph)typeof(FormPdmFolderTree).GetMethod("_GetContextParam", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, null);
+                    BritezaContextMenuStrip menu = BritezaContextMenuStripHelper.GetInstance().GetBritezaContextMenu("PDM", "结构树文件夹(选中)", param, tree, false);
+                    RibbonEditorTests.OnDialog<FormCreateWithProperty>(dlg =>
+                    {
+                        Data.Field<BritezaPropertyGrid>(dlg, "propertyGrid").FillData(Data.Obj("PdmFolder", "name", strName));
+                        Data.Controls(dlg).OfType<Button>().First(b => b.Text.StartsWith("确定")).PerformClick();
+                    });
+                    menu.Items.OfType<BritezaContextMenuItem>().First(i => i.Text == "新建文件夹").DoClickAction(emBritezaContextMenuItemClickType.ContextMenu);
+                };
+                create(strNew);
+                Assert.Equal(new[] { strNew }, SubFolders(top));
+                UltraTreeNode nodeNew = Find(nodeTop.Nodes, PdmWebDRFolderMgr.FolderGetSubFolder(top.id)[0].entity.id);
+                Assert.NotNull(nodeNew);
+                Assert.Contains("同名文件夹", Assert.Throws<ITMException>(() => create(strNew.ToUpperInvariant())).Message);
+                Assert.Single(SubFolders(top));
+
+                RenameInPlace(nodeNew, "a/b");
+                Assert.Equal(new[] { strNew }, SubFolders(top));
+                RenameInPlace(nodeNew, strRenamed);
+                Assert.Equal(new[] { strRenamed }, SubFolders(top));
+
+                BritezaObject sub = (nodeNew.Tag as BritezaGraphNode).entity;
+                BritezaObject doc = Data.Link(sub, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+                tree.SelectTreeNode(nodeNew.Tag as BritezaGraphNode);
+                frm.DeleteFolder();
+                Assert.Empty(SubFolders(top));
+                Assert.Null(Find(nodeTop.Nodes, sub.id));
+                Assert.Null(new WebPersistenceMgr(null).Load(doc));
+
+                tree.SelectTreeNode(tree.GetRootNode().Tag as BritezaGraphNode);
+                object[] param2 = (object[])typeof(FormFolderTree).GetMethod("_GetMenuParamFolder", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, null);
+                Assert.Contains("请选择文件夹", Assert.Throws<ITMException>(() => PdmReflectHelper.ContextMenuClick("DeleteFolderClick", param2)).Message);
+                frm.Close();
+            }
+        }
+
+        /// <summary>A document in _folder with two iterations of revision 1, released and revised to revision 2 (one iteration).</summary>
+        static BritezaObject[] DocWithHistory(BritezaObject _folder)
+        {
+            WebPersistenceMgr mgr = new WebPersistenceMgr(null);
+            BritezaObject rev1 = Data.Link(_folder, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("h") + ".txt"));
+            mgr.BatchDo(null, new BritezaGraph { roots = { new BritezaGraphNode { entity = new BritezaObject(rev1.id, rev1.type), strategy = 0x1000 } } }, true);
+            BritezaObject rel = new BritezaObject(rev1.id, rev1.type);
+            rel.SetPropVal("lifestate", "2");
+            mgr.Update(rel);
+            BritezaObject rev2 = mgr.BatchDo(null, new BritezaGraph { roots = { new BritezaGraphNode { entity = new BritezaObject(rev1.id, rev1.type), strategy = 0x4000 } } }, true).roots[0].entity;
+            return new[] { rev1, rev2 };
+        }
+
+        /// <summary>Shows _node's object pages as the trees do (FormObjectUIMgr from the SysObjectUICfg rows of _strInnerName) and returns the page of type T once loaded.</summary>
+        static T Page<T>(FormObjectUIMgr _mgr, BritezaGraphNode _node, BritezaGraphNode _parent, string _strInnerName, Func<T, bool> _loaded) where T : Form
+        {
+            _mgr.ShowUIPage(_node, _parent, _strInnerName);
+            T page = Data.Controls(_mgr).OfType<T>().Single();
+            UltraTab tab = Data.Controls(_mgr).OfType<UltraTabControl>().Single().Tabs.Cast<UltraTab>().Single(t => t.TabPage.Controls[0].Controls.Contains(page));
+            tab.Selected = true;
+            Assert.True(Data.WaitFor(() => _loaded(page)));
+            return page;
+        }
+
+        /// <summary>
+        /// J23/J24: the folder tree's document pages, made from the seeded SysObjectUICfg rows: the history page lists every
+        /// revision with its iterations in order, the same from an old revision; the where-used page lists the folder paths of
+        /// the document, borrowed ones marked, and the part that uses it.
+        /// </summary>
+        [Fact]
+        public void DocumentPagesShowHistoryInOrderAndWhereUsed()
+        {
+            BritezaObject folder = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("F")));
+            BritezaObject[] revs = DocWithHistory(folder);
+            BritezaObject folder2 = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("B")));
+            Data.Link(folder2, "PdmFolderDocument", revs[1], "reference", "1", "reference_objid", revs[1].id.ToString());
+            BritezaObject product = Data.Store(Data.Obj("PlmProduct", "name", Data.Name("P")));
+            BritezaObject part = Data.Link(product, "PdmProductPartLink", Data.Obj("PlmPart", "name", Data.Name("p")));
+            Data.Link(part, "PdmPartDocument", revs[1]);
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (Form host = new Form())
+            using (FormObjectUIMgr mgr = new FormObjectUIMgr())
+            {
+                host.Controls.Add(mgr);
+                host.Show();
+                foreach (BritezaObject rev in new[] { revs[1], revs[0] })
+                {
+                    FormObjectUIHistory_DocAll history = Page<FormObjectUIHistory_DocAll>(mgr, new BritezaGraphNode { entity = rev }, new BritezaGraphNode { entity = folder },
+                        "PDM_FolderTree_Prop_Document", f => Data.Field<BritezaUltraGridTree>(f, "ultraGridTree").DataSource is DataTable dt && dt.Rows.Count > 0);
+                    IList<BritezaGraphNode> rows = Data.Rows((DataTable)Data.Field<BritezaUltraGridTree>(history, "ultraGridTree").DataSource);
+                    Assert.Equal(new[] { "PdmDocumentRev:1", "PdmDocumentItr:1", "PdmDocumentItr:2", "PdmDocumentRev:2", "PdmDocumentItr:1" },
+                        rows.Select(n => n.entity.type + ":" + n.entity.GetPropVal("revno")));
+                    Assert.Equal(new[] { revs[0].id, revs[1].id }, rows.Where(n => n.entity.type == "PdmDocumentRev").Select(n => n.entity.id));
+                    Assert.Equal("1", rows[3].entity.GetPropVal("*CURRENTREV"));
+                }
+
+                FormObjectUIReference_DocAll used = Page<FormObjectUIReference_DocAll>(mgr, new BritezaGraphNode { entity = revs[1] }, null,
+                    "PDM_FolderTree_Prop_Document", f => Data.Field<IList<BritezaGraphNode>>(f, "m_lstDataShow")?.Count > 0);
+                string Label(BritezaObject o) => new Briteza.Base.ObjectRef.BritezaObjectRef(o).GetLabel();
+                string Row(UltraGridRow r) => (r.Cells["绑定对象"].Value as BritezaGraphNode).entity.GetPropVal("path");
+                BritezaUltraGrid grid = Data.Field<BritezaUltraGrid>(used, "ultraGrid");
+                Assert.Equal(new[]
+                {
+                    "【文件夹】" + Label(folder) + "->【文档】" + Label(revs[1]),
+                    "【零件】" + Label(part) + "->【文档】" + Label(revs[1]),
+                    "【文件夹】" + Label(folder2) + "->【文档】" + Label(revs[1]),
+                }.OrderBy(t => t), grid.Rows.Cast<UltraGridRow>().Select(Row).OrderBy(t => t));
+                Assert.Equal("YES", grid.Rows.Cast<UltraGridRow>().Select(r => (r.Cells["绑定对象"].Value as BritezaGraphNode).entity)
+                    .Single(o => o.GetPropVal("path").Contains(Label(folder2))).GetPropVal("Reference"));
+
+                // 选中经零件的那行：下方列出零件所在的产品（空版本）
+                grid.Rows.Cast<UltraGridRow>().Single(r => Row(r).StartsWith("【零件】")).Selected = true;
+                BritezaUltraGrid gridPart = Data.Field<BritezaUltraGrid>(used, "ultraGridPartLocation");
+                Assert.Equal(new[] { "【产品】" + Label(product) + "->【零件】" + Label(part) }, gridPart.Rows.Cast<UltraGridRow>().Select(Row));
+                host.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
+
+        /// <summary>A new user in _role (password "pw").</summary>
+        internal static BritezaObject NewUser(BritezaObject _role)
+        {
+            string strName = Data.Name("u");
+            return Data.Link(_role, "SysRolePerson", Data.Obj("SysPerson", "name", strName, "staffno", strName, "password", "pw"));
+        }
+
+        static BritezaObject ObjMgr(BritezaObject _person, BritezaObject _role, string _strEnd = "") => Data.Obj("SysObjMgr",
+            "PersonID", _person.id.ToString(), "PersonCLASSTYPE", "SysPerson", "RoleID", _role.id.ToString(), "RoleCLASSTYPE", "SysRole", "ValidEndDate", _strEnd);
+
+        /// <summary>[view folder, remove folder, remove document in it] as the first commit's rights helpers answer for _strUser</summary>
+        static bool[] Rights(string _strUser, BritezaObject _folder, BritezaObject _doc)
+        {
+            WebLoginMgr.Login(_strUser, "pw");
+            try
+            {
+                return new[] { RightObjFolderHelper.Base.CheckView(_folder, null), RightObjFolderHelper.Base.CheckRemove(_folder, null), RightObjDocumentHelper.Base.CheckRemove(_doc, null) };
+            }
+            finally
+            {
+                WebLoginMgr.Login("admin", "admin");
+            }
+        }
+
+        /// <summary>
+        /// J30: an object's participants (set as FormRightManagement saves them, WebRightsFunctionMgr.RefreshObjMgr) have every right
+        /// on the folder and what it holds; another member of the same role is refused there but keeps the role's rights elsewhere;
+        /// a right ticked for non-participants (SysNonObjMgr) opens only that function; an expired participant is refused.
+        /// </summary>
+        [Fact]
+        public void ObjectRightsLetParticipantsInAndRestrictOthers()
+        {
+            BritezaObject role = Data.Store(Data.Obj("SysRole", "name", Data.Name("r")));
+            foreach (string cls in new[] { "PdmFolder", "PdmDocumentRev" })
+            {
+                Data.Link(role, "SysRoleRights", Data.Obj("SysRightsFunction", "AppDomain", "PDM", "ModuleName", "FolderMgr", "FunctionSetName", "Base", "FunctionName", "View", "ClassName", cls, "EnableFlag", "1"));
+            }
+            BritezaObject a = NewUser(role), b = NewUser(role);
+            BritezaObject folder = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("F"))), other = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("G")));
+            BritezaObject doc = Data.Link(folder, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+            BritezaObject docOther = Data.Link(other, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+            WebRightsFunctionMgr mgr = new WebRightsFunctionMgr(null);
+            mgr.RefreshObjMgr(folder, new List<BritezaObject> { ObjMgr(a, role) });
+
+            Assert.Equal(new[] { true, true, true }, Rights(a.GetPropVal("name"), folder, doc));
+            Assert.Equal(new[] { false, false, false }, Rights(b.GetPropVal("name"), folder, doc));
+            Assert.Equal(new[] { true, false, false }, Rights(b.GetPropVal("name"), other, docOther));
+
+            Data.Store(Data.Obj("SysNonObjMgr", "MgrOBJID", folder.id.ToString(), "MgrOBJCLASSTYPE", "PdmFolder", "ClassName", "PdmFolder",
+                "FunctionSetName", "Base", "FunctionName", "View", "ModuleName", "FolderMgr", "AppDomain", "Pdm", "EnableFlag", "1"));
+            Assert.Equal(new[] { true, false, false }, Rights(b.GetPropVal("name"), folder, doc));
+
+            mgr.RefreshObjMgr(folder, new List<BritezaObject> { ObjMgr(a, role, DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss")) });
+            Assert.Equal(new[] { true, false, false }, Rights(a.GetPropVal("name"), folder, doc));
+        }
+    }
+}
