@@ -11,7 +11,6 @@ using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
 using Briteza.Base.WebServiceMgr;
 using Briteza.Pdm.CommonUI;
-using Briteza.ThirdParty.ChromeControl;
 using Briteza.Workflow.CommonUI;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTabControl;
@@ -25,8 +24,12 @@ namespace PdmTests
     /// commented and tracked, against the server stand-in's workflow engine.
     /// </summary>
     [Collection("server")]
-    public class WorkflowTests
+    public class WorkflowTests : IDisposable
     {
+        public WorkflowTests() => WebLoginMgr.Login("admin", "admin");
+
+        public void Dispose() => WebLoginMgr.Login("admin", "admin");
+
         internal static IEnumerable<Control> All(Control _c) => _c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
         internal static T Find<T>(Control _root, string _name = null) where T : Control => All(_root).OfType<T>().First(c => _name == null || c.Name == _name);
@@ -57,13 +60,20 @@ namespace PdmTests
                 if (dlg != null)
                 {
                     timer.Stop();
-                    All(dlg).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = _strPath;
+                    ComboBox name = All(dlg).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+                    if (name == null)
+                    {
+                        dlg.Close();
+                        return;
+                    }
+                    name.Text = _strPath;
                     Click(dlg, "Open");
                 }
             };
             timer.Start();
         }
 
+        /// <summary>A message box since the last TestUi.Messages.Clear() said _text.</summary>
         internal static bool Said(string _text) => TestUi.Messages.Any(m => m.Contains(_text));
 
         internal static string NewKey() => Guid.NewGuid().ToString("N").Substring(0, 10);
@@ -210,44 +220,40 @@ namespace PdmTests
             });
         }
 
+        /// <summary>
+        /// J39/J43/J41: a new person launches the flow on a document, choosing admin at 审核; FormTaskQuery (by 发起人) lists it
+        /// as admin's todo at 审核, and pressing its row opens FormTaskInformation read-only with the 流程关联文档 pane listing the document.
+        /// </summary>
         [Fact]
         public void LaunchedFlowIsFoundByTaskQueryAndOpensWithItsDocumentPane()
         {
-            try
-            {
-                WebLoginMgr.Login("admin", "admin");
-                BritezaObject starter = NewPerson("发起人");
-                SignIn(starter);
-                BritezaObject doc = NewDocInFolder("审批图.txt", "内容", out _);
-                string title = "审批-" + NewKey();
-                BritezaObject inst = Launch(doc, title);
+            BritezaObject starter = NewPerson("发起人");
+            SignIn(starter);
+            BritezaObject doc = NewDocInFolder("审批图.txt", "内容", out _);
+            string title = "审批-" + NewKey();
+            BritezaObject inst = Launch(doc, title);
 
-                WebLoginMgr.Login("admin", "admin");
-                FormTaskInformation opened = null;
-                using (TestUi.AnswerMessageBoxes())
-                {
-                    Query(starter.GetPropVal("name"), title, out IList<BritezaObject> todo, out IList<BritezaObject> finished, (frm, grid, row) =>
-                    {
-                        DataGridView dgv = All(grid).OfType<DataGridView>().First();
-                        Rectangle rect = dgv.GetRowDisplayRectangle(row, true);
-                        Raise(dgv, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0));
-                        TestUi.Pump();
-                        opened = Find<SplitContainer>(frm, "splitContainer1").Panel2.Controls.OfType<FormTaskInformation>().Single();
-                        FormRelatedDocs pane = Assert.IsType<FormRelatedDocs>(opened.m_formTab);
-                        DataTable rows = (DataTable)Find<BritezaUltraGridTree>(pane, "utRelatedDocs").DataSource;
-                        Assert.Contains(rows.Rows.Cast<DataRow>(), r => r.ItemArray.Contains(doc.GetPropVal("name")));
-                    });
-                    BritezaObject task = Assert.Single(todo);
-                    Assert.Equal(new[] { "admin", "102", "审核", inst.GetPropVal("wfinstanceid") },
-                        new[] { task.GetPropVal("fk_emp"), task.GetPropVal("fk_node"), task.GetPropVal("nodename"), task.GetPropVal("wfinstanceid") });
-                    Assert.Empty(finished);
-                }
-                Assert.True(opened.m_bReadOnly);
-            }
-            finally
+            WebLoginMgr.Login("admin", "admin");
+            FormTaskInformation opened = null;
+            using (TestUi.AnswerMessageBoxes())
             {
-                WebLoginMgr.Login("admin", "admin");
+                Query(starter.GetPropVal("name"), title, out IList<BritezaObject> todo, out IList<BritezaObject> finished, (frm, grid, row) =>
+                {
+                    DataGridView dgv = All(grid).OfType<DataGridView>().First();
+                    Rectangle rect = dgv.GetRowDisplayRectangle(row, true);
+                    Raise(dgv, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0));
+                    TestUi.Pump();
+                    opened = Find<SplitContainer>(frm, "splitContainer1").Panel2.Controls.OfType<FormTaskInformation>().Single();
+                    FormRelatedDocs pane = Assert.IsType<FormRelatedDocs>(opened.m_formTab);
+                    DataTable rows = (DataTable)Find<BritezaUltraGridTree>(pane, "utRelatedDocs").DataSource;
+                    Assert.Contains(rows.Rows.Cast<DataRow>(), r => r.ItemArray.Contains(doc.GetPropVal("name")));
+                });
+                BritezaObject task = Assert.Single(todo);
+                Assert.Equal(new[] { "admin", "102", "审核", inst.GetPropVal("wfinstanceid") },
+                    new[] { task.GetPropVal("fk_emp"), task.GetPropVal("fk_node"), task.GetPropVal("nodename"), task.GetPropVal("wfinstanceid") });
+                Assert.Empty(finished);
             }
+            Assert.True(opened.m_bReadOnly);
         }
 
         /// <summary>
@@ -257,44 +263,39 @@ namespace PdmTests
         [Fact]
         public void SubmitTransferAndFinishCarryTheTaskToTheEnd()
         {
-            try
-            {
-                WebLoginMgr.Login("admin", "admin");
-                BritezaObject starter = NewPerson("发起人"), heir = NewPerson("接手人");
-                SignIn(starter);
-                string title = "移交-" + NewKey();
-                Launch(NewDocInFolder("图纸.txt", "x", out _), title);
+            BritezaObject starter = NewPerson("发起人"), heir = NewPerson("接手人");
+            SignIn(starter);
+            string title = "移交-" + NewKey();
+            Launch(NewDocInFolder("图纸.txt", "x", out _), title);
 
-                WebLoginMgr.Login("admin", "admin");
-                Submit(title, "批准", "审核通过");
-                Assert.True(Said("任务提交成功"), TestUi.Messages.LastOrDefault());
-                FromTodo(title, info =>
+            WebLoginMgr.Login("admin", "admin");
+            TestUi.Messages.Clear();
+            Submit(title, "批准", "审核通过");
+            Assert.True(Said("任务提交成功"), TestUi.Messages.LastOrDefault());
+            TestUi.Messages.Clear();
+            FromTodo(title, info =>
+            {
+                Assert.Equal("103", info.m_formTab.m_objTask.GetPropVal("fk_node"));
+                Modal<FormTransferTask>(() => Click(info, "移交"), dlg =>
                 {
-                    Assert.Equal("103", info.m_formTab.m_objTask.GetPropVal("fk_node"));
-                    Modal<FormTransferTask>(() => Click(info, "移交"), dlg =>
-                    {
-                        CheckedListBox persons = Find<CheckedListBox>(dlg);
-                        persons.SetItemChecked(persons.Items.Cast<BritezaObject>().ToList().FindIndex(p => p.GetPropVal("staffno") == heir.GetPropVal("staffno")), true);
-                        Find<TextBox>(dlg, "textBoxComment").Text = "请代批";
-                        Click(dlg, "移交(&T)");
-                    });
+                    CheckedListBox persons = Find<CheckedListBox>(dlg);
+                    persons.SetItemChecked(persons.Items.Cast<BritezaObject>().ToList().FindIndex(p => p.GetPropVal("staffno") == heir.GetPropVal("staffno")), true);
+                    Find<TextBox>(dlg, "textBoxComment").Text = "请代批";
+                    Click(dlg, "移交(&T)");
                 });
-                Assert.True(Said("移交成功！接收人：" + heir.GetPropVal("name")), TestUi.Messages.LastOrDefault());
+            });
+            Assert.True(Said("移交成功！接收人：" + heir.GetPropVal("name")), TestUi.Messages.LastOrDefault());
 
-                SignIn(heir);
-                Submit(title, "归档", "批准");
-                SignIn(starter);
-                Submit(title, null, "归档完成");
-                Assert.True(Said("流程结束"), TestUi.Messages.LastOrDefault());
+            SignIn(heir);
+            Submit(title, "归档", "批准");
+            SignIn(starter);
+            TestUi.Messages.Clear();
+            Submit(title, null, "归档完成");
+            Assert.True(Said("流程结束"), TestUi.Messages.LastOrDefault());
 
-                Query(starter.GetPropVal("name"), title, out IList<BritezaObject> todo, out IList<BritezaObject> finished);
-                Assert.Empty(todo);
-                Assert.Equal("归档", Assert.Single(finished).GetPropVal("nodename"));
-            }
-            finally
-            {
-                WebLoginMgr.Login("admin", "admin");
-            }
+            Query(starter.GetPropVal("name"), title, out IList<BritezaObject> todo, out IList<BritezaObject> finished);
+            Assert.Empty(todo);
+            Assert.Equal("归档", Assert.Single(finished).GetPropVal("nodename"));
         }
 
         /// <summary>
@@ -304,41 +305,33 @@ namespace PdmTests
         [Fact]
         public void CommentWithAttachmentTrackAndHistoryShowInTheTaskWindow()
         {
-            try
+            BritezaObject starter = NewPerson("发起人");
+            SignIn(starter);
+            string title = "评论-" + NewKey();
+            BritezaObject inst = Launch(NewDocInFolder("说明.txt", "x", out _), title);
+            string attach = Path.Combine(Path.GetTempPath(), "附件" + NewKey() + ".txt");
+            File.WriteAllText(attach, "附件内容");
+
+            WebLoginMgr.Login("admin", "admin");
+            FromTodo(title, info =>
             {
-                WebLoginMgr.Login("admin", "admin");
-                BritezaObject starter = NewPerson("发起人");
-                SignIn(starter);
-                string title = "评论-" + NewKey();
-                BritezaObject inst = Launch(NewDocInFolder("说明.txt", "x", out _), title);
-                string attach = Path.Combine(Path.GetTempPath(), "附件" + NewKey() + ".txt");
-                File.WriteAllText(attach, "附件内容");
+                SelectTab(info, "评论");
+                FormTaskComment comments = Find<FormTaskComment>(info);
+                OnFileDialog(attach);
+                Click(comments, "添加附件(&A)");
+                Find<TextBox>(comments, "textBoxComment").Text = "请补充尺寸";
+                Click(comments, "添加评论(&C)");
+                CtrlComment comment = All(comments).OfType<CtrlComment>().Single();
+                Assert.Equal("请补充尺寸", Find<TextBox>(comment).Text);
+                Assert.Equal(Path.GetFileName(attach), Assert.Single(comment.ListgnodeAttachment).entity.GetPropVal("name"));
 
-                WebLoginMgr.Login("admin", "admin");
-                FromTodo(title, info =>
-                {
-                    SelectTab(info, "评论");
-                    FormTaskComment comments = Find<FormTaskComment>(info);
-                    OnFileDialog(attach);
-                    Click(comments, "添加附件(&A)");
-                    Find<TextBox>(comments, "textBoxComment").Text = "请补充尺寸";
-                    Click(comments, "添加评论(&C)");
-                    CtrlComment comment = All(comments).OfType<CtrlComment>().Single();
-                    Assert.Equal("请补充尺寸", Find<TextBox>(comment).Text);
-                    Assert.Equal(Path.GetFileName(attach), Assert.Single(comment.ListgnodeAttachment).entity.GetPropVal("name"));
+                SelectTab(info, "流程处理信息");
+                DataTable history = (DataTable)Find<BritezaUltraGrid>(Find<FormLoadTaskComment>(info)).DataSource;
+                Assert.Contains(history.Rows.Cast<DataRow>(), r => (string)r["节点"] == "提交审批" && (string)r["处理人"] == starter.GetPropVal("name") && (string)r["发送到"] == "审核" && (string)r["接收人"] == "admin");
 
-                    SelectTab(info, "流程处理信息");
-                    DataTable history = (DataTable)Find<BritezaUltraGrid>(Find<FormLoadTaskComment>(info)).DataSource;
-                    Assert.Contains(history.Rows.Cast<DataRow>(), r => (string)r["节点"] == "提交审批" && (string)r["处理人"] == starter.GetPropVal("name") && (string)r["发送到"] == "审核" && (string)r["接收人"] == "admin");
-
-                    SelectTab(info, "日志");
-                    Assert.Contains("WorkID=" + inst.GetPropVal("workid"), All(Find<FormTaskTrack>(info)).OfType<LinkLabel>().Single().Text);
-                });
-            }
-            finally
-            {
-                WebLoginMgr.Login("admin", "admin");
-            }
+                SelectTab(info, "日志");
+                Assert.Contains("WorkID=" + inst.GetPropVal("workid"), All(Find<FormTaskTrack>(info)).OfType<LinkLabel>().Single().Text);
+            });
         }
 
         /// <summary>
@@ -347,7 +340,6 @@ namespace PdmTests
         [Fact]
         public void LaunchOffersTheFlowsOfTheObjectTypeAndNeedsARecipient()
         {
-            WebLoginMgr.Login("admin", "admin");
             BritezaObject part = new BritezaObject(0, "PlmPart");
             part.SetPropVal("name", "零件" + NewKey());
             part = new WebPersistenceMgr(null).Store(part);

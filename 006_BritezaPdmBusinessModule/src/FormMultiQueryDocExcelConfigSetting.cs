@@ -23,6 +23,8 @@ namespace Briteza.Pdm.BusinessModule
         private NumericUpDown m_numBeginRow;
         private DataGridView m_grid;
         private DataGridViewComboBoxColumn m_colProp;
+        /// <summary>属性内部名 → 显示名（匹配属性后面一列显示）</summary>
+        private Dictionary<string, string> m_dicPropDisplay = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private MultiQueryDocExcelConfigHelper.emDocType m_docTypeCur;
         private bool m_bChanged;
         private bool m_bLoading;
@@ -33,12 +35,6 @@ namespace Briteza.Pdm.BusinessModule
             public string m_strText;
             public string[] m_arrClass;
             public override string ToString() { return m_strText; }
-        }
-
-        private class PropItem
-        {
-            public string Value { get; set; }
-            public string Text { get; set; }
         }
 
         public FormMultiQueryDocExcelConfigSetting()
@@ -63,13 +59,14 @@ namespace Briteza.Pdm.BusinessModule
 
             m_grid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = true, AllowUserToDeleteRows = true, RowHeadersWidth = 30, BackgroundColor = Color.White };
             m_grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "ExcelColName", HeaderText = "Excel列名", Width = 180 });
-            m_colProp = new DataGridViewComboBoxColumn { Name = "MatchProp", HeaderText = "匹配属性", Width = 200, ValueMember = "Value", DisplayMember = "Text", FlatStyle = FlatStyle.Flat };
+            m_colProp = new DataGridViewComboBoxColumn { Name = "MatchProp", HeaderText = "匹配属性", Width = 150, FlatStyle = FlatStyle.Flat };
             m_grid.Columns.Add(m_colProp);
+            m_grid.Columns.Add(new DataGridViewTextBoxColumn { Name = "PropDisplay", HeaderText = "属性名称", Width = 110, ReadOnly = true });
             DataGridViewComboBoxColumn colOP = new DataGridViewComboBoxColumn { Name = "OP", HeaderText = "运算符", Width = 110, FlatStyle = FlatStyle.Flat };
             colOP.Items.AddRange(s_arrOP);
             m_grid.Columns.Add(colOP);
             m_grid.Columns.Add(new DataGridViewCheckBoxColumn { Name = "AllowEmpty", HeaderText = "允许为空", Width = 70 });
-            m_grid.CellValueChanged += (s, e) => m_bChanged |= !m_bLoading;
+            m_grid.CellValueChanged += _Grid_CellValueChanged;
             m_grid.UserDeletedRow += (s, e) => m_bChanged = true;
             m_grid.DefaultValuesNeeded += (s, e) => { e.Row.Cells["OP"].Value = s_arrOP[0]; e.Row.Cells["AllowEmpty"].Value = false; };
             m_grid.DataError += (s, e) => e.ThrowException = false;
@@ -130,7 +127,7 @@ namespace Briteza.Pdm.BusinessModule
                     ?? new MultiQueryDocExcelConfigHelper.ExcelConfigData { nBeginRow = 1 };
 
                 // 匹配属性的候选：这些类的属性（同名的只列一次），再加上配置里已有但元模型里没有的
-                List<PropItem> lstProp = new List<PropItem>();
+                m_dicPropDisplay.Clear();
                 foreach (string strClass in _item.m_arrClass)
                 {
                     MetaClass metaClass;
@@ -138,38 +135,32 @@ namespace Briteza.Pdm.BusinessModule
                     {
                         continue;
                     }
-                    foreach (MetaProperty prop in metaClass.properties)
+                    foreach (MetaProperty prop in metaClass.properties.Where(o => !m_dicPropDisplay.ContainsKey(o.internalName)))
                     {
-                        if (!lstProp.Any(o => o.Value.Equals(prop.internalName, StringComparison.OrdinalIgnoreCase)))
-                        {
-                            lstProp.Add(new PropItem { Value = prop.internalName, Text = string.IsNullOrEmpty(prop.displayName) ? prop.internalName : prop.displayName + "(" + prop.internalName + ")" });
-                        }
+                        m_dicPropDisplay.Add(prop.internalName, prop.displayName ?? "");
                     }
                 }
-                foreach (BritezaObject cfg in data.lstItem ?? new List<BritezaObject>())
+                foreach (BritezaObject cfg in (data.lstItem ?? new List<BritezaObject>()).Where(o => o.GetPropVal("MatchProp") != "" && !m_dicPropDisplay.ContainsKey(o.GetPropVal("MatchProp"))))
                 {
-                    string strProp = cfg.GetPropVal("MatchProp");
-                    PropItem prop = lstProp.FirstOrDefault(o => o.Value.Equals(strProp, StringComparison.OrdinalIgnoreCase));
-                    if (prop == null && strProp != "")
-                    {
-                        lstProp.Add(new PropItem { Value = strProp, Text = strProp });
-                    }
+                    m_dicPropDisplay.Add(cfg.GetPropVal("MatchProp"), "");
                 }
 
                 m_grid.Rows.Clear();
-                m_colProp.DataSource = lstProp;
+                m_colProp.Items.Clear();
+                m_colProp.Items.AddRange(m_dicPropDisplay.Keys.ToArray());
                 m_numBeginRow.Value = Math.Min(100, Math.Max(1, data.nBeginRow));
                 foreach (BritezaObject cfg in data.lstItem ?? new List<BritezaObject>())
                 {
                     string strProp = cfg.GetPropVal("MatchProp");
-                    PropItem prop = lstProp.FirstOrDefault(o => o.Value.Equals(strProp, StringComparison.OrdinalIgnoreCase));
                     string strOP = cfg.GetPropVal("OP");
                     if (strOP != "" && !s_arrOP.Contains(strOP))
                     {
                         // 手工改过的文件里的其他写法（如 EQ）：保留原值
                         (m_grid.Columns["OP"] as DataGridViewComboBoxColumn).Items.Add(strOP);
                     }
-                    m_grid.Rows.Add(cfg.GetPropVal("ExcelColName"), prop == null ? null : prop.Value, strOP == "" ? s_arrOP[0] : strOP, cfg.GetBoolPropVal("AllowEmpty"));
+                    string strPropKey = m_dicPropDisplay.Keys.FirstOrDefault(o => o.Equals(strProp, StringComparison.OrdinalIgnoreCase));
+                    m_grid.Rows.Add(cfg.GetPropVal("ExcelColName"), strPropKey, strPropKey == null ? "" : m_dicPropDisplay[strPropKey],
+                        strOP == "" ? s_arrOP[0] : strOP, cfg.GetBoolPropVal("AllowEmpty"));
                 }
                 m_bChanged = false;
             }
@@ -177,6 +168,17 @@ namespace Briteza.Pdm.BusinessModule
             {
                 m_bLoading = false;
             }
+        }
+
+        private void _Grid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex >= 0 && e.ColumnIndex == m_colProp.Index)
+            {
+                string strDisplay;
+                m_dicPropDisplay.TryGetValue(Convert.ToString(m_grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value), out strDisplay);
+                m_grid.Rows[e.RowIndex].Cells["PropDisplay"].Value = strDisplay ?? "";
+            }
+            m_bChanged |= !m_bLoading && (e.ColumnIndex < 0 || m_grid.Columns[e.ColumnIndex].Name != "PropDisplay");
         }
 
         /// <summary>界面上的配置（跳过整行为空的行）</summary>
