@@ -1,13 +1,16 @@
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using Briteza.Base.CommonUI;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
 using Briteza.Base.WebServiceMgr;
 using Briteza.Pdm.BusinessModule;
 using Briteza.Pdm.CommonUI;
+using Briteza.Pdm.Configuration;
 using Briteza.Pdm.FormsEx;
 using Briteza.Pdm.WebServiceMgr;
 using Infragistics.Win;
@@ -20,7 +23,8 @@ using Xunit;
 namespace PdmTests
 {
     /// <summary>
-    /// J31-J33, J35, J37: the product structure tree, BOM baselines, child BOM editing, folders into products, role members.
+    /// J31-J33, J35-J38: the product structure tree, BOM baselines, child BOM editing, folders into products, project progress,
+    /// role members, person/role/department maintenance.
     /// </summary>
     [Collection("server")]
     public class ProductTests
@@ -294,6 +298,57 @@ namespace PdmTests
                 Assert.Empty(Roles());
                 Assert.DoesNotContain(node, root.Nodes.Cast<UltraTreeNode>());
                 frm.Close();
+            }
+        }
+
+        /// <summary>
+        /// J36: a project's progress page matches the documents of its template folders to the folder template's scheduled files
+        /// (name contained, extension alike): a released one is finished, a missing one is listed unfinished; the percentage follows.
+        /// </summary>
+        [Fact]
+        public void ProgressPageMatchesTemplateFilesAndCountsReleased()
+        {
+            string strTpl = Data.Name("tpl");
+            SingleFolderTemplateCfg cfg = SingleFolderTemplateCfg.GetInstance();
+            XmlDocument xmlOld = cfg.GetConfig(), xml = cfg.GetConfig();
+            if (xml.DocumentElement == null)
+            {
+                xml.AppendChild(xml.CreateElement("Root"));
+            }
+            XmlDocumentFragment frag = xml.CreateDocumentFragment();
+            frag.InnerXml = "<Template name=\"" + strTpl + "\"><Folder name=\"设计\"><File name=\"计划.txt\" type=\"PdmDocumentRev\" bCreate=\"1\" bSchedule=\"1\" />" +
+                "<File name=\"总结.txt\" type=\"PdmDocumentRev\" bCreate=\"1\" bSchedule=\"1\" /><File name=\"备注.txt\" bCreate=\"1\" bSchedule=\"0\" /></Folder></Template>";
+            xml.DocumentElement.AppendChild(frag);
+            cfg.SaveConfig(xml);
+            try
+            {
+                BritezaObject project = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("Prj")));
+                BritezaObject fromTpl = Data.Link(project, "PdmFolderHierarchy", Data.Obj("PdmFolder", "name", Data.Name("T"), "fromTemplateName", strTpl));
+                BritezaObject design = Data.Link(fromTpl, "PdmFolderHierarchy", Data.Obj("PdmFolder", "name", "设计"));
+                BritezaObject doc = Data.Link(design, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", "计划_v2.txt"));
+                Data.Link(design, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", "备注.txt"));
+                doc.SetPropVal("lifestate", "2");
+                new WebPersistenceMgr(null).Update(doc);
+                TestUi.Messages.Clear();
+                using (TestUi.AnswerMessageBoxes())
+                using (Form host = new Form())
+                using (FormObjectUISchedule_Part page = new FormObjectUISchedule_Part())
+                {
+                    page.InitDataBeforeShow(new BritezaGraphNode { entity = project }, null, null, "");
+                    host.Controls.Add(page);
+                    host.Show();
+                    page.ShowMe();
+                    Assert.True(Data.WaitFor(() => Data.Field<Label>(page, "lbPercent").Text == "50%"), Data.Field<Label>(page, "lbPercent").Text);
+                    DataTable dt = Data.Field<DataTable>(page, "m_dataTableDoc");
+                    Assert.Equal(new[] { "总结.txt:未完成", "计划_v2.txt:已完成" }, dt.Rows.Cast<DataRow>()
+                        .Select(r => r["文档名称"] + ":" + r["完成状态"]).OrderBy(t => t));
+                    host.Close();
+                }
+                Assert.Empty(TestUi.Messages);
+            }
+            finally
+            {
+                cfg.SaveConfig(xmlOld);
             }
         }
     }
