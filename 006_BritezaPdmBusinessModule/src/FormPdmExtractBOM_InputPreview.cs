@@ -83,8 +83,9 @@ namespace Briteza.Pdm.BusinessModule
                 {
                     node.ExpandAll();
                 }
-                m_lbSummary.Text = dicCount.Values.Sum() == 0 ? "没有要导入的内容"
-                    : string.Join("    ", dicCount.Select(o => o.Key + "：" + o.Value)) + "    （双击节点查看数据）";
+                // 没有 *InputAction 的图（如文件夹模板预览）只给出节点数
+                m_lbSummary.Text = (dicCount.Values.Sum() == 0 ? "共 " + m_tree.GetAllNode().Count + " 项"
+                    : string.Join("    ", dicCount.Select(o => o.Key + "：" + o.Value))) + "    （双击节点查看数据）";
             }
             catch (Exception ex)
             {

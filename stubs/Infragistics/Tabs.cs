@@ -308,7 +308,7 @@ namespace Infragistics.Win.UltraWinTabControl
             if (_tab?.TabPage != null) { _tab.TabPage.Bounds = PageRect; _tab.TabPage.Visible = true; _tab.TabPage.BringToFront(); }
             if (old?.TabPage != null && old.TabPage != _tab?.TabPage) old.TabPage.Visible = false;
             Invalidate();
-            if (!_bFire) return;
+            if (!_bFire || _tab == null) return;
             ActiveTabChanged?.Invoke(this, new ActiveTabChangedEventArgs(_tab, old));
             SelectedTabChanged?.Invoke(this, new SelectedTabChangedEventArgs(_tab, old));
         }
@@ -346,6 +346,8 @@ namespace Infragistics.Win.UltraWinTabControl
         {
             base.OnLayout(e);
             Rectangle page = PageRect;
+            // 还没有大小时不改页面大小（Mono 下零大小的页面里的窗口不再显示）
+            if (page.Width <= 0 || page.Height <= 0) return;
             foreach (UltraTab t in m_order) if (t.TabPage != null && t.TabPage.Bounds != page) t.TabPage.Bounds = page;
         }
 
