@@ -314,21 +314,25 @@ namespace PdmTests
             PdmClipboardEx.Instance.CleanClip();
         }
 
-        /// <summary>Runs a recycle-bin grid button (BtnFor*) on a grid whose current row is the recycle record; the row goes on success.</summary>
-        static void GridButton(IBritezaGridScript_Button _btn, BritezaObject _record)
+        /// <summary>
+        /// Runs the SQL query tool on the document's recycle records and clicks a button column (BtnFor*, as the seeded grid
+        /// configuration of PdmRecycleBin names them) on the restorable record; the row goes on success.
+        /// </summary>
+        static void RecycleButton(BritezaObject _doc, string _strColumn)
         {
-            using (Form frm = new Form())
+            using (FormSqlQueryTool frm = new FormSqlQueryTool())
             {
-                BritezaGrid grid = new BritezaGrid { Dock = DockStyle.Fill };
-                frm.Controls.Add(grid);
                 frm.Show();
-                grid.Grid.Columns.Add("name", "name");
-                grid.Grid.Rows.Add(_record.GetPropVal("name"));
-                grid.Grid.CurrentCell = grid.Grid.Rows[0].Cells[0];
-                _btn.JGrid = grid;
-                _btn.CurRowData = new BritezaGraphNode { entity = _record };
-                _btn.DoAction();
-                Assert.Equal(0, grid.Grid.Rows.Count);
+                T Field<T>(string _strName) => (T)typeof(FormSqlQueryTool).GetField(_strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);
+                Field<TextBox>("tbSql").Text = "select * from Pdm_RecycleBin where Cur_Objid='" + _doc.id + "'";
+                Field<Button>("btnQuery").PerformClick();
+                DataGridView grid = Field<BritezaGrid>("m_dataGrid").Grid;
+                int nRows = grid.Rows.Count;
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((BritezaGraphNode)r.Tag).entity.GetBoolPropVal("CanRestore"));
+                typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns[_strColumn].Index, row.Index) });
+                Assert.Equal(nRows - 1, grid.Rows.Count);
+                frm.Hide();
             }
         }
 
@@ -336,53 +340,37 @@ namespace PdmTests
             new WebExecuteSqlMgr().ExecuteSql("PDM", "select * from Pdm_RecycleBin where Cur_Objid='" + _doc.id + "'");
 
         /// <summary>
-        /// J27: deleting a document records it in the recycle bin (as Sys/EnableRecycleObject and RecycleExtend.xml configure);
-        /// restore brings it back into its folder with its file; purge removes the records.
+        /// J27: deleting a document records it in the recycle bin (the server's default Sys/EnableRecycleObject and RecycleExtend.xml);
+        /// in the SQL query tool the recycle records get the 还原/彻底删除 buttons: restore brings the document back into its folder
+        /// with its file; purge removes the records.
         /// </summary>
         [Fact]
         public void DeleteMovesToRecycleBinRestoreBringsBackPurgeRemoves()
         {
-            const string strCfg = "PDM/Default/RecycleExtend.xml";
-            string strOldCfg = new WebCommonMgr(null).ConfigGet(strCfg);
-            new WebCommonMgr(null).ConfigSave(strCfg, @"<ExtendCfg><Recycle_Delete>
-  <Item type=""PdmDocumentRev"" assemblyname=""Briteza.Pdm.CommonUI.dll"" classname=""Briteza.Pdm.CommonUI.RecycleObj_PdmDocumentRev"" />
-</Recycle_Delete></ExtendCfg>");
-            SingleRecycleObjCfg.Instance.InitData();
-            SetParam("SYS", "EnableRecycleObject", "PdmDocumentRev");
-            try
+            BritezaGraphNode folder = NewFolder();
+            string a = LocalFile("r_", "recycled");
+            Upload(folder, a);
+            BritezaGraphNode node = Docs(folder).Single();
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
             {
-                BritezaGraphNode folder = NewFolder();
-                string a = LocalFile("r_", "recycled");
-                Upload(folder, a);
-                BritezaGraphNode node = Docs(folder).Single();
-                TestUi.Messages.Clear();
-                using (TestUi.AnswerMessageBoxes())
-                {
-                    Menu("DeleteDocumentClick", folder, node);
-                    Assert.Empty(Docs(folder));
-                    BritezaObject record = RecycleRecords(node.entity).Single(o => o.GetBoolPropVal("CanRestore"));
-                    Assert.Equal(folder.entity.id, record.GetLongPropVal("Par_Objid"));
-                    GridButton(new BtnForRestore(), record);
-                    Assert.Single(TestUi.Messages);
-                }
-                BritezaGraphNode restored = Assert.Single(Docs(folder));
-                Assert.Equal(new[] { node.entity.id.ToString(), Md5(a) }, new[] { restored.entity.id.ToString(), Md5(restored.entity) });
-                Assert.Empty(RecycleRecords(node.entity));
-
-                using (TestUi.AnswerMessageBoxes())
-                {
-                    Menu("DeleteDocumentClick", folder, restored);
-                    GridButton(new BtnForDelete(), RecycleRecords(node.entity).Single(o => o.GetBoolPropVal("CanRestore")));
-                }
-                Assert.Empty(RecycleRecords(node.entity));
+                Menu("DeleteDocumentClick", folder, node);
                 Assert.Empty(Docs(folder));
+                Assert.Equal(folder.entity.id, RecycleRecords(node.entity).Single(o => o.GetBoolPropVal("CanRestore")).GetLongPropVal("Par_Objid"));
+                RecycleButton(node.entity, "BtnForRestore");
+                Assert.Single(TestUi.Messages);
             }
-            finally
+            BritezaGraphNode restored = Assert.Single(Docs(folder));
+            Assert.Equal(new[] { node.entity.id.ToString(), Md5(a) }, new[] { restored.entity.id.ToString(), Md5(restored.entity) });
+            Assert.Empty(RecycleRecords(node.entity));
+
+            using (TestUi.AnswerMessageBoxes())
             {
-                SetParam("SYS", "EnableRecycleObject", null);
-                new WebCommonMgr(null).ConfigSave(strCfg, strOldCfg);
-                SingleRecycleObjCfg.Instance.InitData();
+                Menu("DeleteDocumentClick", folder, restored);
+                RecycleButton(node.entity, "BtnForDelete");
             }
+            Assert.Empty(RecycleRecords(node.entity));
+            Assert.Empty(Docs(folder));
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,7 +11,9 @@ using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
 using Briteza.Base.WebServiceMgr;
 using Briteza.Pdm.Assistant;
+using Briteza.Pdm.CommonDataInfo;
 using Briteza.Pdm.CommonUI;
+using Briteza.Pdm.Configuration;
 using Briteza.Pdm.EngineIntegration;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -20,7 +23,7 @@ namespace PdmTests
 {
     /// <summary>
     /// J47-J49, J51: the NX helper exe (001, 003 through the file-type dispatch), the DRS sync tool from a task's documents,
-    /// MCS code matching and write-back, and the jrjpdm link of a document.
+    /// MCS code matching and write-back, the jrjpdm link of a document and the Web PDM link.
     /// </summary>
     [Collection("server")]
     public class IntegrationTests
@@ -159,6 +162,40 @@ namespace PdmTests
             Assert.Equal(emProtocolApp.PDM, app);
             Assert.Equal(new[] { "PdmDocumentRev:" + doc.id, "PdmFolder:" + folder.id }, path.Select(n => n.entity.type + ":" + n.entity.id));
             Assert.Throws<ITMException>(() => BritezaIEProtocolHelper.ParseProtocolInfo_HyperLink("http://PDM/PdmFolder:1", out app));
+        }
+
+        /// <summary>
+        /// J51: the Web PDM ribbon item (FormPdmWebJump, opened as the main window opens it) hands the server's Web PDM address to the desktop's browser (xdg-open runs
+        /// $BROWSER, here a script noting its argument) and closes.
+        /// </summary>
+        [Fact]
+        public void WebPdmLinkOpensTheServersAddressInTheBrowser()
+        {
+            WebLoginMgr.Login("admin", "admin");
+            string strOut = Path.Combine(Path.GetTempPath(), "web" + NewKey());
+            File.WriteAllText(strOut + ".sh", "#!/bin/sh\necho \"$1\" > '" + strOut + "'\n");
+            Process.Start("chmod", "+x " + strOut + ".sh").WaitForExit();
+            Environment.SetEnvironmentVariable("BROWSER", strOut + ".sh");
+            TestUi.Messages.Clear();
+            try
+            {
+                using (TestUi.AnswerMessageBoxes())
+                using (FormMainRibbon frm = new FormMainRibbon())
+                {
+                    frm.Show();
+                    Form web = (Form)frm.m_mainRibbonMgr.ClickRibbonItem(new RibbonItemInfo
+                    { m_strDisplayName = "Web PDM", m_strAssemblyName = "Briteza.Pdm.CommonUI.dll", m_strClass = typeof(FormPdmWebJump).FullName });
+                    Assert.Empty(TestUi.Messages);
+                    Assert.True(web.IsDisposed);
+                    frm.Hide();
+                }
+                for (int i = 0; i < 50 && !File.Exists(strOut); i++) TestUi.Pump(100);
+                Assert.Equal(PdmAppUrlInfo.GetWebPdmUrl(), File.ReadAllText(strOut).Trim());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("BROWSER", null);
+            }
         }
     }
 }

@@ -1,17 +1,22 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Briteza.Base.CommonUI;
+using Briteza.Base.Global;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
 using Briteza.Base.WebServiceMgr;
 using Briteza.Pdm.BusinessModule;
 using Briteza.Pdm.CommonUI;
+using Briteza.Pdm.Assistant;
 using Briteza.Pdm.Configuration;
 using Briteza.Pdm.FormsEx;
+using Briteza.Pdm.Global;
 using Briteza.Pdm.WebServiceMgr;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
@@ -146,6 +151,117 @@ namespace PdmTests
                 Assert.Equal(0, (combo.SelectedItem.DataValue as BritezaObject).id);
                 frm.Close();
             }
+        }
+
+        /// <summary>
+        /// J32: the product's "BOM对比" page compares two baselines by the class's match rule: a part only in the right one is
+        /// light green there with a "无" placeholder on the left; a part whose quantity changed is paired unmarked, each side
+        /// showing its own quantity.
+        /// </summary>
+        [Fact]
+        public void BomComparePageShowsPartOnlyInOneBaselineOnItsSide()
+        {
+            string a = Data.Name("A"), a1 = Data.Name("A1"), c = Data.Name("C");
+            BritezaObject cls;
+            BritezaObject product = Product(out cls, new[] { a, a1 });
+            BritezaObject sn1 = PdmWebDRProductMgr.ProductUpgradeBOM(product.id, 0, true);
+            AddParts(product, new[] { c });
+            BritezaObject sn2 = PdmWebDRProductMgr.ProductUpgradeBOM(product.id, 0, true);
+            BritezaGraphNode nodeA1 = Children(sn2, Children(sn2, product, "PdmProductPartLink").Single(n => n.entity.GetPropVal("name") == a).entity, "PdmPartPartLink").Single();
+            nodeA1.relation.SetPropVal("count", "5");
+            PdmWebDRPartMgr.PartUpdateChild(nodeA1.relation.objIdA, sn2.id, new List<BritezaGraphNode> { nodeA1 });
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormProductMainTree frm = new FormProductMainTree())
+            {
+                frm.Show();
+                frm.Refresh();
+                FormObjectTree tree = frm.GetTreeControl();
+                UltraTreeNode nodeCls = Find(tree.GetTree().Nodes.Cast<UltraTreeNode>().SelectMany(All), cls.id);
+                nodeCls.Expanded = true;
+                tree.SelectTreeNode(Find(nodeCls.Nodes.Cast<UltraTreeNode>(), product.id), true);
+                UltraTab tab = null;
+                Assert.True(Data.WaitFor(() => (tab = Data.Controls(frm).OfType<UltraTabControl>().SelectMany(t => t.Tabs.Cast<UltraTab>()).FirstOrDefault(t => t.Text == "BOM对比")) != null));
+                tab.Selected = true;
+                FormObjectUIBOM_Product page = null;
+                Assert.True(Data.WaitFor(() => (page = Data.Controls(frm).OfType<FormObjectUIBOM_Product>().FirstOrDefault()) != null
+                    && Data.Field<UltraComboEditor>(page, "cbBomVersion").Items.Count == 3));
+                UltraComboEditor combo = Data.Field<UltraComboEditor>(page, "cbBomVersion");
+                combo.SelectedItem = combo.Items.Cast<ValueListItem>().Single(i => (i.DataValue as BritezaObject).id == sn1.id);
+                Data.Field<Button>(page, "btnCom").PerformClick();
+                UltraTreeNode left = Data.Field<FormObjectTree>(page, "m_frmObjectTree").GetRootNode(), right = Data.Field<FormObjectTree>(page, "m_frmObjectTreeRight").GetRootNode();
+                string Row(UltraTreeNode _n) => (_n.Tag as BritezaGraphNode).entity.GetPropVal("name") + ":" + (_n.Tag as BritezaGraphNode).relation?.GetPropVal("count") + ":" + (_n.Override.NodeAppearance.BackColor.ToArgb() == Color.LightGreen.ToArgb() ? "green" : _n.Override.NodeAppearance.BackColor.Name);
+                Assert.Equal(new[] { a + "::White", a1 + "::White", "无::White" }, All(left).Skip(1).Select(Row));
+                Assert.Equal(new[] { a + "::White", a1 + ":5:White", c + "::green" }, All(right).Skip(1).Select(Row));
+                frm.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
+
+        /// <summary>
+        /// J34: "提取BOM" on a product folder extracts its NX models (the stand-in gives a part per file) and imports them into
+        /// the product's BOM: merge keeps the parts there, replace leaves only the extracted ones.
+        /// </summary>
+        [Fact]
+        public void ExtractBomOfProductFolderImportsIntoProductMergedOrReplaced()
+        {
+            string old = Data.Name("O"), code = Data.Name("K");
+            BritezaObject cls;
+            BritezaObject product = Product(out cls, new[] { old });
+            BritezaGraphNode folder = new BritezaGraphNode { entity = Data.Link(product, "PdmProductFolderLink", Data.Obj("PdmFolder", "name", Data.Name("F"), "FolderType", "1")) };
+            string file = Path.Combine(Path.GetTempPath(), code + "_轴.prt");
+            File.WriteAllText(file, "nx");
+            IList<string> Bom(bool _bMerge)
+            {
+                RibbonEditorTests.OnDialog<FormDrawingExtractTool>(dlg =>
+                {
+                    Data.Field<ComboBox>(dlg, "cbExtractType").SelectedItem = emExtractType.PROASM3D;
+                    Data.Field<Button>(dlg, "btnExtract").PerformClick();
+                    Data.Field<RadioButton>(dlg, _bMerge ? "rbMix" : "rbReplace").Checked = true;
+                    Data.Field<Button>(dlg, "btnInputPDM").PerformClick();
+                });
+                Assert.Equal(emBritezaContextMenuItemDoneType.Done, PdmReflectHelper.ContextMenuClick("ExtractFolderClick", new object[] { new BritezaGraph { roots = { folder } }, null }));
+                return Children(null, product, "PdmProductPartLink").Select(n => n.entity.GetPropVal("name")).OrderBy(t => t).ToList();
+            }
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            {
+                using (FormUploadDocument up = new FormUploadDocument(folder, "PdmDocumentRev", new[] { file }))
+                {
+                    RibbonEditorTests.OnDialog<FormUploadDocument>(dlg => Data.Controls(dlg).OfType<Button>().First(b => b.Text == "上传").PerformClick());
+                    Assert.Equal(DialogResult.OK, up.ShowDialog());
+                }
+                string strNew = code.Substring(2) + "_轴"; // 代号_名称.prt
+                Assert.Equal(new[] { strNew, old }.OrderBy(t => t), Bom(true));
+                Assert.Equal(new[] { strNew }, Bom(false));
+            }
+            Assert.All(TestUi.Messages, m => Assert.Contains("导入BOM完成", m));
+        }
+
+        /// <summary>
+        /// J30: in a folder template's rights dialog a ticked non-participant right is saved: 保存 returns OK with the right
+        /// (named by its class column) in GetLstObjMgr, as FormFolderTemplateCfg reads it.
+        /// </summary>
+        [Fact]
+        public void TemplateRightsDialogSavesTickedRightAndReturnsOk()
+        {
+            BritezaGraphNode folder = new BritezaGraphNode { entity = Data.Obj("PdmFolder", "name", Data.Name("T")) };
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormRightManagement frm = new FormRightManagement(folder, true, null))
+            {
+                RibbonEditorTests.OnDialog<FormRightManagement>(dlg =>
+                {
+                    DataGridViewRow row = Data.Field<DataGridView>(dlg, "dataGridViewNonObjMgrFunction").Rows[0];
+                    row.Cells["ColumnSelectSecurity"].Value = true;
+                    Data.Field<Button>(dlg, "buttonOK").PerformClick();
+                    if (dlg.DialogResult != DialogResult.OK) dlg.Close();
+                });
+                Assert.Equal(DialogResult.OK, frm.ShowDialog());
+                BritezaObject right = Assert.Single(frm.GetLstObjMgr());
+                Assert.Equal(new[] { "SysNonObjMgr", "文件夹" }, new[] { right.type, right.GetPropVal("name") });
+            }
+            Assert.Equal(new[] { "保存成功!" }, TestUi.Messages);
         }
 
         static IList<BritezaGraphNode> Children(BritezaObject _sn, BritezaObject _parent, string _strRel) =>

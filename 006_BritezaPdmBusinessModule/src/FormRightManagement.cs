@@ -734,6 +734,7 @@ namespace Briteza.Pdm.BusinessModule
                 m_bIsChanged = false;
 
                 m_lstFirstSelect = _GetSelectRow();
+                this.DialogResult = DialogResult.OK;
             }
             catch (ITMException ex)
             {
@@ -822,7 +823,7 @@ namespace Briteza.Pdm.BusinessModule
                 bool bSelSecurity = (bool)row.Cells["ColumnSelectSecurity"].Value;
                 BritezaGraphNode link =
                     row.Tag as BritezaGraphNode;
-                link.entity.SetPropVal("name", row.AccessibilityObject.Value.Split(';').Last());//属性改名为name
+                link.entity.SetPropVal("name", Convert.ToString(row.Cells[row.Cells.Count - 1].FormattedValue));//属性改名为name
 
                 if (bSelSecurity)
                 {
@@ -1260,7 +1261,7 @@ namespace Briteza.Pdm.BusinessModule
                 bool bSelSecurity = (bool)row.Cells["ColumnSelectSecurity"].Value;
                 BritezaGraphNode link =
                     row.Tag as BritezaGraphNode;
-                link.entity.SetPropVal("name", row.AccessibilityObject.Value.Split(';').Last());//属性改名为name
+                link.entity.SetPropVal("name", Convert.ToString(row.Cells[row.Cells.Count - 1].FormattedValue));//属性改名为name
 
                 if (bSelSecurity)
                 {

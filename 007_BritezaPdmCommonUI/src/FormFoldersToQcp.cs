@@ -160,7 +160,7 @@ namespace Briteza.Pdm.CommonUI
                 //当前产品大类下已有的产品
                 IList<BritezaObject> lstProductAll = utProduct.Nodes.All.Select(o => o as UltraTreeNode).Select(o => o.Tag as BritezaObject).ToList();
 
-                if (comBCheckRepeat.SelectedItem == null && BritezaFormMessage.Show(this, "确定不查重？", emMessageType.OKCancel) == DialogResult.No)
+                if (comBCheckRepeat.SelectedItem == null && BritezaFormMessage.Show(this, "确定不查重？", emMessageType.OKCancel) == DialogResult.Cancel)
                     return;
 
                 BritezaGraph jgraph = new BritezaGraph();
@@ -233,7 +233,7 @@ namespace Briteza.Pdm.CommonUI
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            if (BritezaFormMessage.Show(this, "是否关闭？", emMessageType.OKCancel) == DialogResult.Yes)
+            if (BritezaFormMessage.Show(this, "是否关闭？", emMessageType.OKCancel) == DialogResult.OK)
                 Close();
         }
     }

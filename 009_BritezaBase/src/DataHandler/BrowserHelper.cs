@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using Briteza.Base.Global;
 
 namespace Briteza.Base.DataHandler
@@ -14,7 +13,7 @@ namespace Briteza.Base.DataHandler
             {
                 throw new ITMException(emErrorCodeLevel.Warning, "网址为空");
             }
-            Process.Start(new ProcessStartInfo(_strUrl) { UseShellExecute = true });
+            FileHelper.ShellOpen(_strUrl);
         }
     }
 }

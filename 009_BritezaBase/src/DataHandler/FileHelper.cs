@@ -77,7 +77,22 @@ namespace Briteza.Base.DataHandler
             {
                 throw new DirectoryNotFoundException("目录不存在：" + _strPath);
             }
-            Process.Start(new ProcessStartInfo(_strPath) { UseShellExecute = true });
+            ShellOpen(_strPath);
+        }
+
+        /// <summary>
+        /// 交给桌面打开（目录、网址）：Windows 由外壳打开；其他系统交给 xdg-open（Mono 的外壳打开在那里找不到处理程序）。
+        /// </summary>
+        public static void ShellOpen(string _strTarget)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                Process.Start(new ProcessStartInfo(_strTarget) { UseShellExecute = true });
+            }
+            else
+            {
+                Process.Start("xdg-open", "\"" + _strTarget + "\"");
+            }
         }
 
         /// <summary>

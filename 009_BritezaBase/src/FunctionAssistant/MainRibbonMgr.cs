@@ -94,7 +94,14 @@ namespace Briteza.Base.FunctionAssistant
                 }
                 else
                 {
-                    frm.Show(m_frmMain);
+                    try
+                    {
+                        frm.Show(m_frmMain);
+                    }
+                    catch (ObjectDisposedException) when (frm.IsDisposed)
+                    {
+                        // 载入时已做完事并自行关闭的窗口（如 FormPdmWebJump）：Mono 的 Show 在关闭后报已释放
+                    }
                 }
                 return method != null ? _Invoke(frm, type, _item) : frm;
             }

@@ -55,6 +55,7 @@ namespace PdmServer
             foreach (var (name, cls) in new[] { ("历史版本", "FormObjectUIHistory_DocAll"), ("借用件查看", "FormObjectUIReference_DocAll") })
                 foreach (string docKey in new[] { "Document", "Drawing", "CappDocument", "3DDocument" })
                     lst.Add(UI(name, "产品结构树_文档_" + name, "PDM_PrdTree_Area_" + docKey, BM, cls));
+            lst.Add(UI("子BOM", "产品结构树_零件_子BOM", "PDM_PrdTree_Area_Part", BM, "FormPartChildBom_Part"));
             return lst;
         }
 
@@ -167,6 +168,8 @@ namespace PdmServer
             Asm("取消锁定文档", "", "itmWorkFlow.dll", "itmWorkFlow.ScriptHelper", "UnLockDocument", "脚本"),
             Asm("取消签名", "", "itmWorkFlow.dll", "itmWorkFlow.ScriptHelper", "CancelSignature", "脚本"),
             Asm("UG集成", "FileIntegration", "Briteza.Integration.UG10_x64.dll", "Briteza.Integration.UG10_x64.UGHelper", "", "集成", ".prt;"),
+            // 流程报表窗口（FormFillWinformReport 按报表模板名 WfReport 取）：基类本身，报表即启动时给的初始报表
+            Asm("流程报表", "WfReport", "Briteza.Workflow.CommonUI.dll", "Briteza.Workflow.CommonUI.FormWfReportBase", "", "窗口"),
         };
 
         /// <summary>服务器配置文件（WebCommonMgr.ConfigGet 的路径 -> 内容）</summary>
@@ -206,6 +209,16 @@ namespace PdmServer
                 + "<Document><MatchRule name=\"默认\" /><Col innerName=\"name\" displayName=\"名称\" width=\"120\" /><Col innerName=\"itemno\" displayName=\"代号\" width=\"120\" /></Document>"
                 + "</McsMatchCfg>",
             ["PDM/Integration/McsCodeTypeCfg.json"] = "{\"*\":{\"class\":\"PlmPart\",\"map\":[[\"name\",\"name\"],[\"Specification\",\"Specification\"],[\"material\",\"material\"]]}}",
+            // 回收站：删除的文档记入回收站（RecycleBin），在 SQL 查询工具中查询 Pdm_RecycleBin 得到带还原、彻底删除、下载按钮的表格
+            ["SYS/Default/SystemParameter.json"] = "{\"Sys\":{\"EnableRecycleObject\":\"PdmDocumentRev;PdmDrawingRev;PdmCappDocumentRev;Pdm3DDocumentRev\"}}",
+            ["PDM/Default/RecycleExtend.xml"] = "<ExtendCfg><Recycle_Delete>"
+                + "<Item type=\"PdmDocumentRev\" assemblyname=\"Briteza.Pdm.CommonUI.dll\" classname=\"Briteza.Pdm.CommonUI.RecycleObj_PdmDocumentRev\" />"
+                + "<Item type=\"PdmDrawingRev\" assemblyname=\"Briteza.Pdm.CommonUI.dll\" classname=\"Briteza.Pdm.CommonUI.RecycleObj_PdmDrawingRev\" />"
+                + "<Item type=\"PdmCappDocumentRev\" assemblyname=\"Briteza.Pdm.CommonUI.dll\" classname=\"Briteza.Pdm.CommonUI.RecycleObj_PdmCappDocumentRev\" />"
+                + "<Item type=\"Pdm3DDocumentRev\" assemblyname=\"Briteza.Pdm.CommonUI.dll\" classname=\"Briteza.Pdm.CommonUI.RecycleObj_Pdm3DDocumentRev\" />"
+                + "</Recycle_Delete></ExtendCfg>",
+            ["PDM/Default/FormSqlQuery/SqlQueryGridCfg_PdmRecycleBin.json"] = "{\"ColCfgs\":[{\"InnerName\":\"name\",\"DisplayName\":\"名称\"},{\"InnerName\":\"Cur_Type\",\"DisplayName\":\"对象类型\"},{\"InnerName\":\"Par_name\",\"DisplayName\":\"父对象名称\"},{\"InnerName\":\"RecycleType\",\"DisplayName\":\"回收类型\"},{\"InnerName\":\"CanRestore\",\"DisplayName\":\"可还原\"},"
+                + "{\"InnerName\":\"BtnForRestore\",\"DisplayName\":\"还原\",\"DataType\":1,\"AssemblyName\":\"Briteza.Pdm.CommonUI.dll\",\"AssemblyClass\":\"Briteza.Pdm.CommonUI.BtnForRestore\"},{\"InnerName\":\"BtnForDelete\",\"DisplayName\":\"彻底删除\",\"DataType\":1,\"AssemblyName\":\"Briteza.Pdm.CommonUI.dll\",\"AssemblyClass\":\"Briteza.Pdm.CommonUI.BtnForDelete\"},{\"InnerName\":\"BtnForDownDoc\",\"DisplayName\":\"下载\",\"DataType\":1,\"AssemblyName\":\"Briteza.Pdm.CommonUI.dll\",\"AssemblyClass\":\"Briteza.Pdm.CommonUI.BtnForDownDoc\"}]}",
         };
     }
 }
