@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -114,7 +115,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J32: the BOM version dialog adds baselines (each new one current), refuses to delete the current one while others
+        /// J32: the BOM version dialog (the product menu's "BOM版本") adds baselines (each new one current), refuses to delete the current one while others
         /// exist, deletes an older one, and sets the empty version current again.
         /// </summary>
         [Fact]
@@ -125,9 +126,8 @@ namespace PdmTests
             WebSnapshotMgr mgr = new WebSnapshotMgr(null);
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
-            using (FormProductBomVersion frm = new FormProductBomVersion(product))
+            MenuDialog<FormProductBomVersion>("ProductBomVersionClick", product, frm =>
             {
-                frm.Show();
                 UltraComboEditor combo = Data.Field<UltraComboEditor>(frm, "cbBomVersion");
                 Button Btn(string _strName) => Data.Field<Button>(frm, _strName);
                 Btn("btnUpgradeBOM").PerformClick();
@@ -149,8 +149,19 @@ namespace PdmTests
                 BritezaObject cur = mgr.GetCurrentSnapshot((short)SnapshotType.ProductBOM, product);
                 Assert.True(cur == null || cur.id == 0);
                 Assert.Equal(0, (combo.SelectedItem.DataValue as BritezaObject).id);
-                frm.Close();
-            }
+            });
+        }
+
+        /// <summary>
+        /// Runs the context-menu handler _strClass on _obj (the selected tree node, as the trees hand it on) and _act on the modal
+        /// dialog T that it opens; the dialog is closed after _act, and what _act threw is thrown here.
+        /// </summary>
+        static void MenuDialog<T>(string _strClass, BritezaObject _obj, Action<T> _act) where T : Form
+        {
+            Exception failure = null;
+            RibbonEditorTests.OnDialog<T>(dlg => { try { _act(dlg); } catch (Exception ex) { failure = ex; } finally { dlg.Close(); } });
+            PdmReflectHelper.ContextMenuClick(_strClass, new object[] { new BritezaGraph { roots = { new BritezaGraphNode { entity = _obj } } }, null });
+            if (failure != null) throw failure;
         }
 
         /// <summary>
@@ -304,7 +315,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J35: the checked sub-folders of a folder become products of the chosen product class; an unchecked one does not, nor
+        /// J35: through the folder menu's "文件夹转产品", the checked sub-folders of a folder become products of the chosen product class; an unchecked one does not, nor
         /// one whose name (the chosen duplicate check) a product of the class already has.
         /// </summary>
         [Fact]
@@ -320,9 +331,8 @@ namespace PdmTests
             }
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
-            using (FormFoldersToQcp frm = new FormFoldersToQcp(folder))
+            MenuDialog<FormFoldersToQcp>("FoldersToQcpClick", folder, frm =>
             {
-                frm.Show();
                 UltraTreeNode nodeFolder = Data.Field<UltraTree>(frm, "utFolderList").Nodes[0];
                 nodeFolder.Nodes.Cast<UltraTreeNode>().Single(n => (n.Tag as BritezaGraphNode).entity.GetPropVal("name") == s1).CheckedState = CheckState.Unchecked;
                 UltraTree treeCls = Data.Field<UltraTree>(frm, "utProductClass");
@@ -330,8 +340,7 @@ namespace PdmTests
                 ComboBox combo = Data.Field<ComboBox>(frm, "comBCheckRepeat");
                 combo.SelectedItem = combo.Items.Cast<string>().First(i => i.EndsWith("|name"));
                 Data.Field<Button>(frm, "btnSure").PerformClick();
-                frm.Close();
-            }
+            });
             Assert.Equal(new[] { existing.GetPropVal("name"), s2 }.OrderBy(t => t),
                 Children(null, cls, "PlmProductClassProduct").Select(n => n.entity.GetPropVal("name")).OrderBy(t => t));
         }

@@ -145,7 +145,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Appearance Appearance
         {
             get { return m_appearance ?? (Appearance = new Appearance()); }
-            set { m_appearance = value; if (value != null) value.Changed += (s, e) => m_grid.TouchLayout(); m_grid.TouchLayout(); }
+            set { Appearance.Set(ref m_appearance, value, m_grid.TouchLayout); }
         }
         internal Appearance AppearanceOrNull { get { return m_appearance; } }
         public AutoFitStyle AutoFitStyle { get { return m_autoFit; } set { m_autoFit = value; m_grid.TouchLayout(); } }
@@ -277,14 +277,7 @@ namespace Infragistics.Win.UltraWinGrid
             set { DataGridViewCell c = DgvCell; if (c != null) c.Selected = value; }
         }
         public Activation Activation { get; set; }
-        public Appearance Appearance
-        {
-            get
-            {
-                if (m_appearance == null) { m_appearance = new Appearance(); m_appearance.Changed += (s, e) => ApplyAppearance(); }
-                return m_appearance;
-            }
-        }
+        public Appearance Appearance { get { return Appearance.GetOrCreate(ref m_appearance, ApplyAppearance); } }
         internal Appearance AppearanceOrNull { get { return m_appearance; } }
         internal void ApplyAppearance()
         {

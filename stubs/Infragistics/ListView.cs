@@ -134,8 +134,8 @@ namespace Infragistics.Win.UltraWinListView
 
         public Appearance Appearance
         {
-            get { if (m_appearance == null) { m_appearance = new Appearance(); m_appearance.Changed += (s, e) => Refresh(); } return m_appearance; }
-            set { m_appearance = value; if (value != null) value.Changed += (s, e) => Refresh(); Refresh(); }
+            get { return Appearance.GetOrCreate(ref m_appearance, Refresh); }
+            set { Appearance.Set(ref m_appearance, value, Refresh); }
         }
 
         public bool Visible

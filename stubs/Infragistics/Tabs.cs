@@ -91,12 +91,8 @@ namespace Infragistics.Win.UltraWinTabControl
 
         public Appearance Appearance
         {
-            get
-            {
-                if (m_appearance == null) { m_appearance = new Appearance(); m_appearance.Changed += (s, e) => m_control?.LayoutTabs(); }
-                return m_appearance;
-            }
-            set { m_appearance = value; if (value != null) value.Changed += (s, e) => m_control?.LayoutTabs(); m_control?.LayoutTabs(); }
+            get { return Appearance.GetOrCreate(ref m_appearance, () => m_control?.LayoutTabs()); }
+            set { Appearance.Set(ref m_appearance, value, () => m_control?.LayoutTabs()); }
         }
         internal Appearance AppearanceOrNull { get { return m_appearance; } }
 
@@ -201,12 +197,12 @@ namespace Infragistics.Win.UltraWinTabControl
         public Color ImageTransparentColor { get; set; }
         public Appearance TabHeaderAreaAppearance
         {
-            get { if (m_headerAppearance == null) { m_headerAppearance = new Appearance(); m_headerAppearance.Changed += (s, e) => Invalidate(); } return m_headerAppearance; }
+            get { return Appearance.GetOrCreate(ref m_headerAppearance, Invalidate); }
             set { m_headerAppearance = value; Invalidate(); }
         }
         public Appearance ActiveTabAppearance
         {
-            get { if (m_activeAppearance == null) { m_activeAppearance = new Appearance(); m_activeAppearance.Changed += (s, e) => Invalidate(); } return m_activeAppearance; }
+            get { return Appearance.GetOrCreate(ref m_activeAppearance, Invalidate); }
             set { m_activeAppearance = value; Invalidate(); }
         }
 

@@ -90,14 +90,7 @@ namespace Infragistics.Win.UltraWinTree
         }
         internal Appearance NodeAppearanceOrNull { get { return m_nodeAppearance; } }
         /// <summary>节点为当前节点（未选中）时的外观</summary>
-        public Appearance ActiveNodeAppearance
-        {
-            get
-            {
-                if (m_activeAppearance == null) { m_activeAppearance = new Appearance(); m_activeAppearance.Changed += Appearance_Changed; }
-                return m_activeAppearance;
-            }
-        }
+        public Appearance ActiveNodeAppearance { get { return Appearance.GetOrCreate(ref m_activeAppearance, Fire); } }
         internal Appearance ActiveNodeAppearanceOrNull { get { return m_activeAppearance; } }
         private void Appearance_Changed(object sender, EventArgs e) { Fire(); }
         private void Fire() { Changed?.Invoke(this, EventArgs.Empty); }
@@ -175,14 +168,7 @@ namespace Infragistics.Win.UltraWinTree
             set { if (m_node.m_row != null) m_node.m_row[Column.Key] = value ?? DBNull.Value; }
         }
         public string Text { get { object val = Value; return val == null || val == DBNull.Value ? "" : val.ToString(); } }
-        public Appearance Appearance
-        {
-            get
-            {
-                if (m_appearance == null) { m_appearance = new Appearance(); m_appearance.Changed += (s, e) => m_node.Tree?.InvalidateNode(m_node); }
-                return m_appearance;
-            }
-        }
+        public Appearance Appearance { get { return Appearance.GetOrCreate(ref m_appearance, () => m_node.Tree?.InvalidateNode(m_node)); } }
         internal Appearance AppearanceOrNull { get { return m_appearance; } }
     }
 

@@ -48,6 +48,21 @@ namespace Infragistics.Win
         public Alpha ThemedElementAlpha { get; set; }
         internal void NotifyChanged() { Changed?.Invoke(this, EventArgs.Empty); }
 
+        /// <summary>外观属性的读取：还没有时建一个，它变化时调用 _changed</summary>
+        internal static Appearance GetOrCreate(ref Appearance _app, Action _changed)
+        {
+            if (_app == null) { _app = new Appearance(); _app.Changed += (s, e) => _changed(); }
+            return _app;
+        }
+
+        /// <summary>外观属性的设置：新外观变化时调用 _changed，设置后也调用一次</summary>
+        internal static void Set(ref Appearance _app, Appearance _value, Action _changed)
+        {
+            _app = _value;
+            if (_value != null) _value.Changed += (s, e) => _changed();
+            _changed();
+        }
+
         /// <summary>Image 可以是 Image 或 Icon</summary>
         internal Image GetImage() { return m_image as Image ?? (m_image as Icon)?.ToBitmap(); }
 

@@ -134,16 +134,8 @@ namespace Briteza.Base.DataHandler
         public static void CalculateCustemRevItr(string _strSysItr, string _strStartRev, int _nStartItr, string _strMapRev,
             string _strExtendRevFlag, out string _strCustomRev, out string _strCustomItr)
         {
-            IDictionary<string, string> _mapRev = _ParseMapRev(_strMapRev);
-            bool _bExtendRevFlag = ConvertToBool(_strExtendRevFlag);
-            string sysRev;
-            int nItr;
-            _SplitItr(_strSysItr, out sysRev, out nItr);
-            int nRev = ExcelColToNum(sysRev);
-            bool bDigit = _IsDigit(_strStartRev);
-            int nStart = string.IsNullOrEmpty(_strStartRev) ? 0 : _RevIndex(_strStartRev);
-            _strCustomRev = _RevLabel(nStart + nRev, bDigit, _mapRev);
-            _strCustomItr = _ItrLabel(_strCustomRev, nItr - 1 + _nStartItr, _bExtendRevFlag);
+            ReCalculateDeltaRev(_strSysItr, null, _strStartRev, _nStartItr, _strMapRev, _strExtendRevFlag, false,
+                out _strCustomRev, out _strCustomItr, out _);
         }
 
         /// <summary>
@@ -162,17 +154,13 @@ namespace Briteza.Base.DataHandler
             bool bDigit = _IsDigit(_strStartRev);
             int dr, di;
             string[] arr = (_strDelta ?? "").Split('_');
-            if (arr.Length == 2 && int.TryParse(arr[0], out dr) && int.TryParse(arr[1], out di))
-            {
-                _strCustomRev = _RevLabel(nRev + dr, bDigit, _mapRev);
-                _strCustomItr = _ItrLabel(_strCustomRev, nItr + di, _bExtendRevFlag);
-            }
-            else
+            if (arr.Length != 2 || !int.TryParse(arr[0], out dr) || !int.TryParse(arr[1], out di))
             {
                 dr = string.IsNullOrEmpty(_strStartRev) ? 0 : _RevIndex(_strStartRev);
                 di = _nStartItr - 1;
-                CalculateCustemRevItr(_strSysItr, _strStartRev, _nStartItr, _strMapRev, _strExtendRevFlag, out _strCustomRev, out _strCustomItr);
             }
+            _strCustomRev = _RevLabel(nRev + dr, bDigit, _mapRev);
+            _strCustomItr = _ItrLabel(_strCustomRev, nItr + di, _bExtendRevFlag);
             _strNewDelta = _bUpdateDelta ? dr + "_" + di : _strDelta;
         }
 

@@ -125,43 +125,29 @@ namespace Briteza.Pdm.FormsEx
                 }
                 Directory.CreateDirectory(strDir);
                 LocalCacheHelper.AddLocalCache(LocalCacheKey, strDir, true);
-                Cursor = Cursors.WaitCursor;
-                m_btnDownload.Enabled = false;
-                int nOK = 0;
-                foreach (ListViewItem item in lstItem)
+                int nOK = DoEachItem(this, m_btnDownload, lstItem, item =>
                 {
                     BritezaGraphNode node = (BritezaGraphNode)((object[])item.Tag)[0];
                     string strSubDir = (string)((object[])item.Tag)[1];
-                    try
+                    if (node.entity.GetPropVal("right_flag") != "1")
                     {
-                        if (node.entity.GetPropVal("right_flag") != "1")
-                        {
-                            throw new ITMException(emErrorCodeLevel.Warning, "无下载权限");
-                        }
-                        string strFileDir = Path.Combine(strDir, strSubDir);
-                        Directory.CreateDirectory(strFileDir);
-                        string strPathFile = Path.Combine(strFileDir, FileHelper.ReplaceInvaildCharOfFileName(node.entity.GetPropVal("downloadfile_name")));
-                        new WebFileUpDownMgr().DownLoadFileBySysFileID(strPathFile, node.entity.GetLongPropVal("sysfile_objid"));
-                        if (Briteza_EventAfterDownload != null)
-                        {
-                            BritezaObject objRaw = new BritezaObject(node.entity);
-                            if (objRaw.GetPropVal("*RawType").Length > 0)
-                            {
-                                objRaw.type = objRaw.GetPropVal("*RawType");
-                            }
-                            strPathFile = Briteza_EventAfterDownload(strPathFile, objRaw) ?? strPathFile;
-                        }
-                        item.SubItems[2].Text = "完成";
-                        item.Checked = false;
-                        nOK++;
+                        throw new ITMException(emErrorCodeLevel.Warning, "无下载权限");
                     }
-                    catch (Exception ex)
+                    string strFileDir = Path.Combine(strDir, strSubDir);
+                    Directory.CreateDirectory(strFileDir);
+                    string strPathFile = Path.Combine(strFileDir, FileHelper.ReplaceInvaildCharOfFileName(node.entity.GetPropVal("downloadfile_name")));
+                    new WebFileUpDownMgr().DownLoadFileBySysFileID(strPathFile, node.entity.GetLongPropVal("sysfile_objid"));
+                    if (Briteza_EventAfterDownload != null)
                     {
-                        item.SubItems[2].Text = "失败：" + ex.Message;
+                        BritezaObject objRaw = new BritezaObject(node.entity);
+                        if (objRaw.GetPropVal("*RawType").Length > 0)
+                        {
+                            objRaw.type = objRaw.GetPropVal("*RawType");
+                        }
+                        strPathFile = Briteza_EventAfterDownload(strPathFile, objRaw) ?? strPathFile;
                     }
-                    Application.DoEvents();
-                }
-                Cursor = Cursors.Default;
+                    return "完成";
+                });
                 if (BritezaFormMessage.Show(this, string.Format("下载完成 {0} 个，失败 {1} 个。是否打开下载目录？", nOK, lstItem.Count - nOK), emMessageType.Question) == DialogResult.Yes)
                 {
                     FileHelper.OpenFolder(strDir);
@@ -171,10 +157,36 @@ namespace Briteza.Pdm.FormsEx
             {
                 BritezaFormMessage.Show(this, ex);
             }
+        }
+
+        /// <summary>逐个处理列表项（_action 返回状态列即第 3 列的文字），其间等待光标、_btn 不可用；成功的取消勾选，失败的在状态列显示原因。返回成功的个数</summary>
+        public static int DoEachItem(Form _form, Button _btn, IList<ListViewItem> _lstItem, Func<ListViewItem, string> _action)
+        {
+            _form.Cursor = Cursors.WaitCursor;
+            _btn.Enabled = false;
+            try
+            {
+                int nOK = 0;
+                foreach (ListViewItem item in _lstItem)
+                {
+                    try
+                    {
+                        item.SubItems[2].Text = _action(item);
+                        item.Checked = false;
+                        nOK++;
+                    }
+                    catch (Exception ex)
+                    {
+                        item.SubItems[2].Text = "失败：" + ex.Message;
+                    }
+                    Application.DoEvents();
+                }
+                return nOK;
+            }
             finally
             {
-                Cursor = Cursors.Default;
-                m_btnDownload.Enabled = true;
+                _form.Cursor = Cursors.Default;
+                _btn.Enabled = true;
             }
         }
     }

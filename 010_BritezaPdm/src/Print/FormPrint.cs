@@ -10,6 +10,7 @@ using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Global;
 using Briteza.Base.Object;
 using Briteza.Pdm.EngineIntegration;
+using Briteza.Pdm.FormsEx;
 using Briteza.Pdm.ObjectRef;
 using Briteza.Pdm.WebServiceMgr;
 
@@ -88,31 +89,19 @@ namespace Briteza.Pdm.Print
                 {
                     throw new ITMException(emErrorCodeLevel.Warning, "请勾选要打印的文档！");
                 }
-                Cursor = Cursors.WaitCursor;
-                m_btnPrint.Enabled = false;
                 List<BritezaGraphNode> lstPrinted = new List<BritezaGraphNode>();
-                foreach (ListViewItem item in lstItem)
+                FormCommonDownloader.DoEachItem(this, m_btnPrint, lstItem, item =>
                 {
                     BritezaObject objDoc = (BritezaObject)item.Tag;
-                    try
-                    {
-                        PrintDoc(objDoc);
-                        lstPrinted.Add(new BritezaGraphNode { entity = objDoc });
-                        item.SubItems[2].Text = "已发送到打印机";
-                        item.Checked = false;
-                    }
-                    catch (Exception ex)
-                    {
-                        item.SubItems[2].Text = "失败：" + ex.Message;
-                    }
-                    Application.DoEvents();
-                }
+                    PrintDoc(objDoc);
+                    lstPrinted.Add(new BritezaGraphNode { entity = objDoc });
+                    return "已发送到打印机";
+                });
                 //打印日志
                 if (lstPrinted.Count > 0)
                 {
                     AuditHelper.Audit(lstPrinted, m_bInFlow ? m_strOperationInFlow : m_strOperation, "");
                 }
-                Cursor = Cursors.Default;
                 string strMsg = string.Format("打印 {0} 个，失败 {1} 个。", lstPrinted.Count, lstItem.Count - lstPrinted.Count);
                 foreach (ListViewItem item in lstItem.Where(i => i.Checked))
                 {
@@ -123,11 +112,6 @@ namespace Briteza.Pdm.Print
             catch (Exception ex)
             {
                 BritezaFormMessage.Show(this, ex);
-            }
-            finally
-            {
-                Cursor = Cursors.Default;
-                m_btnPrint.Enabled = true;
             }
         }
 
