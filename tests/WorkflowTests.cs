@@ -12,8 +12,10 @@ using Briteza.Base.SecDevControl;
 using Briteza.Base.WebServiceMgr;
 using Briteza.Pdm.CommonUI;
 using Briteza.Workflow.CommonUI;
+using Briteza.Workflow.WebServiceMgr;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinTabControl;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace PdmTests
@@ -368,6 +370,47 @@ namespace PdmTests
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Drives a report launcher's three steps: the report as given, then 通用审批流程 (the one flow for any object), then admin at 审批
+        /// and _title; returns its WFInstance.
+        /// </summary>
+        static BritezaObject LaunchReport(Form _frm, string _title)
+        {
+            using (TestUi.AnswerMessageBoxes())
+            using (_frm)
+            {
+                TestUi.Messages.Clear();
+                _frm.Show();
+                TestUi.Pump();
+                Click(_frm, "下一步(&N)");
+                Click(_frm, "下一步(&N)");
+                Modal<FormSelectAccepters>(() => Click(Find<FormStartToSingleNode>(_frm), "..."), dlg =>
+                {
+                    All(dlg).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
+                    Click(dlg, "确定(&O)");
+                });
+                Find<TextBox>(_frm, "tbTitle").Text = _title;
+                Click(_frm, "完成(&F)");
+                Assert.True(Said("流程启动成功"), TestUi.Messages.LastOrDefault());
+                return (BritezaObject)_frm.GetType().GetProperty("WFInstance").GetValue(_frm);
+            }
+        }
+
+        /// <summary>
+        /// J40: FormLaunchFlowOfReport starts the flow and keeps its report under the new instance (collection "form", as
+        /// FormAssociatedReport reads it); FormLaunchFlowOfWinformReport does the same through the configured report form WfReport.
+        /// </summary>
+        [Fact]
+        public void ReportLaunchersStartTheFlowAndKeepTheReportWithIt()
+        {
+            string title = "报表-" + NewKey();
+            BritezaObject inst = LaunchReport(new FormLaunchFlowOfReport("请假单", new JObject { ["事由"] = title }), title);
+            Assert.Contains(title, new WebMongodbMgr().MongoDBFind(inst.GetPropVal("wfinstanceid"), "form"));
+
+            inst = LaunchReport(new FormLaunchFlowOfWinformReport(new JObject { ["事由"] = title + "w" }, "请假", "WfReport"), title + "w");
+            Assert.Contains(title + "w", new WebMongodbMgr().MongoDBFind(inst.GetPropVal("wfinstanceid"), "WFFormData"));
         }
     }
 }

@@ -104,10 +104,10 @@ namespace Briteza.Workflow.CommonUI
             else
                 m_frmNode = new FormStartToSingleNode(_lstNode);
 
-            m_frmNode.Visible = true;
             // TopLevel must be false, or the form cannot be added as a child control of the group
             // box.
             m_frmNode.TopLevel = false;
+            m_frmNode.Visible = true;
             m_frmNode.Dock = DockStyle.Fill;
             gbNodes.Controls.Add(m_frmNode);
         }

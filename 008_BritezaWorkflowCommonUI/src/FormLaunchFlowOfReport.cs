@@ -120,6 +120,7 @@ namespace Briteza.Workflow.CommonUI
                 // instance's wfinstanceid.
                 if (this._SaveReportInfo(jobjWfInstance, report))
                 {
+                    m_jobjWfInstance = jobjWfInstance;
                     BritezaFormMessage.Show(this, "流程启动成功！", emMessageType.Information);
                     this.Close();
                 }
