@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Briteza.Base.CommonUI;
+using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Global;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
@@ -50,6 +52,14 @@ namespace PdmTests
             return new WebPersistenceMgr(null).BatchDo(null, new BritezaGraph { roots = { root } }, true).roots[0].children[0].entity;
         }
 
+        /// <summary>A new document in _folder with a stored file, as an upload leaves it (deleting it records its file in the recycle bin).</summary>
+        public static BritezaObject Doc(BritezaObject _folder)
+        {
+            string strPath = Path.Combine(Path.GetTempPath(), Name("d") + ".txt");
+            File.WriteAllText(strPath, strPath);
+            return Link(_folder, "PdmFolderDocument", Obj("PdmDocumentRev", "name", Path.GetFileName(strPath), "md5", FileUploadHelper.RawUpload(strPath, null).GetPropVal("md5")));
+        }
+
         public static T Field<T>(object _obj, string _strName) =>
             (T)_obj.GetType().GetField(_strName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(_obj);
 
@@ -74,7 +84,8 @@ namespace PdmTests
     }
 
     /// <summary>
-    /// J13-J15, J23, J24, J30: the document structure tree, folder handlers, object pages (history, where-used) and object rights.
+    /// J13-J15, J23-J26, J28, J30: the document structure tree, folder handlers, object pages (history, where-used, workflows), the
+    /// file pane, the batch query from Excel and object rights.
     /// </summary>
     [Collection("server")]
     public class ViewTests
@@ -142,7 +153,7 @@ namespace PdmTests
         public void FolderMainTreeShowsDocumentPageAndDeletesThroughItsMenu()
         {
             BritezaObject top = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("T")));
-            BritezaObject doc = Data.Link(top, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+            BritezaObject doc = Data.Doc(top);
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
             using (FormFolderMainTree frm = new FormFolderMainTree())
@@ -155,6 +166,7 @@ namespace PdmTests
                 Assert.True(Data.WaitFor(() => (list = Data.Controls(frm).OfType<FormObjectUIDocList>().FirstOrDefault(f => f.Visible)) != null
                     && Data.Field<BritezaUltraGrid>(list, "ultraGridDoc").Rows.Count > 0));
                 Assert.Equal(new[] { doc.id }, Data.Field<BritezaUltraGrid>(list, "ultraGridDoc").Rows.Cast<UltraGridRow>().Select(r => (r.Cells["绑定对象"].Value as BritezaGraphNode).entity.id));
+                Assert.Equal("文档[1]", Data.Controls(frm).OfType<UltraTabControl>().SelectMany(t => t.Tabs.Cast<UltraTab>()).Single(t => t.TabPage.Controls[0].Controls.Contains(list)).Text);
 
                 BritezaContextMenuStrip menu = tree.On_Briteza_EventLoadMenu(new List<UltraTreeNode> { node });
                 menu.Items.OfType<BritezaContextMenuItem>().First(i => i.Text == "删除文件夹").DoClickAction(emBritezaContextMenuItemClickType.ContextMenu);
@@ -221,7 +233,7 @@ namespace PdmTests
                 Assert.Equal(new[] { strRenamed }, SubFolders(top));
 
                 BritezaObject sub = (nodeNew.Tag as BritezaGraphNode).entity;
-                BritezaObject doc = Data.Link(sub, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+                BritezaObject doc = Data.Doc(sub);
                 tree.SelectTreeNode(nodeNew.Tag as BritezaGraphNode);
                 frm.DeleteFolder();
                 Assert.Empty(SubFolders(top));
@@ -311,6 +323,77 @@ namespace PdmTests
                 BritezaUltraGrid gridPart = Data.Field<BritezaUltraGrid>(used, "ultraGridPartLocation");
                 Assert.Equal(new[] { "【产品】" + Label(product) + "->【零件】" + Label(part) }, gridPart.Rows.Cast<UltraGridRow>().Select(Row));
                 host.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
+
+        /// <summary>J25: a document's page "关联流程" (FormObjectDocFlow, seeded for the structure tree's document pages) lists the flow launched on it.</summary>
+        [Fact]
+        public void DocumentFlowPageListsTheFlowLaunchedOnIt()
+        {
+            BritezaObject folder, doc = WorkflowTests.NewDocInFolder(".txt", "x", out folder);
+            string strTitle = Data.Name("wf");
+            WorkflowTests.Launch(doc, strTitle);
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (Form host = new Form())
+            using (FormObjectUIMgr mgr = new FormObjectUIMgr())
+            {
+                host.Controls.Add(mgr);
+                host.Show();
+                FormObjectDocFlow page = Page<FormObjectDocFlow>(mgr, new BritezaGraphNode { entity = doc }, new BritezaGraphNode { entity = folder }, "PDM_ObjProp_文档",
+                    f => (Data.Field<BritezaUltraGrid>(f, "m_ultraGrid").DataSource as DataTable)?.Rows.Count > 0);
+                DataTable dt = (DataTable)Data.Field<BritezaUltraGrid>(page, "m_ultraGrid").DataSource;
+                Assert.Equal(new[] { strTitle + "|文档审批流程" }, dt.Rows.Cast<DataRow>().Select(r => r["流程标题"] + "|" + r["流程"]));
+                host.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
+
+        /// <summary>J26: the file pane (FormFileArea) previews a document's file through AutoViewHelper; its "批注" field saves to the document.</summary>
+        [Fact]
+        public void FilePanePreviewsTheDocumentAndSavesItsAnnotation()
+        {
+            string strText = Data.Name("preview");
+            BritezaObject folder, doc = WorkflowTests.NewDocInFolder(".txt", strText, out folder);
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFileArea frm = new FormFileArea("描述"))
+            {
+                frm.Show();
+                frm.LoadFile(doc);
+                Assert.True(Data.WaitFor(() => Data.Controls(Data.Field<Panel>(frm, "panelPreview")).OfType<TextBox>().Any(t => t.Text == strText)));
+                Data.Field<UltraTabControl>(frm, "ultraTabFile").Tabs["批注"].Selected = true;
+                Data.Controls(Data.Field<Panel>(frm, "panelWrite")).OfType<TextBox>().Single().Text = "n1";
+                Data.Field<Button>(frm, "btnSave").PerformClick();
+                Assert.Equal("n1", new WebPersistenceMgr(null).Load(doc).GetPropVal("description"));
+                frm.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
+
+        /// <summary>
+        /// J28: 批量查询下载 reads the picked workbook by the saved Excel mapping and lists each row's stored document, marking a
+        /// missing one "系统中该文件不存在".
+        /// </summary>
+        [Fact]
+        public void BatchQueryListsFoundDocumentsAndMarksMissingOnes()
+        {
+            BritezaObject folder, doc = WorkflowTests.NewDocInFolder(".txt", "x", out folder);
+            string strMissing = Data.Name("none");
+            MultiQueryDocExcelConfigHelper.SaveConfig(MultiQueryDocExcelConfigHelper.emDocType.emType_Doc, new MultiQueryDocExcelConfigHelper.ExcelConfigData
+                { nBeginRow = 2, lstItem = { Data.Obj("", "ExcelColName", "名称", "MatchProp", "name", "OP", "等于", "AllowEmpty", "0") } });
+            string strXlsx = CoreTests.WriteXlsx(new[] { "名称" }, new[] { doc.GetPropVal("name") }, new[] { strMissing });
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormMultiQueryDoc frm = new FormMultiQueryDoc())
+            {
+                frm.Show();
+                CoreTests.AnswerFileDialog(strXlsx);
+                Data.Field<Button>(frm, "btnSelectAndQuery").PerformClick();
+                Assert.Equal(new[] { "2|" + doc.GetPropVal("name") + "|", "3||系统中该文件不存在" }, Data.Field<BritezaUltraGrid>(frm, "ugQueryResult").Rows.Cast<UltraGridRow>()
+                    .Select(r => r.Cells["Excel行"].Value + "|" + r.Cells["名称"].Value + "|" + r.Cells["查询结果"].Value));
+                frm.Close();
             }
             Assert.Empty(TestUi.Messages);
         }

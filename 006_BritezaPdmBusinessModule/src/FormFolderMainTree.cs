@@ -158,6 +158,14 @@ namespace Briteza.Pdm.BusinessModule
             return lstCfgs;
         }
 
+        // 文件夹的对象页签名中的文档数（如 文档[2]）取自这些统计属性，同 FormProductMainTree
+        protected override bool VirtualDefault_ReloadTreeDataWhenTriggerNewTabPage(Base.Object.BritezaGraphNode _nodeData)
+        {
+            if (_nodeData.entity.id != 0 && _nodeData.entity.type.Equals("PdmFolder", StringComparison.CurrentCultureIgnoreCase))
+                _nodeData.entity.AppendProp(WebServiceMgr.PdmWebDRFolderMgr.FolderGetAssociationTempProp(_nodeData.entity.id).properties, true);
+            return true;
+        }
+
         protected override void VirtualDefault_InitCacheUINum(out int _nMaxTreeNodeUICacheNum, out int _nMaxObjectAreaUICacheNum)
         {
             _nMaxTreeNodeUICacheNum = Base.Global.SingletonBase<Briteza.Pdm.Configuration.SingleProductTreeCfg>.Instance.GetMaxTreeNodeUICacheNum();

@@ -132,8 +132,8 @@ namespace Briteza.Pdm.BusinessModule
         {
             IList<BritezaObject> lstDoc=new List<BritezaObject>();
             Dictionary<long,BritezaObject> dictId=new Dictionary<long,BritezaObject>();
-            Dictionary<string,BritezaObject> dictName=new Dictionary<string,BritezaObject>();
-            foreach(BritezaObject doc in _lstDoc)
+            Dictionary<string,BritezaObject> dictName=new Dictionary<string,BritezaObject>(StringComparer.OrdinalIgnoreCase);
+            foreach(BritezaObject doc in _lstDoc ?? new List<BritezaObject>())
             {
                 // Rows whose id is 0 have no matching document; the query step marks them
                 // "系统中该文件不存在", and they are skipped here.
@@ -150,15 +150,16 @@ namespace Briteza.Pdm.BusinessModule
                 dictId.Add(doc.id,doc);
                 lstDoc.Add(doc);
                 //文件名不能重复
-                string strName=doc.GetPropVal("name").ToLower();
-                // Names are compared in lower case. Each clash adds another suffix, e.g. "A.pdf",
-                // "a.pdf" gives "a.pdf", then "a[~副本~].pdf", then "a[~副本~][~副本~].pdf". The loop
-                // ends because the name grows on every pass.
+                string strName=doc.GetPropVal("name");
+                // Names are compared ignoring case. Each clash adds another suffix, e.g. "A.pdf",
+                // "a.pdf" gives "A.pdf", then "a[~副本~].pdf"; a third gives "a[~副本~][~副本~].pdf". The
+                // loop ends because the name grows on every pass. The name found is the one downloaded.
                 while (dictName.ContainsKey(strName))
                 {
                     strName=Path.GetFileNameWithoutExtension(strName)+@"[~副本~]"+Path.GetExtension(strName);
                 }
                 dictName.Add(strName,doc);
+                doc.SetPropVal(@"*downloadfile_name",strName);
             }
 
             // If every row was either missing or a duplicate, the user gets a message instead of
@@ -234,6 +235,7 @@ namespace Briteza.Pdm.BusinessModule
                     return;
 
                 string strPathFileName = objOpenFileDialog.FileName;
+                textBoxExcelPathFile.Text = strPathFileName;
 
                 objWaitHelper = new WaitHelper();
                 objWaitHelper.ResetMsg(@"请稍候，正在读取Excel...");
@@ -297,7 +299,7 @@ namespace Briteza.Pdm.BusinessModule
                     // This is the id of the current file relation object, not of the document
                     // itself.
                     obj.SetPropVal("sysfile_objid", ((new PdmDocumentRevRef(objDoc, null, null)).currentFile.id).ToString());   //文件关系对象id
-                    obj.SetPropVal(@"downloadfile_name",obj.GetPropVal(@"name"));
+                    obj.SetPropVal(@"downloadfile_name",obj.GetPropVal(@"*downloadfile_name"));
                     // The permission result is passed to the downloader as the string flag "1" or
                     // "0".
                     if (RightObjDocumentHelper.Documentation.CheckDownload(objDoc, null))

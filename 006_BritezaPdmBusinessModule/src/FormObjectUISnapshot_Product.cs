@@ -157,6 +157,7 @@ namespace Briteza.Pdm.BusinessModule
             {
                 return;
             }
+            cbBomVersion.Items.Clear();
             foreach (var itSN in m_lstAllSN)
             {
                 // The snapshot object is stored as the item's DataValue, and btnLoad_Click reads

@@ -68,6 +68,11 @@ namespace Briteza.Base.CommonUI
         public void StartAutoFinish()
         {
             Control owner = m_ctrlAttach;
+            // 执行完后要在所附着控件的线程上显示结果（如 AutoViewHelper 的预览窗口，此时还未放进界面）：先建好它的句柄
+            if (owner != null && !owner.IsHandleCreated)
+            {
+                owner.CreateControl();
+            }
             if (owner != null && owner.IsHandleCreated && owner.Visible)
             {
                 Rectangle rc = owner.RectangleToScreen(owner.ClientRectangle);
