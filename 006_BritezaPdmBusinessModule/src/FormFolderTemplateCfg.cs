@@ -680,7 +680,10 @@ namespace Briteza.Pdm.BusinessModule
             }
             
             FormRightManagement frm = new FormRightManagement(m_CurFolder.Tag as BritezaGraphNode, true, null);
-            frm.ShowDialog();
+            if (frm.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             // Every grant from the dialog is converted into a SysRole, SysPerson or unchanged
             // entry before it is attached to the folder.
             IList<BritezaGraphNode> lstgn = frm.GetLstObjMgr().Select(o =>
@@ -997,8 +1000,6 @@ namespace Briteza.Pdm.BusinessModule
             if (_objMgr.type.Equals("SysObjMgr", StringComparison.CurrentCultureIgnoreCase))
             {
                 BritezaObject obj = new BritezaObject();
-                obj.SetPropVal("validstartdate", _objMgr.GetPropVal("validstartdate"));
-                obj.SetPropVal("validenddate", _objMgr.GetPropVal("validenddate"));
                 WebPersistenceMgr webMTemp = new WebPersistenceMgr(null);
                 // An object-manager row with neither personid nor classtype is treated as a role
                 // grant. Any other row is treated as a person grant. Both are loaded from the
@@ -1019,6 +1020,8 @@ namespace Briteza.Pdm.BusinessModule
                     obj.SetPropVal("rolename", _objMgr.GetPropVal("rolename"));
                     obj.SetLongPropVal("roleid", _objMgr.GetLongPropVal("roleid"));
                 }
+                obj.SetPropVal("validstartdate", _objMgr.GetPropVal("validstartdate"));
+                obj.SetPropVal("validenddate", _objMgr.GetPropVal("validenddate"));
                 return obj;
             }
             else

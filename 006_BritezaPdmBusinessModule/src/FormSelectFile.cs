@@ -81,7 +81,7 @@ namespace Briteza.Pdm.BusinessModule
                 // extension gets an empty value.
                 item.SubItems["ext"].Value = fi.Extension.Length > 0 ? fi.Extension.Substring(1, fi.Extension.Length - 1) : string.Empty;
                 item.SubItems["size"].Value = fi.Length.ToString();
-                item.SubItems["time"].Value = fi.CreationTime.ToString("yyyy/MM/dd hh:mm:ss");
+                item.SubItems["time"].Value = fi.CreationTime.ToString("yyyy/MM/dd HH:mm:ss");
             }
             _ultraListView.EndUpdate();
         }

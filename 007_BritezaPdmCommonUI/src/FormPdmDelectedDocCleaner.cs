@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Briteza.Base.FormsEx;
 using Briteza.Base.Object;
@@ -92,7 +93,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 foreach (BritezaObject jobj in lstObjPdmDocument)
                 {
-                    if (!IsParentDocExist(jobj))
+                    if (!m_lstObjPdmDelectedDoc.Any(o => o.id == jobj.id) && !IsParentDocExist(jobj))
                     {
                         // This appends to the list filled by the first query, so the tree and the
                         // total count include these entries as well.

@@ -173,9 +173,7 @@ namespace Briteza.Pdm.CommonUI
                         node.Override.NodeAppearance.FontData.Bold = Infragistics.Win.DefaultableBoolean.True;
                         fixedNum++;
 
-                        // resultNo is never incremented, so every log line carries the same
-                        // number.
-                        textBoxLog.Text += "\r\n【" + resultNo.ToString() + "】:（Itr:" + objItr.id.ToString() + ")(SysFile:" + objFile.id + ")路径:" + objItr.GetPropVal(m_str修复文件路径);
+                        textBoxLog.Text += "\r\n【" + (resultNo++).ToString() + "】:（Itr:" + objItr.id.ToString() + ")(SysFile:" + objFile.id + ")路径:" + objItr.GetPropVal(m_str修复文件路径);
                     }
                 }
                 textBoxFixedNum.Text = fixedNum.ToString();

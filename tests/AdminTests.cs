@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Briteza.Base.Configuration;
+using Briteza.Base.Global;
+using Briteza.Base.Object;
+using Briteza.Base.SecDevControl;
+using Briteza.Base.WebServiceMgr;
+using Briteza.Pdm.BusinessModule;
+using Briteza.Pdm.CommonUI;
+using Briteza.Pdm.Configuration;
+using Briteza.Pdm.FormsEx;
+using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinListView;
+using Infragistics.Win.UltraWinTree;
+using Xunit;
+using static PdmTests.CoreTests;
+
+namespace PdmTests
+{
+    /// <summary>
+    /// The admin jobs: reset the configuration (J3), folder templates (J9), iteration file repair and orphan cleaning (J11), audit and print log (J12).
+    /// </summary>
+    [Collection("server")]
+    public class AdminTests
+    {
+        public AdminTests()
+        {
+            WebLoginMgr.Login("admin", "admin");
+        }
+
+        static T Field<T>(object _o, string _strName) => (T)_o.GetType().GetField(_strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_o);
+
+        static IList<BritezaObject> Query(string _strClass, string _strProp, string _strVal) =>
+            new WebQueryMgr(null).QueryObject<BritezaObject>(_strClass, new List<BritezaFilterItem> { new BritezaFilterItem { propName = _strProp, op = emCONDITIONOP.EQ, propValue = _strVal } });
+
+        /// <summary>J3: FormRemark's property reset, confirmed, puts a changed default property row back</summary>
+        [Fact]
+        public void RemarkPropertyResetRestoresAChangedDefaultRow()
+        {
+            string g = Uid();
+            BritezaObject row = Query("SysObjectPropCfg", "InnerName", "Pdm_snapshot_default").First(o => o.GetPropVal("PropName") == "description");
+            row.SetPropVal("name", "改" + g);
+            new WebPersistenceMgr(null).Update(row);
+            using (TestUi.AnswerMessageBoxes())
+            using (FormRemark frm = new FormRemark())
+            {
+                frm.Show();
+                Click(frm, "btnPropRemark");
+                Assert.Equal("初始化完成！", TestUi.Messages.Last());
+                frm.Hide();
+            }
+            Assert.Empty(Query("SysObjectPropCfg", "name", "改" + g));
+            Assert.Equal("描述", Query("SysObjectPropCfg", "InnerName", "Pdm_snapshot_default").Single(o => o.GetPropVal("PropName") == "description").GetPropVal("name"));
+        }
+
+        /// <summary>Answers the next name dialog (FormFolderDeal) with _strName</summary>
+        static void AnswerName(string _strName) => RibbonEditorTests.OnDialog<FormFolderDeal>(dlg =>
+        {
+            dlg.Controls.OfType<TextBox>().Single().Text = _strName;
+            dlg.Controls.OfType<Button>().First(b => b.Text == "确定").PerformClick();
+        });
+
+        /// <summary>Opens FormFolderTemplateCfg, adds template 模板g with folder 设计g and clicks the folder</summary>
+        static FormFolderTemplateCfg NewTemplateWithFolder(string g)
+        {
+            FormFolderTemplateCfg frm = new FormFolderTemplateCfg();
+            frm.Show();
+            AnswerName("模板" + g);
+            Click(frm, "btnAdd");
+            AnswerName("设计" + g);
+            Field<ToolStripMenuItem>(frm, "添加ToolStripMenuItem").PerformClick();
+            TreeView tv = All(Find<UltraTree>(frm, "ultraTreeFolder")).OfType<TreeView>().First();
+            System.Drawing.Rectangle rc = tv.Nodes[0].Bounds;
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tv, new object[] { new MouseEventArgs(MouseButtons.Left, 1, rc.X + 5, rc.Y + 2, 0) });
+            return frm;
+        }
+
+        /// <summary>J9: a template with a folder and a file picked from the template files is saved, and the reopened form and the template config read it back</summary>
+        [Fact]
+        public void FolderTemplateWithFolderAndPickedFileIsSavedAndReadBack()
+        {
+            string g = Uid();
+            string strFile = Path.Combine(SinglePathMgr.GetInstance().GetTemplatePath_App(), "普通文档", "tpl" + g + ".docx");
+            Directory.CreateDirectory(Path.GetDirectoryName(strFile));
+            File.WriteAllText(strFile, g);
+            using (TestUi.AnswerMessageBoxes())
+            {
+                using (FormFolderTemplateCfg frm = NewTemplateWithFolder(g))
+                {
+                    RibbonEditorTests.OnDialog<FormSelectFile>(dlg =>
+                    {
+                        Field<UltraListView>(dlg, "ulvDocFile").Items.Cast<UltraListViewItem>().Single(i => i.Text == "tpl" + g).CheckState = CheckState.Checked;
+                        Click(dlg, "btnSure");
+                    });
+                    Field<ToolStripMenuItem>(frm, "添加ToolStripMenuItem1").PerformClick();
+                    Click(frm, "btnSave");
+                    frm.Hide();
+                }
+                using (FormFolderTemplateCfg frm = new FormFolderTemplateCfg())
+                {
+                    frm.Show();
+                    UltraComboEditor cb = Find<UltraComboEditor>(frm, "ultracbTemps");
+                    cb.SelectedItem = cb.Items.Cast<Infragistics.Win.ValueListItem>().Single(i => i.DisplayText == "模板" + g);
+                    Assert.Equal("设计" + g + "(1)", Assert.Single(Find<UltraTree>(frm, "ultraTreeFolder").Nodes.Cast<UltraTreeNode>()).Text);
+                    frm.Hide();
+                }
+            }
+            File.Delete(strFile);
+            BritezaGraphNode tpl = SingleFolderTemplateCfg.GetInstance().m_graphFolder.roots.Single(r => r.entity.GetPropVal("name") == "模板" + g);
+            Assert.Equal(new[] { "PdmFolder", "PdmDocumentRev", "tpl" + g + ".docx" }, new[] { tpl.children[0].entity.type, tpl.children[0].children[0].entity.type, tpl.children[0].children[0].entity.GetPropVal("name") });
+        }
+
+        /// <summary>J9 fault path: a template folder's rights survive reopening the rights dialog and closing it unchanged, and are saved</summary>
+        [Fact]
+        public void TemplateFolderRightsAreKeptWhenTheRightsDialogClosesUnchanged()
+        {
+            string g = Uid();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderTemplateCfg frm = NewTemplateWithFolder(g))
+            {
+                RibbonEditorTests.OnDialog<FormRightManagement>(dlg =>
+                {
+                    All(dlg).OfType<DataGridView>().First().Rows[0].Cells["ColumnSelectSecurity"].Value = true;
+                    Find<Button>(dlg, "buttonOK").PerformClick();
+                });
+                Field<ToolStripMenuItem>(frm, "权限管理ToolStripMenuItem").PerformClick();
+                RibbonEditorTests.OnDialog<FormRightManagement>(dlg => dlg.Close());
+                Field<ToolStripMenuItem>(frm, "权限管理ToolStripMenuItem").PerformClick();
+                Click(frm, "btnSave");
+                frm.Hide();
+            }
+            Assert.Single(SingleFolderTemplateCfg.GetInstance().GetConfig().SelectNodes("Root/Template[@name='模板" + g + "']/Folder/NonMgr"));
+        }
+
+        /// <summary>J11: an iteration without a file is listed and repaired from a local folder; an orphan revision is listed once and cleaned</summary>
+        [Fact]
+        public void MissingIterationFileIsRepairedAndOrphanRevisionIsCleaned()
+        {
+            string g = Uid();
+            WebPersistenceMgr mgr = new WebPersistenceMgr(null);
+            BritezaObject itr = mgr.Store(Obj("PdmDocumentItr", "name", "itr" + g + ".txt"));
+            mgr.Store(Obj("PdmDocumentItr", "name", "b" + g + ".txt"));
+            BritezaObject orphan = mgr.Store(Obj("PdmDocumentRev", "name", "orphan" + g));
+            string strDir = Path.Combine(Path.GetTempPath(), "fix" + g);
+            Directory.CreateDirectory(strDir);
+            File.WriteAllText(Path.Combine(strDir, "ITR" + g + ".txt"), g);
+            File.WriteAllText(Path.Combine(strDir, "b" + g + ".txt"), "b" + g);
+            using (TestUi.AnswerMessageBoxes())
+            {
+                using (FormPdmDocItrMissFileFix frm = new FormPdmDocItrMissFileFix())
+                {
+                    frm.Show();
+                    Assert.NotNull(NodeOf(frm, "ultraTreeMissItr", itr.id));
+                    Find<TextBox>(frm, "textBoxPathDir").Text = strDir;
+                    Click(frm, "btnDo");
+                    Assert.Equal(new[] { "【1】", "【2】" }, Find<TextBox>(frm, "textBoxLog").Lines.Where(l => l.Contains(":（Itr:")).Select(l => l.Substring(0, 3)));
+                    frm.Hide();
+                }
+                BritezaGraphNode file = Assert.Single(new WebQueryMgr(null).QueryRelatedGraphNode(null, itr, "PdmDocumentItrComp", null, null, false));
+                Assert.Equal("ITR" + g + ".txt", file.entity.GetPropVal("name"));
+                using (FormPdmDocItrMissFileFix frm = new FormPdmDocItrMissFileFix())
+                {
+                    frm.Show();
+                    Assert.Null(NodeOf(frm, "ultraTreeMissItr", itr.id));
+                    frm.Hide();
+                }
+
+                using (FormPdmDelectedDocCleaner frm = new FormPdmDelectedDocCleaner())
+                {
+                    frm.Show();
+                    NodeOf(frm, "ultraTreeFalseDoc", orphan.id).Selected = true;
+                    Click(frm, "btnClean");
+                    frm.Hide();
+                }
+                Assert.Null(mgr.Load(new BritezaObject(orphan.id, "PdmDocumentRev")));
+                Directory.Delete(strDir, true);
+            }
+        }
+
+        /// <summary>J12: a print made in a workflow, recorded by AuditHelper, is listed in the print log with its operator and computer</summary>
+        [Fact]
+        public void AuditedPrintInFlowIsListedInThePrintLog()
+        {
+            string g = Uid();
+            AuditHelper.Audit(Obj("PdmDocumentRev", "name", "印" + g), "打印[流程中]", "说明" + g);
+            using (FormPrintLogManage frm = new FormPrintLogManage())
+            {
+                frm.Show();
+                var row = Assert.Single(Find<BritezaUltraGrid>(frm, "ugPrintLog").Rows.All, r => r.Cells["对象名称"].Text == "印" + g);
+                Assert.Equal(new[] { "打印[流程中]", "说明" + g, System.Net.Dns.GetHostName() }, new[] { row.Cells["操作"].Text, row.Cells["描述"].Text, row.Cells["计算机"].Text.Split(':').Last() });
+                Assert.StartsWith(Briteza.Base.CommonDataInfo.BritezaBaseLoginInfo.m_objLoginUser.GetPropVal("name") + "(", row.Cells["操作者"].Text);
+                frm.Hide();
+            }
+        }
+    }
+}
