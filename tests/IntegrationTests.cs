@@ -108,7 +108,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J48: MatchMCSCode opens FormPdmMatchMcs; 执行匹配 finds the MCS code stored for one part and none for the other,
+        /// J48: the parts' "MCS编码匹配" menu item (MatchMCSCode) opens FormPdmMatchMcs; 执行匹配 finds the MCS code stored for one part and none for the other,
         /// 反写匹配结果 saves the code to the matched part only.
         /// </summary>
         [Fact]
@@ -129,7 +129,10 @@ namespace PdmTests
             bool updated = false;
             using (TestUi.AnswerMessageBoxes())
             {
-                Modal<FormPdmMatchMcs>(() => updated = MCSIntegrationHelper.MatchMCSCode(graph, MCSIntegrationHelper.emMatchMcsType.emPart), dlg =>
+                BritezaGraphNode selected = new BritezaGraphNode();
+                graph.roots.ForEach(selected.AddChildNode);
+                Modal<FormPdmMatchMcs>(() => updated = PdmReflectHelper.ContextMenuClick("MatchMcsCodeClick", new object[] { new BritezaGraph { roots = { selected } }, null })
+                    == emBritezaContextMenuItemDoneType.Done, dlg =>
                 {
                     Click(dlg, "执行匹配");
                     ListView list = Find<ListView>(dlg);
