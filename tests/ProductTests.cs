@@ -387,6 +387,38 @@ namespace PdmTests
         }
 
         /// <summary>
+        /// J37: a right ticked in a role's rights tab (FormRoleRightMgr, as FormRole embeds it) and saved lets the role's member
+        /// pass that rights check; a member of another role is still refused.
+        /// </summary>
+        [Fact]
+        public void RightTickedForARoleLetsItsMemberPassTheCheck()
+        {
+            BritezaObject role = Data.Store(Data.Obj("SysRole", "name", Data.Name("r")));
+            BritezaObject member = ViewTests.NewUser(role), other = ViewTests.NewUser(Data.Store(Data.Obj("SysRole", "name", Data.Name("o"))));
+            BritezaObject doc = Data.Store(Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+            using (TestUi.AnswerMessageBoxes())
+            using (Form host = new Form())
+            using (FormRoleRightMgr frm = new FormRoleRightMgr(new BritezaGraphNode { entity = role }, "PDM_角色权限管理.xml", "PDM_角色权限管理.layout") { TopLevel = false })
+            {
+                host.Controls.Add(frm);
+                host.Show();
+                frm.Show();
+                UltraGridRow row = Data.Field<BritezaUltraGrid>(frm, "ultraGridRight").Rows.Cast<UltraGridRow>().Single(r =>
+                    string.Join("/", new[] { "模块", "功能集", "功能", "类名" }.Select(c => r.Cells[c].Text)) == "FolderMgr/Base/View/PdmDocumentRev");
+                row.Cells["选择"].Value = true;
+                Data.Field<Button>(frm, "btnOK").PerformClick();
+                host.Close();
+            }
+            bool View(BritezaObject _user)
+            {
+                WebLoginMgr.Login(_user.GetPropVal("name"), "pw");
+                try { return RightObjDocumentHelper.Base.CheckView(doc, null); }
+                finally { WebLoginMgr.Login("admin", "admin"); }
+            }
+            Assert.Equal(new[] { true, false }, new[] { View(member), View(other) });
+        }
+
+        /// <summary>
         /// J38: person/role/department maintenance adds a role from the role branch's menu through its property dialog (listed
         /// under the branch, the count in its label follows) and deletes it again; adding on a non-branch node is refused.
         /// </summary>
