@@ -194,6 +194,13 @@ namespace PdmTests
             {
                 WebLoginMgr.Login("admin", "admin");
             }
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            {
+                RibbonEditorTests.OnDialog<FormCheckIn>(dlg => dlg.Close());
+                helper.CheckIn(doc);
+            }
+            Assert.DoesNotContain(TestUi.Messages, m => m.Contains("入库成功"));
             Assert.Equal("1", Reload(doc).GetPropVal("lifestate"));
 
             CheckIn(helper, doc, "改为 v2");
@@ -208,6 +215,59 @@ namespace PdmTests
             }
             Assert.Equal(new[] { "0", "2" }, new[] { Reload(doc).GetPropVal("lifestate"), Reload(doc).GetPropVal("itrno") });
             Assert.Empty(new WebQueryMgr(null).QueryRelatedGraphNode(null, doc, "PdmDocumentRevLocker"));
+        }
+
+        /// <summary>
+        /// J17: with extraction on, the upload step applies the non-forced property rules only to files that support extraction.
+        /// </summary>
+        [Fact]
+        public void ExtractUploadChecksNonForcedRulesOnlyOnExtractableFiles()
+        {
+            const string CfgPath = "PDM/Import/ImportValidate.xml";
+            WebCommonMgr cfg = new WebCommonMgr(null);
+            string strOld = cfg.ConfigGet(CfgPath), g = Guid.NewGuid().ToString("N");
+            try
+            {
+                cfg.ConfigSave(CfgPath, "<ImportValidate><Class type=\"Pdm3DDocumentRev\">"
+                    + "<Rule validateType=\"0\" propName=\"description\" displayName=\"描述\" ForceValidate=\"False\" /></Class></ImportValidate>");
+                SingleImportValidateCfg.GetInstance().ForceInitWhenNextUse();
+                BritezaGraphNode root = new BritezaGraphNode { entity = new BritezaObject(0, "PdmFolder") };
+                foreach (string strName in new[] { "a" + g + ".prt", "b" + g + ".txt" })
+                {
+                    BritezaObject doc = new BritezaObject(0, "Pdm3DDocumentRev");
+                    doc.SetPropVal("name", strName);
+                    root.AddChildNode(new BritezaGraphNode { entity = doc });
+                }
+                object result = FormUploadDocument.MergeControlResult(new object[] { new { NeedExtract = true } });
+                DoUpload_Next_ValidateProp step = new DoUpload_Next_ValidateProp(null, "PdmFolder", "Pdm3DDocumentRev", result, new Dictionary<string, object>(), "", "");
+                string strMsg = Assert.Throws<ITMException>(() => step.DoExecute(new BritezaGraph { roots = { root } })).Message;
+                Assert.Contains("a" + g, strMsg);
+                Assert.DoesNotContain("b" + g, strMsg);
+            }
+            finally
+            {
+                cfg.ConfigSave(CfgPath, strOld);
+                SingleImportValidateCfg.GetInstance().ForceInitWhenNextUse();
+            }
+        }
+
+        /// <summary>J41: selecting a document in the file graph of a task's folder pane raises AfterFileSelect, on which the host previews it.</summary>
+        [Fact]
+        public void FileGraphSelectionReachesTheHost()
+        {
+            BritezaObject doc = new BritezaObject(0, "PdmDocumentRev");
+            doc.SetPropVal("name", "g_" + Guid.NewGuid().ToString("N"));
+            doc = new WebPersistenceMgr(null).Store(doc);
+            using (FormFileGraph frm = new FormFileGraph(true))
+            {
+                int nSelected = 0;
+                frm.AfterFileSelect += (s, e) => nSelected++;
+                frm.Show();
+                frm.LoadFileGraph(new BritezaGraph { roots = { new BritezaGraphNode { entity = doc } } }, null);
+                Controls(frm).OfType<BritezaUltraGridTree>().Single().Nodes[0].Selected = true;
+                Assert.Equal(1, nSelected);
+                frm.Hide();
+            }
         }
 
         /// <summary>Sets (null: removes) a system parameter on the server and drops the client's cached parameters.</summary>

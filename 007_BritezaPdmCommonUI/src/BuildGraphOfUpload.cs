@@ -122,7 +122,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 //插件
                 IList<BritezaObject> lstJobjLocked = lstJobj.Where(o => Briteza.Pdm.EngineIntegration.IntegrationInfo.IsSupportIntegration(o.GetPropVal("name"), "Extract")).ToList();
-                if (!PdmUploadValidateHelper.ValidatePropWithoutForce(lstJobj, out strError))
+                if (!PdmUploadValidateHelper.ValidatePropWithoutForce(lstJobjLocked, out strError))
                     throw new QUALEFENException(emErrorCodeLevel.WanningAlert, strError);
             }
             return _jgraph;

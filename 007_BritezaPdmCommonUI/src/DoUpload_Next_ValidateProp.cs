@@ -58,9 +58,8 @@ namespace Briteza.Pdm.CommonUI
             //2.在提取的情况下：校验非强制属性
             if (m_bExtract)
             {
-                // The filtered list is discarded, so the non-forced check below still runs on
-                // every document.
-                jobjs.Where(o =>
+                // Only documents that support extraction get the non-forced check.
+                jobjs = jobjs.Where(o =>
                 {
                     if (!IntegrationInfo.IsSupportIntegration(o.GetPropVal("name"), "Extract"))
                     {

@@ -200,8 +200,7 @@ namespace Briteza.Pdm.CommonUI
             lstObjDoc.Add(_objDocRev);
 
             FormCheckIn form = new FormCheckIn(lstObjDoc);
-            // This dialog signals acceptance with Yes, not OK. Any other result falls through to
-            // the success message below without checking anything in.
+            // This dialog signals acceptance with Yes, not OK. Any other result checks nothing in.
             if (form.ShowDialog() == DialogResult.Yes)
             {                
                 bool boolReExtract = form.ReExtract;//是否重新抽取
@@ -239,8 +238,8 @@ namespace Briteza.Pdm.CommonUI
 
                 // The check-in result is merged into the original objects, not the upload copies.
                 ListObjectHelper.ListObjectPropAppend(lstObjDoc, lstDo,true);
+                BritezaFormMessage.Show(m_frm, "入库成功！", emMessageType.Infomation);
             }
-            BritezaFormMessage.Show(m_frm, "入库成功！", emMessageType.Infomation);
         }
 
         //定位

@@ -232,7 +232,7 @@ namespace Briteza.Pdm.CommonUI
             this.ultraTreeFolder.Location = new System.Drawing.Point(0, 0);
             this.ultraTreeFolder.Name = "ultraTreeFolder";
             this.ultraTreeFolder.NodeConnectorColor = System.Drawing.SystemColors.ControlDark;
-            _override1.SelectionType = Infragistics.Win.UltraWinTree.SelectType.None;
+            _override1.SelectionType = Infragistics.Win.UltraWinTree.SelectType.Single;
             this.ultraTreeFolder.Override = _override1;
             this.ultraTreeFolder.Size = new System.Drawing.Size(144, 195);
             this.ultraTreeFolder.TabIndex = 1;

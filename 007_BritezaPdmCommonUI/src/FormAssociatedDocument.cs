@@ -78,6 +78,7 @@ namespace Briteza.Pdm.CommonUI
                 if (_listRelatedDocView[0].type == "PdmFolder")
                 {
                     ultraTreeDocs.Visible = false;
+                    ultraTreeFolder.Nodes.Clear();
                     foreach (BritezaObject obj in _listRelatedDocView)
                     {
                         BritezaGraphNode _graphNode = _QueryFolder(obj);
@@ -123,8 +124,7 @@ namespace Briteza.Pdm.CommonUI
         }
         private void _LoadFolder(BritezaGraphNode _graphNode)
         {
-            // Each call clears the folder tree before adding its root node.
-            ultraTreeFolder.Nodes.Clear();
+            // Each call adds one root node; the caller clears the tree before the first.
             UltraTreeNode node = new UltraTreeNode() { Tag = _graphNode, Text = new BritezaObjectRef(_graphNode.entity).GetLabel() };
             node.LeftImages.Add(new BritezaObjectRef(_graphNode.entity).GetImage(emImageSize.Normal));
             ultraTreeFolder.Nodes.Add(node);

@@ -56,7 +56,7 @@ namespace Briteza.Pdm.CommonUI
             appearance2.BackColor = System.Drawing.SystemColors.GradientActiveCaption;
             appearance2.BackColor2 = System.Drawing.SystemColors.GradientActiveCaption;
             _override1.NodeAppearance = appearance2;
-            _override1.SelectionType = Infragistics.Win.UltraWinTree.SelectType.None;
+            _override1.SelectionType = Infragistics.Win.UltraWinTree.SelectType.Single;
             this.utFileGraph.Override = _override1;
             this.utFileGraph.Size = new System.Drawing.Size(546, 247);
             this.utFileGraph.TabIndex = 1;
