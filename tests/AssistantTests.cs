@@ -65,6 +65,7 @@ namespace PdmTests
                     frm.Show();
                     UltraTreeNode node = NodeOf(frm, "ultraTree", stored.id);
                     Assert.Equal(new[] { "UI" + g, "Mes_Area_BOM", "MES_AREA" }, new[] { node.Text, node.Parent.Text, node.Parent.Parent.Text });
+                    Assert.Equal("是", Find<DataGridView>(frm, "dataObjectUI").Rows.Cast<DataGridViewRow>().Single(r => (r.Tag as BritezaObject)?.id == stored.id).Cells["是否可用"].Value);
                     node.Selected = true;
                     Assert.Equal(new[] { "UI" + g, "Mes_Area_BOM" }, new[] { Find<TextBox>(frm, "textname").Text, Find<TextBox>(frm, "textInnername").Text });
                     Fill(frm, "textname", "UI2" + g);
@@ -76,6 +77,81 @@ namespace PdmTests
                     Assert.Null(Load(stored));
                     Assert.Null(NodeOf(frm, "ultraTree", stored.id));
                 }
+            }
+        }
+
+        /// <summary>J4: FormObjectUIMgrCfg moves a record up among the records of its own InnerName, past a record of another one</summary>
+        [Fact]
+        public void ObjectUiCfgMovesARecordUpWithinItsInnerName()
+        {
+            string g = Uid();
+            WebPersistenceMgr mgr = new WebPersistenceMgr(null);
+            BritezaObject[] objs = new[] { "X", "Y", "X" }.Select((k, i) => mgr.Store(Obj("SysObjectUICfg", "name", "M" + i + g, "InnerName", "T" + g + "_" + k, "IsEnable", "1"))).ToArray();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormObjectUIMgrCfg frm = new FormObjectUIMgrCfg())
+            {
+                frm.Show();
+                NodeOf(frm, "ultraTree", objs[2].id).Selected = true;
+                Click(frm, "buttonMoveUp");
+            }
+            string[] names = Query("SysObjectUICfg", "InnerName", "T" + g + "_X").OrderBy(o => o.id).Select(o => o.GetPropVal("name")).ToArray();
+            foreach (BritezaObject o in objs)
+            {
+                mgr.Remove(o);
+            }
+            Assert.Equal(new[] { "M2" + g, "M0" + g }, names);
+        }
+
+        /// <summary>J4: FormObjectTreeUIMgrCfg_Old moves a record from the spare list to the enabled list and back</summary>
+        [Fact]
+        public void OldTreeUiCfgEnablesAndDisablesARecord()
+        {
+            string g = Uid();
+            new WebPersistenceMgr(null).Store(Obj("SysObjectUICfg", "name", "E" + g, "InnerName", "PDM_FolderTree_Prop_3DDocument", "IsEnable", "0"));
+            BritezaObject Item(ListBox _lb) => _lb.Items.Cast<BritezaObject>().SingleOrDefault(o => o.GetPropVal("name") == "E" + g);
+            using (TestUi.AnswerMessageBoxes())
+            using (FormObjectTreeUIMgrCfg_Old frm = new FormObjectTreeUIMgrCfg_Old())
+            {
+                frm.Show();
+                Fill(frm, "cbType", "文件夹结构树");
+                AllNodes(Find<UltraTree>(frm, "ultraTree").Nodes.Cast<UltraTreeNode>()).Single(n => n.Key == "PDM_FolderTree_Prop_3DDocument").Selected = true;
+                ListBox lbOn = Find<ListBox>(frm, "listBox1"), lbOff = Find<ListBox>(frm, "listBox2");
+                lbOff.SelectedItem = Item(lbOff);
+                Click(frm, "btnEnable");
+                Assert.Null(Item(lbOff));
+                lbOn.SelectedItem = Assert.IsType<BritezaObject>(Item(lbOn));
+                Click(frm, "btnUnenable");
+                Assert.Null(Item(lbOn));
+                Assert.NotNull(Item(lbOff));
+            }
+            new WebPersistenceMgr(null).Remove(Assert.Single(Query("SysObjectUICfg", "name", "E" + g)));
+        }
+
+        /// <summary>J4: 保存初始化 on FormObjectTreeUIMgrCfg stores the UI records as the factory setting and leaves the property one alone</summary>
+        [Fact]
+        public void TreeUiCfgSavesTheUiRecordsAsFactorySetting()
+        {
+            const string UiPath = "PDM/FactorySetting/ObjectUICfg.json", PropPath = "PDM/FactorySetting/ObjectPropCfg.json";
+            WebCommonMgr cfg = new WebCommonMgr(null);
+            string strUi = cfg.ConfigGet(UiPath), strProp = cfg.ConfigGet(PropPath);
+            string g = Uid();
+            BritezaObject obj = new WebPersistenceMgr(null).Store(Obj("SysObjectUICfg", "name", "F" + g, "InnerName", "PDM_Area_Default", "IsEnable", "0"));
+            try
+            {
+                using (TestUi.AnswerMessageBoxes())
+                using (FormObjectTreeUIMgrCfg frm = new FormObjectTreeUIMgrCfg())
+                {
+                    frm.Show();
+                    Click(frm, "btnSaveToFactorySetting");
+                }
+                Assert.Contains("F" + g, cfg.ConfigGet(UiPath));
+                Assert.Equal(strProp, cfg.ConfigGet(PropPath));
+            }
+            finally
+            {
+                cfg.ConfigSave(UiPath, strUi ?? "");
+                cfg.ConfigSave(PropPath, strProp ?? "");
+                new WebPersistenceMgr(null).Remove(obj);
             }
         }
 
@@ -105,6 +181,7 @@ namespace PdmTests
                     Assert.Equal(new[] { "重量" + g, "Mes_part_t" + g, "MES" }, new[] { node.Text, node.Parent.Text, node.Parent.Parent.Text });
                     node.Selected = true;
                     Assert.Equal(new[] { "weight", strList, "是" }, new[] { "txtPropName", "cmbType", "cmbIsEnable" }.Select(c => Find<Control>(frm, c).Text));
+                    Assert.Equal("是", Find<DataGridView>(frm, "dataObjectProp").Rows.Cast<DataGridViewRow>().Single(r => (r.Tag as BritezaObject)?.id == stored.id).Cells["是否可用"].Value);
                     Click(frm, "btnDelete");
                 }
                 Assert.Empty(Query("SysObjectPropCfg", "name", "重量" + g));
@@ -150,6 +227,9 @@ namespace PdmTests
                     Find<DataGridView>(frm, "dataGridFileType").CurrentCell = row.Cells["ColumnFileType"];
                     Click(frm, "buttonDelete");
                     Click(frm, "buttonDataGridSave");
+                    int nMessages = TestUi.Messages.Count;
+                    Click(frm, "buttonDataGridSave");
+                    Assert.Equal(new[] { "保存成功！" }, TestUi.Messages.Skip(nMessages));
                 }
                 Assert.Empty(Query("SysFileTypeCfg", "Name", "T" + g));
             }

@@ -250,6 +250,44 @@ namespace PdmTests
         }
 
         /// <summary>
+        /// J34: "提取BOM" on a plain folder imports the part of its 3D model into the chosen baseline and attaches the model with
+        /// the call of its own class (a non-extractable document beside it does not decide the class).
+        /// </summary>
+        [Fact]
+        public void ExtractBomOfFolderAttachesModelByItsClass()
+        {
+            BritezaGraphNode folder = new BritezaGraphNode { entity = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("F"))) };
+            BritezaObject sn = PdmWebDRFolderMgr.FolderUpgradeBOM(folder.entity.id, 0);
+            string file = Path.Combine(Path.GetTempPath(), Data.Name("K") + "_轴.prt");
+            File.WriteAllText(file, "nx");
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            {
+                using (FormUploadDocument up = new FormUploadDocument(folder, "Pdm3DDocumentRev", new[] { file }))
+                {
+                    RibbonEditorTests.OnDialog<FormUploadDocument>(dlg => Data.Controls(dlg).OfType<Button>().First(b => b.Text == "上传").PerformClick());
+                    Assert.Equal(DialogResult.OK, up.ShowDialog());
+                }
+                Data.Doc(folder.entity);
+                RibbonEditorTests.OnDialog<FormDrawingExtractTool>(dlg =>
+                {
+                    Data.Field<ComboBox>(dlg, "cbExtractType").SelectedItem = emExtractType.PROASM3D;
+                    Data.Field<Button>(dlg, "btnExtract").PerformClick();
+                    RibbonEditorTests.OnDialog<FormSelectShapshot>(sel =>
+                    {
+                        typeof(FormSelectShapshot).GetProperty("SelectSnapshot").SetValue(sel, sn);
+                        Data.Field<Button>(sel, "btnOK").PerformClick();
+                    });
+                    Data.Field<Button>(dlg, "btnInputPDM").PerformClick();
+                });
+                Assert.Equal(emBritezaContextMenuItemDoneType.Done, PdmReflectHelper.ContextMenuClick("ExtractFolderClick", new object[] { new BritezaGraph { roots = { folder } }, null }));
+            }
+            Assert.All(TestUi.Messages, m => Assert.Contains("导入BOM完成", m));
+            Assert.Contains(Path.GetFileName(file), PdmWebDRPartMgr.PartGet(folder.entity, sn, true, false)
+                .SelectMany(n => PdmWebDRPartMgr.PartGet3DDocument(n.entity.id)).Select(n => n.entity.GetPropVal("name")));
+        }
+
+        /// <summary>
         /// J30: in a folder template's rights dialog a ticked non-participant right is saved: 保存 returns OK with the right
         /// (named by its class column) in GetLstObjMgr, as FormFolderTemplateCfg reads it.
         /// </summary>

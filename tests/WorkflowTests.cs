@@ -373,8 +373,8 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// Drives a report launcher's three steps: the report as given, then 通用审批流程 (the one flow for any object), then admin at 审批
-        /// and _title; returns its WFInstance.
+        /// Drives a report launcher's three steps: the report as given, then 通用审批流程 (the one flow for any object), then admin at 审批,
+        /// admin ticked for CC, and _title; returns its WFInstance.
         /// </summary>
         static BritezaObject LaunchReport(Form _frm, string _title)
         {
@@ -391,6 +391,8 @@ namespace PdmTests
                     All(dlg).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
                     Click(dlg, "确定(&O)");
                 });
+                CheckedListBox cc = Find<CheckedListBox>(Find<FormCCList>(_frm));
+                cc.SetItemChecked(cc.Items.Cast<object>().ToList().FindIndex(i => i.ToString().EndsWith("(admin)")), true);
                 Find<TextBox>(_frm, "tbTitle").Text = _title;
                 Click(_frm, "完成(&F)");
                 Assert.True(Said("流程启动成功"), TestUi.Messages.LastOrDefault());
@@ -401,16 +403,89 @@ namespace PdmTests
         /// <summary>
         /// J40: FormLaunchFlowOfReport starts the flow and keeps its report under the new instance (collection "form", as
         /// FormAssociatedReport reads it); FormLaunchFlowOfWinformReport does the same through the configured report form WfReport.
+        /// Both send the CC picked in the wizard.
         /// </summary>
         [Fact]
         public void ReportLaunchersStartTheFlowAndKeepTheReportWithIt()
         {
+            string CCTo(BritezaObject _inst) =>
+                Assert.Single(new WebExecuteSqlMgr(null).ExecuteSql("PDM", "select CCTo from WF_CCList where WorkID = " + long.Parse(_inst.GetPropVal("wfinstanceid")))).GetPropVal("ccto");
             string title = "报表-" + NewKey();
             BritezaObject inst = LaunchReport(new FormLaunchFlowOfReport("请假单", new JObject { ["事由"] = title }), title);
             Assert.Contains(title, new WebMongodbMgr().MongoDBFind(inst.GetPropVal("wfinstanceid"), "form"));
+            Assert.Equal("admin", CCTo(inst));
 
             inst = LaunchReport(new FormLaunchFlowOfWinformReport(new JObject { ["事由"] = title + "w" }, "请假", "WfReport"), title + "w");
             Assert.Contains(title + "w", new WebMongodbMgr().MongoDBFind(inst.GetPropVal("wfinstanceid"), "WFFormData"));
+            Assert.Equal("admin", CCTo(inst));
+        }
+
+        /// <summary>
+        /// J41 fault path: with 同时提交给流程启动者 ticked, picking another person and the starter in the submit dialog keeps both.
+        /// </summary>
+        [Fact]
+        public void SubmitPickKeepsTheStarterBesideAnother()
+        {
+            BritezaObject starter = NewPerson("发起人");
+            SignIn(starter);
+            string title = "启动者-" + NewKey();
+            Launch(NewDocInFolder("退回.txt", "x", out _), title);
+
+            WebLoginMgr.Login("admin", "admin");
+            string accepters = null;
+            FromTodo(title, info => Modal<FormSubmitTask>(() => Click(info, "提交"), dlg =>
+            {
+                All(dlg).OfType<RadioButton>().First(r => r.Text == "退回修改").PerformClick();
+                Find<CheckBox>(dlg, "checkBoxSubmitToStarter").Checked = true;
+                Modal<FormPersonSelect>(() => Click(Find<FormSubmitToSingleNode>(dlg), "..."), sel =>
+                {
+                    CheckedListBox persons = Find<CheckedListBox>(sel);
+                    foreach (string staffno in new[] { "admin", starter.GetPropVal("staffno") })
+                    {
+                        persons.SetItemChecked(persons.Items.Cast<BritezaObject>().ToList().FindIndex(p => p.GetPropVal("staffno") == staffno), true);
+                    }
+                    Click(sel, "确定");
+                });
+                Find<FormSubmitToSingleNode>(dlg).GetToNodeAndAccepters(out _, out _, out accepters);
+            }));
+            Assert.Equal(new[] { "admin", starter.GetPropVal("staffno") }.OrderBy(x => x), accepters.Split(',').OrderBy(x => x));
+        }
+
+        /// <summary>
+        /// J43 paging: 102 todo-grid rows (51 flows: the starter's done start step and admin's 审核 each) make two pages of 100;
+        /// next page shows the rest once and stops there, and a new query starts again at page 1.
+        /// </summary>
+        [Fact]
+        public void TaskQueryPagesThroughEveryTaskOnce()
+        {
+            BritezaObject starter = NewPerson("翻页");
+            SignIn(starter);
+            string key = NewKey();
+            for (int i = 0; i < 51; i++)
+            {
+                new WebWorkflowMgr(null).StartTask("3", "通用审批流程", 302, "审批", "admin", null, 0, null, key + "-" + i);
+            }
+            WebLoginMgr.Login("admin", "admin");
+            using (TestUi.AnswerMessageBoxes())
+            using (FormTaskQuery frm = new FormTaskQuery())
+            {
+                frm.Show();
+                Find<UltraTextEditor>(frm, "teText").Text = starter.GetPropVal("name");
+                All(frm).OfType<CheckBox>().First(c => c.Text == "发起人").Checked = true;
+                Find<Button>(frm, "btnQuery").PerformClick();
+                List<string> Titles() => Find<BritezaUltraGrid>(frm, "ugTodoTask").Rows.Select(r => (r.Cells["绑定对象"].Value as BritezaObject).GetPropVal("title")).ToList();
+                List<string> titles = Titles();
+                Find<Button>(frm, "btnTodoNext").PerformClick();
+                titles.AddRange(Titles());
+                Assert.Equal(Enumerable.Range(0, 51).Select(i => key + "-" + i).OrderBy(t => t), titles.OrderBy(t => t));
+                TestUi.Messages.Clear();
+                Find<Button>(frm, "btnTodoNext").PerformClick();
+                TestUi.Pump(100);
+                Assert.True(Said("已到最后一页"), TestUi.Messages.LastOrDefault());
+                Find<Button>(frm, "btnQuery").PerformClick();
+                Assert.Equal(new[] { "1", "1" }, new[] { Find<Label>(frm, "labelTodo").Text, Find<Label>(frm, "labelFinish").Text });
+                frm.Hide();
+            }
         }
     }
 }

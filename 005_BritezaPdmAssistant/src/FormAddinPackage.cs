@@ -216,8 +216,8 @@ namespace Briteza.Pdm.Assistant
             }
         }
         /// <summary>
-        /// Nodes are added to _tree only when _treeNode is null, so only entries directly inside
-        /// the first dir appear. Folders are listed before files.
+        /// Entries directly inside the first dir go to _tree, deeper ones under their folder's
+        /// node. Folders are listed before files.
         /// </summary>
         void _FillTree(UltraTreeNode _treeNode, DirectoryInfo dir,BritezaUltraTree _tree)
         {
@@ -231,6 +231,10 @@ namespace Briteza.Pdm.Assistant
                 {
                     _tree.Nodes.Add(treeNodeTmp);
                 }
+                else
+                {
+                    _treeNode.Nodes.Add(treeNodeTmp);
+                }
                 _FillTree(treeNodeTmp, itemDir,_tree);
             }
 
@@ -243,6 +247,10 @@ namespace Briteza.Pdm.Assistant
                 if (_treeNode == null)
                 {
                     _tree.Nodes.Add(treeNodeTmp);
+                }
+                else
+                {
+                    _treeNode.Nodes.Add(treeNodeTmp);
                 }
             }
         }

@@ -154,6 +154,7 @@ namespace Briteza.Pdm.Assistant
                 //删除对象
                 webPresistenceMgr.Remove<BritezaObject>(objRemove);
             }
+            m_listDeleteConfig.Clear();
 
             //提示保存成功
             BritezaFormMessage.Show(this, "保存成功！", emMessageType.Success);
@@ -260,6 +261,8 @@ namespace Briteza.Pdm.Assistant
             // The server restores its defaults first, then the grid is rebuilt from the server,
             // discarding unsaved edits in the grid.
             Briteza.Pdm.WebServiceMgr.PdmWebCommonModuleMgr.FileTypeSoftInit();
+            dataGridFileType.CellValueChanged -= dataGridFileType_CellValueChanged;
+            m_listDeleteConfig.Clear();
             dataGridFileType.Rows.Clear();
             WebQueryMgr webQueryMgr = new WebQueryMgr(null);
             m_listFileTypeConfig = webQueryMgr.QueryObject<BritezaObject>("SysFileTypeCfg", null, null);

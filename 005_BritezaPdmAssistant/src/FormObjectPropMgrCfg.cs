@@ -131,19 +131,18 @@ namespace Briteza.Pdm.Assistant
                     dataObjectProp.Rows[i].Cells["文本框类型"].Value = str;
                     dataObjectProp.Rows[i].Cells["文本框内容"].Value = jobj.GetPropVal("WndMapData");
                     dataObjectProp.Rows[i].Cells["显示组名"].Value = jobj.GetPropVal("GroupName");
-                    // The match on "YES" is case-sensitive; every other value, null included, is
-                    // shown as 否.
-                    if (jobj.GetPropVal("IsEnable") == "YES")
+                    // Read with ConvertToBool, as the editor does, so "1" and "True" show 是.
+                    if (CommonFunction.ConvertToBool(jobj.GetPropVal("IsEnable")))
                     {
                         dataObjectProp.Rows[i].Cells["是否可用"].Value = "是";
                     }
                     else { dataObjectProp.Rows[i].Cells["是否可用"].Value = "否"; }
-                    if (jobj.GetPropVal("IsReadOnly") == "YES")
+                    if (CommonFunction.ConvertToBool(jobj.GetPropVal("IsReadOnly")))
                     {
                         dataObjectProp.Rows[i].Cells["是否只读"].Value = "是";
                     }
                     else { dataObjectProp.Rows[i].Cells["是否只读"].Value = "否"; }
-                    if (jobj.GetPropVal("IsAllowEmpty") == "YES")
+                    if (CommonFunction.ConvertToBool(jobj.GetPropVal("IsAllowEmpty")))
                     {
                         dataObjectProp.Rows[i].Cells["是否可空"].Value = "是";
                     }

@@ -282,7 +282,7 @@ namespace Briteza.Pdm.Assistant
                 if (MessageBox.Show("确定要将当前配置保存到初始化吗?", "提示", MessageBoxButtons.YesNo,
                     MessageBoxIcon.Information) == DialogResult.Yes)
                 {
-                    new WebObjectPropCfgMgr().ObjectPropCfgUpdateFactorySetting();
+                    new WebObjectUICfgMgr().ObjectUICfgUpdateFactorySetting();
 
                     BritezaFormMessage.Show(this, "保存到初始化成功!", emMessageType.窗口消息);         
                 }

@@ -238,7 +238,7 @@ namespace Briteza.Pdm.Assistant
                     BritezaGraphNode lGraphLinkSaveDoc = new BritezaGraphNode();
                     BritezaObject lBritezaObject2 = new BritezaObject(lBritezaObject);
                     lBritezaObject2.id = 0;
-                    lBritezaObject2.SetPropVal("IsEnable", "YES");
+                    lBritezaObject2.SetPropVal("IsEnable", "1");
                     lGraphLinkSaveDoc.entity = lBritezaObject2;
                     lGraphLinkSaveDoc.strategy = 129;
                     lGraphSaveDoc.roots.Add(lGraphLinkSaveDoc);
@@ -275,7 +275,7 @@ namespace Briteza.Pdm.Assistant
                     BritezaGraphNode lGraphLinkSaveDoc = new BritezaGraphNode();
                     BritezaObject lBritezaObject2 = new BritezaObject(lBritezaObject);
                     lBritezaObject2.id = 0;
-                    lBritezaObject2.SetPropVal("IsEnable", "NO");
+                    lBritezaObject2.SetPropVal("IsEnable", "0");
                     lGraphLinkSaveDoc.entity = lBritezaObject2;
                     lGraphLinkSaveDoc.strategy = 129;
                     lGraphSaveDoc.roots.Add(lGraphLinkSaveDoc);
@@ -514,14 +514,14 @@ namespace Briteza.Pdm.Assistant
                     lCount++;
                 }
                 // The copy is a new record with id 0. It keeps the source's InnerName, so it
-                // belongs to the same tree node, and it starts with IsEnable set to NO.
+                // belongs to the same tree node, and it starts with IsEnable set to 0.
                 BritezaObject lBritezaObjec1 = new BritezaObject(0, "SysObjectUICfg");
                 lBritezaObjec1.SetPropVal("name", lDeleteNameCheck);
                 lBritezaObjec1.SetPropVal("description", lBritezaObject.GetPropVal("description"));
                 lBritezaObjec1.SetPropVal("assemblyname", lBritezaObject.GetPropVal("assemblyname"));
                 lBritezaObjec1.SetPropVal("assemblyclass", lBritezaObject.GetPropVal("assemblyclass"));
                 lBritezaObjec1.SetPropVal("param", lBritezaObject.GetPropVal("param"));
-                lBritezaObjec1.SetPropVal("IsEnable", "NO");
+                lBritezaObjec1.SetPropVal("IsEnable", "0");
                 lBritezaObjec1.SetPropVal("InnerName", lBritezaObject.GetPropVal("InnerName"));
                 BritezaGraphNode lDocNode1 = new BritezaGraphNode();
                 lDocNode1.entity = lBritezaObjec1;

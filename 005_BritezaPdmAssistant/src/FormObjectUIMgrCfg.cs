@@ -109,9 +109,8 @@ namespace Briteza.Pdm.Assistant
                     this.dataObjectUI.Rows[index].Cells["内部名称"].Value = jobj.GetPropVal("InnerName");
                     this.dataObjectUI.Rows[index].Cells["程序集名称"].Value = jobj.GetPropVal("assemblyname");
                     this.dataObjectUI.Rows[index].Cells["程序集类名"].Value = jobj.GetPropVal("assemblyclass");
-                    // Shows "是" only for the exact stored text "YES". Any other value, including
-                    // empty, shows "否".
-                    if (jobj.GetPropVal("IsEnable") == "YES")
+                    // Read with ConvertToBool, as the editor does, so "1" and "True" show "是".
+                    if (CommonFunction.ConvertToBool(jobj.GetPropVal("IsEnable")))
                     {
                         this.dataObjectUI.Rows[index].Cells["是否可用"].Value = "是";
                     }
@@ -670,10 +669,10 @@ namespace Briteza.Pdm.Assistant
                     foreach (BritezaObject jobj in dataobjectui)
                     {
 
-                        // The records that can trade places are those whose "classname" matches,
+                        // The records that can trade places are those whose "InnerName" matches,
                         // compared case-insensitively under the current culture. Their order is
                         // the order the server query returns.
-                        if (string.Equals(jobj.GetPropVal("classname"), M_node.GetPropVal("classname"), StringComparison.CurrentCultureIgnoreCase))
+                        if (string.Equals(jobj.GetPropVal("InnerName"), M_node.GetPropVal("InnerName"), StringComparison.CurrentCultureIgnoreCase))
                         {
                             lstNode.Add(jobj);
                         }
@@ -755,7 +754,7 @@ namespace Briteza.Pdm.Assistant
                     foreach (BritezaObject jobj in dataobjectui)
                     {
 
-                        if (string.Equals(jobj.GetPropVal("classname"), M_node.GetPropVal("classname"), StringComparison.CurrentCultureIgnoreCase))
+                        if (string.Equals(jobj.GetPropVal("InnerName"), M_node.GetPropVal("InnerName"), StringComparison.CurrentCultureIgnoreCase))
                         {
                             lstNode.Add(jobj);
                         }

@@ -437,9 +437,9 @@ namespace Briteza.Pdm.BusinessModule
                         bRemove = true;
                         _jnode.children.RemoveAt(i);
                     }
-                    // The first document child visited fixes m_strExtractDocType, even if it was
-                    // removed just above. Later refreshes keep that value.
-                    if (string.IsNullOrEmpty(m_strExtractDocType))
+                    // The first kept document child visited fixes m_strExtractDocType. Later
+                    // refreshes keep that value.
+                    if (!bRemove && string.IsNullOrEmpty(m_strExtractDocType))
                     {
                         m_strExtractDocType = strType;
                     }
@@ -584,6 +584,14 @@ namespace Briteza.Pdm.BusinessModule
                         string strPath = jnode.entity.GetPropVal("fullpath").ToLower();
                         if (dctPathToDocIds.ContainsKey(strPath))
                         {
+                            //按提取的文档类型关联到零件（同产品导入）
+                            if (m_strExtractDocType.Equals("PdmDrawingRev", StringComparison.CurrentCultureIgnoreCase))
+                                PdmWebDRPartMgr.PartAttachDrawing(jnode.entity.id, jobjSnapshot.id, dctPathToDocIds[strPath]);
+                            else if (m_strExtractDocType.Equals("PdmCappDocumentRev", StringComparison.CurrentCultureIgnoreCase))
+                                PdmWebDRPartMgr.PartAttachCappDocument(jnode.entity.id, jobjSnapshot.id, dctPathToDocIds[strPath]);
+                            else if (m_strExtractDocType.Equals("Pdm3DDocumentRev", StringComparison.CurrentCultureIgnoreCase))
+                                PdmWebDRPartMgr.PartAttach3DDocument(jnode.entity.id, jobjSnapshot.id, dctPathToDocIds[strPath]);
+                            else
                             PdmWebDRPartMgr.PartAttachDocument(jnode.entity.id, jobjSnapshot.id, dctPathToDocIds[strPath]);
                         }
                     }

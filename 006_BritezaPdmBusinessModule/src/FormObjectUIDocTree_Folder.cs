@@ -295,7 +295,7 @@ namespace Briteza.Pdm.BusinessModule
                     listParams.Add(this);
                     listParams.Add(m_lstNodeDataCurSel);
                     //显示菜单
-                    this.ContextMenuStrip = BritezaContextMenuStripHelper.GetInstance().LoadContextMenu("PDM", strLabel, null, false);
+                    this.ContextMenuStrip = BritezaContextMenuStripHelper.GetInstance().LoadContextMenu("PDM", strLabel, listParams, false);
                 }
             }
             catch (Exception ex)

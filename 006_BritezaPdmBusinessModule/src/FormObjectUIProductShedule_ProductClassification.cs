@@ -354,6 +354,7 @@ namespace Briteza.Pdm.BusinessModule
         {
              m_MaxPage = 1;
             m_nCurPage = 1;
+            tbCurPage.Text = "1";
         }
 
         public void _FillProductDetailData()

@@ -124,6 +124,7 @@ namespace Briteza.Pdm.BusinessModule
                 //遍历产品下所有文件夹
                 BritezaGraph _graph1 = _WebQueryMgr.QueryObjectGraph(_jobj, _node.entity, _lstRelation1, null, false);
                 _graph1.RecurseSetParent();
+                _graph1.roots[0].SetParentObjLink(_node.GetParentObjLink());
 
                 foreach (BritezaGraphNode _node1 in Briteza.Pdm.Configuration.SingleFolderTemplateCfg.GetInstance().m_graphFolder.roots)
                 {
@@ -187,9 +188,11 @@ namespace Briteza.Pdm.BusinessModule
                 int nRow = dataTemplateDoc.Rows.Add();
                 dataTemplateDoc.Rows[nRow].Tag = _node.entity;
 
-                // Product and folder names are read from the node's grandparent and parent, so
-                // this depends on the parent links set up while the documents were collected.
-                dataTemplateDoc.Rows[nRow].Cells[所属产品.Name].Value = _node.GetParentObjLink().GetParentObjLink().entity.GetPropVal("name");
+                // The product is the first PlmProduct up the parent links set while the documents
+                // were collected; the folder is the parent.
+                BritezaGraphNode nodeProduct = _node.GetParentObjLink();
+                while (!nodeProduct.entity.type.Equals("PlmProduct", StringComparison.CurrentCultureIgnoreCase)) nodeProduct = nodeProduct.GetParentObjLink();
+                dataTemplateDoc.Rows[nRow].Cells[所属产品.Name].Value = nodeProduct.entity.GetPropVal("name");
                 dataTemplateDoc.Rows[nRow].Cells[所属文件夹.Name].Value = _node.GetParentObjLink().entity.GetPropVal("name");
                 dataTemplateDoc.Rows[nRow].Cells[文件名称.Name].Value = _node.entity.GetPropVal("name");
 

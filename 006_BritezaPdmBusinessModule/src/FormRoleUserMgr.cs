@@ -123,17 +123,18 @@ namespace Briteza.Pdm.BusinessModule
             // Records the node under the pointer on every press. A press on empty space keeps the
             // previous node.
             UltraTreeNode objectNodeCurrOver = ultraTreeRole.GetNodeFromPoint(e.X, e.Y); // 获取鼠标所处的node节点
+            if (e.Button == MouseButtons.Right)
+            {
+                // A right-click also selects the node, so AfterSelect runs for it (before the node
+                // is recorded below, else AfterSelect takes it as already open).
+                if (objectNodeCurrOver != null)
+                {
+                    objectNodeCurrOver.Selected = true;
+                }
+            }
             if (objectNodeCurrOver != null)
             { m_curSelTreeNode = objectNodeCurrOver; }
 
-            if (e.Button == MouseButtons.Right)
-            {
-                // A right-click also selects the node, so AfterSelect runs for it.
-                if (objectNodeCurrOver != null)
-                {
-                    m_curSelTreeNode.Selected = true;
-                }
-            }
         }
 
         private void ultraTreeRole_AfterSelect(object sender, SelectEventArgs e)

@@ -120,6 +120,8 @@ namespace Briteza.Workflow.CommonUI
                 // instance's wfinstanceid.
                 if (this._SaveReportInfo(jobjWfInstance, report))
                 {
+                    if (!string.IsNullOrEmpty(strCC2Person))
+                        new WebWorkflowMgr(null).CCTask(int.Parse(jobjWfInstance.GetPropVal("wfinstanceid")), int.Parse(jobjWfTemplate.GetPropVal("no") + "01"), strTitle, strTitle, strCC2Person, "");
                     m_jobjWfInstance = jobjWfInstance;
                     BritezaFormMessage.Show(this, "流程启动成功！", emMessageType.Information);
                     this.Close();

@@ -132,6 +132,8 @@ namespace Briteza.Workflow.CommonUI
                 }
                 // WFInstance stays null unless both the start and the report save succeed, so
                 // after the window closes the caller can tell whether a flow was launched.
+                if (!string.IsNullOrEmpty(strCC2Person))
+                    new WebWorkflowMgr(null).CCTask(int.Parse(jobjWfInstance.GetPropVal("wfinstanceid")), int.Parse(jWfTemplate.GetPropVal("no") + "01"), strTitle, strTitle, strCC2Person, "");
                 m_jobjWfInstance = jobjWfInstance;
                 BritezaFormMessage.Show(this, "流程启动成功！",emMessageType.Info);
                 Close();

@@ -285,12 +285,11 @@ namespace Briteza.Workflow.CommonUI
                             {
                                 bIsSubmitStarter = true;
                             }
-                            // Setting Checked raises checkBoxSubmitToStarter_CheckedChanged.
-                            // Because the list already holds the starter whenever this is true,
-                            // that handler adds no second copy. If the list is empty the check box
-                            // keeps its state.
-                            checkBoxSubmitToStarter.Checked = bIsSubmitStarter;
                         }
+                        // Set after the loop: Checked raises checkBoxSubmitToStarter_CheckedChanged,
+                        // which edits the list. Because the list already holds the starter whenever
+                        // this is true, that handler adds no second copy.
+                        checkBoxSubmitToStarter.Checked = bIsSubmitStarter;
                         _SetLabelAccepters(m_listSelectAccepter);
                     }
                 }
@@ -310,8 +309,8 @@ namespace Briteza.Workflow.CommonUI
                             {
                                 bIsSubmitStarter = true;
                             }
-                            checkBoxSubmitToStarter.Checked = bIsSubmitStarter;
                         }
+                        checkBoxSubmitToStarter.Checked = bIsSubmitStarter;
                         _SetLabelAccepters(m_listSelectAccepter);
                     }
                 }

@@ -142,18 +142,21 @@ namespace Briteza.Workflow.CommonUI
             string sqlTodoCurrentPage, sqlTodoCountOfAll;
             string sqlFinCurrentPage, sqlFinCountOfAll;
 
-            // 获取查询语句
+            // 获取查询语句（每个表格取它自己的当前页）
             if (_iPage == 0)
-                GetQuerySql(1, out sqlTodoCurrentPage, out sqlTodoCountOfAll, out sqlFinCurrentPage, out sqlFinCountOfAll);
-            else
-                GetQuerySql(_iPage, out sqlTodoCurrentPage, out sqlTodoCountOfAll, out sqlFinCurrentPage, out sqlFinCountOfAll);
+            {
+                this.m_nCurPageIndexTodo = this.m_nCurPageIndexFinish = 1;
+                this.labelTodo.Text = this.labelFinish.Text = "1";
+            }
+            GetQuerySql(this.m_nCurPageIndexTodo, out sqlTodoCurrentPage, out sqlTodoCountOfAll, out sqlFinCurrentPage, out sqlFinCountOfAll);
+            GetQuerySql(this.m_nCurPageIndexFinish, out _, out _, out sqlFinCurrentPage, out _);
 
             mgr = new WebExecuteSqlMgr(null);
 
             if (_iPage == 0)
             {
-                m_nPageSizeTodo = mgr.ExecuteSql("PDM", sqlTodoCountOfAll).First().GetIntPropVal("") / 100 + 1;
-                m_nPageSizeFin = mgr.ExecuteSql("PDM", sqlFinCountOfAll).First().GetIntPropVal("") / 100 + 1;
+                m_nPageSizeTodo = (mgr.ExecuteSql("PDM", sqlTodoCountOfAll).First().GetIntPropVal("") + 99) / 100;
+                m_nPageSizeFin = (mgr.ExecuteSql("PDM", sqlFinCountOfAll).First().GetIntPropVal("") + 99) / 100;
             }
 
             IList<BritezaObject> lstObjTodo = mgr.ExecuteSql("PDM", sqlTodoCurrentPage);
@@ -278,13 +281,13 @@ namespace Briteza.Workflow.CommonUI
             _sqlTodo = @"SELECT *" +
                          " FROM ( SELECT *, ROW_NUMBER() OVER(ORDER BY ADT DESC) AS CCFlowRowIndex " +
                                     "FROM WF_EmpWorks join SYS_TASK on WF_EmpWorks.WorkID = SYS_TASK.WF_WORKID "+strCdi  + " ) AS Result " +
-                         string.Format("WHERE Result.CCFlowRowIndex BETWEEN {0}*100 AND {1} * 100 ORDER BY ADT DESC", _iPage - 1, _iPage);
+                         string.Format("WHERE Result.CCFlowRowIndex BETWEEN {0}*100+1 AND {1} * 100 ORDER BY ADT DESC", _iPage - 1, _iPage);
             _sqlTodoCount = @"select count(*) from WF_EmpWorks join Sys_Task on SYS_TASK.WF_WORKID = WF_EmpWorks.WorkID " + strCdi;
 
             _sqlFin = @"SELECT *" +
                         " FROM ( SELECT *, ROW_NUMBER() OVER(ORDER BY RDT DESC) AS CCFlowRowIndex " +
                                    "FROM WF_GenerWorkFlow join SYS_TASK on WF_GenerWorkFlow.WorkID = SYS_TASK.WF_WORKID " +strCdi + " ) AS Result " +
-                        string.Format("WHERE Result.CCFlowRowIndex BETWEEN {0}*100 AND {1} * 100 ORDER BY RDT DESC", _iPage - 1, _iPage);
+                        string.Format("WHERE Result.CCFlowRowIndex BETWEEN {0}*100+1 AND {1} * 100 ORDER BY RDT DESC", _iPage - 1, _iPage);
             _sqlFinCount = @"select count(*) from WF_GenerWorkFlow join Sys_Task on SYS_TASK.WF_WORKID = WF_GenerWorkFlow.WorkID " + strCdi;
         }
 
@@ -345,7 +348,7 @@ namespace Briteza.Workflow.CommonUI
 
         private void btnTodoNext_Click(object sender, EventArgs e)
         {
-            if (this.ugTodoTask.Rows.Count == this.m_nPageSizeTodo)
+            if (this.m_nCurPageIndexTodo < this.m_nPageSizeTodo)
             {
                 this.m_nCurPageIndexTodo++;
                 this.labelTodo.Text = m_nCurPageIndexTodo.ToString();
@@ -374,7 +377,7 @@ namespace Briteza.Workflow.CommonUI
 
         private void btnFinishNext_Click(object sender, EventArgs e)
         {
-            if (this.ugFinishTask.Rows.Count == this.m_nPageSizeFin)
+            if (this.m_nCurPageIndexFinish < this.m_nPageSizeFin)
             {
                 this.m_nCurPageIndexFinish++;
                 this.labelFinish.Text = this.m_nCurPageIndexFinish.ToString();
