@@ -68,6 +68,17 @@ namespace PdmTests
 
         static IEnumerable<UltraTreeNode> All(UltraTreeNode _node) => new[] { _node }.Concat(_node.Nodes.Cast<UltraTreeNode>().SelectMany(All));
 
+        /// <summary>Shows the product structure tree, expands the product class and selects the product (its pages open).</summary>
+        static void SelectProduct(FormProductMainTree _frm, BritezaObject _cls, BritezaObject _product)
+        {
+            _frm.Show();
+            _frm.Refresh();
+            FormObjectTree tree = _frm.GetTreeControl();
+            UltraTreeNode nodeCls = Find(tree.GetTree().Nodes.Cast<UltraTreeNode>().SelectMany(All), _cls.id);
+            nodeCls.Expanded = true;
+            tree.SelectTreeNode(Find(nodeCls.Nodes.Cast<UltraTreeNode>(), _product.id), true);
+        }
+
         static IList<string> Names(IEnumerable<UltraTreeNode> _nodes) => _nodes.Select(n => (n.Tag as BritezaGraphNode).entity.GetPropVal("name")).OrderBy(s => s).ToList();
 
         /// <summary>
@@ -87,13 +98,7 @@ namespace PdmTests
             using (TestUi.AnswerMessageBoxes())
             using (FormProductMainTree frm = new FormProductMainTree())
             {
-                frm.Show();
-                frm.Refresh();
-                FormObjectTree tree = frm.GetTreeControl();
-                UltraTreeNode nodeCls = Find(tree.GetTree().Nodes.Cast<UltraTreeNode>().SelectMany(All), cls.id);
-                nodeCls.Expanded = true;
-                UltraTreeNode nodeProduct = Find(nodeCls.Nodes.Cast<UltraTreeNode>(), product.id);
-                tree.SelectTreeNode(nodeProduct, true);
+                SelectProduct(frm, cls, product);
 
                 FormObjectUISnapshot_Product page = null;
                 Assert.True(Data.WaitFor(() => (page = Data.Controls(frm).OfType<FormObjectUISnapshot_Product>().FirstOrDefault()) != null
@@ -185,12 +190,7 @@ namespace PdmTests
             using (TestUi.AnswerMessageBoxes())
             using (FormProductMainTree frm = new FormProductMainTree())
             {
-                frm.Show();
-                frm.Refresh();
-                FormObjectTree tree = frm.GetTreeControl();
-                UltraTreeNode nodeCls = Find(tree.GetTree().Nodes.Cast<UltraTreeNode>().SelectMany(All), cls.id);
-                nodeCls.Expanded = true;
-                tree.SelectTreeNode(Find(nodeCls.Nodes.Cast<UltraTreeNode>(), product.id), true);
+                SelectProduct(frm, cls, product);
                 UltraTab tab = null;
                 Assert.True(Data.WaitFor(() => (tab = Data.Controls(frm).OfType<UltraTabControl>().SelectMany(t => t.Tabs.Cast<UltraTab>()).FirstOrDefault(t => t.Text == "BOM对比")) != null));
                 tab.Selected = true;
@@ -220,7 +220,7 @@ namespace PdmTests
             BritezaObject cls;
             BritezaObject product = Product(out cls, new[] { old });
             BritezaGraphNode folder = new BritezaGraphNode { entity = Data.Link(product, "PdmProductFolderLink", Data.Obj("PdmFolder", "name", Data.Name("F"), "FolderType", "1")) };
-            string file = Path.Combine(Path.GetTempPath(), code + "_轴.prt");
+            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), code)).FullName, code + "_轴.prt");
             File.WriteAllText(file, "nx");
             IList<string> Bom(bool _bMerge)
             {
@@ -258,7 +258,7 @@ namespace PdmTests
         {
             BritezaGraphNode folder = new BritezaGraphNode { entity = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("F"))) };
             BritezaObject sn = PdmWebDRFolderMgr.FolderUpgradeBOM(folder.entity.id, 0);
-            string file = Path.Combine(Path.GetTempPath(), Data.Name("K") + "_轴.prt");
+            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Data.Name("X"))).FullName, Data.Name("K") + "_轴.prt");
             File.WriteAllText(file, "nx");
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())

@@ -95,7 +95,7 @@ namespace PdmTests
         /// <summary>A new folder holding one new document (file content _content); returns the stored document.</summary>
         internal static BritezaObject NewDocInFolder(string _fileName, string _content, out BritezaObject _folder)
         {
-            string path = Path.Combine(Path.GetTempPath(), NewKey() + "_" + _fileName);
+            string path = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "wf" + NewKey())).FullName, NewKey() + "_" + _fileName);
             File.WriteAllText(path, _content);
             BritezaGraphNode root = new BritezaGraphNode { entity = new BritezaObject(0, "PdmFolder"), strategy = 0x001 };
             root.entity.SetPropVal("name", "目录" + NewKey());

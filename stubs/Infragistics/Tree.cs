@@ -1124,7 +1124,8 @@ namespace Infragistics.Win.UltraWinTree
                 if (i == 0) rc = new Rectangle(e.Bounds.X, rc.Y, Math.Max(0, rc.Right - e.Bounds.X), rc.Height);
                 UltraTreeNodeCell cell = node.Cells[cols[i].Key];
                 if (cell == null || rc.Width <= 0) continue;
-                Region clip = g.Clip;
+                // Save/Restore instead of g.Clip: a Region left to the finalizer thread corrupts libgdiplus's heap under Mono
+                System.Drawing.Drawing2D.GraphicsState state = g.Save();
                 g.SetClip(rc);
                 Appearance ca = cell.AppearanceOrNull;
                 if (!sel && ca != null && !ca.BackColor.IsEmpty) using (SolidBrush b = new SolidBrush(ca.BackColor)) g.FillRectangle(b, rc);
@@ -1139,7 +1140,7 @@ namespace Infragistics.Win.UltraWinTree
                     TextRenderer.DrawText(g, cell.Text, font, new Rectangle(x, rc.Y, Math.Max(0, rc.Right - x - 2), rc.Height), cf,
                         TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine);
                 }
-                g.Clip = clip;
+                g.Restore(state);
             }
         }
 

@@ -39,8 +39,8 @@ namespace Briteza.Base.FormsEx
         {
             e.Graphics.DrawImage(m_bmpScreen, 0, 0);
             using (Brush shade = new SolidBrush(Color.FromArgb(90, Color.Black)))
+            using (Region region = new Region(ClientRectangle))
             {
-                Region region = new Region(ClientRectangle);
                 region.Exclude(m_rcSel);
                 e.Graphics.FillRegion(shade, region);
             }
