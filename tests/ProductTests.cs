@@ -230,6 +230,7 @@ namespace PdmTests
                     Data.Field<Button>(dlg, "btnExtract").PerformClick();
                     Data.Field<RadioButton>(dlg, _bMerge ? "rbMix" : "rbReplace").Checked = true;
                     Data.Field<Button>(dlg, "btnInputPDM").PerformClick();
+                    if (dlg.DialogResult != DialogResult.OK) dlg.Close();
                 });
                 Assert.Equal(emBritezaContextMenuItemDoneType.Done, PdmReflectHelper.ContextMenuClick("ExtractFolderClick", new object[] { new BritezaGraph { roots = { folder } }, null }));
                 return Children(null, product, "PdmProductPartLink").Select(n => n.entity.GetPropVal("name")).OrderBy(t => t).ToList();
@@ -278,7 +279,9 @@ namespace PdmTests
                         typeof(FormSelectShapshot).GetProperty("SelectSnapshot").SetValue(sel, sn);
                         Data.Field<Button>(sel, "btnOK").PerformClick();
                     });
+                    Data.Field<RadioButton>(dlg, "rbMix").Checked = true;
                     Data.Field<Button>(dlg, "btnInputPDM").PerformClick();
+                    if (dlg.DialogResult != DialogResult.OK) dlg.Close();
                 });
                 Assert.Equal(emBritezaContextMenuItemDoneType.Done, PdmReflectHelper.ContextMenuClick("ExtractFolderClick", new object[] { new BritezaGraph { roots = { folder } }, null }));
             }
