@@ -5,4 +5,8 @@ cd "$(dirname "$0")/.."
 bash stubs/PdmServer/postgres.sh
 dotnet build tests/PdmTests.csproj -nologo -v q
 export MONO_IOMAP=all
-timeout 1800 xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/PdmTests.dll -parallel none -noshadow "$@"
+run() { timeout 1800 xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/PdmTests.dll -parallel none -noshadow "$@"; }
+# Mono's libgdiplus now and then crashes the runner from its finalizer thread (a signal, exit code 128+); such a run is repeated once.
+rc=0; run "$@" || rc=$?
+if [ $rc -gt 128 ]; then echo "test runner died by signal $((rc - 128)); running again"; rc=0; run "$@" || rc=$?; fi
+exit $rc
