@@ -32,11 +32,6 @@ namespace PdmTests
             WebLoginMgr.Login("admin", "admin");
         }
 
-        static T Field<T>(object _o, string _strName) => (T)_o.GetType().GetField(_strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_o);
-
-        static IList<BritezaObject> Query(string _strClass, string _strProp, string _strVal) =>
-            new WebQueryMgr(null).QueryObject<BritezaObject>(_strClass, new List<BritezaFilterItem> { new BritezaFilterItem { propName = _strProp, op = emCONDITIONOP.EQ, propValue = _strVal } });
-
         /// <summary>J3: FormRemark's property reset, confirmed, puts a changed default property row back</summary>
         [Fact]
         public void RemarkPropertyResetRestoresAChangedDefaultRow()
@@ -72,7 +67,7 @@ namespace PdmTests
             AnswerName("模板" + g);
             Click(frm, "btnAdd");
             AnswerName("设计" + g);
-            Field<ToolStripMenuItem>(frm, "添加ToolStripMenuItem").PerformClick();
+            Data.Field<ToolStripMenuItem>(frm, "添加ToolStripMenuItem").PerformClick();
             TreeView tv = All(Find<UltraTree>(frm, "ultraTreeFolder")).OfType<TreeView>().First();
             System.Drawing.Rectangle rc = tv.Nodes[0].Bounds;
             typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tv, new object[] { new MouseEventArgs(MouseButtons.Left, 1, rc.X + 5, rc.Y + 2, 0) });
@@ -93,10 +88,10 @@ namespace PdmTests
                 {
                     RibbonEditorTests.OnDialog<FormSelectFile>(dlg =>
                     {
-                        Field<UltraListView>(dlg, "ulvDocFile").Items.Cast<UltraListViewItem>().Single(i => i.Text == "tpl" + g).CheckState = CheckState.Checked;
+                        Data.Field<UltraListView>(dlg, "ulvDocFile").Items.Cast<UltraListViewItem>().Single(i => i.Text == "tpl" + g).CheckState = CheckState.Checked;
                         Click(dlg, "btnSure");
                     });
-                    Field<ToolStripMenuItem>(frm, "添加ToolStripMenuItem1").PerformClick();
+                    Data.Field<ToolStripMenuItem>(frm, "添加ToolStripMenuItem1").PerformClick();
                     Click(frm, "btnSave");
                     frm.Hide();
                 }
@@ -127,9 +122,9 @@ namespace PdmTests
                     All(dlg).OfType<DataGridView>().First().Rows[0].Cells["ColumnSelectSecurity"].Value = true;
                     Find<Button>(dlg, "buttonOK").PerformClick();
                 });
-                Field<ToolStripMenuItem>(frm, "权限管理ToolStripMenuItem").PerformClick();
+                Data.Field<ToolStripMenuItem>(frm, "权限管理ToolStripMenuItem").PerformClick();
                 RibbonEditorTests.OnDialog<FormRightManagement>(dlg => dlg.Close());
-                Field<ToolStripMenuItem>(frm, "权限管理ToolStripMenuItem").PerformClick();
+                Data.Field<ToolStripMenuItem>(frm, "权限管理ToolStripMenuItem").PerformClick();
                 Click(frm, "btnSave");
                 frm.Hide();
             }

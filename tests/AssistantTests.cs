@@ -33,9 +33,6 @@ namespace PdmTests
             WebLoginMgr.Login("admin", "admin");
         }
 
-        static IList<BritezaObject> Query(string _strClass, string _strProp, string _strVal) =>
-            new WebQueryMgr(null).QueryObject<BritezaObject>(_strClass, new List<BritezaFilterItem> { new BritezaFilterItem { propName = _strProp, op = emCONDITIONOP.EQ, propValue = _strVal } });
-
         static BritezaObject Load(BritezaObject _obj) => new WebPersistenceMgr(null).Load(new BritezaObject(_obj.id, _obj.type));
 
         /// <summary>J4: FormObjectUIMgrCfg refuses a row without name, stores a new row, and after reopening shows it in its tree, updates and deletes it</summary>

@@ -28,6 +28,10 @@ namespace PdmTests
 
         internal static string Uid() => Guid.NewGuid().ToString("N").Substring(0, 8);
 
+        /// <summary>Stored objects of _strClass whose _strProp equals _strVal</summary>
+        internal static IList<BritezaObject> Query(string _strClass, string _strProp, string _strVal) =>
+            new WebQueryMgr(null).QueryObject<BritezaObject>(_strClass, new List<BritezaFilterItem> { new BritezaFilterItem { propName = _strProp, op = emCONDITIONOP.EQ, propValue = _strVal } });
+
         internal static T Find<T>(Control _root, string _strName) where T : Control => (T)_root.Controls.Find(_strName, true).Single();
 
         internal static BritezaObject Obj(string _strType, params string[] _kv)

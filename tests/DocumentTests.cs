@@ -383,10 +383,9 @@ namespace PdmTests
             using (FormSqlQueryTool frm = new FormSqlQueryTool())
             {
                 frm.Show();
-                T Field<T>(string _strName) => (T)typeof(FormSqlQueryTool).GetField(_strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);
-                Field<TextBox>("tbSql").Text = "select * from Pdm_RecycleBin where Cur_Objid='" + _doc.id + "'";
-                Field<Button>("btnQuery").PerformClick();
-                DataGridView grid = Field<BritezaGrid>("m_dataGrid").Grid;
+                Data.Field<TextBox>(frm, "tbSql").Text = "select * from Pdm_RecycleBin where Cur_Objid='" + _doc.id + "'";
+                Data.Field<Button>(frm, "btnQuery").PerformClick();
+                DataGridView grid = Data.Field<BritezaGrid>(frm, "m_dataGrid").Grid;
                 int nRows = grid.Rows.Count;
                 DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((BritezaGraphNode)r.Tag).entity.GetBoolPropVal("CanRestore"));
                 typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)

@@ -43,8 +43,8 @@ namespace PdmTests
         /// <summary>A product under a new top product class, with the given parts (name, child names...) in its working BOM.</summary>
         static BritezaObject Product(out BritezaObject _cls, params string[][] _arrParts)
         {
-            _cls = Data.Store(Data.Obj("PlmProductClassification", "name", Data.Name("C")));
-            BritezaObject product = Data.Link(_cls, "PlmProductClassProduct", Data.Obj("PlmProduct", "name", Data.Name("P")));
+            _cls = Data.Store(CoreTests.Obj("PlmProductClassification", "name", Data.Name("C")));
+            BritezaObject product = Data.Link(_cls, "PlmProductClassProduct", CoreTests.Obj("PlmProduct", "name", Data.Name("P")));
             AddParts(product, _arrParts);
             return product;
         }
@@ -54,10 +54,10 @@ namespace PdmTests
         {
             List<BritezaGraphNode> lst = _arrParts.Select(a =>
             {
-                BritezaGraphNode top = new BritezaGraphNode { entity = Data.Obj("PlmPart", "name", a[0]), relation = new BritezaLink { lType = "PdmProductPartLink" } };
+                BritezaGraphNode top = new BritezaGraphNode { entity = CoreTests.Obj("PlmPart", "name", a[0]), relation = new BritezaLink { lType = "PdmProductPartLink" } };
                 foreach (string strChild in a.Skip(1))
                 {
-                    top.AddChildNode(new BritezaGraphNode { entity = Data.Obj("PlmPart", "name", strChild), relation = new BritezaLink { lType = "PdmPartPartLink" } });
+                    top.AddChildNode(new BritezaGraphNode { entity = CoreTests.Obj("PlmPart", "name", strChild), relation = new BritezaLink { lType = "PdmPartPartLink" } });
                 }
                 return top;
             }).ToList();
@@ -219,7 +219,7 @@ namespace PdmTests
             string old = Data.Name("O"), code = Data.Name("K");
             BritezaObject cls;
             BritezaObject product = Product(out cls, new[] { old });
-            BritezaGraphNode folder = new BritezaGraphNode { entity = Data.Link(product, "PdmProductFolderLink", Data.Obj("PdmFolder", "name", Data.Name("F"), "FolderType", "1")) };
+            BritezaGraphNode folder = new BritezaGraphNode { entity = Data.Link(product, "PdmProductFolderLink", CoreTests.Obj("PdmFolder", "name", Data.Name("F"), "FolderType", "1")) };
             string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), code)).FullName, code + "_轴.prt");
             File.WriteAllText(file, "nx");
             IList<string> Bom(bool _bMerge)
@@ -257,7 +257,7 @@ namespace PdmTests
         [Fact]
         public void ExtractBomOfFolderAttachesModelByItsClass()
         {
-            BritezaGraphNode folder = new BritezaGraphNode { entity = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("F"))) };
+            BritezaGraphNode folder = new BritezaGraphNode { entity = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("F"))) };
             BritezaObject sn = PdmWebDRFolderMgr.FolderUpgradeBOM(folder.entity.id, 0);
             string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Data.Name("X"))).FullName, Data.Name("K") + "_轴.prt");
             File.WriteAllText(file, "nx");
@@ -297,7 +297,7 @@ namespace PdmTests
         [Fact]
         public void TemplateRightsDialogSavesTickedRightAndReturnsOk()
         {
-            BritezaGraphNode folder = new BritezaGraphNode { entity = Data.Obj("PdmFolder", "name", Data.Name("T")) };
+            BritezaGraphNode folder = new BritezaGraphNode { entity = CoreTests.Obj("PdmFolder", "name", Data.Name("T")) };
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
             using (FormRightManagement frm = new FormRightManagement(folder, true, null))
@@ -364,11 +364,11 @@ namespace PdmTests
         {
             BritezaObject cls;
             BritezaObject existing = Product(out cls);
-            BritezaObject folder = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("F")));
+            BritezaObject folder = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("F")));
             string s1 = Data.Name("S1"), s2 = Data.Name("S2");
             foreach (string strName in new[] { s1, s2, existing.GetPropVal("name") })
             {
-                Data.Link(folder, "PdmFolderHierarchy", Data.Obj("PdmFolder", "name", strName));
+                Data.Link(folder, "PdmFolderHierarchy", CoreTests.Obj("PdmFolder", "name", strName));
             }
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
@@ -393,8 +393,8 @@ namespace PdmTests
         [Fact]
         public void RoleTabAddsAndRemovesAMember()
         {
-            BritezaObject role = Data.Store(Data.Obj("SysRole", "name", Data.Name("r")));
-            BritezaObject user = ViewTests.NewUser(Data.Store(Data.Obj("SysRole", "name", Data.Name("o"))));
+            BritezaObject role = Data.Store(CoreTests.Obj("SysRole", "name", Data.Name("r")));
+            BritezaObject user = ViewTests.NewUser(Data.Store(CoreTests.Obj("SysRole", "name", Data.Name("o"))));
             IList<long> Members() => new WebQueryMgr(null).QueryRelatedGraphNode(null, role, "SysRoleOfPerson", null, null, false).Select(n => n.entity.id).ToList();
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
@@ -434,9 +434,9 @@ namespace PdmTests
         [Fact]
         public void RightTickedForARoleLetsItsMemberPassTheCheck()
         {
-            BritezaObject role = Data.Store(Data.Obj("SysRole", "name", Data.Name("r")));
-            BritezaObject member = ViewTests.NewUser(role), other = ViewTests.NewUser(Data.Store(Data.Obj("SysRole", "name", Data.Name("o"))));
-            BritezaObject doc = Data.Store(Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+            BritezaObject role = Data.Store(CoreTests.Obj("SysRole", "name", Data.Name("r")));
+            BritezaObject member = ViewTests.NewUser(role), other = ViewTests.NewUser(Data.Store(CoreTests.Obj("SysRole", "name", Data.Name("o"))));
+            BritezaObject doc = Data.Store(CoreTests.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
             using (TestUi.AnswerMessageBoxes())
             using (Form host = new Form())
             using (FormRoleRightMgr frm = new FormRoleRightMgr(new BritezaGraphNode { entity = role }, "PDM_角色权限管理.xml", "PDM_角色权限管理.layout") { TopLevel = false })
@@ -481,7 +481,7 @@ namespace PdmTests
                 }
                 RibbonEditorTests.OnDialog<FormPersonInfoMgr>(dlg =>
                 {
-                    Data.Field<BritezaPropertyGrid>(dlg, "propertyGrid").FillData(Data.Obj("SysRole", "name", strName), null);
+                    Data.Field<BritezaPropertyGrid>(dlg, "propertyGrid").FillData(CoreTests.Obj("SysRole", "name", strName), null);
                     Data.Controls(dlg).OfType<Button>().First(b => b.Text.StartsWith("确定")).PerformClick();
                 });
                 Menu("新增人员角色部门", root);
@@ -520,11 +520,11 @@ namespace PdmTests
             cfg.SaveConfig(xml);
             try
             {
-                BritezaObject project = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("Prj")));
-                BritezaObject fromTpl = Data.Link(project, "PdmFolderHierarchy", Data.Obj("PdmFolder", "name", Data.Name("T"), "fromTemplateName", strTpl));
-                BritezaObject design = Data.Link(fromTpl, "PdmFolderHierarchy", Data.Obj("PdmFolder", "name", "设计"));
-                BritezaObject doc = Data.Link(design, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", "计划_v2.txt"));
-                Data.Link(design, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", "备注.txt"));
+                BritezaObject project = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("Prj")));
+                BritezaObject fromTpl = Data.Link(project, "PdmFolderHierarchy", CoreTests.Obj("PdmFolder", "name", Data.Name("T"), "fromTemplateName", strTpl));
+                BritezaObject design = Data.Link(fromTpl, "PdmFolderHierarchy", CoreTests.Obj("PdmFolder", "name", "设计"));
+                BritezaObject doc = Data.Link(design, "PdmFolderDocument", CoreTests.Obj("PdmDocumentRev", "name", "计划_v2.txt"));
+                Data.Link(design, "PdmFolderDocument", CoreTests.Obj("PdmDocumentRev", "name", "备注.txt"));
                 doc.SetPropVal("lifestate", "2");
                 new WebPersistenceMgr(null).Update(doc);
                 TestUi.Messages.Clear();

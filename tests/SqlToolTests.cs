@@ -16,8 +16,6 @@ namespace PdmTests
     [Collection("server")]
     public class SqlToolTests
     {
-        static T Field<T>(object _o, string _strName) => (T)_o.GetType().GetField(_strName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_o);
-
         [Fact]
         public void SelectShowsStoredRowsAndDeleteIsRefused()
         {
@@ -31,12 +29,12 @@ namespace PdmTests
             {
                 frm.Show();
                 TestUi.Pump();
-                TextBox tbSql = Field<TextBox>(frm, "tbSql");
-                Button btnQuery = Field<Button>(frm, "btnQuery");
+                TextBox tbSql = Data.Field<TextBox>(frm, "tbSql");
+                Button btnQuery = Data.Field<Button>(frm, "btnQuery");
                 tbSql.Text = "select * from PDM_DOCUMENTREV where name = N'" + strName + "'";
                 btnQuery.PerformClick();
                 TestUi.Pump();
-                Assert.Equal(strName, Assert.Single(Field<BritezaGrid>(frm, "m_dataGrid").GetAllData()).entity.GetPropVal("name"));
+                Assert.Equal(strName, Assert.Single(Data.Field<BritezaGrid>(frm, "m_dataGrid").GetAllData()).entity.GetPropVal("name"));
 
                 TestUi.Messages.Clear();
                 tbSql.Text = "delete from PDM_DOCUMENTREV";

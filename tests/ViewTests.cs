@@ -27,16 +27,6 @@ namespace PdmTests
     {
         public static string Name(string _strPrefix) => _strPrefix + "_" + Guid.NewGuid().ToString("N").Substring(0, 10);
 
-        public static BritezaObject Obj(string _strType, params string[] _arrKeyVal)
-        {
-            BritezaObject obj = new BritezaObject(0, _strType);
-            for (int i = 0; i < _arrKeyVal.Length; i += 2)
-            {
-                obj.SetPropVal(_arrKeyVal[i], _arrKeyVal[i + 1]);
-            }
-            return obj;
-        }
-
         public static BritezaObject Store(BritezaObject _obj) => new WebPersistenceMgr(null).Store(_obj);
 
         /// <summary>Links _child (stored first when new) under _parent by _strRel; returns the child as stored.</summary>
@@ -57,7 +47,7 @@ namespace PdmTests
         {
             string strPath = Path.Combine(Path.GetTempPath(), Name("d") + ".txt");
             File.WriteAllText(strPath, strPath);
-            return Link(_folder, "PdmFolderDocument", Obj("PdmDocumentRev", "name", Path.GetFileName(strPath), "md5", FileUploadHelper.RawUpload(strPath, null).GetPropVal("md5")));
+            return Link(_folder, "PdmFolderDocument", CoreTests.Obj("PdmDocumentRev", "name", Path.GetFileName(strPath), "md5", FileUploadHelper.RawUpload(strPath, null).GetPropVal("md5")));
         }
 
         public static T Field<T>(object _obj, string _strName) =>
@@ -108,9 +98,9 @@ namespace PdmTests
         [Fact]
         public void FolderTreeListsFoldersTabShowsDocumentsAndReopensFromCache()
         {
-            BritezaObject top = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("T")));
-            BritezaObject sub = Data.Link(top, "PdmFolderHierarchy", Data.Obj("PdmFolder", "name", Data.Name("S")));
-            BritezaObject doc = Data.Link(top, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+            BritezaObject top = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("T")));
+            BritezaObject sub = Data.Link(top, "PdmFolderHierarchy", CoreTests.Obj("PdmFolder", "name", Data.Name("S")));
+            BritezaObject doc = Data.Link(top, "PdmFolderDocument", CoreTests.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
             {
@@ -128,7 +118,7 @@ namespace PdmTests
                     Assert.Equal(new[] { doc.id }, Data.Rows(Data.Field<DataTable>(area, "m_dataTable")).Select(n => n.entity.id));
                     frm.Close();
                 }
-                BritezaObject top2 = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("T")));
+                BritezaObject top2 = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("T")));
                 using (FormFolderTree frm = new FormFolderTree())
                 {
                     frm.Show();
@@ -152,7 +142,7 @@ namespace PdmTests
         [Fact]
         public void FolderMainTreeShowsDocumentPageAndDeletesThroughItsMenu()
         {
-            BritezaObject top = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("T")));
+            BritezaObject top = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("T")));
             BritezaObject doc = Data.Doc(top);
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
@@ -199,7 +189,7 @@ namespace PdmTests
         [Fact]
         public void FolderCreatedRenamedAndDeletedFromTheStructureTree()
         {
-            BritezaObject top = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("T")));
+            BritezaObject top = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("T")));
             string strNew = Data.Name("N"), strRenamed = Data.Name("R");
             using (TestUi.AnswerMessageBoxes())
             using (FormFolderTree frm = new FormFolderTree())
@@ -215,7 +205,7 @@ namespace PdmTests
                     BritezaContextMenuStrip menu = BritezaContextMenuStripHelper.GetInstance().GetBritezaContextMenu("PDM", "结构树文件夹(选中)", param, tree, false);
                     RibbonEditorTests.OnDialog<FormCreateWithProperty>(dlg =>
                     {
-                        Data.Field<BritezaPropertyGrid>(dlg, "propertyGrid").FillData(Data.Obj("PdmFolder", "name", strName));
+                        Data.Field<BritezaPropertyGrid>(dlg, "propertyGrid").FillData(CoreTests.Obj("PdmFolder", "name", strName));
                         Data.Controls(dlg).OfType<Button>().First(b => b.Text.StartsWith("确定")).PerformClick();
                     });
                     menu.Items.OfType<BritezaContextMenuItem>().First(i => i.Text == "新建文件夹").DoClickAction(emBritezaContextMenuItemClickType.ContextMenu);
@@ -251,7 +241,7 @@ namespace PdmTests
         static BritezaObject[] DocWithHistory(BritezaObject _folder)
         {
             WebPersistenceMgr mgr = new WebPersistenceMgr(null);
-            BritezaObject rev1 = Data.Link(_folder, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("h") + ".txt"));
+            BritezaObject rev1 = Data.Link(_folder, "PdmFolderDocument", CoreTests.Obj("PdmDocumentRev", "name", Data.Name("h") + ".txt"));
             mgr.BatchDo(null, new BritezaGraph { roots = { new BritezaGraphNode { entity = new BritezaObject(rev1.id, rev1.type), strategy = 0x1000 } } }, true);
             BritezaObject rel = new BritezaObject(rev1.id, rev1.type);
             rel.SetPropVal("lifestate", "2");
@@ -279,12 +269,12 @@ namespace PdmTests
         [Fact]
         public void DocumentPagesShowHistoryInOrderAndWhereUsed()
         {
-            BritezaObject folder = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("F")));
+            BritezaObject folder = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("F")));
             BritezaObject[] revs = DocWithHistory(folder);
-            BritezaObject folder2 = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("B")));
+            BritezaObject folder2 = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("B")));
             Data.Link(folder2, "PdmFolderDocument", revs[1], "reference", "1", "reference_objid", revs[1].id.ToString());
-            BritezaObject product = Data.Store(Data.Obj("PlmProduct", "name", Data.Name("P")));
-            BritezaObject part = Data.Link(product, "PdmProductPartLink", Data.Obj("PlmPart", "name", Data.Name("p")));
+            BritezaObject product = Data.Store(CoreTests.Obj("PlmProduct", "name", Data.Name("P")));
+            BritezaObject part = Data.Link(product, "PdmProductPartLink", CoreTests.Obj("PlmPart", "name", Data.Name("p")));
             Data.Link(part, "PdmPartDocument", revs[1]);
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
@@ -382,7 +372,7 @@ namespace PdmTests
             BritezaObject folder, doc = WorkflowTests.NewDocInFolder(".txt", "x", out folder);
             string strMissing = Data.Name("none");
             MultiQueryDocExcelConfigHelper.SaveConfig(MultiQueryDocExcelConfigHelper.emDocType.emType_Doc, new MultiQueryDocExcelConfigHelper.ExcelConfigData
-                { nBeginRow = 2, lstItem = { Data.Obj("", "ExcelColName", "名称", "MatchProp", "name", "OP", "等于", "AllowEmpty", "0") } });
+                { nBeginRow = 2, lstItem = { CoreTests.Obj("", "ExcelColName", "名称", "MatchProp", "name", "OP", "等于", "AllowEmpty", "0") } });
             string strXlsx = CoreTests.WriteXlsx(new[] { "名称" }, new[] { doc.GetPropVal("name") }, new[] { strMissing });
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
@@ -402,10 +392,10 @@ namespace PdmTests
         internal static BritezaObject NewUser(BritezaObject _role)
         {
             string strName = Data.Name("u");
-            return Data.Link(_role, "SysRolePerson", Data.Obj("SysPerson", "name", strName, "staffno", strName, "password", "pw"));
+            return Data.Link(_role, "SysRolePerson", CoreTests.Obj("SysPerson", "name", strName, "staffno", strName, "password", "pw"));
         }
 
-        static BritezaObject ObjMgr(BritezaObject _person, BritezaObject _role, string _strEnd = "") => Data.Obj("SysObjMgr",
+        static BritezaObject ObjMgr(BritezaObject _person, BritezaObject _role, string _strEnd = "") => CoreTests.Obj("SysObjMgr",
             "PersonID", _person.id.ToString(), "PersonCLASSTYPE", "SysPerson", "RoleID", _role.id.ToString(), "RoleCLASSTYPE", "SysRole", "ValidEndDate", _strEnd);
 
         /// <summary>[view folder, remove folder, remove document in it] as the first commit's rights helpers answer for _strUser</summary>
@@ -430,15 +420,15 @@ namespace PdmTests
         [Fact]
         public void ObjectRightsLetParticipantsInAndRestrictOthers()
         {
-            BritezaObject role = Data.Store(Data.Obj("SysRole", "name", Data.Name("r")));
+            BritezaObject role = Data.Store(CoreTests.Obj("SysRole", "name", Data.Name("r")));
             foreach (string cls in new[] { "PdmFolder", "PdmDocumentRev" })
             {
-                Data.Link(role, "SysRoleRights", Data.Obj("SysRightsFunction", "AppDomain", "PDM", "ModuleName", "FolderMgr", "FunctionSetName", "Base", "FunctionName", "View", "ClassName", cls, "EnableFlag", "1"));
+                Data.Link(role, "SysRoleRights", CoreTests.Obj("SysRightsFunction", "AppDomain", "PDM", "ModuleName", "FolderMgr", "FunctionSetName", "Base", "FunctionName", "View", "ClassName", cls, "EnableFlag", "1"));
             }
             BritezaObject a = NewUser(role), b = NewUser(role);
-            BritezaObject folder = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("F"))), other = Data.Store(Data.Obj("PdmFolder", "name", Data.Name("G")));
-            BritezaObject doc = Data.Link(folder, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
-            BritezaObject docOther = Data.Link(other, "PdmFolderDocument", Data.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+            BritezaObject folder = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("F"))), other = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("G")));
+            BritezaObject doc = Data.Link(folder, "PdmFolderDocument", CoreTests.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
+            BritezaObject docOther = Data.Link(other, "PdmFolderDocument", CoreTests.Obj("PdmDocumentRev", "name", Data.Name("d") + ".txt"));
             WebRightsFunctionMgr mgr = new WebRightsFunctionMgr(null);
             mgr.RefreshObjMgr(folder, new List<BritezaObject> { ObjMgr(a, role) });
 
@@ -446,7 +436,7 @@ namespace PdmTests
             Assert.Equal(new[] { false, false, false }, Rights(b.GetPropVal("name"), folder, doc));
             Assert.Equal(new[] { true, false, false }, Rights(b.GetPropVal("name"), other, docOther));
 
-            Data.Store(Data.Obj("SysNonObjMgr", "MgrOBJID", folder.id.ToString(), "MgrOBJCLASSTYPE", "PdmFolder", "ClassName", "PdmFolder",
+            Data.Store(CoreTests.Obj("SysNonObjMgr", "MgrOBJID", folder.id.ToString(), "MgrOBJCLASSTYPE", "PdmFolder", "ClassName", "PdmFolder",
                 "FunctionSetName", "Base", "FunctionName", "View", "ModuleName", "FolderMgr", "AppDomain", "Pdm", "EnableFlag", "1"));
             Assert.Equal(new[] { true, false, false }, Rights(b.GetPropVal("name"), folder, doc));
 
