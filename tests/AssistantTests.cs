@@ -435,5 +435,21 @@ namespace PdmTests
                 WebLoginMgr.Login("admin", "admin");
             }
         }
+
+        /// <summary>J4: the bottom panel of FormObjectTreeUIMgrCfg keeps its 保存 / 取消 / 初始化 buttons' height, so they show</summary>
+        [Fact]
+        public void TreeUiCfgBottomPanelKeepsItsButtonsHeight()
+        {
+            using (TestUi.AnswerMessageBoxes())
+            using (FormObjectTreeUIMgrCfg frm = new FormObjectTreeUIMgrCfg())
+            {
+                frm.Show();
+                TestUi.Pump();
+                foreach (Button btn in new[] { "btnSaveChange", "btnNotSaveChange", "btnInitial" }.Select(b => Find<Button>(frm, b)))
+                {
+                    Assert.True(btn.Parent.Height >= btn.Height && btn.Bottom <= btn.Parent.Height, btn.Text + " " + btn.Bounds + " in " + btn.Parent.Size);
+                }
+            }
+        }
     }
 }

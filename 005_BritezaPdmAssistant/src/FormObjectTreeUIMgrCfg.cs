@@ -391,6 +391,7 @@ namespace Briteza.Pdm.Assistant
             this.panelButton.Margin = new System.Windows.Forms.Padding(2, 3, 2, 3);
             this.panelButton.Name = "panelButton";
             this.panelButton.Size = new System.Drawing.Size(913, 44);
+            this.panelButton.MinimumSize = new System.Drawing.Size(0, 44);   // Mono 计算 AutoSize 面板大小时不计只锚定在底边的按钮，面板会缩成 0 高
             this.panelButton.TabIndex = 8;
             // 
             // btnNotSaveChange
