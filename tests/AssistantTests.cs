@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Briteza.Base.CommonDataInfo;
+using Briteza.Base.Configuration;
 using Briteza.Base.Global;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
@@ -450,6 +451,32 @@ namespace PdmTests
                     Assert.True(btn.Parent.Height >= btn.Height && btn.Bottom <= btn.Parent.Height, btn.Text + " " + btn.Bounds + " in " + btn.Parent.Size);
                 }
             }
+        }
+
+        /// <summary>J5: the shipped ribbon item 新建属性配置 opens FormCreateNewPropCfg listing the object types and the property configurations</summary>
+        [Fact]
+        public void NewPropCfgRibbonItemListsObjectsAndPropertyConfigs()
+        {
+            string g = Uid();
+            BritezaObject row = new WebPersistenceMgr(null).Store(Obj("SysObjectPropCfg", "name", "N" + g, "InnerName", "Mes_part_n" + g, "ClassName", "PlmPart", "PropName", "name", "WndType", "0"));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin", "RibbonSetting.xml"), SinglePathMgr.GetInstance().GetBasePath_App() + "/RibbonSetting.xml", true);
+            SingleRibbonMgr.GetInstance().ReloadData();
+            string[][] lists = null;
+            RibbonEditorTests.OnDialog<FormCreateNewPropCfg>(dlg =>
+            {
+                lists = new[] { "cbObjName", "cbProp" }.Select(c => Find<ComboBox>(dlg, c).Items.Cast<object>().Select(o => o.ToString()).ToArray()).ToArray();
+                dlg.Close();
+            });
+            using (FormMainRibbon frm = new FormMainRibbon())
+            {
+                frm.Show();
+                frm.m_mainRibbonMgr.ClickRibbonBtn("新建属性配置");
+                TestUi.Pump();
+                frm.Hide();
+            }
+            new WebPersistenceMgr(null).Remove(row);
+            Assert.Contains(lists[0], s => s.Contains("PlmPart"));
+            Assert.Contains("Mes_part_n" + g, lists[1]);
         }
     }
 }

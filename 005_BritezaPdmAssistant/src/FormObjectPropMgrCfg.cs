@@ -612,6 +612,38 @@ namespace Briteza.Pdm.Assistant
             }
         }
 
+        /// <summary>
+        /// 新建属性配置（Ribbon 按钮）：按当前的属性配置打开 FormCreateNewPropCfg。
+        /// 对象（属性类）-> 其属性配置行，条件（内部名称的最后一段）-> 属性配置行，属性配置（内部名称）-> 其属性行。
+        /// </summary>
+        public void CreateNewPropCfg()
+        {
+            Dictionary<string, BritezaGraphNode> dicObjectProp = new Dictionary<string, BritezaGraphNode>();
+            Dictionary<string, IList<BritezaObject>> dictCondition = new Dictionary<string, IList<BritezaObject>>();
+            Dictionary<string, IList<BritezaObject>> dictProp = new Dictionary<string, IList<BritezaObject>>();
+            foreach (BritezaObject obj in _GetData())
+            {
+                string strInner = obj.GetPropVal("InnerName") ?? "", strClass = obj.GetPropVal("ClassName") ?? "";
+                if (!dicObjectProp.ContainsKey(strClass))
+                {
+                    dicObjectProp[strClass] = new BritezaGraphNode();
+                }
+                dicObjectProp[strClass].AddChildNode(new BritezaGraphNode { entity = obj });
+                string strCondition = strInner.Substring(strInner.LastIndexOf('_') + 1);
+                if (!dictCondition.ContainsKey(strCondition))
+                {
+                    dictCondition[strCondition] = new List<BritezaObject>();
+                }
+                dictCondition[strCondition].Add(obj);
+                if (!dictProp.ContainsKey(strInner))
+                {
+                    dictProp[strInner] = new List<BritezaObject>();
+                }
+                dictProp[strInner].Add(obj);
+            }
+            new FormCreateNewPropCfg(dicObjectProp, dictCondition, dictProp).ShowDialog();
+        }
+
 
         /// <summary>
         /// 初始化 

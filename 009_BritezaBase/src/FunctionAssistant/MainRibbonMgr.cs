@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Briteza.Base.CommonUI;
 using Briteza.Base.Configuration;
@@ -41,6 +42,22 @@ namespace Briteza.Base.FunctionAssistant
         }
 
         public object ClickRibbonItem(RibbonItemInfo _item)
+        {
+            // Mono 把窗口事件（如 Load）里没接住的异常交给 Application.ThreadException，无人处理时退出整个程序：
+            // 打开窗口、执行方法期间由主窗口显示这样的异常，程序照常运行
+            ThreadExceptionEventHandler onError = (s, e) => BritezaFormMessage.Show(m_frmMain, e.Exception);
+            Application.ThreadException += onError;
+            try
+            {
+                return _ClickRibbonItem(_item);
+            }
+            finally
+            {
+                Application.ThreadException -= onError;
+            }
+        }
+
+        object _ClickRibbonItem(RibbonItemInfo _item)
         {
             // 已内嵌的同一个类的窗口：按钮直接切换过去，方法在这个窗口上执行
             foreach (TabPage page in m_tabControl.TabPages)
