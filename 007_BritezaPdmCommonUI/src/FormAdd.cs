@@ -26,7 +26,10 @@ namespace Briteza.Pdm.CommonUI
             Controls.Add(new Label { Text = "Tab", Left = 10, Top = 13, Width = 80 });
             Controls.Add(new Label { Text = "Panel", Left = 10, Top = 43, Width = 80 });
             Controls.AddRange(new Control[] { m_cmbTab, m_cmbPanel, m_editor, m_btnAdd });
-            m_cmbTab.DisplayMember = m_cmbPanel.DisplayMember = "m_strDisplayName";
+            // 列表项是 RibbonTabData / RibbonPanelData，显示名称是字段而不是属性，DisplayMember 取不到：按字段显示
+            m_cmbTab.FormattingEnabled = m_cmbPanel.FormattingEnabled = true;
+            m_cmbTab.Format += (s, e) => e.Value = (e.ListItem as RibbonTabData).m_strDisplayName;
+            m_cmbPanel.Format += (s, e) => e.Value = (e.ListItem as RibbonPanelData).m_strDisplayName;
             m_cmbTab.SelectedIndexChanged += (s, e) =>
             {
                 m_cmbPanel.Items.Clear();
