@@ -191,5 +191,34 @@ namespace PdmTests
                 frm.Hide();
             }
         }
+
+        /// <summary>J30: 权限报表 by role marks each role only for the rights it holds</summary>
+        [Fact]
+        public void RightReportMarksEachRoleOnlyForItsOwnRights()
+        {
+            string g = Uid();
+            BritezaGraph graph = new BritezaGraph();
+            foreach (string[] r in new[] { new[] { "PDM", "SqlQueryToolEdit" }, new[] { "Workflow", "TaskStart" } })
+            {
+                graph.roots.Add(Node(Obj("SysRole", "name", r[1] + g), 129, null,
+                    Node(Obj("SysRightsFunction", "AppDomain", r[0], "ModuleName", r[1], "EnableFlag", "1"), 17, "SysRoleRights")));
+            }
+            new WebPersistenceMgr(null).BatchDo(null, graph, true);
+            string strPath = Path.Combine(Path.GetTempPath(), "roles_" + g + ".xlsx");
+            using (TestUi.AnswerMessageBoxes("No"))
+            using (FormRightOutput frm = new FormRightOutput())
+            {
+                frm.Show();
+                AnswerFileDialog(strPath);
+                Click(frm, "btnRoleConfirm");
+                frm.Hide();
+            }
+            NPOI.SS.UserModel.ISheet sheet = new NPOI.XSSF.UserModel.XSSFWorkbook(File.OpenRead(strPath)).GetSheetAt(0);
+            // columns G and H: Workflow_TaskStart, PDM_SqlQueryToolEdit
+            string[] Marks(string _strRole) => Enumerable.Range(0, sheet.LastRowNum + 1).Select(sheet.GetRow).Where(row => row?.GetCell(1)?.ToString() == _strRole)
+                .Select(row => row.GetCell(6) + "|" + row.GetCell(7)).ToArray();
+            Assert.Equal(new[] { "|√" }, Marks("SqlQueryToolEdit" + g));
+            Assert.Equal(new[] { "√|" }, Marks("TaskStart" + g));
+        }
     }
 }

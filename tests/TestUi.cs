@@ -16,9 +16,9 @@ namespace PdmTests
         static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
         /// <summary>
-        /// Until disposed, closes every message box shown on this thread (clicking its first button, e.g. OK or Yes) and records its text.
+        /// Until disposed, closes every message box shown on this thread (clicking its first button, e.g. OK or Yes, or the one named _strButton) and records its text.
         /// </summary>
-        public static IDisposable AnswerMessageBoxes()
+        public static IDisposable AnswerMessageBoxes(string _strButton = null)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -28,7 +28,7 @@ namespace PdmTests
                     // Mono's MessageBoxForm draws its text (field msgbox_text) instead of holding it in a label
                     string strText = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f) as string;
                     Messages.Add(strText ?? string.Join(" ", All(f).Where(c => !(c is Button)).Select(c => c.Text)));
-                    Button b = All(f).OfType<Button>().FirstOrDefault();
+                    Button b = All(f).OfType<Button>().FirstOrDefault(x => _strButton == null || x.Text == _strButton);
                     if (b != null)
                     {
                         b.PerformClick();

@@ -9,6 +9,7 @@ using Briteza.Base.Global;
 using Briteza.Pdm.Report;
 using Briteza.Base.WebServiceMgr;
 using Briteza.Base.Object;
+using Briteza.Base.DataHandler;
 
 namespace Briteza.Pdm.BusinessModule
 {
@@ -75,7 +76,7 @@ namespace Briteza.Pdm.BusinessModule
                 old.SetPropVal("person", string.Join("、", listName));
 
                 //权限
-                List<BritezaObject> listAllRight = new WebRightsFunctionMgr().GetRightsClassList(old).ToList();
+                List<BritezaObject> listAllRight = _GetRoleRights(old);
                 foreach (var right in listAllRight)
                 {
                     string app = right.GetPropVal(@"app");
@@ -112,6 +113,28 @@ namespace Briteza.Pdm.BusinessModule
                 }
             }
             return listAllRole;
+        }
+
+        /// <summary>
+        /// 角色自己启用的权限（与 FormRoleRightMgr 一样读角色的 SysRoleWithFunc 权限行），写成权限目录项的样子（app、class、domain、func）。
+        /// GetRightsClassList 回答的是整个权限目录，与角色无关。
+        /// </summary>
+        private List<BritezaObject> _GetRoleRights(BritezaObject _role)
+        {
+            List<BritezaObject> list = new List<BritezaObject>();
+            foreach (BritezaGraphNode node in new WebQueryMgr().QueryRelatedGraphNode(null, _role, "SysRoleWithFunc", null, null, false))
+            {
+                if (CommonFunction.ConvertToBool(node.entity.GetPropVal("enableflag")))
+                {
+                    BritezaObject right = new BritezaObject();
+                    right.SetPropVal("app", node.entity.GetPropVal("appdomain"));
+                    right.SetPropVal("class", node.entity.GetPropVal("classname"));
+                    right.SetPropVal("domain", node.entity.GetPropVal("modulename"));
+                    right.SetPropVal("func", node.entity.GetPropVal("functionname"));
+                    list.Add(right);
+                }
+            }
+            return list;
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
@@ -155,7 +178,7 @@ namespace Briteza.Pdm.BusinessModule
 
             foreach (var role in listAllRole)
             {
-                List<BritezaObject> listAllRight = new WebRightsFunctionMgr().GetRightsClassList(role).ToList();
+                List<BritezaObject> listAllRight = _GetRoleRights(role);
 
                 // Persons are taken from the children of the first root, as in the role report.
                 List<BritezaObject> listAllPerson = qMgr.QueryObjectGraph(null, role, new List<string>() { "SysRolePerson" }).roots[0].children.Select(x => x.entity).ToList();
