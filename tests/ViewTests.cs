@@ -444,4 +444,55 @@ namespace PdmTests
             Assert.Equal(new[] { true, false, false }, Rights(a.GetPropVal("name"), folder, doc));
         }
     }
+
+    /// <summary>J23: editing an iteration's description from the document history page's iteration menu.</summary>
+    [Collection("server")]
+    public class DocHistoryMenuTests
+    {
+        public DocHistoryMenuTests()
+        {
+            WebLoginMgr.Login("admin", "admin");
+        }
+
+        /// <summary>
+        /// J23: "编辑描述" in the history page's iteration menu ("历史版本(选中)" of FormObjectDocHistory) opens
+        /// FormObjectDocEditDescription on the iteration; the text is saved to the iteration and shown in the history.
+        /// </summary>
+        [Fact]
+        public void IterationDescriptionEditedFromHistoryMenuIsSavedAndShown()
+        {
+            BritezaObject folder, doc = WorkflowTests.NewDocInFolder(".txt", "x", out folder);
+            string strText = Data.Name("d");
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (Form host = new Form())
+            using (FormObjectUIMgr mgr = new FormObjectUIMgr())
+            {
+                host.Controls.Add(mgr);
+                host.Show();
+                mgr.ShowUIPage(new BritezaGraphNode { entity = doc }, new BritezaGraphNode { entity = folder }, "PDM_ObjProp_文档");
+                FormObjectDocHistory page = Data.Controls(mgr).OfType<FormObjectDocHistory>().Single();
+                Data.Controls(mgr).OfType<UltraTabControl>().Single().Tabs.Cast<UltraTab>().Single(t => t.TabPage.Controls[0].Controls.Contains(page)).Selected = true;
+                BritezaUltraGridTree tree = Data.Field<BritezaUltraGridTree>(page, "ultraTree");
+                IEnumerable<UltraTreeNode> Itrs() => tree.Nodes.Cast<UltraTreeNode>().SelectMany(n => n.Nodes.Cast<UltraTreeNode>());
+                Assert.True(Data.WaitFor(() => Itrs().Any()));
+                UltraTreeNode nodeItr = Itrs().Single();
+                long lItrId = (nodeItr.Cells["绑定对象"].Value as BritezaGraphNode).entity.id;
+                nodeItr.Selected = true;
+                typeof(FormObjectDocHistory).GetField("m_treeNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(page, nodeItr);
+                BritezaGraph param = (BritezaGraph)typeof(FormObjectDocHistory).GetMethod("_GetContextMenuParam", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(page, null);
+                BritezaContextMenuStrip menu = BritezaContextMenuStripHelper.GetInstance().GetBritezaContextMenu("PDM", "历史版本(选中)", param, page, false);
+                RibbonEditorTests.OnDialog<FormObjectDocEditDescription>(dlg =>
+                {
+                    Data.Field<RichTextBox>(dlg, "richTextBoxDescription").Text = strText;
+                    Data.Field<Infragistics.Win.Misc.UltraButton>(dlg, "btnSure").PerformClick();
+                });
+                menu.Items.OfType<BritezaContextMenuItem>().First(i => i.Text == "编辑描述").DoClickAction(emBritezaContextMenuItemClickType.ContextMenu);
+                Assert.Equal(strText, new WebPersistenceMgr(null).Load(new BritezaObject(lItrId, "PdmDocumentItr")).GetPropVal("description"));
+                Assert.True(Data.WaitFor(() => Itrs().Any(n => (n.Cells["描述"].Value as string) == strText)));
+                host.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
+    }
 }

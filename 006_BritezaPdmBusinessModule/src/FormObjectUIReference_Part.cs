@@ -17,6 +17,7 @@ namespace Briteza.Pdm.BusinessModule
     /// 零件定位：列出零件在各产品 BOM 版本中的位置（每条一行：路径 产品->零件->…->本零件、产品、BOM版本、数量）。
     /// 产品结构树查询定位到零件时以对话框打开（_bShowAsDialog 为 true，自己加载数据）；双击一行即在产品结构树
     /// （_frmOwner）中定位到该位置并关闭。行的数据与 FormObjectUIReference_DocAll 的“图纸所属零件定位”相同。
+    /// 也是零件的对象页（SysObjectUICfg “零件定位”，无参构造）：在产品结构树中双击定位到所在的树。
     /// </summary>
     public class FormObjectUIReference_Part : FormObjectUIBase
     {
@@ -25,6 +26,11 @@ namespace Briteza.Pdm.BusinessModule
         private BritezaUltraGrid ultraGrid;
         private Label lbTip;
         private IList<BritezaGraphNode> m_lstDataShow = new List<BritezaGraphNode>();
+
+        /// <summary>对象页（由配置行反射创建）</summary>
+        public FormObjectUIReference_Part() : this(false, null)
+        {
+        }
 
         /// <param name="_bShowAsDialog">单独作为对话框显示（加载时自己取数据，定位后关闭）</param>
         /// <param name="_frmOwner">打开它的窗口；为产品结构树时双击可定位</param>
@@ -141,7 +147,13 @@ namespace Briteza.Pdm.BusinessModule
         {
             try
             {
-                FormProductMainTree frmPrdTree = m_frmOwner as FormProductMainTree;
+                // 对象页没有传入窗口：取所在的产品结构树
+                Control ctlOwner = m_frmOwner ?? Parent;
+                while (ctlOwner != null && !(ctlOwner is FormProductMainTree))
+                {
+                    ctlOwner = ctlOwner.Parent;
+                }
+                FormProductMainTree frmPrdTree = ctlOwner as FormProductMainTree;
                 BritezaGraphNode nodeData = e.Row == null ? null : e.Row.Cells["绑定对象"].Value as BritezaGraphNode;
                 if (frmPrdTree == null || nodeData == null)
                 {

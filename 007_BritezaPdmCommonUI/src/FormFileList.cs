@@ -54,6 +54,7 @@ namespace Briteza.Pdm.CommonUI
                     m_dataTableDoc = utFileList.DataSource as DataTable;
                     m_lstTreeXmlConfig = utFileList.GetConfigReport().GetListConfigReport();
                     utFileList.ContextMenuStrip = m_menuStrip;
+                    _LoadFiles();
                 }
             }
             catch (Exception _e)

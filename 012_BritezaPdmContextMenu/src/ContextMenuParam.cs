@@ -182,6 +182,10 @@ namespace Briteza.Pdm.ContextMenu
             {
                 ((FormObjectUIBase)_form).RefreshShow();
             }
+            else if (_form is FormObjectUIBaseEx)
+            {
+                ((FormObjectUIBaseEx)_form).RefreshShow();
+            }
         }
 
         /// <summary>对象本身改了（出入库、启动流程）：重新读取界面中这些对象</summary>

@@ -42,6 +42,7 @@ namespace PdmServer
                 lst.Add(UI("文档结构", t + "_3D文档_文档结构", $"PDM_{tree}_Prop_3DDocument", BM, "FormObjectUI3DStructure_Document3D"));
                 lst.Add(UI("模型图纸", t + "_3D文档_模型与图纸", $"PDM_{tree}_Prop_3DDocument", BM, "FormObjectUI3DModelDrawing_Document3D"));
                 lst.Add(UI("项目进度", t + "_零件_项目进度", $"PDM_{tree}_Prop_Part", BM, "FormObjectUISchedule_Part"));
+                lst.Add(UI("零件定位", t + "_零件_零件定位", $"PDM_{tree}_Prop_Part", BM, "FormObjectUIReference_Part"));
             }
             foreach (var (name, cls) in docLists)
             {
