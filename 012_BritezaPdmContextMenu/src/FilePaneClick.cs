@@ -21,10 +21,14 @@ namespace Briteza.Pdm.ContextMenu
             {
                 FormFileList frmList = new FormFileList(lstDoc, null) { TopLevel = false, FormBorderStyle = FormBorderStyle.None, Dock = DockStyle.Fill };
                 FormFileArea frmArea = new FormFileArea("描述") { TopLevel = false, FormBorderStyle = FormBorderStyle.None, Dock = DockStyle.Fill };
-                SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 420 };
+                SplitContainer split = new SplitContainer { Dock = DockStyle.Fill };
                 split.Panel1.Controls.Add(frmList);
                 split.Panel2.Controls.Add(frmArea);
+                Button btnClose = new Button { Text = "关闭", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom, Height = 30 };
+                frm.Controls.Add(btnClose);
                 frm.Controls.Add(split);
+                split.BringToFront();
+                frm.CancelButton = btnClose;
                 frmList.AfterFileSelect += (sender, e) =>
                 {
                     SelectedNodesCollection nodes = ((SelectEventArgs)e).NewSelections;
@@ -35,6 +39,7 @@ namespace Briteza.Pdm.ContextMenu
                 };
                 frm.Load += (sender, e) =>
                 {
+                    split.SplitterDistance = 420;
                     frmList.Show();
                     frmArea.Show();
                     frmArea.LoadFile(lstDoc[0]);

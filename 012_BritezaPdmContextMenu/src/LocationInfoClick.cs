@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Briteza.Base.CommonDataInfo;
 using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Global;
@@ -22,7 +23,13 @@ namespace Briteza.Pdm.ContextMenu
                 frm.DoExternExe(obj);
                 frm.Briteza_EventExternExe += (IList<BritezaGraphNode> _lstPath) =>
                 {
-                    PdmBaseParamInfo.m_lstNodeLocationPath = _lstPath;
+                    // 位置链到顶层文件夹为止；文档结构树的路径还要到它的根（通用文档，PdmFolder 0）
+                    List<BritezaGraphNode> lstPath = _lstPath.ToList();
+                    if (lstPath.Last().entity.id != 0)
+                    {
+                        lstPath.Add(new BritezaGraphNode { entity = new BritezaObject(0, "PdmFolder") });
+                    }
+                    PdmBaseParamInfo.m_lstNodeLocationPath = lstPath;
                     (BritezaBaseAppInfo.m_mainRibbonMgr as MainRibbonMgr).ClickRibbonBtn("文档结构树");
                     frm.Close();
                 };

@@ -50,7 +50,7 @@ namespace Briteza.Integration.NXHelper
             {
                 case "Extract":
                     IList<JObject> lstCfg = (_jRequest["extractCfg"] as JArray ?? new JArray()).OfType<JObject>().ToList();
-                    return new JArray(((JArray)_jRequest["lstPathFile"]).Select(o => _Extract(_CheckFile((string)o), lstCfg)));
+                    return new JArray(((JArray)_jRequest["lstPathFile"]).Select(o => _Extract((string)o, lstCfg)));
                 case "Signature":
                     foreach (JProperty prop in ((JObject)_jRequest["fileSignatureInfo"]).Properties())
                         _CheckFile(prop.Name);
@@ -65,11 +65,24 @@ namespace Briteza.Integration.NXHelper
             }
         }
 
+        /// <summary>文件的实际路径：同 NX 所在的 Windows 文件系统，路径不分大小写（提取 BOM 时调用方交来的是转成小写的路径）</summary>
         private static string _CheckFile(string _strPathFile)
         {
-            if (string.IsNullOrEmpty(_strPathFile) || !File.Exists(_strPathFile))
+            string strReal = string.IsNullOrEmpty(_strPathFile) ? null : _Resolve(Path.GetFullPath(_strPathFile));
+            if (strReal == null || !File.Exists(strReal))
                 throw new Exception("文件不存在：" + _strPathFile);
-            return _strPathFile;
+            return strReal;
+        }
+
+        private static string _Resolve(string _strPath)
+        {
+            if (File.Exists(_strPath) || Directory.Exists(_strPath))
+                return _strPath;
+            string strDir = Path.GetDirectoryName(_strPath);
+            strDir = strDir == null ? null : _Resolve(strDir);
+            if (strDir == null || !Directory.Exists(strDir))
+                return null;
+            return Directory.EnumerateFileSystemEntries(strDir).FirstOrDefault(o => string.Equals(Path.GetFileName(o), Path.GetFileName(_strPath), StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>
@@ -77,13 +90,14 @@ namespace Briteza.Integration.NXHelper
         /// </summary>
         private static JObject _Extract(string _strPathFile, IList<JObject> _lstCfg)
         {
-            string strBase = Path.GetFileNameWithoutExtension(_strPathFile);
+            string strReal = _CheckFile(_strPathFile);
+            string strBase = Path.GetFileNameWithoutExtension(strReal);
             int nPos = strBase.IndexOf('_');
             string strCode = nPos > 0 ? strBase.Substring(0, nPos) : strBase;
             string strName = nPos > 0 ? strBase.Substring(nPos + 1) : strBase;
             JObject jProps = new JObject
             {
-                ["name"] = Path.GetFileName(_strPathFile),
+                ["name"] = Path.GetFileName(strReal),
                 ["fullpath"] = _strPathFile,
                 ["*fullpath*"] = _strPathFile,
             };

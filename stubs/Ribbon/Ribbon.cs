@@ -1,6 +1,7 @@
 // Stand-in for the RibbonWinForms Ribbon control (System.Windows.Forms.Ribbon): a row of tab headers over the selected tab's panels, built on Windows Forms controls.
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.Linq;
 
 namespace System.Windows.Forms
 {
@@ -179,6 +180,8 @@ namespace System.Windows.Forms
             Tabs = new RibbonCollection<RibbonTab>((t, add) => { t.m_owner = add ? this : null; if (!add) t.Bounds = Rectangle.Empty; }, _OnTabsChanged);
             OrbDropDown = new RibbonOrbDropDown();
             _ApplyTheme();
+            // 面板超出宽度时可横向滚动到后面的按钮
+            m_body.AutoScroll = true;
             Controls.Add(m_body);
             Dock = DockStyle.Top;
             Height = 130;
@@ -339,6 +342,18 @@ namespace System.Windows.Forms
                     group.Bounds = new Rectangle(gx, 3, group.Width, groupH);
                     m_body.Controls.Add(group);
                     gx += group.Width + 3;
+                }
+                // 超出宽度时出现横向滚动条：按钮组让出它的高度
+                if (gx > m_body.Width)
+                {
+                    foreach (Control group in m_body.Controls)
+                    {
+                        group.Height -= SystemInformation.HorizontalScrollBarHeight;
+                        foreach (Control ctrl in group.Controls.Cast<Control>().Where(c => c.Dock == DockStyle.None))
+                        {
+                            ctrl.Height -= SystemInformation.HorizontalScrollBarHeight;
+                        }
+                    }
                 }
             }
             m_body.ResumeLayout();

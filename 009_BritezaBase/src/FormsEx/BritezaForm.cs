@@ -18,6 +18,15 @@ namespace Briteza.Base.FormsEx
         }
 
         /// <summary>
+        /// 显示后重绘一次：Mono 只为露出的部分发出绘制，子控件盖满的窗口收不到首次的 Paint（FormLocationInfo 在 Paint 中加载数据）。
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            Invalidate();
+        }
+
+        /// <summary>
         /// 是否顶层窗口。先设 Visible = true 再设 TopLevel = false（嵌入页签的写法）时窗口仍应显示；
         /// Mono 改为非顶层时会把窗口隐藏，这里按改之前的显示状态恢复。
         /// </summary>
