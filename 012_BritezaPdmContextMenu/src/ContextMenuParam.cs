@@ -14,7 +14,7 @@ namespace Briteza.Pdm.ContextMenu
     /// <summary>
     /// 右键菜单处理类收到的参数：
     ///   [BritezaGraph, Form]：roots[0] 为上级对象（文件夹结构树中为选中的文件夹，文档区为所在文件夹），其子节点为选中项；
-    ///                        历史窗体中迭代挂在一个没有对象的版本节点下；没有上级（树根、未选中）时图为空。
+    ///                        历史窗体中选中项为版本，所选的迭代是它的子节点；没有上级（树根、未选中）时图为空。
     ///   [FormObjectTree, IList&lt;UltraTreeNode&gt;]：文件夹结构树及选中的节点（节点 Tag 为对象）。
     ///   [对象界面, IList&lt;UltraGridRow&gt; 或 IList&lt;BritezaGraphNode&gt;]：上级为界面的对象（文件夹或零件），选中项为行绑定的对象。
     /// 另有处理后刷新界面的方法。
@@ -85,7 +85,7 @@ namespace Briteza.Pdm.ContextMenu
         {
             foreach (BritezaGraphNode node in _lstNode)
             {
-                // 没有对象的中间节点（历史窗体的版本行）只是分组，取其下的选中项
+                // 没有对象的中间节点只是分组，取其下的选中项
                 if (node.entity == null)
                 {
                     _AddSelected(node.children);
