@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,6 +18,7 @@ using Briteza.Pdm.CommonUI;
 using Briteza.Pdm.Configuration;
 using Briteza.Pdm.FormsEx;
 using Briteza.Pdm.ObjectRef;
+using Infragistics.Win.UltraWinTree;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -462,6 +464,50 @@ namespace PdmTests
                 timer.Dispose();
             }
             Assert.Equal(Md5(a), Md5(Path.Combine(strDir, Path.GetFileName(a))));
+        }
+
+        /// <summary>
+        /// J39: 添加关联文档 on a flow's start page (FormStartTaskWithObject) opens the document picker (FormPdmDocumentSelect), whose
+        /// tree lists the folder root, its folders and their documents; a document double-clicked into the list and confirmed is added
+        /// to the page.
+        /// </summary>
+        [Fact]
+        public void DocumentPickerListsFoldersAndAddsThePickedDocumentToTheStartPage()
+        {
+            BritezaGraphNode folder = NewFolder();
+            string a = LocalFile("s_", "start"), b = LocalFile("p_", "picked");
+            Upload(folder, a, b);
+            BritezaObject docA = DocNode(folder, a).entity, docB = DocNode(folder, b).entity;
+            using (TestUi.AnswerMessageBoxes())
+            using (FormStartTaskWithObject frm = new FormStartTaskWithObject { m_listjobj = new List<BritezaObject> { docA } })
+            {
+                frm.Show();
+                RibbonEditorTests.OnDialog<FormPdmDocumentSelect>(dlg =>
+                {
+                    try
+                    {
+                        BritezaUltraTree tree = Controls(dlg).OfType<BritezaUltraTree>().Single();
+                        UltraTreeNode node = tree.Nodes.Cast<UltraTreeNode>().Single(n => n.Text == "通用文档");
+                        foreach (string strName in new[] { folder.entity.GetPropVal("name"), "[文档]" + Path.GetFileName(b) })
+                        {
+                            node.Expanded = true;
+                            node = node.Nodes.Cast<UltraTreeNode>().Single(n => n.Text == strName);
+                        }
+                        node.BringIntoView();
+                        Point pt = Enumerable.Range(0, tree.Height).Select(y => new Point(30, y)).First(p => tree.GetNodeFromPoint(p) == node);
+                        typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Left, 2, pt.X, pt.Y, 0) });
+                        Click(dlg, "确定");
+                    }
+                    finally
+                    {
+                        if (dlg.DialogResult != DialogResult.OK) dlg.Close();
+                    }
+                });
+                Data.Field<ToolStripMenuItem>(frm, "添加文档ToolStripMenuItem").PerformClick();
+                Assert.Equal(new[] { docA.id, docB.id }, frm.m_listjobj.Select(o => o.id));
+                frm.Hide();
+            }
         }
     }
 }

@@ -327,12 +327,12 @@ namespace Briteza.Pdm.CommonUI
                     if (node.entity.type.Equals("PlmPart", StringComparison.CurrentCultureIgnoreCase))
                     {
                         // Under a product, anything that is not a part is treated as a folder and
-                        // is expandable only if it has sub-folders.
+                        // is always expandable, since it holds documents as well as sub-folders.
                         node.entity.SetBoolPropVal("*ExistSub", (node.entity.GetLongPropVal("*SubPartCount") > 0L));
                     }
                     else
                     {
-                        node.entity.SetBoolPropVal("*ExistSub", (node.entity.GetLongPropVal("*SubFolderCount") > 0L));
+                        node.entity.SetBoolPropVal("*ExistSub", true);
                     }
                     nodeData.AddChildNode(node);
 
@@ -379,7 +379,8 @@ namespace Briteza.Pdm.CommonUI
                 List<BritezaGraphNode> lstSubNode = PdmWebDRFolderMgr.FolderGetSubFolder(_nodeData.entity.id);
                 foreach (BritezaGraphNode node in lstSubNode)
                 {
-                    node.entity.SetBoolPropVal("*ExistSub", (node.entity.GetLongPropVal("*SubFolderCount") > 0L));
+                    // 文件夹下还有文档：没有子文件夹也能展开
+                    node.entity.SetBoolPropVal("*ExistSub", true);
                     nodeData.AddChildNode(node);
 
                 }

@@ -74,6 +74,8 @@ namespace Briteza.Base.CommonUI
             m_tree.MouseDown += _Tree_MouseDown;
             m_tree.MouseDoubleClick += _Tree_MouseDoubleClick;
             Controls.Add(m_tree);
+            // 显示（Load）时还没建树就取数据建树：文档选择等界面只订阅 Briteza_EventInitData，不另调 RefreshTree
+            Load += (s, e) => { if (m_tree.Nodes.Count == 0) RefreshTree(); };
 
             if (!string.IsNullOrEmpty(_strCacheFileNameWithoutExt))
             {

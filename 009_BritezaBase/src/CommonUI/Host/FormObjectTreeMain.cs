@@ -195,7 +195,6 @@ namespace Briteza.Base.CommonUI
                 m_frmObjectTree.Briteza_EventNodeDoubleClick += tn => Virtual_ObjectTreeDoubleClick(tn);
                 m_frmObjectTree.Briteza_EventSelectChange += (o, n) => _ShowObjectUI(n);
                 m_splitMain.Panel1.Controls.Add(m_frmObjectTree);
-                m_frmObjectTree.Visible = true;
 
                 m_frmAreaTab = new FormObjectAssociationTab(nTreeCache);
                 m_frmPropTab = new FormObjectAssociationTab(nAreaCache);
@@ -216,6 +215,8 @@ namespace Briteza.Base.CommonUI
                 SetSplitterDistance(m_splitRight, m_splitRight.Height * 3 / 5);
 
                 _LoadTree();
+                // 建好树再显示：树的 Load 不再另取数据
+                m_frmObjectTree.Visible = true;
                 _ShowObjectUI(m_frmObjectTree.GetCurSelectNode());
             }
             catch (Exception ex)
