@@ -411,7 +411,7 @@ namespace Infragistics.Win.UltraWinGrid
         private readonly GridView m_dgv;
         private readonly HashSet<object> m_selected = new HashSet<object>();
         private bool m_bLayoutPosted, m_bSelSync, m_bUserSel;
-        private HashSet<object> m_userSelBefore;
+        private HashSet<object> m_userSelBefore, m_userSelKeep;
         private IBindingList m_list;
         private int m_updating;
 
@@ -441,6 +441,7 @@ namespace Infragistics.Win.UltraWinGrid
             m_dgv.CellValueChanged += Dgv_CellValueChanged;
             m_dgv.SelectionChanged += Dgv_SelectionChanged;
             m_dgv.UserDone = UserSelectionDone;
+            m_dgv.MouseDown += Dgv_MouseDownKeepSelection;   // 在 Host 转发的 MouseDown（使用者的处理）之后
             m_dgv.CellClick += (s, e) => { UltraGridCell c = CellAt(e.RowIndex, e.ColumnIndex); if (c != null) ClickCell?.Invoke(this, new ClickCellEventArgs(c)); };
             m_dgv.CellContentClick += Dgv_CellContentClick;
             m_dgv.CellDoubleClick += Dgv_CellDoubleClick;
@@ -622,8 +623,30 @@ namespace Infragistics.Win.UltraWinGrid
             m_selected.UnionWith(m_dgv.SelectedRows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(Identity));
         }
 
+        /// <summary>
+        /// 右键不改变选择，Ctrl+左键只加上或去掉点中的行（Infragistics 如此）；Mono 的 DataGridView 按下时先把选择换成点中的行，
+        /// 这里记下应有的选择，按下处理完（UserSelectionDone）再用回
+        /// </summary>
+        private void Dgv_MouseDownKeepSelection(object sender, MouseEventArgs e)
+        {
+            DataGridView.HitTestInfo hit = m_dgv.HitTest(e.X, e.Y);
+            bool bCtrl = e.Button == MouseButtons.Left && (ModifierKeys & Keys.Control) != 0 && m_dgv.MultiSelect
+                && m_dgv.SelectionMode == DataGridViewSelectionMode.FullRowSelect && hit.RowIndex >= 0 && !m_dgv.Rows[hit.RowIndex].IsNewRow;
+            if (e.Button != MouseButtons.Right && !bCtrl) return;
+            m_userSelKeep = new HashSet<object>(m_selected);
+            if (bCtrl && !m_userSelKeep.Remove(Identity(m_dgv.Rows[hit.RowIndex]))) m_userSelKeep.Add(Identity(m_dgv.Rows[hit.RowIndex]));
+        }
+
         private void UserSelectionDone()
         {
+            if (m_userSelKeep != null)
+            {
+                if (!m_bUserSel) { m_bUserSel = true; m_userSelBefore = new HashSet<object>(m_selected); }
+                m_selected.Clear();
+                m_selected.UnionWith(m_userSelKeep);
+                m_userSelKeep = null;
+                ApplySelection();
+            }
             if (!m_bUserSel) return;
             m_bUserSel = false;
             if (!m_userSelBefore.SetEquals(m_selected) || m_dgv.SelectionMode != DataGridViewSelectionMode.FullRowSelect)

@@ -927,7 +927,8 @@ namespace Infragistics.Win.UltraWinTree
         {
             SelectType t = _node?.OverrideOrNull?.SelectionType ?? SelectType.Default;
             if (t == SelectType.Default && m_override != null) t = m_override.SelectionType;
-            return t == SelectType.Default ? SelectType.Single : t;
+            // 不设选择方式的树可以多选（Ctrl/Shift）：只许单选的树都设了 Single
+            return t == SelectType.Default ? SelectType.Extended : t;
         }
 
         private void SetActive(UltraTreeNode _node)
