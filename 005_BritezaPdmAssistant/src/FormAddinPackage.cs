@@ -183,7 +183,7 @@ namespace Briteza.Pdm.Assistant
                     wait.SetMax(aryFInfos.Length);
                     wait.ResetMsg1("文件上传中...");
 
-                    string strAddFull = dirTmp.FullName + @"\";
+                    string strAddFull = dirTmp.FullName + Path.DirectorySeparatorChar;
                     foreach (var itemFile in aryFInfos)
                     {
                         wait.ResetMsg2(itemFile.FullName);
@@ -285,7 +285,7 @@ namespace Briteza.Pdm.Assistant
                     wait.SetMax(aryFInfos.Length);
                     wait.ResetMsg1("文件上传中...");
 
-                    string strAddFull = dirTmp.FullName + @"\";
+                    string strAddFull = dirTmp.FullName + Path.DirectorySeparatorChar;
                     foreach (var itemFile in aryFInfos)
                     {
                         wait.ResetMsg2(itemFile.FullName);

@@ -170,7 +170,7 @@ namespace Briteza.Pdm.Assistant
                         // Opens the folder named after the root part's label without the
                         // invalid-character replacement used when it was created, so a label
                         // containing such characters points to a different path.
-                        FileHelper.OpenFolder(strSavePath + "\\" + new BritezaObjectRef(_objPart).GetLabel());
+                        FileHelper.OpenFolder(Path.Combine(strSavePath, new BritezaObjectRef(_objPart).GetLabel()));
                     }
                 }
             }

@@ -71,11 +71,11 @@ namespace Briteza.Pdm.Assistant
                         // e.g. Plan_[1024]Lee_20240101093005.jpg, so two captures in the same
                         // second by one user map to the same path. Characters in these values that
                         // are not allowed in file names make the save fail.
-                        string strPostilPathFile = strAppDir + @"\" + _objPdmDocItr.GetPropVal("name")
+                        string strPostilPathFile = System.IO.Path.Combine(strAppDir, _objPdmDocItr.GetPropVal("name")
                             + "_[" + BritezaBaseLoginInfo.m_objLoginUser.GetPropVal("staffno") + "]"
                             + BritezaBaseLoginInfo.m_objLoginUser.GetPropVal("name")
                             + "_" + DateTime.Now.ToString(@"yyyyMMddHHmmss")
-                            + ".jpg";
+                            + ".jpg");
                         // Save(path) with no format argument picks the format from the image
                         // object, not from the .jpg extension.
                         form.Image.Save(strPostilPathFile);   //png格式太大了，选用jpg格式
