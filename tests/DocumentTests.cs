@@ -509,5 +509,29 @@ namespace PdmTests
                 frm.Hide();
             }
         }
+
+        /// <summary>
+        /// J26: a screenshot annotation (添加批注 of a task's document pane: DocContextHelper.AddPostil, a region dragged on the capture
+        /// tool) is saved as an image in the cache, uploaded and listed on the document's current iteration.
+        /// </summary>
+        [Fact]
+        public void ScreenshotAnnotationIsStoredAndListedOnTheDocument()
+        {
+            BritezaGraphNode folder = NewFolder();
+            string a = LocalFile("n_", "annotated");
+            Upload(folder, a);
+            BritezaObject doc = DocNode(folder, a).entity;
+            RibbonEditorTests.OnDialog<Briteza.Base.FormsEx.CaptureImageTool>(dlg =>
+            {
+                foreach (string strMethod in new[] { "OnMouseDown", "OnMouseMove", "OnMouseUp" })
+                {
+                    int n = strMethod == "OnMouseDown" ? 10 : 60;
+                    typeof(Briteza.Base.FormsEx.CaptureImageTool).GetMethod(strMethod, BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(dlg, new object[] { new MouseEventArgs(MouseButtons.Left, 1, n, n, 0) });
+                }
+            });
+            new DocContextHelper(null).AddPostil(doc);
+            Assert.Single(new ScreenShotHelper().GetPostilObjects(new PdmDocumentRevRef(doc, null, null).currentItr));
+        }
     }
 }
