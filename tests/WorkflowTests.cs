@@ -14,6 +14,7 @@ using Briteza.Pdm.CommonUI;
 using Briteza.Workflow.CommonUI;
 using Briteza.Workflow.WebServiceMgr;
 using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -487,5 +488,79 @@ namespace PdmTests
                 frm.Hide();
             }
         }
-    }
+    
+        /// <summary>
+        /// Ticks the rows _nodes in a node grid (FormStartToMultiNodes / FormSubmitToMultiNodes); a row whose 接收人 is still blank
+        /// gets admin through its 接收人 button (FormSelectAccepters).
+        /// </summary>
+        static void PickBranches(Form _nodeForm, params string[] _nodes)
+        {
+            BritezaUltraGrid grid = Find<BritezaUltraGrid>(_nodeForm);
+            DataGridView dgv = All(grid).OfType<DataGridView>().First();
+            foreach (UltraGridRow row in grid.Rows.Where(r => _nodes.Contains((string)r.Cells["节点名称"].Value)))
+            {
+                row.Cells["选择"].Value = true;
+                if ((string)row.Cells["接收人"].Value == "")
+                {
+                    Modal<FormSelectAccepters>(() => typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(dgv, new object[] { new DataGridViewCellEventArgs(dgv.Columns["接收人"].Index, row.Index) }), dlg =>
+                    {
+                        All(dlg).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
+                        Click(dlg, "确定(&O)");
+                    });
+                }
+                TestUi.Pump(100);
+            }
+        }
+
+        /// <summary>
+        /// J39/J41 会签流程: FormLaunchFlow's FormStartToMultiNodes sends to 工艺会签 (admin picked) and 质量会签 (bound admin), and admin
+        /// gets a task at each; with both back at 会签汇总 the starter returns it to 发起会签, whose FormSubmitToMultiNodes sends it to
+        /// 工艺会签 and 质量会签 again.
+        /// </summary>
+        [Fact]
+        public void CountersignFlowSplitsToSeveralNodesAtLaunchAndSubmit()
+        {
+            BritezaObject starter = NewPerson("会签人");
+            SignIn(starter);
+            string title = "会签-" + NewKey();
+            BritezaObject inst;
+            using (TestUi.AnswerMessageBoxes())
+            using (FormLaunchFlow frm = new FormLaunchFlow(new List<BritezaObject> { NewDocInFolder("会签图.txt", "x", out _) }))
+            {
+                TestUi.Messages.Clear();
+                frm.Show();
+                TestUi.Pump();
+                All(frm).OfType<RadioButton>().First(r => r.Text == "会签流程").Checked = true;
+                SelectTab(frm, "选择节点");
+                PickBranches(Find<FormStartToMultiNodes>(frm), "工艺会签", "质量会签");
+                Find<TextBox>(frm, "textBoxTitle").Text = title;
+                Click(frm, "启动(&S)");
+                Assert.True(frm.WFInstance != null, "launch failed: " + string.Join(" | ", TestUi.Messages));
+                inst = frm.WFInstance;
+            }
+            string Todo() => string.Join(",", new WebExecuteSqlMgr(null).ExecuteSql("PDM", "select FK_Node, FK_Emp from WF_EmpWorks where TaskSta = 0 and WorkID = "
+                + long.Parse(inst.GetPropVal("workid")) + " order by FK_Node").Select(r => r.GetPropVal("fk_node") + ":" + r.GetPropVal("fk_emp")));
+            Assert.Equal("203:admin,204:admin", Todo());
+
+            WebWorkflowMgr wf = new WebWorkflowMgr(null);
+            int workId = int.Parse(inst.GetPropVal("workid"));
+            WebLoginMgr.Login("admin", "admin");
+            foreach (int node in new[] { 203, 204 })
+            {
+                wf.SubmitTask("2", workId, workId, node, 205, "会签汇总", starter.GetPropVal("staffno"), "同意");
+            }
+            SignIn(starter);
+            wf.SubmitTask("2", workId, workId, 205, 201, "发起会签", starter.GetPropVal("staffno"), "再会签");
+            TestUi.Messages.Clear();
+            FromTodo(title, info => Modal<FormSubmitTask>(() => Click(info, "提交"), dlg =>
+            {
+                PickBranches(Find<FormSubmitToMultiNodes>(dlg), "工艺会签", "质量会签");
+                Find<Button>(dlg, "buttonSure").PerformClick();
+                TestUi.Pump(100);
+            }));
+            Assert.True(Said("任务提交成功"), string.Join(" | ", TestUi.Messages));
+            Assert.Equal("203:admin,204:admin", Todo());
+        }
+}
 }

@@ -675,7 +675,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (m_dgv == null) return;
             UltraGridOverride ov = DisplayLayout.Override;
             m_dgv.ReadOnly = ov.AllowUpdate == DefaultableBoolean.False;
-            m_dgv.AllowUserToAddRows = ov.AllowAddNew == AllowAddNew.Yes && m_dgv.DataSource != null;
+            // AllowAddNew.Yes 只许代码添加行，不显示新增模板行；Mono 的新增行在换列、数据源加行时缺单元格、吞掉行
             m_dgv.AllowUserToDeleteRows = ov.AllowDelete != DefaultableBoolean.False;
             m_dgv.RowHeadersVisible = ov.RowSelectors != DefaultableBoolean.False;
             if (ov.RowSelectorWidth >= 4) m_dgv.RowHeadersWidth = Math.Max(ov.RowSelectorWidth, ov.RowSelectorNumberStyle == RowSelectorNumberStyle.RowIndex || ov.RowSelectorNumberStyle == RowSelectorNumberStyle.VisibleIndex || ov.RowSelectorNumberStyle == RowSelectorNumberStyle.ListIndex ? 36 : 4);
