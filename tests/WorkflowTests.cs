@@ -562,5 +562,54 @@ namespace PdmTests
             Assert.True(Said("任务提交成功"), string.Join(" | ", TestUi.Messages));
             Assert.Equal("203:admin,204:admin", Todo());
         }
+
+        /// <summary>
+        /// J43: of two flows a starter launched, one finished, FormTaskQuery (by 发起人) lists the running one's task in the todo list and
+        /// the finished one in the finished list; a click on each row opens it in the right pane with no error message (the embedded
+        /// FormTaskInformation records its node tab once).
+        /// </summary>
+        [Fact]
+        public void TaskQueryRowClicksOpenEachTaskWithoutError()
+        {
+            BritezaObject starter = NewPerson("发起人");
+            SignIn(starter);
+            string title = "点击-" + NewKey();
+            WebWorkflowMgr wf = new WebWorkflowMgr(null);
+            List<BritezaObject> docs = new List<BritezaObject> { NewDocInFolder("点击.txt", "x", out _) };
+            int workId = int.Parse(wf.StartTask("3", "通用审批流程", 302, "审批", "admin", docs, 0, null, title).GetPropVal("workid"));
+            WebLoginMgr.Login("admin", "admin");
+            wf.SubmitTask("3", workId, workId, 302, 303, "申请人确认", starter.GetPropVal("staffno"), "同意");
+            SignIn(starter);
+            wf.FinishTask("3", workId, "完成", null);
+            wf.StartTask("3", "通用审批流程", 302, "审批", "admin", docs, 0, null, title);
+            WebLoginMgr.Login("admin", "admin");
+            using (TestUi.AnswerMessageBoxes())
+            using (FormTaskQuery frm = new FormTaskQuery())
+            {
+                frm.Show();
+                Find<UltraTextEditor>(frm, "teText").Text = starter.GetPropVal("name");
+                All(frm).OfType<CheckBox>().First(c => c.Text == "发起人").Checked = true;
+                Find<Button>(frm, "btnQuery").PerformClick();
+                TestUi.Pump();
+                List<string> opened = new List<string>();
+                foreach (string list in new[] { "ugTodoTask", "ugFinishTask" })
+                {
+                    BritezaUltraGrid grid = Find<BritezaUltraGrid>(frm, list);
+                    DataGridView dgv = All(grid).OfType<DataGridView>().First();
+                    foreach (UltraGridRow row in grid.Rows.Where(r => (r.Cells["绑定对象"].Value as BritezaObject).GetPropVal("title") == title).ToList())
+                    {
+                        TestUi.Messages.Clear();
+                        Rectangle rect = dgv.GetRowDisplayRectangle(row.Index, true);
+                        Raise(dgv, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0));
+                        TestUi.Pump();
+                        Assert.Single(Find<SplitContainer>(frm, "splitContainer1").Panel2.Controls.OfType<FormTaskInformation>());
+                        Assert.Empty(TestUi.Messages);
+                        opened.Add(list);
+                    }
+                }
+                Assert.Equal(new[] { "ugFinishTask", "ugTodoTask" }, opened.Distinct().OrderBy(o => o));
+                frm.Hide();
+            }
+        }
 }
 }

@@ -34,6 +34,33 @@ namespace Briteza.Base.FormsEx
                 }
             }
         }
+
+        bool m_bLoaded, m_bShownPending;
+
+        /// <summary>
+        /// Shown 在 Load 之后。Mono 中还没有句柄的窗口（先设 Visible = true 再加入父控件）设 Visible 时立即触发 Shown，
+        /// 早于加入父控件后才触发的 Load；这里把它推迟到 Load 之后。
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            if (!m_bLoaded)
+            {
+                m_bShownPending = true;
+                return;
+            }
+            base.OnShown(e);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            m_bLoaded = true;
+            if (m_bShownPending)
+            {
+                m_bShownPending = false;
+                base.OnShown(e);
+            }
+        }
     }
 
     public delegate void BritezaTabFormEvent(BritezaFormInUltralTab _formThis);
