@@ -6,6 +6,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
+using Briteza.Base.Configuration;
 using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
@@ -610,6 +612,51 @@ namespace PdmTests
                 Assert.Equal(new[] { "ugFinishTask", "ugTodoTask" }, opened.Distinct().OrderBy(o => o));
                 frm.Hide();
             }
+        }
+
+        /// <summary>
+        /// J40/J41: the 报表流程 item of the shipped ribbon opens FormLaunchFlowOfReport on the shipped 请假单 template; with the report
+        /// filled, 报表审批流程 chosen and admin picked at 审批, admin's task opens with the FormAssociatedReport pane of that instance,
+        /// whose report is kept under it.
+        /// </summary>
+        [Fact]
+        public void RibbonLaunchesAReportFlowWhoseTaskHasTheReportPane()
+        {
+            string title = "请假-" + NewKey();
+            XElement x = XDocument.Load(Path.Combine(SinglePathMgr.GetInstance().GetBasePath_App(), "..", "..", "bin", "RibbonSetting.xml"))
+                .Descendants("Item").Single(i => (string)i.Attribute("DisplayName") == "报表流程");
+            RibbonItemInfo item = new RibbonItemInfo
+            {
+                m_strAssemblyName = (string)x.Attribute("AssemblyName"), m_strClass = (string)x.Attribute("Class"), m_strMethod = (string)x.Attribute("Method"),
+                m_lstParam = ((string)x.Attribute("Param")).Split(',').ToList()
+            };
+            BritezaObject inst = null;
+            using (TestUi.AnswerMessageBoxes())
+            {
+                Modal<FormLaunchFlowOfReport>(() => inst = (BritezaObject)new MainRibbonMgr(null, new TabControl()).ClickRibbonItem(item), dlg =>
+                {
+                    DataGridView report = Find<DataGridView>(Find<FormFillReport>(dlg));
+                    report.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "事由").Cells[1].Value = title;
+                    Click(dlg, "下一步(&N)");
+                    ListBox flows = Find<ListBox>(Find<FormChooseReportFlow>(dlg));
+                    flows.SelectedIndex = Enumerable.Range(0, flows.Items.Count).First(i => flows.GetItemText(flows.Items[i]).EndsWith("报表审批流程"));
+                    Click(dlg, "下一步(&N)");
+                    Modal<FormSelectAccepters>(() => Click(Find<FormStartToSingleNode>(dlg), "..."), sel =>
+                    {
+                        All(sel).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
+                        Click(sel, "确定(&O)");
+                    });
+                    Find<TextBox>(dlg, "tbTitle").Text = title;
+                    Click(dlg, "完成(&F)");
+                });
+            }
+            Assert.True(inst != null, string.Join(" | ", TestUi.Messages));
+            FromTodo(title, info =>
+            {
+                FormAssociatedReport pane = Assert.IsType<FormAssociatedReport>(info.m_formTab);
+                Assert.Equal(inst.GetPropVal("wfinstanceid"), pane.m_objTask.GetPropVal("wfinstanceid"));
+                Assert.Contains(title, new WebMongodbMgr().MongoDBFind(pane.m_objTask.GetPropVal("wfinstanceid"), "form"));
+            });
         }
 }
 }

@@ -7,7 +7,7 @@ using Briteza.Workflow.WebServiceMgr;
 
 namespace Briteza.Workflow.CommonUI
 {
-    /// <summary>报表流程向导的一步：选流程模板（适用于任意对象、即 note 为空的模板）。结果为所选模板（type GetCanStartTask）。</summary>
+    /// <summary>报表流程向导的一步：选流程模板（适用于任意对象、即 note 为空的模板，及报表流程、即 note 为“报表”的模板）。结果为所选模板（type GetCanStartTask）。</summary>
     public class FormChooseReportFlow : FormStepTabBase
     {
         readonly ListBox m_listFlow = new ListBox { Dock = DockStyle.Fill, DisplayMember = "Text" };
@@ -29,7 +29,7 @@ namespace Briteza.Workflow.CommonUI
         {
             if (m_listTemplate == null)
             {
-                m_listTemplate = new WebWorkflowMgr(null).GetCanStartFlow().Where(o => string.IsNullOrWhiteSpace(o.GetPropVal("note"))).ToList();
+                m_listTemplate = new WebWorkflowMgr(null).GetCanStartFlow().Where(o => string.IsNullOrWhiteSpace(o.GetPropVal("note")) || o.GetPropVal("note") == "报表").ToList();
                 m_listFlow.Items.Clear();
                 foreach (BritezaObject flow in m_listTemplate)
                 {

@@ -168,8 +168,8 @@ namespace PdmServer
             Asm("取消锁定文档", "", "itmWorkFlow.dll", "itmWorkFlow.ScriptHelper", "UnLockDocument", "脚本"),
             Asm("取消签名", "", "itmWorkFlow.dll", "itmWorkFlow.ScriptHelper", "CancelSignature", "脚本"),
             Asm("UG集成", "FileIntegration", "Briteza.Integration.UG10_x64.dll", "Briteza.Integration.UG10_x64.UGHelper", "", "集成", ".prt;"),
-            // 流程报表窗口（FormFillWinformReport 按报表模板名 WfReport 取）：基类本身，报表即启动时给的初始报表
-            Asm("流程报表", "WfReport", "Briteza.Workflow.CommonUI.dll", "Briteza.Workflow.CommonUI.FormWfReportBase", "", "窗口"),
+            // 流程报表窗口（FormFillWinformReport 按报表模板名 WfReport 取）：逐项填写的报表
+            Asm("流程报表", "WfReport", "Briteza.Workflow.CommonUI.dll", "Briteza.Workflow.CommonUI.FormWfReport", "", "窗口"),
         };
 
         /// <summary>服务器配置文件（WebCommonMgr.ConfigGet 的路径 -> 内容）</summary>
