@@ -585,6 +585,7 @@ namespace PdmTests
             wf.FinishTask("3", workId, "完成", null);
             wf.StartTask("3", "通用审批流程", 302, "审批", "admin", docs, 0, null, title);
             WebLoginMgr.Login("admin", "admin");
+            List<FormTaskInformation> shown = new List<FormTaskInformation>();
             using (TestUi.AnswerMessageBoxes())
             using (FormTaskQuery frm = new FormTaskQuery())
             {
@@ -604,7 +605,7 @@ namespace PdmTests
                         Rectangle rect = dgv.GetRowDisplayRectangle(row.Index, true);
                         Raise(dgv, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0));
                         TestUi.Pump();
-                        Assert.Single(Find<SplitContainer>(frm, "splitContainer1").Panel2.Controls.OfType<FormTaskInformation>());
+                        shown.Add(Assert.Single(Find<SplitContainer>(frm, "splitContainer1").Panel2.Controls.OfType<FormTaskInformation>()));
                         Assert.Empty(TestUi.Messages);
                         opened.Add(list);
                     }
@@ -612,6 +613,8 @@ namespace PdmTests
                 Assert.Equal(new[] { "ugFinishTask", "ugTodoTask" }, opened.Distinct().OrderBy(o => o));
                 frm.Hide();
             }
+            // the query window takes a shown task window out of its pane without closing it
+            shown.ForEach(f => f.Dispose());
         }
 
         /// <summary>

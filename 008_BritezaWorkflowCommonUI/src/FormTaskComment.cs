@@ -70,6 +70,18 @@ namespace Briteza.Workflow.CommonUI
                 comment.DeleteComment += comment_DeleteComment;
                 panelComments.Controls.Add(comment);
             }
+            _AddHandlingComments();
+        }
+
+        /// <summary>
+        /// 流程中各节点的处理意见（引擎的处理记录中有意见的），每条一个 ControlComment，本人可删除
+        /// </summary>
+        private void _AddHandlingComments()
+        {
+            foreach (BritezaObject jobj in new WebWorkflowMgr(null).GetTaskComment(int.Parse(m_currentTask.GetPropVal("wfinstanceid"))).Where(o => o.GetPropVal("msg") != ""))
+            {
+                panelComments.Controls.Add(new ControlComment(jobj, m_currentTask.GetPropVal("fk_flow")) { Dock = DockStyle.Top });
+            }
         }
 
         /// <summary>
@@ -256,6 +268,7 @@ namespace Briteza.Workflow.CommonUI
                 comment.DeleteComment += comment_DeleteComment;
                 panelComments.Controls.Add(comment);
             }
+            _AddHandlingComments();
         }
 
         /// <summary>

@@ -55,10 +55,11 @@ namespace Briteza.Base.FormsEx
         {
             base.OnLoad(e);
             m_bLoaded = true;
-            if (m_bShownPending)
+            if (m_bShownPending && IsHandleCreated)
             {
+                // 与 Windows 一样在 Load 之后由消息队列触发
                 m_bShownPending = false;
-                base.OnShown(e);
+                BeginInvoke((Action)(() => base.OnShown(EventArgs.Empty)));
             }
         }
     }
