@@ -619,11 +619,10 @@ namespace PdmTests
 
         /// <summary>
         /// J40/J41: the 报表流程 item of the shipped ribbon opens FormLaunchFlowOfReport on the shipped 请假单 template; with the report
-        /// filled, 报表审批流程 chosen and admin picked at 审批, admin's task opens with the FormAssociatedReport pane of that instance,
-        /// whose report is kept under it.
+        /// filled, 报表审批流程 chosen and admin picked at 审批, admin's task opens with the report pane (FormWfReport) showing that report.
         /// </summary>
         [Fact]
-        public void RibbonLaunchesAReportFlowWhoseTaskHasTheReportPane()
+        public void RibbonLaunchesAReportFlowWhoseTaskShowsTheReport()
         {
             string title = "请假-" + NewKey();
             XElement x = XDocument.Load(Path.Combine(SinglePathMgr.GetInstance().GetBasePath_App(), "..", "..", "bin", "RibbonSetting.xml"))
@@ -656,9 +655,9 @@ namespace PdmTests
             Assert.True(inst != null, string.Join(" | ", TestUi.Messages));
             FromTodo(title, info =>
             {
-                FormAssociatedReport pane = Assert.IsType<FormAssociatedReport>(info.m_formTab);
+                FormWfReport pane = Assert.IsType<FormWfReport>(info.m_formTab);
                 Assert.Equal(inst.GetPropVal("wfinstanceid"), pane.m_objTask.GetPropVal("wfinstanceid"));
-                Assert.Contains(title, new WebMongodbMgr().MongoDBFind(pane.m_objTask.GetPropVal("wfinstanceid"), "form"));
+                Assert.Contains(Find<DataGridView>(pane).Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == "事由" && (string)r.Cells[1].Value == title);
             });
         }
 }

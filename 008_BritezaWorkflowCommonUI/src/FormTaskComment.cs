@@ -74,11 +74,12 @@ namespace Briteza.Workflow.CommonUI
         }
 
         /// <summary>
-        /// 流程中各节点的处理意见（引擎的处理记录中有意见的），每条一个 ControlComment，本人可删除
+        /// 流程中各节点的处理意见（引擎的处理记录中有意见的；一次处理的提交、发送各记一条，只显示一次），每条一个 ControlComment，本人可删除
         /// </summary>
         private void _AddHandlingComments()
         {
-            foreach (BritezaObject jobj in new WebWorkflowMgr(null).GetTaskComment(int.Parse(m_currentTask.GetPropVal("wfinstanceid"))).Where(o => o.GetPropVal("msg") != ""))
+            foreach (BritezaObject jobj in new WebWorkflowMgr(null).GetTaskComment(int.Parse(m_currentTask.GetPropVal("wfinstanceid"))).Where(o => o.GetPropVal("msg") != "")
+                .GroupBy(o => o.GetPropVal("empfrom") + "|" + o.GetPropVal("rdt") + "|" + o.GetPropVal("msg")).Select(g => g.First()))
             {
                 panelComments.Controls.Add(new ControlComment(jobj, m_currentTask.GetPropVal("fk_flow")) { Dock = DockStyle.Top });
             }

@@ -1,11 +1,14 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
+using Briteza.Workflow.WebServiceMgr;
 using Newtonsoft.Json.Linq;
 
 namespace Briteza.Workflow.CommonUI
 {
     /// <summary>
     /// 流程报表窗口（配置键 WfReport）：报表的各项逐行“项目 - 内容”填写，可加项。
+    /// 作为任务窗口的节点页时只读显示任务所在流程实例的报表。
     /// </summary>
     public class FormWfReport : FormWfReportBase
     {
@@ -16,6 +19,27 @@ namespace Briteza.Workflow.CommonUI
             m_grid.Columns.Add("colName", "项目");
             m_grid.Columns.Add("colValue", "内容");
             Controls.Add(m_grid);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (m_objTask != null)
+            {
+                RefreshUI();
+            }
+        }
+
+        /// <summary>流程实例的报表：表单报表（WFFormData），没有时为报表流程存的报表（form）</summary>
+        public override void RefreshUI()
+        {
+            WebMongodbMgr mgr = new WebMongodbMgr();
+            string strKey = m_objTask.GetPropVal("wfinstanceid");
+            JArray reports = JArray.Parse(mgr.MongoDBFind(strKey, "WFFormData"));
+            m_result = (reports.Count > 0 ? reports : JArray.Parse(mgr.MongoDBFind(strKey, "form"))).FirstOrDefault() as JObject;
+            m_grid.ReadOnly = true;
+            m_grid.AllowUserToAddRows = false;
+            RefreshData();
         }
 
         public override void RefreshData()

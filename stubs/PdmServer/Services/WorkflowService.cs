@@ -482,13 +482,13 @@ namespace PdmServer
             Program.Reg(S, "GetWorkNodeAccepters", c => NodeAccepters(c.Ctx, c.Arg<long>(0), c.Arg<int>(1), "preset"));
             // GetTaskComment(wfinstanceid) -> 处理轨迹
             Program.Reg(S, "GetTaskComment", c => Rows(c.Ctx, "select * from WF_Track where WorkID = {0} order by RDT, MyPK", c.Arg<long>(0)));
-            // DeleteComment(flowNo, mypk) -> "删除成功" 或原因：只清除自己写的处理意见
+            // DeleteComment(flowNo, mypk) -> "删除成功" 或原因：只清除自己写的处理意见（连同同一次处理的发送记录上的）
             Program.Reg(S, "DeleteComment", c =>
             {
                 var row = Rows(c.Ctx, "select * from WF_Track where MyPK = {0}", long.TryParse(c.Str(1), out long pk) ? pk : 0).FirstOrDefault();
                 if (row == null) return "意见不存在";
                 if (!string.Equals(row.Get("empfrom"), Me(c), StringComparison.OrdinalIgnoreCase)) return "只能删除自己的意见";
-                Exec(c.Ctx, "update WF_Track set Msg = '' where MyPK = {0}", pk);
+                Exec(c.Ctx, "update WF_Track set Msg = '' where WorkID = {0} and EmpFrom = {1} and RDT = {2} and Msg = {3}", long.Parse(row.Get("workid")), row.Get("empfrom"), row.Get("rdt"), row.Get("msg"));
                 return "删除成功";
             });
             // GetComments(sysTask) / AddComment(sysTask, text)：任务评论（SysTaskComment，经 SysTaskCommentLink 挂在 SysTask 下）
