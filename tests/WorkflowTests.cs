@@ -6,6 +6,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
+using Briteza.Base.Configuration;
 using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
@@ -14,6 +16,7 @@ using Briteza.Pdm.CommonUI;
 using Briteza.Workflow.CommonUI;
 using Briteza.Workflow.WebServiceMgr;
 using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -487,5 +490,175 @@ namespace PdmTests
                 frm.Hide();
             }
         }
-    }
+    
+        /// <summary>
+        /// Ticks the rows _nodes in a node grid (FormStartToMultiNodes / FormSubmitToMultiNodes); a row whose 接收人 is still blank
+        /// gets admin through its 接收人 button (FormSelectAccepters).
+        /// </summary>
+        static void PickBranches(Form _nodeForm, params string[] _nodes)
+        {
+            BritezaUltraGrid grid = Find<BritezaUltraGrid>(_nodeForm);
+            DataGridView dgv = All(grid).OfType<DataGridView>().First();
+            foreach (UltraGridRow row in grid.Rows.Where(r => _nodes.Contains((string)r.Cells["节点名称"].Value)))
+            {
+                row.Cells["选择"].Value = true;
+                if ((string)row.Cells["接收人"].Value == "")
+                {
+                    Modal<FormSelectAccepters>(() => typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(dgv, new object[] { new DataGridViewCellEventArgs(dgv.Columns["接收人"].Index, row.Index) }), dlg =>
+                    {
+                        All(dlg).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
+                        Click(dlg, "确定(&O)");
+                    });
+                }
+                TestUi.Pump(100);
+            }
+        }
+
+        /// <summary>
+        /// J39/J41 会签流程: FormLaunchFlow's FormStartToMultiNodes sends to 工艺会签 (admin picked) and 质量会签 (bound admin), and admin
+        /// gets a task at each; with both back at 会签汇总 the starter returns it to 发起会签, whose FormSubmitToMultiNodes sends it to
+        /// 工艺会签 and 质量会签 again.
+        /// </summary>
+        [Fact]
+        public void CountersignFlowSplitsToSeveralNodesAtLaunchAndSubmit()
+        {
+            BritezaObject starter = NewPerson("会签人");
+            SignIn(starter);
+            string title = "会签-" + NewKey();
+            BritezaObject inst;
+            using (TestUi.AnswerMessageBoxes())
+            using (FormLaunchFlow frm = new FormLaunchFlow(new List<BritezaObject> { NewDocInFolder("会签图.txt", "x", out _) }))
+            {
+                TestUi.Messages.Clear();
+                frm.Show();
+                TestUi.Pump();
+                All(frm).OfType<RadioButton>().First(r => r.Text == "会签流程").Checked = true;
+                SelectTab(frm, "选择节点");
+                PickBranches(Find<FormStartToMultiNodes>(frm), "工艺会签", "质量会签");
+                Find<TextBox>(frm, "textBoxTitle").Text = title;
+                Click(frm, "启动(&S)");
+                Assert.True(frm.WFInstance != null, "launch failed: " + string.Join(" | ", TestUi.Messages));
+                inst = frm.WFInstance;
+            }
+            string Todo() => string.Join(",", new WebExecuteSqlMgr(null).ExecuteSql("PDM", "select FK_Node, FK_Emp from WF_EmpWorks where TaskSta = 0 and WorkID = "
+                + long.Parse(inst.GetPropVal("workid")) + " order by FK_Node").Select(r => r.GetPropVal("fk_node") + ":" + r.GetPropVal("fk_emp")));
+            Assert.Equal("203:admin,204:admin", Todo());
+
+            WebWorkflowMgr wf = new WebWorkflowMgr(null);
+            int workId = int.Parse(inst.GetPropVal("workid"));
+            WebLoginMgr.Login("admin", "admin");
+            foreach (int node in new[] { 203, 204 })
+            {
+                wf.SubmitTask("2", workId, workId, node, 205, "会签汇总", starter.GetPropVal("staffno"), "同意");
+            }
+            SignIn(starter);
+            wf.SubmitTask("2", workId, workId, 205, 201, "发起会签", starter.GetPropVal("staffno"), "再会签");
+            TestUi.Messages.Clear();
+            FromTodo(title, info => Modal<FormSubmitTask>(() => Click(info, "提交"), dlg =>
+            {
+                PickBranches(Find<FormSubmitToMultiNodes>(dlg), "工艺会签", "质量会签");
+                Find<Button>(dlg, "buttonSure").PerformClick();
+                TestUi.Pump(100);
+            }));
+            Assert.True(Said("任务提交成功"), string.Join(" | ", TestUi.Messages));
+            Assert.Equal("203:admin,204:admin", Todo());
+        }
+
+        /// <summary>
+        /// J43: of two flows a starter launched, one finished, FormTaskQuery (by 发起人) lists the running one's task in the todo list and
+        /// the finished one in the finished list; a click on each row opens it in the right pane with no error message (the embedded
+        /// FormTaskInformation records its node tab once).
+        /// </summary>
+        [Fact]
+        public void TaskQueryRowClicksOpenEachTaskWithoutError()
+        {
+            BritezaObject starter = NewPerson("发起人");
+            SignIn(starter);
+            string title = "点击-" + NewKey();
+            WebWorkflowMgr wf = new WebWorkflowMgr(null);
+            List<BritezaObject> docs = new List<BritezaObject> { NewDocInFolder("点击.txt", "x", out _) };
+            int workId = int.Parse(wf.StartTask("3", "通用审批流程", 302, "审批", "admin", docs, 0, null, title).GetPropVal("workid"));
+            WebLoginMgr.Login("admin", "admin");
+            wf.SubmitTask("3", workId, workId, 302, 303, "申请人确认", starter.GetPropVal("staffno"), "同意");
+            SignIn(starter);
+            wf.FinishTask("3", workId, "完成", null);
+            wf.StartTask("3", "通用审批流程", 302, "审批", "admin", docs, 0, null, title);
+            WebLoginMgr.Login("admin", "admin");
+            List<FormTaskInformation> shown = new List<FormTaskInformation>();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormTaskQuery frm = new FormTaskQuery())
+            {
+                frm.Show();
+                Find<UltraTextEditor>(frm, "teText").Text = starter.GetPropVal("name");
+                All(frm).OfType<CheckBox>().First(c => c.Text == "发起人").Checked = true;
+                Find<Button>(frm, "btnQuery").PerformClick();
+                TestUi.Pump();
+                List<string> opened = new List<string>();
+                foreach (string list in new[] { "ugTodoTask", "ugFinishTask" })
+                {
+                    BritezaUltraGrid grid = Find<BritezaUltraGrid>(frm, list);
+                    DataGridView dgv = All(grid).OfType<DataGridView>().First();
+                    foreach (UltraGridRow row in grid.Rows.Where(r => (r.Cells["绑定对象"].Value as BritezaObject).GetPropVal("title") == title).ToList())
+                    {
+                        TestUi.Messages.Clear();
+                        Rectangle rect = dgv.GetRowDisplayRectangle(row.Index, true);
+                        Raise(dgv, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0));
+                        TestUi.Pump();
+                        shown.Add(Assert.Single(Find<SplitContainer>(frm, "splitContainer1").Panel2.Controls.OfType<FormTaskInformation>()));
+                        Assert.Empty(TestUi.Messages);
+                        opened.Add(list);
+                    }
+                }
+                Assert.Equal(new[] { "ugFinishTask", "ugTodoTask" }, opened.Distinct().OrderBy(o => o));
+                frm.Hide();
+            }
+            // the query window takes a shown task window out of its pane without closing it
+            shown.ForEach(f => f.Dispose());
+        }
+
+        /// <summary>
+        /// J40/J41: the 报表流程 item of the shipped ribbon opens FormLaunchFlowOfReport on the shipped 请假单 template; with the report
+        /// filled, 报表审批流程 chosen and admin picked at 审批, admin's task opens with the report pane (FormWfReport) showing that report.
+        /// </summary>
+        [Fact]
+        public void RibbonLaunchesAReportFlowWhoseTaskShowsTheReport()
+        {
+            string title = "请假-" + NewKey();
+            XElement x = XDocument.Load(Path.Combine(SinglePathMgr.GetInstance().GetBasePath_App(), "..", "..", "bin", "RibbonSetting.xml"))
+                .Descendants("Item").Single(i => (string)i.Attribute("DisplayName") == "报表流程");
+            RibbonItemInfo item = new RibbonItemInfo
+            {
+                m_strAssemblyName = (string)x.Attribute("AssemblyName"), m_strClass = (string)x.Attribute("Class"), m_strMethod = (string)x.Attribute("Method"),
+                m_lstParam = ((string)x.Attribute("Param")).Split(',').ToList()
+            };
+            BritezaObject inst = null;
+            using (TestUi.AnswerMessageBoxes())
+            {
+                Modal<FormLaunchFlowOfReport>(() => inst = (BritezaObject)new MainRibbonMgr(null, new TabControl()).ClickRibbonItem(item), dlg =>
+                {
+                    DataGridView report = Find<DataGridView>(Find<FormFillReport>(dlg));
+                    report.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "事由").Cells[1].Value = title;
+                    Click(dlg, "下一步(&N)");
+                    ListBox flows = Find<ListBox>(Find<FormChooseReportFlow>(dlg));
+                    flows.SelectedIndex = Enumerable.Range(0, flows.Items.Count).First(i => flows.GetItemText(flows.Items[i]).EndsWith("报表审批流程"));
+                    Click(dlg, "下一步(&N)");
+                    Modal<FormSelectAccepters>(() => Click(Find<FormStartToSingleNode>(dlg), "..."), sel =>
+                    {
+                        All(sel).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
+                        Click(sel, "确定(&O)");
+                    });
+                    Find<TextBox>(dlg, "tbTitle").Text = title;
+                    Click(dlg, "完成(&F)");
+                });
+            }
+            Assert.True(inst != null, string.Join(" | ", TestUi.Messages));
+            FromTodo(title, info =>
+            {
+                FormWfReport pane = Assert.IsType<FormWfReport>(info.m_formTab);
+                Assert.Equal(inst.GetPropVal("wfinstanceid"), pane.m_objTask.GetPropVal("wfinstanceid"));
+                Assert.Contains(Find<DataGridView>(pane).Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == "事由" && (string)r.Cells[1].Value == title);
+            });
+        }
+}
 }

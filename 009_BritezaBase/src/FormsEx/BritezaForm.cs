@@ -18,15 +18,6 @@ namespace Briteza.Base.FormsEx
         }
 
         /// <summary>
-        /// 显示后重绘一次：Mono 只为露出的部分发出绘制，子控件盖满的窗口收不到首次的 Paint（FormLocationInfo 在 Paint 中加载数据）。
-        /// </summary>
-        protected override void OnShown(EventArgs e)
-        {
-            base.OnShown(e);
-            Invalidate();
-        }
-
-        /// <summary>
         /// 是否顶层窗口。先设 Visible = true 再设 TopLevel = false（嵌入页签的写法）时窗口仍应显示；
         /// Mono 改为非顶层时会把窗口隐藏，这里按改之前的显示状态恢复。
         /// </summary>
@@ -41,6 +32,36 @@ namespace Briteza.Base.FormsEx
                 {
                     Visible = true;
                 }
+            }
+        }
+
+        bool m_bLoaded, m_bShownPending;
+
+        /// <summary>
+        /// Shown 在 Load 之后。Mono 中还没有句柄的窗口（先设 Visible = true 再加入父控件）设 Visible 时立即触发 Shown，
+        /// 早于加入父控件后才触发的 Load；这里把它推迟到 Load 之后。
+        /// 显示后重绘一次：Mono 只为露出的部分发出绘制，子控件盖满的窗口收不到首次的 Paint（FormLocationInfo 在 Paint 中加载数据）。
+        /// </summary>
+        protected override void OnShown(EventArgs e)
+        {
+            if (!m_bLoaded)
+            {
+                m_bShownPending = true;
+                return;
+            }
+            base.OnShown(e);
+            Invalidate();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            m_bLoaded = true;
+            if (m_bShownPending && IsHandleCreated)
+            {
+                // 与 Windows 一样在 Load 之后由消息队列触发
+                m_bShownPending = false;
+                BeginInvoke((Action)(() => OnShown(EventArgs.Empty)));
             }
         }
     }
