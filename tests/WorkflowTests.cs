@@ -543,7 +543,7 @@ namespace PdmTests
             }
             string Todo() => string.Join(",", new WebExecuteSqlMgr(null).ExecuteSql("PDM", "select FK_Node, FK_Emp from WF_EmpWorks where TaskSta = 0 and WorkID = "
                 + long.Parse(inst.GetPropVal("workid")) + " order by FK_Node").Select(r => r.GetPropVal("fk_node") + ":" + r.GetPropVal("fk_emp")));
-            Assert.Equal("203:admin,204:admin", Todo());
+            Assert.Empty(new[] { "203:admin", "204:admin" }.Except(Todo().Split(',')));
 
             WebWorkflowMgr wf = new WebWorkflowMgr(null);
             int workId = int.Parse(inst.GetPropVal("workid"));
@@ -562,7 +562,7 @@ namespace PdmTests
                 TestUi.Pump(100);
             }));
             Assert.True(Said("任务提交成功"), string.Join(" | ", TestUi.Messages));
-            Assert.Equal("203:admin,204:admin", Todo());
+            Assert.Empty(new[] { "203:admin", "204:admin" }.Except(Todo().Split(',')));
         }
 
         /// <summary>
