@@ -146,7 +146,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J51: DocContextHelper.HyperLink puts the document's jrjpdm link (document, then its folder: the child-to-parent path that
+        /// J51: DocContextHelper.HyperLink puts the document's jrjpdm link (document, its folder, then the tree's root: the child-to-parent path that
         /// FormFolderTree locates) on the clipboard; the start program's parse gives that path back, and refuses a link of another scheme.
         /// </summary>
         [Fact]
@@ -163,7 +163,7 @@ namespace PdmTests
             Assert.StartsWith("jrjpdm://PDM/", link);
             IList<BritezaGraphNode> path = BritezaIEProtocolHelper.ParseProtocolInfo_HyperLink(link, out emProtocolApp app);
             Assert.Equal(emProtocolApp.PDM, app);
-            Assert.Equal(new[] { "PdmDocumentRev:" + doc.id, "PdmFolder:" + folder.id }, path.Select(n => n.entity.type + ":" + n.entity.id));
+            Assert.Equal(new[] { "PdmDocumentRev:" + doc.id, "PdmFolder:" + folder.id, "PdmFolder:0" }, path.Select(n => n.entity.type + ":" + n.entity.id));
             Assert.Throws<ITMException>(() => BritezaIEProtocolHelper.ParseProtocolInfo_HyperLink("http://PDM/PdmFolder:1", out app));
         }
 

@@ -443,5 +443,30 @@ namespace PdmTests
             mgr.RefreshObjMgr(folder, new List<BritezaObject> { ObjMgr(a, role, DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss")) });
             Assert.Equal(new[] { true, false, false }, Rights(a.GetPropVal("name"), folder, doc));
         }
+
+        /// <summary>
+        /// J13: a document double-clicked in the structure tree's search (FormQuery hands it to FormFolderTree.LocationOnTree) is located:
+        /// its folder is selected in the tree and the document in the folder's document tree.
+        /// </summary>
+        [Fact]
+        public void SearchedDocumentIsLocatedInTheStructureTree()
+        {
+            BritezaObject top = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("T")));
+            BritezaObject sub = Data.Link(top, "PdmFolderHierarchy", CoreTests.Obj("PdmFolder", "name", Data.Name("S")));
+            BritezaObject doc = Data.Doc(sub);
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderTree frm = new FormFolderTree())
+            {
+                frm.Show();
+                frm.LocationOnTree(new List<BritezaGraphNode> { new BritezaGraphNode { entity = doc } });
+                Assert.Equal(sub.id, Tree(frm).GetCurSelectData().entity.id);
+                FormDocAreaTree area = Assert.IsType<FormDocAreaTree>(Data.Field<FormFolderAssociation>(frm, "m_frmFolderAssociation").GetCurForm());
+                Assert.Equal(new[] { doc.id }, Data.Field<BritezaUltraGridTree>(area, "m_ultraTree").SelectedNodes.Cast<UltraTreeNode>()
+                    .Select(n => (n.Cells["绑定对象"].Value as BritezaGraphNode).entity.id));
+                frm.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
     }
 }

@@ -79,6 +79,25 @@ namespace PdmServer
             return res.OrderBy(n => n.entity.Get("*reference") == "是" ? 1 : 0).ToList();
         }
 
+        /// <summary>顶层文件夹（不在其他文件夹或产品之下）的链上再挂文档结构树的根（id 为 0 的 PdmFolder 通用文档，FolderGet(0) 的父），
+        /// 客户端的定位路径从该根开始</summary>
+        public static List<BNode> UnderRoot(Ctx ctx, List<BNode> chains)
+        {
+            foreach (var chain in chains)
+            {
+                var top = chain;
+                while (top.children.Count > 0) top = top.children[0];
+                if (top.entity.type.Equals("PdmFolder", StringComparison.OrdinalIgnoreCase) && top.entity.id != 0
+                    && new[] { "PdmFolderHierarchy", "PdmProductFolderLink" }.All(r => ctx.LinksOf(ctx.Meta.Relation(r), top.entity.id, false, null).Count == 0))
+                {
+                    var root = new BNode { entity = new BObj(0, "PdmFolder") };
+                    root.entity.Set("name", "通用文档");
+                    top.children.Add(root);
+                }
+            }
+            return chains;
+        }
+
         /// <summary>文档的引用路径：每条从顶层（文件夹、产品等）到文档，经零件的只到零件为止（零件在产品中的位置由 PartGetReferenceInfo 另查）；
         /// 节点的 relation 是它到下一个节点的关系（带 LCREATIONDATE 建立日期）</summary>
         public static List<List<BNode>> ReferenceInfo(Ctx ctx, BObj doc)
@@ -300,12 +319,12 @@ namespace PdmServer
             Program.Reg("PdmWebDRTreeMgr", "TreeCacheLoad", c => TreeCacheLoad(c.Ctx, c.Raw(0)));
             // DocAllMultiQuery(Excel 行, 配置项, 文档类) -> 每行一个结果
             Program.Reg("PdmWebDRDocAllMgr", "DocAllMultiQuery", c => DocAllMultiQuery(c.Ctx, c.Arg<List<BObj>>(0), c.Arg<List<BObj>>(1), c.Str(2)));
-            // DocAllGetLocation(对象, 范围位, 含借用位置, 只要树) -> 到达任何顶层的位置链列表，或（只要树时）反向树（客户端 PdmLocationHelper 用）
+            // DocAllGetLocation(对象, 范围位, 含借用位置, 只要树) -> 到达任何顶层的位置链列表（顶层文件夹之上为根 通用文档），或（只要树时）反向树（客户端 PdmLocationHelper 用）
             Program.Reg("PdmWebDRDocAllMgr", "DocAllGetLocation", c =>
             {
                 var o = c.Arg<BObj>(0) ?? throw new PdmException("对象为空");
                 int scope = c.Arg<int>(1);
-                return c.Arg<bool>(3) ? (object)new List<BNode> { PdmLocation.Tree(c.Ctx, o, scope) } : PdmLocation.Chains(c.Ctx, o, scope, c.Arg<bool>(2), true);
+                return c.Arg<bool>(3) ? (object)new List<BNode> { PdmLocation.Tree(c.Ctx, o, scope) } : PdmLocation.UnderRoot(c.Ctx, PdmLocation.Chains(c.Ctx, o, scope, c.Arg<bool>(2), true));
             });
         }
     }

@@ -24,7 +24,7 @@ namespace Briteza.Base.CommonUI
 
     /// <summary>
     /// 对象查询：选类型，按名称（包含）查询，双击结果把该对象交给 Briteza_EventDoubleClick（通常用来定位）。
-    /// 类型 "超链接" 时输入框里粘贴超链接（jrjpdm://应用/类:id/...），定位路径的最后一个对象为目标。
+    /// 类型 "超链接" 时输入框里粘贴超链接（jrjpdm://应用/类:id/...），定位路径（对象在前，其上级依次在后）的第一个对象为目标。
     /// 给了起始节点（id 不为 0）时只列出在该节点之下的对象。
     /// </summary>
     public class FormQuery : BritezaForm
@@ -160,12 +160,12 @@ namespace Briteza.Base.CommonUI
             return new WebQueryMgr(null).QueryObject<BritezaObject>(_strType, lstFilter, lstOrder);
         }
 
-        /// <summary>超链接（jrjpdm://应用/类:id/...）中定位路径的最后一个对象</summary>
+        /// <summary>超链接（jrjpdm://应用/类:id/...）中定位路径的第一个对象（链接从对象列到根）</summary>
         private IList<BritezaObject> _QueryHyperLink(string _strLink)
         {
             emProtocolApp app;
             IList<BritezaGraphNode> lstPath = BritezaIEProtocolHelper.ParseProtocolInfo_HyperLink(_strLink, out app);
-            return new List<BritezaObject> { new WebPersistenceMgr(null).Load<BritezaObject>(lstPath.Last().entity) };
+            return new List<BritezaObject> { new WebPersistenceMgr(null).Load<BritezaObject>(lstPath.First().entity) };
         }
 
         /// <summary>沿结构关系向上反查，看起始节点是否在对象的上级中</summary>
