@@ -468,5 +468,43 @@ namespace PdmTests
             }
             Assert.Empty(TestUi.Messages);
         }
+
+        /// <summary>
+        /// J15: F2 on a folder of the document structure tree starts its in-place rename, as the tree edits labels unless told not to:
+        /// the name typed is stored, an empty one is refused (the old name comes back); the root 通用文档 is not edited.
+        /// </summary>
+        [Fact]
+        public void FolderRenamedInPlaceAfterF2ButNotTheRoot()
+        {
+            BritezaObject top = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("T")));
+            string strNew = Data.Name("R");
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderTree frm = new FormFolderTree())
+            {
+                frm.Show();
+                frm.Refresh();
+                FormPdmFolderTree tree = Tree(frm);
+                UltraTreeNode nodeTop = Find(tree.GetRootNode().Nodes, top.id);
+                TreeNode tn = Data.Field<TreeNode>(nodeTop, "m_tn");
+                Func<TextBox> edit = () => Data.Controls(tn.TreeView).OfType<TextBox>().FirstOrDefault(t => t.Visible);
+                Func<UltraTreeNode, bool> f2 = node =>
+                {
+                    tree.SelectTreeNode(node.Tag as BritezaGraphNode);
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tn.TreeView, new object[] { new KeyEventArgs(Keys.F2) });
+                    return Data.WaitFor(() => edit() != null, 1000);
+                };
+                Assert.True(f2(nodeTop));
+                edit().Text = "";
+                tn.EndEdit(false);
+                Assert.True(Data.WaitFor(() => edit() != null, 1000));
+                Assert.Equal(top.GetPropVal("name"), nodeTop.Text);
+                edit().Text = strNew;
+                tn.EndEdit(false);
+                TestUi.Pump(100);
+                Assert.Equal(strNew, new WebPersistenceMgr(null).Load(top).GetPropVal("name"));
+                Assert.False(f2(tree.GetRootNode()));
+                frm.Close();
+            }
+        }
     }
 }

@@ -541,6 +541,9 @@ namespace Infragistics.Win.UltraWinTree
             m_tv.BeforeCollapse += (s, e) => { UltraTreeNode n = NodeOf(e.Node); if (n != null && BeforeCollapse != null) { var a = new CancelableNodeEventArgs(n); BeforeCollapse(this, a); e.Cancel = a.Cancel; } };
             m_tv.AfterCollapse += (s, e) => { UltraTreeNode n = NodeOf(e.Node); if (n == null) return; n.ExpandedState(false); AfterCollapse?.Invoke(this, new NodeEventArgs(n)); CheckScroll(); };
             m_tv.AfterLabelEdit += Tv_AfterLabelEdit;
+            // F2 改当前节点名；按列显示的树编辑单元格而不是节点名
+            m_tv.KeyDown += (s, e) => { if (e.KeyCode == Keys.F2 && m_tv.LabelEdit && m_active != null) m_active.BeginEdit(); };
+            m_tv.BeforeLabelEdit += (s, e) => { UltraTreeNode n = NodeOf(e.Node); e.CancelEdit = n == null || ColumnMode || n.OverrideOrNull?.LabelEdit == DefaultableBoolean.False; };
             m_tv.ItemDrag += Tv_ItemDrag;
             m_tv.DrawNode += Tv_DrawNode;
             m_tv.MouseWheel += (s, e) => CheckScroll();
@@ -908,7 +911,8 @@ namespace Infragistics.Win.UltraWinTree
         {
             if (m_override == null) return;
             if (m_override.NodeStyle == NodeStyle.CheckBox || m_override.NodeStyle == NodeStyle.OptionButton) m_tv.CheckBoxes = true;
-            m_tv.LabelEdit = m_override.LabelEdit == DefaultableBoolean.True;
+            // 与 Infragistics 一样默认可改节点名（LabelEdit 为 Default 即可改）；节点自己设为 False 的在 BeforeLabelEdit 中拒绝
+            m_tv.LabelEdit = m_override.LabelEdit != DefaultableBoolean.False;
             m_nodes.Resort();
             foreach (UltraTreeNode n in AllNodes()) ApplyNodeLook(n);
         }
@@ -1088,7 +1092,7 @@ namespace Infragistics.Win.UltraWinTree
             UltraTreeNode node = NodeOf(e.Node);
             if (node == null) return;
             if (e.Label != null) { e.CancelEdit = true; node.Text = e.Label; }
-            m_tv.LabelEdit = m_override != null && m_override.LabelEdit == DefaultableBoolean.True;
+            m_tv.LabelEdit = m_override != null && m_override.LabelEdit != DefaultableBoolean.False;
             AfterLabelEdit?.Invoke(this, new NodeEventArgs(node));
         }
 

@@ -61,6 +61,8 @@ namespace Briteza.Base.CommonUI
 
             m_tree = new BritezaUltraTree { Dock = DockStyle.Fill, HideSelection = false };
             m_tree.Override.SelectionType = SelectType.Extended;
+            // 对象树不在原处改名（没有改名的处理）
+            m_tree.Override.LabelEdit = Infragistics.Win.DefaultableBoolean.False;
             if (_sortTree != null)
             {
                 m_tree.Override.SortComparer = _sortTree;
