@@ -506,5 +506,46 @@ namespace PdmTests
                 frm.Close();
             }
         }
+
+        /// <summary>
+        /// J14: in the folder tree with object pages, a 3D document selected in its folder's 3D list shows its pages below; with its
+        /// 文档结构 page open, selecting the other 3D document fills that page again, with the other document.
+        /// </summary>
+        [Fact]
+        public void OpenObjectPageFollowsTheSelected3DDocument()
+        {
+            BritezaObject folder = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("F")));
+            BritezaObject[] docs = Enumerable.Range(0, 2).Select(i => Data.Link(folder, "PdmFolder3DDocument", CoreTests.Obj("Pdm3DDocumentRev", "name", Data.Name("m") + ".sldprt"))).ToArray();
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderMainTree frm = new FormFolderMainTree())
+            {
+                frm.Show();
+                FormObjectTree tree = frm.GetTreeControl();
+                tree.SelectTreeNode(Find(tree.GetRootNode().Nodes, folder.id), true);
+                UltraTab Tab(Form _page) => Data.Controls(frm).OfType<UltraTabControl>().SelectMany(t => t.Tabs.Cast<UltraTab>()).Single(t => t.TabPage.Controls[0].Controls.Contains(_page));
+                FormObjectUI3DDocList list = Data.Controls(frm).OfType<FormObjectUI3DDocList>().Single();
+                Tab(list).Selected = true;
+                BritezaUltraGrid grid = Data.Field<BritezaUltraGrid>(list, "ultraGridDoc");
+                Assert.True(Data.WaitFor(() => grid.Rows.Count == 2));
+                Func<BritezaObject, FormObjectUI3DStructure_Document3D> structure = doc =>
+                {
+                    grid.Selected.Rows.Clear();
+                    grid.Rows.Cast<UltraGridRow>().Single(r => (r.Cells["绑定对象"].Value as BritezaGraphNode).entity.id == doc.id).Selected = true;
+                    FormObjectUI3DStructure_Document3D page = null;
+                    Assert.True(Data.WaitFor(() => (page = Data.Controls(frm).OfType<FormObjectUI3DStructure_Document3D>().FirstOrDefault(f => f.GetNodeData().entity.id == doc.id)) != null));
+                    return page;
+                };
+                Tab(structure(docs[0])).Selected = true;
+                foreach (BritezaObject doc in docs)
+                {
+                    BritezaUltraGridTree tv = Data.Field<BritezaUltraGridTree>(structure(doc), "ultraTree");
+                    Assert.True(Data.WaitFor(() => tv.Nodes.Count > 0));
+                    Assert.Equal(doc.id, (tv.Nodes[0].Cells["绑定对象"].Value as BritezaGraphNode).entity.id);
+                }
+                frm.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
     }
 }

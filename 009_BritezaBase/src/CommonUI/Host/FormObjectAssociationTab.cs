@@ -80,8 +80,9 @@ namespace Briteza.Base.CommonUI
             {
                 set = new ObjectUIPageSet(lstCfg, this);
                 set.SetData(_node, null, _nodeParent, null);
-                set.SelectTabByCfgName(m_strLastTabName);
+                // 先放进界面再选页签：选中时显示的对象页要先经过它的 Load（如建树的列）再加载
                 Controls.Add(set.m_tabControl);
+                set.SelectTabByCfgName(m_strLastTabName);
             }
             m_lstSet.Remove(set);
             m_lstSet.Add(set);
