@@ -60,6 +60,15 @@ namespace Briteza.Base.FormsEx
         {
         }
 
+        /// <summary>
+        /// 刷新界面数据（如进入界面时）。不同于 Control.Refresh（只重画）：Mono 在 Enabled 改变时（弹出、关闭对话框）调用
+        /// Control.Refresh，界面重写的刷新若占了它的位置，每个对话框都会重新加载（对象已删除时一个提示接一个）。
+        /// </summary>
+        public new virtual void Refresh()
+        {
+            base.Refresh();
+        }
+
         void _RaiseClosing()
         {
             if (!m_bClosingRaised)
