@@ -443,6 +443,110 @@ namespace PdmTests
             mgr.RefreshObjMgr(folder, new List<BritezaObject> { ObjMgr(a, role, DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss")) });
             Assert.Equal(new[] { true, false, false }, Rights(a.GetPropVal("name"), folder, doc));
         }
+
+        /// <summary>
+        /// J13: a document double-clicked in the structure tree's search (FormQuery hands it to FormFolderTree.LocationOnTree) is located:
+        /// its folder is selected in the tree and the document in the folder's document tree.
+        /// </summary>
+        [Fact]
+        public void SearchedDocumentIsLocatedInTheStructureTree()
+        {
+            BritezaObject top = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("T")));
+            BritezaObject sub = Data.Link(top, "PdmFolderHierarchy", CoreTests.Obj("PdmFolder", "name", Data.Name("S")));
+            BritezaObject doc = Data.Doc(sub);
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderTree frm = new FormFolderTree())
+            {
+                frm.Show();
+                frm.LocationOnTree(new List<BritezaGraphNode> { new BritezaGraphNode { entity = doc } });
+                Assert.Equal(sub.id, Tree(frm).GetCurSelectData().entity.id);
+                FormDocAreaTree area = Assert.IsType<FormDocAreaTree>(Data.Field<FormFolderAssociation>(frm, "m_frmFolderAssociation").GetCurForm());
+                Assert.Equal(new[] { doc.id }, Data.Field<BritezaUltraGridTree>(area, "m_ultraTree").SelectedNodes.Cast<UltraTreeNode>()
+                    .Select(n => (n.Cells["绑定对象"].Value as BritezaGraphNode).entity.id));
+                frm.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
+
+        /// <summary>
+        /// J15: F2 on a folder of the document structure tree starts its in-place rename, as the tree edits labels unless told not to:
+        /// the name typed is stored, an empty one is refused (the old name comes back); the root 通用文档 is not edited.
+        /// </summary>
+        [Fact]
+        public void FolderRenamedInPlaceAfterF2ButNotTheRoot()
+        {
+            BritezaObject top = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("T")));
+            string strNew = Data.Name("R");
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderTree frm = new FormFolderTree())
+            {
+                frm.Show();
+                frm.Refresh();
+                FormPdmFolderTree tree = Tree(frm);
+                UltraTreeNode nodeTop = Find(tree.GetRootNode().Nodes, top.id);
+                TreeNode tn = Data.Field<TreeNode>(nodeTop, "m_tn");
+                Func<TextBox> edit = () => Data.Controls(tn.TreeView).OfType<TextBox>().FirstOrDefault(t => t.Visible);
+                Func<UltraTreeNode, bool> f2 = node =>
+                {
+                    tree.SelectTreeNode(node.Tag as BritezaGraphNode);
+                    typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tn.TreeView, new object[] { new KeyEventArgs(Keys.F2) });
+                    return Data.WaitFor(() => edit() != null, 1000);
+                };
+                Assert.True(f2(nodeTop));
+                edit().Text = "";
+                tn.EndEdit(false);
+                Assert.True(Data.WaitFor(() => edit() != null, 1000));
+                Assert.Equal(top.GetPropVal("name"), nodeTop.Text);
+                edit().Text = strNew;
+                tn.EndEdit(false);
+                TestUi.Pump(100);
+                Assert.Equal(strNew, new WebPersistenceMgr(null).Load(top).GetPropVal("name"));
+                Assert.False(f2(tree.GetRootNode()));
+                frm.Close();
+            }
+        }
+
+        /// <summary>
+        /// J14: in the folder tree with object pages, a 3D document selected in its folder's 3D list shows its pages below; with its
+        /// 文档结构 page open, selecting the other 3D document fills that page again, with the other document.
+        /// </summary>
+        [Fact]
+        public void OpenObjectPageFollowsTheSelected3DDocument()
+        {
+            BritezaObject folder = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("F")));
+            BritezaObject[] docs = Enumerable.Range(0, 2).Select(i => Data.Link(folder, "PdmFolder3DDocument", CoreTests.Obj("Pdm3DDocumentRev", "name", Data.Name("m") + ".sldprt"))).ToArray();
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderMainTree frm = new FormFolderMainTree())
+            {
+                frm.Show();
+                FormObjectTree tree = frm.GetTreeControl();
+                tree.SelectTreeNode(Find(tree.GetRootNode().Nodes, folder.id), true);
+                UltraTab Tab(Form _page) => Data.Controls(frm).OfType<UltraTabControl>().SelectMany(t => t.Tabs.Cast<UltraTab>()).Single(t => t.TabPage.Controls[0].Controls.Contains(_page));
+                FormObjectUI3DDocList list = Data.Controls(frm).OfType<FormObjectUI3DDocList>().Single();
+                Tab(list).Selected = true;
+                BritezaUltraGrid grid = Data.Field<BritezaUltraGrid>(list, "ultraGridDoc");
+                Assert.True(Data.WaitFor(() => grid.Rows.Count == 2));
+                Func<BritezaObject, FormObjectUI3DStructure_Document3D> structure = doc =>
+                {
+                    grid.Selected.Rows.Clear();
+                    grid.Rows.Cast<UltraGridRow>().Single(r => (r.Cells["绑定对象"].Value as BritezaGraphNode).entity.id == doc.id).Selected = true;
+                    FormObjectUI3DStructure_Document3D page = null;
+                    Assert.True(Data.WaitFor(() => (page = Data.Controls(frm).OfType<FormObjectUI3DStructure_Document3D>().FirstOrDefault(f => f.GetNodeData().entity.id == doc.id)) != null));
+                    return page;
+                };
+                Tab(structure(docs[0])).Selected = true;
+                foreach (BritezaObject doc in docs)
+                {
+                    BritezaUltraGridTree tv = Data.Field<BritezaUltraGridTree>(structure(doc), "ultraTree");
+                    Assert.True(Data.WaitFor(() => tv.Nodes.Count > 0));
+                    Assert.Equal(doc.id, (tv.Nodes[0].Cells["绑定对象"].Value as BritezaGraphNode).entity.id);
+                }
+                frm.Close();
+            }
+            Assert.Empty(TestUi.Messages);
+        }
     }
 
     /// <summary>J23: editing an iteration's description from the document history page's iteration menu.</summary>
