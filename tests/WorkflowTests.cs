@@ -566,6 +566,27 @@ namespace PdmTests
         }
 
         /// <summary>
+        /// 会签流程 on a folder: at 质量会签 the 关联文件夹 pane (FormFolderList, whose tree lets the user select nothing) lists the folder,
+        /// and a click on it, selected by the pane's own MouseDown, shows the folder's document.
+        /// </summary>
+        [Fact]
+        public void CountersignFolderPaneOpensTheFolderOnClick()
+        {
+            BritezaObject doc = NewDocInFolder("会签夹.txt", "x", out BritezaObject folder);
+            string title = "文件夹-" + NewKey();
+            new WebWorkflowMgr(null).StartTask("2", "会签流程", 204, "质量会签", "admin", new List<BritezaObject> { folder }, 0, null, title);
+            FromTodo(title, info =>
+            {
+                FormFolderList pane = Assert.IsType<FormFolderList>(info.m_formTab);
+                TreeView tv = All(Find<Infragistics.Win.UltraWinTree.UltraTree>(pane, "utFolderList")).OfType<TreeView>().First();
+                Rectangle rect = Assert.Single(tv.Nodes.Cast<TreeNode>()).Bounds;
+                Raise(tv, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, rect.X + 2, rect.Y + rect.Height / 2, 0));
+                TestUi.Pump();
+                Assert.Equal(new[] { doc.id }, Data.Rows(Data.Field<DataTable>(Find<FormFileGraph>(pane), "m_dataTableDoc")).Select(n => n.entity.id));
+            });
+        }
+
+        /// <summary>
         /// J43: of two flows a starter launched, one finished, FormTaskQuery (by 发起人) lists the running one's task in the todo list and
         /// the finished one in the finished list; a click on each row opens it in the right pane with no error message (the embedded
         /// FormTaskInformation records its node tab once).

@@ -7,7 +7,7 @@ using Briteza.Workflow.CommonUI;
 namespace Briteza.Pdm.ContextMenu
 {
     /// <summary>
-    /// 启动流程（产品结构树的零件、产品）：以选中的零件或产品为相关对象打开启动流程窗口 FormLaunchFlow。
+    /// 启动流程（产品结构树的零件、产品，文件夹结构树的文件夹）：以选中的零件、产品或文件夹为相关对象打开启动流程窗口 FormLaunchFlow。
     /// </summary>
     public class StartTaskWithObjectClick : BaseContextMenuClick
     {

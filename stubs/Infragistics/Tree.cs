@@ -945,11 +945,10 @@ namespace Infragistics.Win.UltraWinTree
 
         private static bool IsExtended(SelectType _t) { return _t == SelectType.Extended || _t == SelectType.ExtendedAutoDrag; }
 
-        /// <summary>node.Selected = … ：单选时替换选择，多选时加入/移出；触发 BeforeSelect/AfterSelect</summary>
+        /// <summary>node.Selected = … ：单选时替换选择，多选时加入/移出；触发 BeforeSelect/AfterSelect（SelectType.None 只挡用户点击，代码仍可选中）</summary>
         internal void SetNodeSelected(UltraTreeNode _node, bool _bSelect)
         {
             SelectType t = SelectTypeOf(_node);
-            if (_bSelect && t == SelectType.None) return;
             List<UltraTreeNode> lst;
             if (_bSelect) lst = IsExtended(t) ? m_selected.List.Concat(new[] { _node }).Distinct().ToList() : new List<UltraTreeNode> { _node };
             else lst = m_selected.List.Where(n => n != _node).ToList();
