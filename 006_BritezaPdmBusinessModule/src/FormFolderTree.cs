@@ -499,6 +499,10 @@ namespace Briteza.Pdm.BusinessModule
         {
             try
             {
+                // 同 CTRL+F：搜索文档，双击结果在树上定位
+                FormQuery frmQuery = new FormQuery(emQueryDoubleClickExe.emLocation, new string[] { "PdmDocumentRev", "PdmFolder", "PlmPart", "超链接" });
+                frmQuery.Briteza_EventDoubleClick += new FormQuery.DelegateDoubleClick(LocationOnTree);
+                frmQuery.Show(this);
             }
             catch (Exception ex)
             {
