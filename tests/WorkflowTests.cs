@@ -123,11 +123,7 @@ namespace PdmTests
                 TestUi.Pump();
                 All(frm).OfType<RadioButton>().First(r => r.Text == "文档审批流程").Checked = true;
                 SelectTab(frm, "选择节点");
-                Modal<FormSelectAccepters>(() => Click(Find<FormStartToSingleNode>(frm), "..."), dlg =>
-                {
-                    All(dlg).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
-                    Click(dlg, "确定(&O)");
-                });
+                PickAdmin(() => Click(Find<FormStartToSingleNode>(frm), "..."));
                 Find<TextBox>(frm, "textBoxTitle").Text = _title;
                 Click(frm, "启动(&S)");
                 Assert.True(frm.WFInstance != null, "launch failed: " + TestUi.Messages.LastOrDefault());
@@ -170,6 +166,13 @@ namespace PdmTests
                 todo.Hide();
             }
         }
+
+        /// <summary>Opens the receiver picker and picks admin.</summary>
+        static void PickAdmin(Action _open) => Modal<FormSelectAccepters>(_open, dlg =>
+        {
+            All(dlg).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
+            Click(dlg, "确定(&O)");
+        });
 
         /// <summary>
         /// _open shows a modal dialog of type T; _step then runs on it and the dialog is closed afterwards, so a failing step
@@ -389,11 +392,7 @@ namespace PdmTests
                 TestUi.Pump();
                 Click(_frm, "下一步(&N)");
                 Click(_frm, "下一步(&N)");
-                Modal<FormSelectAccepters>(() => Click(Find<FormStartToSingleNode>(_frm), "..."), dlg =>
-                {
-                    All(dlg).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
-                    Click(dlg, "确定(&O)");
-                });
+                PickAdmin(() => Click(Find<FormStartToSingleNode>(_frm), "..."));
                 CheckedListBox cc = Find<CheckedListBox>(Find<FormCCList>(_frm));
                 cc.SetItemChecked(cc.Items.Cast<object>().ToList().FindIndex(i => i.ToString().EndsWith("(admin)")), true);
                 Find<TextBox>(_frm, "tbTitle").Text = _title;
@@ -504,12 +503,8 @@ namespace PdmTests
                 row.Cells["选择"].Value = true;
                 if ((string)row.Cells["接收人"].Value == "")
                 {
-                    Modal<FormSelectAccepters>(() => typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(dgv, new object[] { new DataGridViewCellEventArgs(dgv.Columns["接收人"].Index, row.Index) }), dlg =>
-                    {
-                        All(dlg).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
-                        Click(dlg, "确定(&O)");
-                    });
+                    PickAdmin(() => typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(dgv, new object[] { new DataGridViewCellEventArgs(dgv.Columns["接收人"].Index, row.Index) }));
                 }
                 TestUi.Pump(100);
             }
@@ -664,11 +659,7 @@ namespace PdmTests
                     ListBox flows = Find<ListBox>(Find<FormChooseReportFlow>(dlg));
                     flows.SelectedIndex = Enumerable.Range(0, flows.Items.Count).First(i => flows.GetItemText(flows.Items[i]).EndsWith("报表审批流程"));
                     Click(dlg, "下一步(&N)");
-                    Modal<FormSelectAccepters>(() => Click(Find<FormStartToSingleNode>(dlg), "..."), sel =>
-                    {
-                        All(sel).OfType<TreeView>().Single().Nodes.Cast<TreeNode>().First(n => n.Text.EndsWith("(admin)")).Checked = true;
-                        Click(sel, "确定(&O)");
-                    });
+                    PickAdmin(() => Click(Find<FormStartToSingleNode>(dlg), "..."));
                     Find<TextBox>(dlg, "tbTitle").Text = title;
                     Click(dlg, "完成(&F)");
                 });
