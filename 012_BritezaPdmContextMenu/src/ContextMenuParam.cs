@@ -108,9 +108,15 @@ namespace Briteza.Pdm.ContextMenu
         /// <summary>上级文件夹；不是文件夹或为树根时报错</summary>
         public BritezaGraphNode GetFolder()
         {
-            if (IsTopFolder() || !PdmContextMenuHelper.IsType(m_nodeOwner.entity, "PdmFolder"))
+            return GetOwner("PdmFolder", "请选择文件夹进行操作！");
+        }
+
+        /// <summary>上级对象（文件夹、零件、产品）；不是该类或为树根时报 _strMsg</summary>
+        public BritezaGraphNode GetOwner(string _strType, string _strMsg)
+        {
+            if (IsTopFolder() || !PdmContextMenuHelper.IsType(m_nodeOwner.entity, _strType))
             {
-                throw new ITMException(emErrorCodeLevel.Warning, "请选择文件夹进行操作！");
+                throw new ITMException(emErrorCodeLevel.Warning, _strMsg);
             }
             return m_nodeOwner;
         }

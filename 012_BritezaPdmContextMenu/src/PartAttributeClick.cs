@@ -11,12 +11,8 @@ namespace Briteza.Pdm.ContextMenu
     {
         protected override emBritezaContextMenuItemDoneType _DoAction(ContextMenuParam _param)
         {
-            if (_param.IsTopFolder() || !PdmContextMenuHelper.IsType(_param.m_nodeOwner.entity, "PlmPart"))
-            {
-                throw new ITMException(emErrorCodeLevel.Warning, "请选择零件进行操作！");
-            }
             BritezaObject objPart;
-            using (FormPartMgr frm = new FormPartMgr(_param.m_nodeOwner.entity))
+            using (FormPartMgr frm = new FormPartMgr(_param.GetOwner("PlmPart", "请选择零件进行操作！").entity))
             {
                 if (frm.ShowDialog(_param.m_form) != DialogResult.OK)
                 {

@@ -15,11 +15,7 @@ namespace Briteza.Pdm.ContextMenu
     {
         protected override emBritezaContextMenuItemDoneType _DoAction(ContextMenuParam _param)
         {
-            if (_param.IsTopFolder() || !PdmContextMenuHelper.IsType(_param.m_nodeOwner.entity, "PlmProduct"))
-            {
-                throw new ITMException(emErrorCodeLevel.Warning, "请选择产品进行操作！");
-            }
-            BritezaObject objProduct = _param.m_nodeOwner.entity;
+            BritezaObject objProduct = _param.GetOwner("PlmProduct", "请选择产品进行操作！").entity;
             List<string> lstRel = new List<string> { "PdmProductFolderLink" };
             lstRel.AddRange(PdmContextMenuHelper.FolderContentRelations);
             BritezaGraph graph = new WebQueryMgr(null).QueryObjectGraph(null, objProduct, lstRel, null, false);
