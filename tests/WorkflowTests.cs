@@ -137,9 +137,7 @@ namespace PdmTests
             using (FormTaskQuery frm = new FormTaskQuery())
             {
                 frm.Show();
-                Find<UltraTextEditor>(frm, "teText").Text = _starterName;
-                All(frm).OfType<CheckBox>().First(c => c.Text == "发起人").Checked = true;
-                Find<Button>(frm, "btnQuery").PerformClick();
+                QueryByStarter(frm, _starterName);
                 TestUi.Pump();
                 List<BritezaObject> Rows(string _grid) => Find<BritezaUltraGrid>(frm, _grid).Rows.Select(r => r.Cells["绑定对象"].Value as BritezaObject).ToList();
                 _todo = Rows("ugTodoTask").Where(o => o.GetPropVal("title") == _title).ToList();
@@ -165,6 +163,14 @@ namespace PdmTests
                 Modal(() => Raise(todo.m_listTask, "OnDoubleClick", EventArgs.Empty), _act);
                 todo.Hide();
             }
+        }
+
+        /// <summary>FormTaskQuery: 查询 the tasks whose 发起人 is named _starterName.</summary>
+        static void QueryByStarter(FormTaskQuery _frm, string _starterName)
+        {
+            Find<UltraTextEditor>(_frm, "teText").Text = _starterName;
+            All(_frm).OfType<CheckBox>().First(c => c.Text == "发起人").Checked = true;
+            Find<Button>(_frm, "btnQuery").PerformClick();
         }
 
         /// <summary>Opens the receiver picker and picks admin.</summary>
@@ -472,9 +478,7 @@ namespace PdmTests
             using (FormTaskQuery frm = new FormTaskQuery())
             {
                 frm.Show();
-                Find<UltraTextEditor>(frm, "teText").Text = starter.GetPropVal("name");
-                All(frm).OfType<CheckBox>().First(c => c.Text == "发起人").Checked = true;
-                Find<Button>(frm, "btnQuery").PerformClick();
+                QueryByStarter(frm, starter.GetPropVal("name"));
                 List<string> Titles() => Find<BritezaUltraGrid>(frm, "ugTodoTask").Rows.Select(r => (r.Cells["绑定对象"].Value as BritezaObject).GetPropVal("title")).ToList();
                 List<string> titles = Titles();
                 Find<Button>(frm, "btnTodoNext").PerformClick();
@@ -606,9 +610,7 @@ namespace PdmTests
             using (FormTaskQuery frm = new FormTaskQuery())
             {
                 frm.Show();
-                Find<UltraTextEditor>(frm, "teText").Text = starter.GetPropVal("name");
-                All(frm).OfType<CheckBox>().First(c => c.Text == "发起人").Checked = true;
-                Find<Button>(frm, "btnQuery").PerformClick();
+                QueryByStarter(frm, starter.GetPropVal("name"));
                 TestUi.Pump();
                 List<string> opened = new List<string>();
                 foreach (string list in new[] { "ugTodoTask", "ugFinishTask" })
