@@ -5,7 +5,11 @@ cd "$(dirname "$0")/.."
 bash stubs/PdmServer/postgres.sh
 dotnet build tests/PdmTests.csproj -nologo -v q
 export MONO_IOMAP=all
-run() { timeout 1800 xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/PdmTests.dll -parallel none -noshadow "$@"; }
+# The runner runs from tests/bin without an app domain of its own (the tests' config is its config): unloading a test domain
+# deadlocks Mono when a timer thread of that domain is still alive.
+r="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48"
+cp "$r"/xunit.console.exe "$r"/xunit.runner.*.dll tests/bin/ && cp tests/bin/PdmTests.dll.config tests/bin/xunit.console.exe.config
+run() { timeout 1800 xvfb-run -a mono tests/bin/xunit.console.exe tests/bin/PdmTests.dll -parallel none -noshadow -appdomains denied "$@"; }
 # Mono's libgdiplus now and then crashes the runner from its finalizer thread (a signal, exit code 128+); such a run is repeated, twice at most.
 rc=0; run "$@" || rc=$?
 for i in 1 2; do
