@@ -8,6 +8,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Briteza.Base.CommonUI;
+using Briteza.Base.Configuration;
+using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Global;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
@@ -353,6 +355,43 @@ namespace PdmTests
             Assert.Single(TestUi.Messages); // 当前选中已更新
             Assert.Equal("3", Children(sn, part, "PdmPartPartLink").Single(n => n.entity.GetPropVal("name") == y).relation.GetPropVal("count"));
             Assert.NotEqual("3", Children(new BritezaObject(0, "SysSnapshot"), part, "PdmPartPartLink").Single(n => n.entity.GetPropVal("name") == y).relation.GetPropVal("count"));
+        }
+
+        /// <summary>
+        /// Issue 20: the shipped ribbon's 刷新 of the product tree (FormProductMainTree.Refresh on the open tree) brings a
+        /// baseline made current since the tree was read: the product's parts come from it, with its *currentSN (子BOM saves there).
+        /// </summary>
+        [Fact]
+        public void RibbonRefreshOfProductTreeShowsNewCurrentBaselineParts()
+        {
+            BritezaObject cls;
+            BritezaObject product = Product(out cls, new[] { Data.Name("A") });
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin", "RibbonSetting.xml"), SinglePathMgr.GetInstance().GetBasePath_App() + "/RibbonSetting.xml", true);
+            SingleRibbonMgr.GetInstance().ReloadData();
+            Dictionary<string, RibbonItemInfo> items = SingleRibbonMgr.GetInstance().m_dicKeyRibbonItemData;
+            TestUi.Messages.Clear();
+            using (TestUi.AnswerMessageBoxes())
+            using (Form host = new Form())
+            {
+                TabControl tabs = new TabControl { Dock = DockStyle.Fill };
+                host.Controls.Add(tabs);
+                host.Show();
+                MainRibbonMgr mgr = new MainRibbonMgr(host, tabs);
+                FormProductMainTree frm = (FormProductMainTree)mgr.ClickRibbonItem(items["Design_窗口_产品结构树"]);
+                IList<string> PartSN()
+                {
+                    mgr.ClickRibbonItem(items["Design_产品结构树_刷新"]);
+                    UltraTreeNode nodeCls = Find(frm.GetTreeControl().GetTree().Nodes.Cast<UltraTreeNode>().SelectMany(All), cls.id);
+                    nodeCls.Expanded = true;
+                    UltraTreeNode nodeProduct = Find(nodeCls.Nodes.Cast<UltraTreeNode>(), product.id);
+                    nodeProduct.Expanded = true;
+                    return nodeProduct.Nodes.Cast<UltraTreeNode>().Select(n => (n.Tag as BritezaGraphNode).entity.GetPropVal("*currentSN")).ToList();
+                }
+                Assert.DoesNotContain(PartSN(), s => s.Length > 0 && s != "0");
+                BritezaObject sn = PdmWebDRProductMgr.ProductUpgradeBOM(product.id, 0, true);
+                Assert.Equal(new[] { sn.id.ToString() }, PartSN());
+            }
+            Assert.Empty(TestUi.Messages);
         }
 
         /// <summary>
