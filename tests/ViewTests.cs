@@ -446,7 +446,8 @@ namespace PdmTests
 
         /// <summary>
         /// J13: a document double-clicked in the structure tree's search (FormQuery hands it to FormFolderTree.LocationOnTree) is located:
-        /// its folder is selected in the tree and the document in the folder's document tree.
+        /// its folder is selected in the tree (alone: the folder selected before, under another parent, is no longer) and the
+        /// document in the folder's document tree.
         /// </summary>
         [Fact]
         public void SearchedDocumentIsLocatedInTheStructureTree()
@@ -459,8 +460,11 @@ namespace PdmTests
             using (FormFolderTree frm = new FormFolderTree())
             {
                 frm.Show();
+                frm.Refresh();
+                Tree(frm).SelectTreeNode(new BritezaGraphNode { entity = top });
                 frm.LocationOnTree(new List<BritezaGraphNode> { new BritezaGraphNode { entity = doc } });
                 Assert.Equal(sub.id, Tree(frm).GetCurSelectData().entity.id);
+                Assert.Equal(new[] { sub.id }, Data.Field<UltraTree>(Tree(frm), "ultraTreeFolder").SelectedNodes.Select(n => (n.Tag as BritezaGraphNode).entity.id));
                 FormDocAreaTree area = Assert.IsType<FormDocAreaTree>(Data.Field<FormFolderAssociation>(frm, "m_frmFolderAssociation").GetCurForm());
                 Assert.Equal(new[] { doc.id }, Data.Field<BritezaUltraGridTree>(area, "m_ultraTree").SelectedNodes.Cast<UltraTreeNode>()
                     .Select(n => (n.Cells["绑定对象"].Value as BritezaGraphNode).entity.id));

@@ -945,12 +945,12 @@ namespace Infragistics.Win.UltraWinTree
 
         private static bool IsExtended(SelectType _t) { return _t == SelectType.Extended || _t == SelectType.ExtendedAutoDrag; }
 
-        /// <summary>node.Selected = … ：单选时替换选择，多选时加入/移出；触发 BeforeSelect/AfterSelect（SelectType.None 只挡用户点击，代码仍可选中）</summary>
+        /// <summary>node.Selected = … ：单选时替换选择，多选时加入/移出（不同 Nodes 集合的节点不同时选中，选别处的节点即替换）；触发 BeforeSelect/AfterSelect（SelectType.None 只挡用户点击，代码仍可选中）</summary>
         internal void SetNodeSelected(UltraTreeNode _node, bool _bSelect)
         {
             SelectType t = SelectTypeOf(_node);
             List<UltraTreeNode> lst;
-            if (_bSelect) lst = IsExtended(t) ? m_selected.List.Concat(new[] { _node }).Distinct().ToList() : new List<UltraTreeNode> { _node };
+            if (_bSelect) lst = IsExtended(t) ? m_selected.List.Where(n => n.m_parentColl == _node.m_parentColl).Concat(new[] { _node }).Distinct().ToList() : new List<UltraTreeNode> { _node };
             else lst = m_selected.List.Where(n => n != _node).ToList();
             if (_bSelect) { SetActive(_node); m_pivot = _node; }
             ChangeSelection(lst, true);
@@ -987,7 +987,7 @@ namespace Infragistics.Win.UltraWinTree
             foreach (UltraTreeNode n in m_selected.List) ApplyNodeLook(n);
         }
 
-        /// <summary>用户点击节点：Ctrl 切换、Shift 连选（多选时），否则单选</summary>
+        /// <summary>用户点击节点：Ctrl 切换、Shift 连选（多选时，只留与点击节点同一 Nodes 集合的），否则单选</summary>
         private void SelectByUser(UltraTreeNode _node, Keys _modifiers)
         {
             SelectType t = SelectTypeOf(_node);
@@ -1007,6 +1007,7 @@ namespace Infragistics.Win.UltraWinTree
                 lst = a < 0 || b < 0 ? new List<UltraTreeNode> { _node } : visible.GetRange(Math.Min(a, b), Math.Abs(a - b) + 1);
             }
             else { lst = new List<UltraTreeNode> { _node }; m_pivot = _node; }
+            lst = lst.Where(n => n.m_parentColl == _node.m_parentColl).ToList();
             SetActive(_node);
             ChangeSelection(lst, true);
         }
