@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Briteza.Base.CommonDataInfo;
-using Briteza.Base.Configuration;
 using Briteza.Base.Global;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
@@ -459,8 +458,7 @@ namespace PdmTests
         {
             string g = Uid();
             BritezaObject row = new WebPersistenceMgr(null).Store(Obj("SysObjectPropCfg", "name", "N" + g, "InnerName", "Mes_part_n" + g, "ClassName", "PlmPart", "PropName", "name", "WndType", "0"));
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin", "RibbonSetting.xml"), SinglePathMgr.GetInstance().GetBasePath_App() + "/RibbonSetting.xml", true);
-            SingleRibbonMgr.GetInstance().ReloadData();
+            TestUi.ShippedRibbon();
             string[][] lists = null;
             RibbonEditorTests.OnDialog<FormCreateNewPropCfg>(dlg =>
             {

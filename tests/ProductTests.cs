@@ -8,7 +8,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Briteza.Base.CommonUI;
-using Briteza.Base.Configuration;
 using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Global;
 using Briteza.Base.Object;
@@ -366,9 +365,7 @@ namespace PdmTests
         {
             BritezaObject cls;
             BritezaObject product = Product(out cls, new[] { Data.Name("A") });
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin", "RibbonSetting.xml"), SinglePathMgr.GetInstance().GetBasePath_App() + "/RibbonSetting.xml", true);
-            SingleRibbonMgr.GetInstance().ReloadData();
-            Dictionary<string, RibbonItemInfo> items = SingleRibbonMgr.GetInstance().m_dicKeyRibbonItemData;
+            Dictionary<string, RibbonItemInfo> items = TestUi.ShippedRibbon();
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
             using (Form host = new Form())

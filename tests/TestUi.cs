@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Briteza.Base.Configuration;
+using Briteza.Base.FunctionAssistant;
+using Briteza.Pdm.Configuration;
 
 namespace PdmTests
 {
@@ -12,6 +16,14 @@ namespace PdmTests
     static class TestUi
     {
         public static readonly List<string> Messages = new List<string>();
+
+        /// <summary>Puts the shipped bin/RibbonSetting.xml in the tests' folder and reads it as the program does: its items by InterName.</summary>
+        public static Dictionary<string, RibbonItemInfo> ShippedRibbon()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "bin", "RibbonSetting.xml"), SinglePathMgr.GetInstance().GetBasePath_App() + "/RibbonSetting.xml", true);
+            SingleRibbonMgr.GetInstance().ReloadData();
+            return SingleRibbonMgr.GetInstance().m_dicKeyRibbonItemData;
+        }
 
         static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 

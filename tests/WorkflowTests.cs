@@ -6,8 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using System.Xml.Linq;
-using Briteza.Base.Configuration;
 using Briteza.Base.FunctionAssistant;
 using Briteza.Base.Object;
 using Briteza.Base.SecDevControl;
@@ -643,13 +641,7 @@ namespace PdmTests
         public void RibbonLaunchesAReportFlowWhoseTaskShowsTheReport()
         {
             string title = "请假-" + NewKey();
-            XElement x = XDocument.Load(Path.Combine(SinglePathMgr.GetInstance().GetBasePath_App(), "..", "..", "bin", "RibbonSetting.xml"))
-                .Descendants("Item").Single(i => (string)i.Attribute("DisplayName") == "报表流程");
-            RibbonItemInfo item = new RibbonItemInfo
-            {
-                m_strAssemblyName = (string)x.Attribute("AssemblyName"), m_strClass = (string)x.Attribute("Class"), m_strMethod = (string)x.Attribute("Method"),
-                m_lstParam = ((string)x.Attribute("Param")).Split(',').ToList()
-            };
+            RibbonItemInfo item = TestUi.ShippedRibbon()["Workflow_报表流程"];
             BritezaObject inst = null;
             using (TestUi.AnswerMessageBoxes())
             {
