@@ -45,7 +45,7 @@ namespace Briteza.Pdm.CommonDataInfo
                     return true;
                 }
 
-                if (!(rk.OpenSubKey("shell").OpenSubKey("open").OpenSubKey("command").GetValue("") as string).Equals(_strExePathFile + " %1", StringComparison.CurrentCultureIgnoreCase))
+                if (!(rk.OpenSubKey("shell").OpenSubKey("open").OpenSubKey("command").GetValue("") as string).Equals("\"" + _strExePathFile + "\" \"%1\"", StringComparison.CurrentCultureIgnoreCase))
                 {
                     return true;
                 }
@@ -74,7 +74,7 @@ namespace Briteza.Pdm.CommonDataInfo
             //@="G:\\PDMClient\\PDMClient.exe,1" 
 
             //[HKEY_CLASSES_ROOT\jrjpdm\shell\open\command]  
-            //@="G:\\PDMClient\\PDMClient.exe %1"
+            //@="\"G:\\PDMClient\\PDMClient.exe\" \"%1\""
 
             //注册名称
             RegistryKey subRegcode = Registry.ClassesRoot.CreateSubKey("jrjpdm");
@@ -90,9 +90,9 @@ namespace Briteza.Pdm.CommonDataInfo
 
             //注册打开命令
             RegistryKey rkOpen = subRegcode.CreateSubKey("shell").CreateSubKey("open").CreateSubKey("command");
-            // "%1" passes the clicked link to the executable as its argument; a path containing
-            // spaces is not quoted.
-            rkOpen.SetValue("", _strExePathFile + " %1");
+            // "%1" passes the clicked link to the executable as its argument; the path and the
+            // link are quoted so that spaces do not split them.
+            rkOpen.SetValue("", "\"" + _strExePathFile + "\" \"%1\"");
             rkOpen.GetValue("");
         }
     }
