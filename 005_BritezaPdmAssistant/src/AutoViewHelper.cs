@@ -317,9 +317,11 @@ namespace Briteza.Pdm.Assistant
                 IList<AutoViewData> lstAutoViewData = m_dctMapView[strObjKey];
                 foreach (AutoViewData tabViewDataTmp in lstAutoViewData)
                 {
-                    // Calls Close without the null or disposed guard that AutoViewData.Close has,
-                    // so an entry whose form is already gone would throw here.
-                    tabViewDataTmp.formView.Close();
+                    // Entries cached by GetViewFile carry no form, so they are skipped here.
+                    if (tabViewDataTmp.formView != null)
+                    {
+                        tabViewDataTmp.formView.Close();
+                    }
                 }
 
                 // The whole key is removed, dropping views for every temp folder prefix of this
