@@ -37,14 +37,16 @@ namespace Briteza.Pdm.Assistant
                     string fileName = Path.GetFileName(m_asmRg.Replace(strPath, ""));
                     string strDrwPath = _GetRelatedDrw(folderPath, fileName);
                     string drwRealName = FileHelper.GetFileRealName(strDrwPath);
-                    m_dctMapPath[drwRealName]= strDrwPath;
+                    if (File.Exists(strDrwPath))
+                        m_dctMapPath[drwRealName]= strDrwPath;
                 }
                 else if (m_prtRg.IsMatch(strPath))
                 {
                     string fileName = Path.GetFileName(m_prtRg.Replace(strPath, ""));
                     string strDrwPath = _GetRelatedDrw(folderPath, fileName);
                     string drwRealName = FileHelper.GetFileRealName(strDrwPath);
-                    m_dctMapPath[drwRealName] = strDrwPath;
+                    if (File.Exists(strDrwPath))
+                        m_dctMapPath[drwRealName] = strDrwPath;
                 }
                 if (!m_dctMapPath.ContainsKey(fileRealName))
                 {
