@@ -109,6 +109,7 @@ namespace Briteza.Pdm.Assistant
                     this.cbExist.Checked = !string.IsNullOrEmpty(propVal);
                     if (this.cbExist.Checked)
                     {
+                        this.picBoxShow.ImageLocation = null;
                         BritezaFilterItem item = new BritezaFilterItem();
                         item.op = emCONDITIONOP.EQ;
                         item.propName = "md5";
@@ -154,9 +155,9 @@ namespace Briteza.Pdm.Assistant
             {
                 this._VaildSelPerson();
                 this.m_selEmploree.SetPropVal("signPicture", "");
-                // A pending change is recorded only if a saved picture existed. Deleting a file
-                // that was picked but never saved leaves nothing to save.
-                this.isPicChange = this.cbExist.Checked;
+                // A pending change is recorded if a saved picture existed, and a change that is
+                // already pending is kept.
+                this.isPicChange = this.isPicChange || this.cbExist.Checked;
                 this.cbExist.Checked = false;
                 this.picBoxShow.ImageLocation = null;
             }
@@ -187,6 +188,7 @@ namespace Briteza.Pdm.Assistant
                         // The picture is stored by the uploaded file's md5. The detail view later
                         // looks it up by that md5 in SysFile.
                         this.m_selEmploree.SetPropVal("signPicture", obj3.GetPropVal("md5"));
+                        this.cbExist.Checked = true;
                         this.Cursor = Cursors.Default;
                     }
                     // A new object with only id and type, plus the three signature properties, so
