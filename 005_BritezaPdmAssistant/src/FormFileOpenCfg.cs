@@ -50,11 +50,11 @@ namespace Briteza.Pdm.Assistant
                 gridCfg.ColCfgs.Add(new BritezaGridColumnCfg() { InnerName = item.Key, DisplayName = item.Value, Readonly = true });
             }
             // The grid loads the button handler by reflection, from a DLL named after this
-            // namespace in the current working directory. The "+" in AssemblyClass is the runtime
+            // namespace in the folder of this form's assembly. The "+" in AssemblyClass is the runtime
             // name of the nested type, so renaming or moving BtnClick breaks the button. The width
             // fills what the other columns leave: at 874 pixels wide, 874 - 3*120 - 45 - 120 =
             // 349.
-            gridCfg.ColCfgs.Add(new BritezaGridColumnCfg() { InnerName = "exePath", DisplayName = "程序路径", Width = this.gridMain.Width - dic.Count*120-45-120, DataType = (int)EnumDataType.按钮, AssemblyName = System.Environment.CurrentDirectory+"\\"+this.GetType().Namespace+".dll", AssemblyClass = this.GetType().FullName + "+BtnClick" });
+            gridCfg.ColCfgs.Add(new BritezaGridColumnCfg() { InnerName = "exePath", DisplayName = "程序路径", Width = this.gridMain.Width - dic.Count*120-45-120, DataType = (int)EnumDataType.按钮, AssemblyName = System.IO.Path.GetDirectoryName(this.GetType().Assembly.Location)+"\\"+this.GetType().Namespace+".dll", AssemblyClass = this.GetType().FullName + "+BtnClick" });
             gridCfg.ColCfgs.Add(new BritezaGridColumnCfg() { InnerName = "cmd", DisplayName = "参数"});
 
 
