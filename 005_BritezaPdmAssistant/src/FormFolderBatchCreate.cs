@@ -633,7 +633,7 @@ namespace Briteza.Pdm.Assistant
                 // 添加映射属性
                 if (dgvRow.Cells["colCheck"].FormattedValue != null && dgvRow.Cells["colCheck"].FormattedValue.Equals(true))
                 {
-                    string strPropertyField = dgvRow.Cells["colFolder"].FormattedValue.ToString().Split(new char[] { '1' })[0];
+                    string strPropertyField = dgvRow.Cells["colFolder"].FormattedValue.ToString();
                     // If two columns have the same lowercased name, the first row wins.
                     if (!dictMatchItem.ContainsKey(strColname))
                     {
@@ -643,7 +643,7 @@ namespace Briteza.Pdm.Assistant
                 else if (combCheckRepeat.Visible && combCheckRepeat.SelectedItem != null)
                 {
                     // 添加查重属性
-                    string strPropertyField = dgvRow.Cells["colFolder"].FormattedValue.ToString().Split(new char[] { '1' })[0];
+                    string strPropertyField = dgvRow.Cells["colFolder"].FormattedValue.ToString();
                     // An unticked row is still added when it is the check column, so the lookup in
                     // _CreateFolderWithCheckRepeat finds it.
                     string strCheckColname = combCheckRepeat.SelectedItem.ToString().ToLower();
