@@ -183,7 +183,7 @@ namespace Briteza.Pdm.Assistant
             m_dic[key].Add(new ListNode("PDM_ObjProp_Default", "通用", "*通用"));
             m_dic[key].Add(new ListNode("PDM_ObjProp_文件夹", "文件夹", "PdmFolder"));
             m_dic[key].Add(new ListNode("PDM_ObjProp_文档", "文档", "PdmDocumentRev"));
-            m_dic[key].Add(new ListNode("PDM_ObjProp_零件", "零件", "Plm_Part"));
+            m_dic[key].Add(new ListNode("PDM_ObjProp_零件", "零件", "PlmPart"));
         }
  
         /// <summary>
