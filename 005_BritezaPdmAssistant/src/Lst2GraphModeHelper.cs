@@ -62,13 +62,13 @@ namespace Briteza.Pdm.Assistant
                     // All bad rows are collected and thrown together.
                     _lstJnode[i].entity.SetPropVal("*indexno*", "1");
                 }
-                // Length is compared in characters, not parts.
-                if (nextNo.ToList().Count > curNo.ToList().Count && !nextNo.Equals(curNo + ".1"))
+                // Length is compared in parts, not characters.
+                if (nextNo.Split('.').Count() > curNo.Split('.').Count() && !nextNo.Equals(curNo + ".1"))
                 {
                     re.Add(_lstJnode[i + 1].entity.GetIntPropVal("*row*"));
                     _lstJnode[i + 1].entity.SetPropVal("*indexno*", curNo + ".1");
                 }
-                if (nextNo.ToList().Count <= curNo.ToList().Count)
+                if (nextNo.Split('.').Count() <= curNo.Split('.').Count())
                 {
                     int nTemp;
                     if (!int.TryParse(nextNo.Replace(".", string.Empty), out nTemp))
@@ -81,10 +81,10 @@ namespace Briteza.Pdm.Assistant
                     var splitIndex = nextNo.Split('.').Count() - 1;
                     var strcurLeftNo = string.Join(".", curNo.Split('.').Take(splitIndex));
                     var strnextLeftNo = string.Join(".", nextNo.Split('.').Take(splitIndex));
-                    // After the dots are removed, the part at splitIndex is read as a single
-                    // character, so each part is handled as one digit.
-                    var ncurRightNo = int.Parse(curNo.Replace(".", string.Empty).ToList()[splitIndex].ToString());
-                    var nnextRightNo = int.Parse(nextNo.Replace(".", string.Empty).ToList()[splitIndex].ToString());
+                    // The part at splitIndex is read as a whole number, so a part may have
+                    // several digits.
+                    var ncurRightNo = int.Parse(curNo.Split('.')[splitIndex]);
+                    var nnextRightNo = int.Parse(nextNo.Split('.')[splitIndex]);
                     if (strcurLeftNo != strnextLeftNo || ncurRightNo + 1 != nnextRightNo)
                     {
                         re.Add(_lstJnode[i + 1].entity.GetIntPropVal("*row*"));
@@ -110,7 +110,7 @@ namespace Briteza.Pdm.Assistant
                 {
                     grh.roots.Add(_lstJnode[i]);
                 }
-                if (nextNo.ToList().Count > curNo.ToList().Count)
+                if (nextNo.Split('.').Count() > curNo.Split('.').Count())
                 {
                     _lstJnode[i].AddChildNode(_lstJnode[i + 1]);
                     _lstJnode[i + 1].SetParentObjLink(_lstJnode[i]);
