@@ -221,7 +221,10 @@ namespace Briteza.Pdm.Assistant
                     _RecursionDownloadFiles(childen, strDownloadPath, _waitHelper);
                 }
             }
-            else if (_graphNode.entity.type.Equals("Pdm3DDocumentRev", StringComparison.CurrentCultureIgnoreCase))
+            else if (_graphNode.entity.type.Equals("Pdm3DDocumentRev", StringComparison.CurrentCultureIgnoreCase)
+                || _graphNode.entity.type.Equals("PdmDocumentRev", StringComparison.CurrentCultureIgnoreCase)
+                || _graphNode.entity.type.Equals("PdmDrawingRev", StringComparison.CurrentCultureIgnoreCase)
+                || _graphNode.entity.type.Equals("PdmCappDocumentRev", StringComparison.CurrentCultureIgnoreCase))
             {
                 PdmDocumentRevRef paRef = new PdmDocumentRevRef(_graphNode.entity, null, null);
                 _waitHelper.ResetMsg(string.Format("下载 -> {0}...", _graphNode.entity.GetPropVal("name")));
@@ -235,9 +238,8 @@ namespace Briteza.Pdm.Assistant
             }
             else
             {
-                // Any node type besides parts and 3D document revisions aborts the whole download.
-                // That includes the other document revision classes accepted above, if they turn
-                // up in the graph.
+                // Any node type besides parts and the document revision classes accepted above
+                // aborts the whole download.
                 throw new Exception("异常的下载类对象:" + _graphNode.entity.type);
             }
 
