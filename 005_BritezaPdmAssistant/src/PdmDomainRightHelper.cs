@@ -18,13 +18,14 @@ namespace Briteza.Pdm.Assistant
         /// </summary>
         public override void ForceInitWhenNextUse()
         {
-            // Re-initialises only when not yet initialised; an already loaded cache is kept as it
-            // is, not cleared.
+            // Re-initialises when not yet initialised; an already loaded cache is cleared so it
+            // is reloaded on next use.
             if (!m_bInit)
             {
                 InitData();
                 return;
             }
+            InitData();
         }
         public override void InitData()
         {
