@@ -89,7 +89,10 @@ namespace Briteza.Pdm.Assistant
         private PdmBaseValidateProp _GetValidater(BritezaObject _jobjCfg)
         {
             int nValidateType = -1;
-            int.TryParse(_jobjCfg.GetPropVal("validateType"), out nValidateType);
+            if (!int.TryParse(_jobjCfg.GetPropVal("validateType"), out nValidateType))
+            {
+                nValidateType = -1;
+            }
             switch (nValidateType)
             {
                 case 0:
