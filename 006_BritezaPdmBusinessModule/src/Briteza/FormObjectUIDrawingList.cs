@@ -156,12 +156,16 @@ namespace Briteza
                 {
                     IList<UltraGridRow> lstRowSel = ultraGridDoc.GetSelectedRows();
 
-                    // Here the menu key depends only on whether rows are selected; no category
-                    // suffix is added.
+                    // Here the menu key depends on whether rows are selected, with the category
+                    // suffix added as in the shown menu.
                     string strContextMenuMethod = "对象界面_通用对象_图纸列表_未选中";
                     if (lstRowSel.Count > 0)
                     {
                         strContextMenuMethod = "对象界面_通用对象_图纸列表_选中";
+                    }
+                    if (!string.IsNullOrEmpty(m_strCategory))
+                    {
+                        strContextMenuMethod = strContextMenuMethod + "_" + m_strCategory;
                     }
 
                     IList<object> lstControlParam = new List<object>();
