@@ -123,12 +123,16 @@ namespace Briteza.Pdm.BusinessModule
                 }
                 if (m_jobjSelectSnapshot != null)
                 {
-                    // When the view check fails, the tree keeps its current rows.
+                    // When the view check fails, the tree is emptied.
                     if (RightObjSnapshotHelper.Base.CheckView(m_jobjSelectSnapshot, null))
                     {
                         BritezaGraph graphDocs = _GetBom(m_jobjSelectSnapshot, m_nodeParentFolder.entity);
                         _FillData(graphDocs);
                         OnBriteza_EventSelectChanged(null, m_nodeParentFolder);
+                    }
+                    else
+                    {
+                        _FillData(null);
                     }
                 }
                 else
