@@ -628,10 +628,11 @@ namespace Briteza.Pdm.BusinessModule
             try
             {
                 // _ActiveTab assigns m_curTabPageFolder before selecting the tab. Programmatic
-                // activation therefore lands here and returns, without clearing the detail cache
-                // and without raising Briteza_EventFolderTabChanged.
+                // activation therefore lands here, clears the detail cache and returns without
+                // raising Briteza_EventFolderTabChanged.
                 if (e.Tab == m_curTabPageFolder)
                 {
+                    m_curTabPageFolderDetail = null;
                     return;
                 }
 
