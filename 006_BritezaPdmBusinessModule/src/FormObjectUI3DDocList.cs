@@ -148,6 +148,10 @@ namespace Briteza.Pdm.BusinessModule
                 strMenuName = @"对象界面_通用对象_3D文档列表_未选中";     
             }
 			
+            if (m_strCategory.Length > 0)
+            {
+                strMenuName = strMenuName + "_" + m_strCategory;
+            }
 			//菜单事件执行需要传入的参数
             IList<object> lstEventParam = new List<object>();
             // Handlers receive this screen first and the selected rows second; _SetContextMenu
@@ -351,6 +355,11 @@ namespace Briteza.Pdm.BusinessModule
             else if (m_nodeData.entity.type.Equals("PdmFolder", StringComparison.CurrentCultureIgnoreCase))
             {
                 m_lstNodeDoc = PdmWebDRFolderMgr.FolderGetDocument3D(m_nodeData.entity.id, m_strCategory);
+            }
+            m_lstNodeDoc = _ReWriteCheckoutInfo(m_lstNodeDoc);
+            if (m_lstNodeDoc != null)
+            {
+                m_lstNodeDoc = _ReWriteReferenceInfo(m_lstNodeDoc);
             }
         }
 
