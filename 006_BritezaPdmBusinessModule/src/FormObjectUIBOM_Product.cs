@@ -207,7 +207,7 @@ namespace Briteza.Pdm.BusinessModule
                 {
                     // The version name is converted by CommonFunction.ExcelColToNum and stored on
                     // the snapshot object itself as "*index". The list is then sorted by that
-                    // number. When conversion throws, "*index" is left unset.
+                    // number. When conversion throws, "*index" is set to -2.
                     iIndex = CommonFunction.ExcelColToNum(objTemp.GetPropVal("name"));
                     objTemp.SetPropVal("*index", iIndex.ToString());
 
@@ -215,6 +215,7 @@ namespace Briteza.Pdm.BusinessModule
                 catch (Exception)
                 {
                     iIndex = -2;
+                    objTemp.SetPropVal("*index", iIndex.ToString());
                 }
                 lstReturn.Add(objTemp);
             }
