@@ -149,6 +149,11 @@ namespace Briteza.Pdm.BusinessModule
                 _strMenuName = "对象界面_通用对象_工艺列表_未选中";
             }
 
+            if (m_strCategory.Length > 0)
+            {
+                _strMenuName = _strMenuName + "_" + m_strCategory;
+            }
+
             IList<Object> _lstArgs = new List<Object>();
             _lstArgs.Add(this);
             _lstArgs.Add(_lstRow);
