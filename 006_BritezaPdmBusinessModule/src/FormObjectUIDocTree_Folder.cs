@@ -177,10 +177,9 @@ namespace Briteza.Pdm.BusinessModule
                         OnTrigger_EventSelectChanged(listObjs, null);
                     }
                 }
-                else if (listObjs.Count != m_lstNodeDataCurSel.Count)
+                else if (listObjs.Count != m_lstNodeDataCurSel.Count || !listObjs.SequenceEqual(m_lstNodeDataCurSel))
                 {
-                    // Otherwise the event fires only when the count changes. Going from two
-                    // selected objects to two other objects raises nothing.
+                    // Otherwise the event fires when the count or any selected object changes.
                     OnTrigger_EventSelectChanged(listObjs, null);
                 }
 
