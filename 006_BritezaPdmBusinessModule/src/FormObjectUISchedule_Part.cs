@@ -334,7 +334,7 @@ namespace Briteza.Pdm.BusinessModule
                                     strName = jgnodeFolder.entity.GetPropVal("name") + "\\" + strName;
                                     jgnodeFolder = jgnodeLastFolder.GetParentObjLink();
                                 }
-                                while (!jgnodeFolder.entity.type.Equals("PdmFolder"));
+                                while (jgnodeFolder != null && jgnodeFolder.entity.type.Equals("PdmFolder"));
                                 rowDocPrj[configColumnItem.m_strDisplayName] = strName;
                             }
                             else if (configColumnItem.m_strPropName.Equals("完成状态"))
