@@ -104,11 +104,14 @@ namespace Briteza.Pdm.BusinessModule
             Briteza.Base.WebServiceMgr.WebQueryMgr webbom = new Briteza.Base.WebServiceMgr.WebQueryMgr(null);
             List<string> lstRelName = new List<string> { "PdmPartPartLink" };
             var boms = webbom.QueryObjectGraph(objsn, obj, lstRelName, null, false);
-            // The list is replaced only when the first root has at least one child, so an empty or
-            // missing result leaves the rows from the previous load in place.
+            // The list is replaced on every load; an empty or missing result gives an empty list.
             if (boms != null && boms.roots.Count > 0 && boms.roots[0].children.Count>0)
             {
                 this.m_lstGnodeBom = boms.roots[0].children;
+            }
+            else
+            {
+                this.m_lstGnodeBom = new List<BritezaGraphNode>();
             }
         }
 
@@ -117,7 +120,7 @@ namespace Briteza.Pdm.BusinessModule
          * * */
         private void _FillData()
         {
-            // Stays null until a load returns children, and the grid is then left empty.
+            // Null only before the first load, and the grid is then left empty.
             if (m_lstGnodeBom == null)
             {
                 return;
