@@ -632,12 +632,11 @@ namespace Briteza.Pdm.BusinessModule
 
             BritezaObjectRef personRef = new BritezaObjectRef(BritezaObjectRef.GetObjByIDClass(nPersonID, strPersonClass));
             personRef.Restore();
-            // A departed person makes this return false. The caller passes that up, and
-            // LoadObjMgrRolePerson stops at the first such record, so later participants and the
-            // non-participant grid are not loaded.
+            // A departed person is not shown. The person text stays empty and loading goes on
+            // with the later participants.
             if (personRef.GetPropVal("State").Equals("5") || personRef.GetPropVal("State").Equals("离职"))//离职人员不显示
             {
-                return false;
+                return true;
             }
             _strPersonInfo = personRef.GetLabel();
             #endregion
@@ -687,14 +686,24 @@ namespace Briteza.Pdm.BusinessModule
                 // A parent right that names a specific person (PERSONID not 0) limits its role to
                 // that person. For example, with ROLEID 7 and PERSONID 12, only person 12 is
                 // listed under role 7. If PERSONID is 0, every person of the role is kept.
+                bool bPersonExcluded = false;
                 foreach (BritezaObject parentRightObj in m_lstParentRights) 
                 {
-                    if (parentRightObj.GetLongPropVal("ROLEID") == _role.id &&
-                        parentRightObj.GetLongPropVal("PERSONID") != 0 &&
-                        parentRightObj.GetLongPropVal("PERSONID") != _person.id)
+                    if (parentRightObj.GetLongPropVal("ROLEID") != _role.id)
                     {
-                        return;
+                        continue;
                     }
+                    if (parentRightObj.GetLongPropVal("PERSONID") == 0 ||
+                        parentRightObj.GetLongPropVal("PERSONID") == _person.id)
+                    {
+                        bPersonExcluded = false;
+                        break;
+                    }
+                    bPersonExcluded = true;
+                }
+                if (bPersonExcluded)
+                {
+                    return;
                 }
               
             }
@@ -1334,9 +1343,9 @@ namespace Briteza.Pdm.BusinessModule
         {
             public bool Equals(BritezaGraphNode x, BritezaGraphNode y)
             {
-                // Nodes match on entity.id only. Two unsaved links both have id 0, so they count
-                // as the same node.
-                if (x.entity.id == y.entity.id)
+                // Nodes match on entity.id. Unsaved links (id 0) match only when they are the
+                // same node.
+                if (x.entity.id == y.entity.id && (x.entity.id != 0 || ReferenceEquals(x, y)))
                 {
                     return true;
                 }
@@ -1346,7 +1355,7 @@ namespace Briteza.Pdm.BusinessModule
 
             /// <summary>
             /// A constant hash puts every node in one bucket, so Except falls back to Equals for
-            /// each pair. Equality is decided by entity.id alone.
+            /// each pair. Equality is decided by Equals.
             /// </summary>
             public int GetHashCode(BritezaGraphNode obj)
             {
