@@ -303,13 +303,14 @@ namespace Briteza.Pdm.CommonUI
                         dictOpt, _cfg.ExtendFlag, _cfg.Param });
                 if (objCoCalss == null)
                 {
-                    return null;
+                    throw new ITMException(emErrorCodeLevel.Error,
+                        string.Format("无法创建自定义操作类[{0}]", _cfg.ClassName));
                 }
                 BaseStepDoUpload fieldFilterCustomObj = objCoCalss as BaseStepDoUpload;
                 if (!(objCoCalss is BaseStepDoUpload))
                 {
-                    // This exception is caught just below, so a class of the wrong type is dropped
-                    // like any failed creation and gives no error.
+                    // This exception is passed on to the caller, so a class of the wrong type stops
+                    // the check-in with an error like any failed creation.
                     throw new ITMException(emErrorCodeLevel.Error,
                         "自定义操作类必须继承[BaseStepDoUpload]");
                 }
@@ -317,9 +318,9 @@ namespace Briteza.Pdm.CommonUI
             }
             catch (Exception)
             {
-                // Any creation failure drops the step silently. Check-in goes on without that
-                // step.
-                return null;
+                // Any creation failure is passed on to the caller. Check-in does not go on without
+                // that step.
+                throw;
             }
         }
         #endregion
