@@ -157,6 +157,14 @@ namespace Briteza.Pdm.CommonUI
                     strNotice += string.Format("[{0}]. {1}\r\n", i + 1, _lstStrLockNotice[i]);
                 }
             }
+            if (_lstStrRightNotice.Count > 0)
+            {
+                strNotice += "本次以下导入文件没有查看权限，请验证：\r\n";
+                for (int i = 0; i < _lstStrRightNotice.Count; i++)
+                {
+                    strNotice += string.Format("[{0}]. {1}\r\n", i + 1, _lstStrRightNotice[i]);
+                }
+            }
             // All blocking notices go into one message. Any entry makes the step throw, so nothing
             // is returned.
             if (!string.IsNullOrEmpty(strNotice))
