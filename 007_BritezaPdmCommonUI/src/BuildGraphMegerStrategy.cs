@@ -139,6 +139,14 @@ namespace Briteza.Pdm.CommonUI
                     strUnNormalStateNotice += str + "\r\n";
                 }
             }
+            if (lstStrRightNotice.Count > 0)
+            {
+                strUnNormalStateNotice += "本次以下导入文件无操作权限，请验证：\r\n";
+                foreach (var str in lstStrRightNotice)
+                {
+                    strUnNormalStateNotice += str + "\r\n";
+                }
+            }
             if (lstStrLockNotice.Count > 0)
             {
                 strUnNormalStateNotice += "本次以下导入文件为锁定状态，不可升版，请验证：\r\n";
