@@ -351,9 +351,9 @@ namespace Briteza.Pdm.CommonUI
             for (int i = _jnode.children.Count - 1; i >= 0; i--)
             {
                 var item = _jnode.children[i];
-                // This uses the backing fields directly. They are only set once the DocClass and
-                // ParentClass getters have run, which _PreHandleUploadFile guarantees before this
-                // call.
+                // This mostly uses the backing fields directly. They are only set once the DocClass
+                // and ParentClass getters have run; _PreHandleUploadFile runs the DocClass getter
+                // before this call, and the folder-parent check below reads ParentClass.
                 if (string.Equals(item.entity.type, m_docClass.internalName, StringComparison.CurrentCultureIgnoreCase))
                 {
                     if (item.entity.IsPropDefine("*fullpath*"))
@@ -365,7 +365,7 @@ namespace Briteza.Pdm.CommonUI
                         // 根据文件名称 找出 关联关系
                         string strDocName = FileHelper.GetFileRealName(item.entity.GetPropVal("*fullpath*"));
                         item.entity.SetPropVal("name", strDocName);
-                        if (item.GetParentObjLink() != null && string.Equals(item.GetParentObjLink().entity.type, m_parentClass.internalName, StringComparison.CurrentCultureIgnoreCase))
+                        if (item.GetParentObjLink() != null && string.Equals(item.GetParentObjLink().entity.type, ParentClass.internalName, StringComparison.CurrentCultureIgnoreCase))
                         {
                             string strRelation = _GetRelation(m_parentClass.internalName, m_docClass.internalName);
                             if (!string.IsNullOrEmpty(strRelation))
