@@ -144,6 +144,9 @@ namespace Briteza.Pdm.CommonUI
                 var releaserevs = v_jnodes3d.Where(o => o.entity.GetIntPropVal("lifestate") == 3).ToList();
                 if (releaserevs.Count > 0)
                     _DoCheckinRev(releaserevs);
+                // The lifecycle state is dropped so the save below keeps the state set by checkin.
+                foreach (var v_jnode3d in v_jnodes3d)
+                    v_jnode3d.entity.DelProp("lifestate");
              }
             // The graph is saved after the lifecycle calls, so checkin happens first and the
             // merged links are written afterwards.
