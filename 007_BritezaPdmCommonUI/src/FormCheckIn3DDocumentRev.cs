@@ -321,12 +321,11 @@ namespace Briteza.Pdm.CommonUI
                     }
                 }
             }
-            // When an allowed drawing is toggled, its parent row takes the drawing's state. This
-            // happens even if the parent is flagged not allowed, because only the drawing's own
-            // flag is checked.
+            // When an allowed drawing is toggled, its parent row takes the drawing's state,
+            // unless the parent is flagged not allowed.
             if (_jnodeTag.entity.GetPropVal("filetype_3d").Equals("Sw_2", StringComparison.CurrentCultureIgnoreCase) && !_jnodeTag.entity.GetPropVal("*NotAllowed").ConvertToBool())
             {
-                if (node.Parent != null)
+                if (node.Parent != null && !((node.Parent.Cells["绑定对象"].Value as BritezaGraphNode)?.entity.GetPropVal("*NotAllowed").ConvertToBool() ?? false))
                 {
                     node.Parent.Cells["选择"].Value = (bool)node.Cells["选择"].Value;
                 }
@@ -389,13 +388,12 @@ namespace Briteza.Pdm.CommonUI
             // the removal changes the caller's copy too.
             m_validate(lstNode).Where(o => o.entity.GetBoolPropVal("*NotAllowed")).Select(o => o.entity.id).ToList().ForEach(o => _hsAllowID.Remove(o));
 
-            // Only child nodes get their flag written here, because GetAllChildNodes is used and
-            // GetAllNodes is not. A root keeps whatever "*NotAllowed" value it arrived with. If an
+            // Every node, roots included, gets its flag written here. If an
             // id is in the set, the node may be checked in; any id outside it, including one that
             // was never a direct document of the parent, is marked not allowed.
             foreach (var item in _lstTemp)
             {
-                foreach (var jnode in item.GetAllChildNodes())
+                foreach (var jnode in item.GetAllNodes())
                 {
                     jnode.entity.SetBoolPropVal("*NotAllowed", !_hsAllowID.Contains(jnode.entity.id));
                 }
