@@ -216,7 +216,7 @@ namespace Briteza.Pdm.CommonUI
                     row[item.m_strDisplayName] = item.GetObjLinkVal(_jnode);
                 }
             }
-            String strObjKeyId = _jnode.entity.GetKeyString();
+            String strObjKeyId = _parentKey + "|" + _jnode.entity.GetKeyString();
             row["keyid"] = strObjKeyId;
             row["parentkeyid"] = _parentKey;
             m_dataTable.Rows.Add(row);
