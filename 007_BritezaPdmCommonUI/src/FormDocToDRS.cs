@@ -156,6 +156,7 @@ namespace Briteza.Pdm.CommonUI
 
         bool m_bTreeIniting;
         Dictionary<string, bool> m_dicFileExt;
+        System.Runtime.CompilerServices.ConditionalWeakTable<BritezaObject, object> m_renamedObjs = new System.Runtime.CompilerServices.ConditionalWeakTable<BritezaObject, object>();
         #endregion
 
         #region 初始化时加载数据
@@ -190,9 +191,10 @@ namespace Briteza.Pdm.CommonUI
                 // Load, and the dialog closes afterwards.
                 if (this.isPdmHideForm())
                 {
-                    if (this.isDrsHideForm())
+                    if (this.isDrsHideForm() && this.cbDirectory.Items.Count > 0)
                     {
                         this.cbDirectory.SelectedIndex = 0;
+                        _InitDefaultSel();
                     }
                     _SendToDrs(m_parentForm ?? this);
                 }
@@ -266,7 +268,7 @@ namespace Briteza.Pdm.CommonUI
 
         private void _InitRoot()
         {
-            if (this.isSelRoot())
+            if (this.isSelRoot() && this.cbDirectory.Items.Count > 0)
                 this.cbDirectory.SelectedIndex = 0;
         }
 
@@ -402,10 +404,10 @@ namespace Briteza.Pdm.CommonUI
                     m_graphFolderAllData.roots = productGraph.roots;
                 }
                 #endregion
-                // _SetTag must run before _SetToFolder, because the type prefix it adds depends on
-                // the original revision types.
-                _SetTag(m_graphFolderAllData);
+                // _SetTag runs after _SetToFolder, so the name it saves for restoring is the
+                // configured name; _SetToFolder does not change the revision types.
                 _SetToFolder(m_graphFolderAllData);
+                _SetTag(m_graphFolderAllData);
 
             }
             #endregion
@@ -978,10 +980,13 @@ namespace Briteza.Pdm.CommonUI
 
             WebQueryMgr webQueryMgr = new WebQueryMgr(null);
             var nodesFile = webQueryMgr.QueryObjectGraph(null, _objItr, new List<string>() { strRelaLink }, null, false).GetNodesByClass("SysFile");
-            // If no file is linked, the node returned has no entity.
+            // If no file is linked, the node returned has an empty entity.
             if (nodesFile.Count == 0)
             {
-                return new BritezaGraphNode();
+                return new BritezaGraphNode()
+                {
+                    entity = new BritezaObject()
+                };
             }
             else
             {
@@ -1329,7 +1334,8 @@ namespace Briteza.Pdm.CommonUI
                 {
                     // Selecting index 0 rebuilds the source tree from the first directory node,
                     // which fires SelectedIndexChanged.
-                    this.cbDirectory.SelectedIndex = 0;
+                    if (this.cbDirectory.Items.Count > 0)
+                        this.cbDirectory.SelectedIndex = 0;
                     if (m_graphStruct == null || m_graphStruct.roots.Count == 0)
                     {
                         _StarndardSendDRS();
@@ -1478,7 +1484,7 @@ namespace Briteza.Pdm.CommonUI
                 foreach (var node in _graph.GetNodesByClass(o.Value))
                 {
                     var strRuler = nodePdmCfg.entity.GetPropVal(o.Key);
-                    if (!string.IsNullOrEmpty(strRuler))
+                    if (!string.IsNullOrEmpty(strRuler) && _MarkRenamed(node.entity))
                     {
                         node.entity.SetPropVal("name", _ConvertName(node.entity, strRuler));
                     }
@@ -1509,6 +1515,17 @@ namespace Briteza.Pdm.CommonUI
               });
             _strRuler = _strRuler.Replace("%", string.Empty);
             return _strRuler;
+        }
+
+        private bool _MarkRenamed(BritezaObject _obj)
+        {
+            object marker;
+            if (m_renamedObjs.TryGetValue(_obj, out marker))
+            {
+                return false;
+            }
+            m_renamedObjs.Add(_obj, new object());
+            return true;
         }
 
         private bool isPdmHideForm()
