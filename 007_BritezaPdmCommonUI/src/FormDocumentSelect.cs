@@ -297,6 +297,10 @@ namespace Briteza.Pdm.CommonUI
         }
         private void btnUpload_Click(object sender, EventArgs e)
         {
+            if (m_curSelTreeNode == null)
+            {
+                return;
+            }
             OpenFileDialog diaOpenFile = new OpenFileDialog();
 
             //此处的信息从各个文档类型的对象中获取
@@ -380,6 +384,10 @@ namespace Briteza.Pdm.CommonUI
 
         private void 刷新ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (m_curSelTreeNode == null)
+            {
+                return;
+            }
             BritezaGraphNode nodeModel = m_curSelTreeNode.Tag as BritezaGraphNode;
             BritezaGraph graphDocs;
             _WebQueryDocs(nodeModel.entity, out graphDocs);
@@ -753,6 +761,10 @@ namespace Briteza.Pdm.CommonUI
 
                 // Upload uses the folder currently selected in the folder tree. The list is
                 // re-queried only after the input dialog confirms.
+                if (m_curSelTreeNode == null)
+                {
+                    return;
+                }
                 BritezaGraphNode nodeModel = m_curSelTreeNode.Tag as BritezaGraphNode;
 
                 List<string> lstFilepath = files.ToList();
