@@ -76,7 +76,7 @@ namespace Briteza.Pdm.CommonUI
                 foreach (BritezaObject _jobj in m_listObj)
                 {
                     if (!Briteza.Pdm.Assistant.RightObjDocumentHelper.Base.CheckView(_jobj, null))
-                        return;
+                        continue;
                     DataRow _row = m_dataTableDoc.NewRow();
                     foreach (XmlConfigColumnItem _config in m_lstTreeXmlConfig)
                     {
