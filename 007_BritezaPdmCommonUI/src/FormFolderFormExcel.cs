@@ -84,7 +84,10 @@ namespace Briteza.Pdm.CommonUI
                 //开始的行数（默认为1）
                 string strBeginIndex = objCfgItem.GetPropVal("beginrow");
                 int nBeginIndex = 1;
-                int.TryParse(strBeginIndex, out nBeginIndex);
+                if (!int.TryParse(strBeginIndex, out nBeginIndex))
+                {
+                    nBeginIndex = 1;
+                }
                 //需要同步的行数据列表
                 IList<BritezaObject> lstHandleRow = new List<BritezaObject>();
                 // beginrow is a 1-based row number, so beginrow 3 starts at list index 2.
@@ -157,6 +160,8 @@ namespace Briteza.Pdm.CommonUI
             }
             catch (Briteza.Base.Global.ITMException itmExp)
             { BritezaFormMessage.Show(this, itmExp); }
+            catch (System.Exception exp)
+            { MessageBox.Show(exp.Message, "提示"); }
         }
 
         /// <summary>
