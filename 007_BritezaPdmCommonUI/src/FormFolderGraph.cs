@@ -139,6 +139,7 @@ namespace Briteza.Pdm.CommonUI
 
                         // The old preview is removed first so the group box only ever holds one
                         // preview form.
+                        for (int i = gbDocView.Controls.Count - 1; i >= 0; i--) gbDocView.Controls[i].Dispose();
                         gbDocView.Controls.Clear();
                         FormPreview frmPreview = new FormPreview(m_objCurDoc);
                         frmPreview.Visible = true; frmPreview.TopLevel = false; frmPreview.FormBorderStyle = FormBorderStyle.None; frmPreview.Dock = DockStyle.Fill;
