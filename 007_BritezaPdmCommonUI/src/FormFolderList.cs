@@ -62,6 +62,7 @@ namespace Briteza.Pdm.CommonUI
                 if (m_listRelatedObject == null || m_listRelatedObject.Count == 0)
                 {
                     BritezaFormMessage.Show(this, "当前任务没有关联对象或者关联对象已经删除！", Briteza.Base.Global.emMessageType.Information);
+                    if (m_listRelatedObject == null) m_listRelatedObject = new List<BritezaObject>();
                 }
                 foreach (BritezaObject obj in m_listRelatedObject)
                 {
