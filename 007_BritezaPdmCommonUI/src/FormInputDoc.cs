@@ -406,15 +406,19 @@ namespace Briteza.Pdm.CommonUI
         }
 
         /// <summary>
-        /// Outside product tree mode, the BOM box is only offered while file info extraction is
-        /// checked. Hiding it does not clear it, so a checked BOM box still reaches the structure
-        /// builder.
+        /// Outside product tree mode and PlmPart targets, the BOM box is only offered while file
+        /// info extraction is checked. Unchecking file info extraction also clears the BOM box.
         /// </summary>
         private void checkBoxExtractInfo_CheckedChanged(object sender, EventArgs e)
         {
-            if (m_bProductTreeMode == false)
+            if (m_bProductTreeMode == false &&
+                !m_jnodeInputFolder.entity.type.Equals("PlmPart", StringComparison.CurrentCultureIgnoreCase))
             {
                 checkBoxExtractBOM.Visible = checkBoxExtractInfo.Checked;
+            }
+            if (!checkBoxExtractInfo.Checked)
+            {
+                checkBoxExtractBOM.Checked = false;
             }
         }
 
