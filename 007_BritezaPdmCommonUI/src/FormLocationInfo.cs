@@ -38,6 +38,7 @@ namespace Briteza.Pdm.CommonUI
 
         private void FormLocationInfo_Paint(object sender, PaintEventArgs e)
         {
+            this.Paint -= FormLocationInfo_Paint;
             try
             {
                 if (m_jobj == null)
@@ -69,8 +70,7 @@ namespace Briteza.Pdm.CommonUI
                     return;
                 }
                 
-                // This handler runs on every paint, so the list is cleared first or each repaint
-                // would append the same paths again.
+                // The list is cleared first so it never holds the same paths twice.
                 lvInfo.Items.Clear();
                 // Each item keeps its graph node in Tag so the click handler can recover the full
                 // location chain for the chosen path.
