@@ -152,8 +152,9 @@ namespace Briteza.Pdm.CommonUI
                         {
                             rowOfItr[gridXmlCfg.m_strDisplayName] = gridXmlCfg.GetObjVal(jnodeDocItr.entity);
                         }
-                        // Only iteration rows carry the bound node; revision rows leave this cell
-                        // empty, which is what the double-click and selection handlers test for.
+                        // Only iteration rows carry the bound graph node; revision rows hold the revision
+                        // object (the layout's 绑定对象 column), which is what the double-click and
+                        // selection handlers test for.
                         rowOfItr["绑定对象"] = jnodeDocItr;
                         rowOfItr["keyid"] = "ChildItr:" + jnodeDocItr.entity.id.ToString();
                         rowOfItr["parentkeyid"] = rowOfRev["keyid"];
