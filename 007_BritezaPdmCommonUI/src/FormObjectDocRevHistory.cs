@@ -334,8 +334,9 @@ namespace Briteza.Pdm.CommonUI
                 throw new ITMException(emErrorCodeLevel.emCommnon,"数据绑定异常，请联系开发人员！");
             }
             BritezaGraphNode node = _GetCurrentItr(jnodeUltraTreeNode.entity);
-            jnodeUltraTreeNode.AddChildNode(node);
-            jParent.AddChildNode(jnodeUltraTreeNode);
+            BritezaGraphNode jnodeParam = new BritezaGraphNode(jnodeUltraTreeNode);
+            jnodeParam.AddChildNode(node);
+            jParent.AddChildNode(jnodeParam);
             return gtFunction;
         }
 
