@@ -37,8 +37,8 @@ namespace Briteza.Pdm.CommonUI
             }
 
             m_bRefreshing = true;
-            // A hidden or design-time form skips the reload and clears the busy flag. ShowMe sets
-            // Visible first, so its call always gets past this check.
+            // A hidden or design-time form skips the reload, clears the busy flag and leaves the
+            // reload to the next ShowMe.
             if (!DesignMode && Visible)
             {
                 if (m_bUseWaiter)
@@ -60,6 +60,7 @@ namespace Briteza.Pdm.CommonUI
             else
             {
                 m_bRefreshing = false;
+                m_bNeedRefreshData = true;
             }
         }
 
@@ -129,7 +130,7 @@ namespace Briteza.Pdm.CommonUI
             Visible = true;
             if (m_bNeedRefreshData == true)
             {
-                // The flag is cleared before the refresh starts. Only a failure sets it back.
+                // The flag is cleared before the refresh starts. A failure or a hidden form sets it back.
                 m_bNeedRefreshData = false;
                 _RefreshShow();
             }
