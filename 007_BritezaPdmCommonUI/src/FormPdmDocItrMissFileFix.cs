@@ -113,9 +113,9 @@ namespace Briteza.Pdm.CommonUI
                     }
                 }
 
-                // The dictionary only counts new matches. If every match was recorded by an
-                // earlier run, this returns early and nothing else is uploaded.
-                if (dic.Count == 0)
+                // The dictionary only counts new matches. It returns early only when there are no
+                // new matches and no earlier match is still waiting for a successful upload.
+                if (dic.Count == 0 && !m_lstObjPdmDocItrNeedFix.Any(o => o.IsPropDefine(m_str修复文件路径) && !o.IsPropDefine(m_str修复成功)))
                 {
                     MessageBox.Show(string.Format("当前选择的文件夹没有匹配到可修复的文件【按文件名称匹配】!"));
                     return;
