@@ -490,6 +490,7 @@ namespace Briteza.Pdm.CommonUI
                 throw new ITMException(emErrorCodeLevel.Exception, "根对象数据绑定异常，请联系开发人员！");
             }
             jnodeRoot.entity.SetPropVal("name", strRootDocName);
+            this.m_nodeTreeRoot.Text = new BritezaObjectRef(jnodeRoot.entity).GetLabel();
 
             for (int i = 0; i < nInitLevel; i++)
             {
