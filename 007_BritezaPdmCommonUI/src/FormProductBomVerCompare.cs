@@ -274,11 +274,10 @@ namespace Briteza.Pdm.CommonUI
             // part read from two snapshots counts as common.
             IList<BritezaGraphNode> ilistJg6 = _listgnodeLeft.Except(_listgnodeRight, new BritezaGraphNodeListComparer()).ToList(); //左边的节点
             IList<BritezaGraphNode> ilistJg7 = _listgnodeRight.Except(_listgnodeLeft, new BritezaGraphNodeListComparer()).ToList(); //右边的节点
-            // ilistJg8 and ilistJg9 hold the common parts in their own list order, and they are
-            // paired by position k. The matched entries must therefore come out in the same order
-            // on both sides.
+            // ilistJg8 holds the common parts in left list order, and ilistJg9 holds the matching
+            // right entry for each, so the entries paired by position k are the same part.
             IList<BritezaGraphNode> ilistJg8 = _listgnodeLeft.Except(ilistJg6, new BritezaGraphNodeListComparer()).ToList(); //差值为：0的节点（两者都有）
-            IList<BritezaGraphNode> ilistJg9 = _listgnodeRight.Except(ilistJg7, new BritezaGraphNodeListComparer()).ToList();//差值为：0的节点（两者都有）
+            IList<BritezaGraphNode> ilistJg9 = ilistJg8.Select(o => _listgnodeRight.First(r => new BritezaGraphNodeListComparer().Equals(o, r))).ToList();//差值为：0的节点（两者都有）
             // i is the child position just added under each parent, and it runs on across all
             // three loops. Nodes[i] finds the new child only because each parent starts this call
             // with no children. For example, with 2 common parts and 1 left-only part, the
@@ -429,7 +428,7 @@ namespace Briteza.Pdm.CommonUI
         /// <summary>
         /// Orders the snapshots by the "*index" property. For each name that ExcelColToNum accepts,
         /// "*index" is set from the result. Entries it rejects keep whatever "*index" they already
-        /// had.
+        /// had, or get -2 if they had none.
         /// </summary>
         private IList<BritezaObject> _SortSnapShotRev(IList<BritezaObject>  listSnap)
         {
@@ -448,6 +447,10 @@ namespace Briteza.Pdm.CommonUI
                 catch
                 {
                     _index = -2;
+                    if (string.IsNullOrEmpty(_jrobjtest.GetPropVal("*index")))
+                    {
+                        _jrobjtest.SetPropVal("*index", _index.ToString());
+                    }
                 }
                 
                 ilistSnapShot1.Add(_jrobjtest);
