@@ -77,8 +77,8 @@ namespace Briteza.Pdm.CommonUI
                 if (m_strParam2 != null && m_strParam2.Contains("-去掉打印按钮")) m_bHasPrintMenuItem = false;
                 if (m_strParam3 != null && m_strParam3.Contains("-去掉打印按钮")) m_bHasPrintMenuItem = false;
 
-                // Hidden at load time, but _SetToolStripMenuVisible sets Print visible again on
-                // the next right click.
+                // Hidden at load time, and _SetToolStripMenuVisible keeps Print hidden on later
+                // right clicks.
                 if (!m_bHasPrintMenuItem) this.打印PToolStripMenuItem.Visible = false;
 
                 //刷新
@@ -241,15 +241,11 @@ namespace Briteza.Pdm.CommonUI
                 {
                     this._LoadDocList(m_listRelatedObject);
                 }
-                // Runs the annotation count lookup on a task but blocks the UI thread with Wait
-                // until it finishes, so the counts are filled in before the refresh returns. If
-                // the token is already cancelled, the task never starts and Wait throws. The catch
-                // below then shows that error.
-                Task.Factory.StartNew(() =>
-                {
-                    //获取批注数据
-                    this._ReGetPostView(this.utRelatedDocs.Nodes);
-                }, cancellationTokenSource.Token).Wait();
+                // Runs the annotation count lookup on the UI thread, so the counts are filled in
+                // before the refresh returns. Once the token is cancelled, the walk stops at the
+                // next node.
+                //获取批注数据
+                this._ReGetPostView(this.utRelatedDocs.Nodes);
 
             }
             catch (Exception ex)
@@ -720,9 +716,9 @@ namespace Briteza.Pdm.CommonUI
             定位ToolStripMenuItem.Visible = !_bClickBlank && _bHyperLink;
             超链接ToolStripMenuItem.Visible = !_bClickBlank && _bHyperLink;
 
-            // Print and Download ignore the per-document flags and hide only on a blank-area
-            // click.
-            打印PToolStripMenuItem.Visible = !_bClickBlank;
+            // Print and Download ignore the per-document flags and hide on a blank-area click.
+            // Print also stays hidden when the form was opened without the print item.
+            打印PToolStripMenuItem.Visible = !_bClickBlank && m_bHasPrintMenuItem;
             下载PToolStripMenuItem.Visible = !_bClickBlank;
             toolStripSeparator2.Visible = !_bClickBlank && _bHyperLink;
 
@@ -1031,25 +1027,36 @@ namespace Briteza.Pdm.CommonUI
 
         private void _UpdatePostilInfo(Infragistics.Win.UltraWinTree.UltraTreeNode nodeSelect, BritezaObject jobj)
         {
-            // Fire-and-forget: the caller does not wait. Cancellation is checked once before the
-            // lookup, not after it.
+            // Fire-and-forget: the caller does not wait. Cancellation is checked before the
+            // lookup and again before the cell is written on the UI thread.
             Task.Factory.StartNew(() =>
             {
                 if (!cancellationTokenSource.IsCancellationRequested)
                 {
                     BritezaObject post = new Briteza.Pdm.ObjectRef.PdmDocumentRevRef(jobj).currentItr;
                     IList<BritezaObject> lstpost = new Briteza.Pdm.Assistant.ScreenShotHelper().GetPostilObjects(post);
-                    if (lstpost.Count > 0)
-                    {
-                        // An annotation count of zero clears the cell rather than showing "(0)".
-                        nodeSelect.Cells["批注"].Value = string.Format("有批注({0})", lstpost.Count);
-                    }
-                    else
-                    {
-                        nodeSelect.Cells["批注"].Value = null;
-                    }
+                    return lstpost.Count;
                 }
-            }, cancellationTokenSource.Token);
+                return -1;
+            }, cancellationTokenSource.Token).ContinueWith(t =>
+            {
+                if (t.IsCanceled || cancellationTokenSource.IsCancellationRequested) return;
+                if (t.IsFaulted)
+                {
+                    BritezaFormMessage.Show(this, t.Exception.GetBaseException());
+                    return;
+                }
+                if (t.Result < 0) return;
+                if (t.Result > 0)
+                {
+                    // An annotation count of zero clears the cell rather than showing "(0)".
+                    nodeSelect.Cells["批注"].Value = string.Format("有批注({0})", t.Result);
+                }
+                else
+                {
+                    nodeSelect.Cells["批注"].Value = null;
+                }
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
         private void DocContextHelper_EventUpdateInfo()
         {
@@ -1341,7 +1348,11 @@ namespace Briteza.Pdm.CommonUI
                         // On a match, the new chain's children below the shared node are attached
                         // to the existing node, so documents sharing a location merge into one
                         // tree instead of repeating it.
-                        first.children.AddRange(second.children);
+                        if (second.children != null)
+                        {
+                            if (first.children == null) first.children = new List<BritezaGraphNode>();
+                            first.children.AddRange(second.children);
+                        }
                     }
                     else { newAbstractRoot.children.Add(stepOne); }
                 }
