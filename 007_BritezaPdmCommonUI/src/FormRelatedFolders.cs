@@ -332,8 +332,7 @@ namespace Briteza.Pdm.CommonUI
         }
 
         /// <summary>
-        /// Toggles a folder: if it is already linked and found among the root tree nodes it is
-        /// unlinked, otherwise it is linked.
+        /// Toggles a folder: if it is already linked it is unlinked, otherwise it is linked.
         /// </summary>
         private void form_FolderNodeDoubleClick(object sender, EventArgs e)
         {
@@ -347,8 +346,8 @@ namespace Briteza.Pdm.CommonUI
                 {
                     if (m_listRelatedFolder[index].id == gnodeFolder.entity.id)
                     {
-                        // Only root nodes are searched; a linked folder with no matching root node
-                        // falls through to the add call below.
+                        // Root nodes are searched first; a linked folder with no matching root node
+                        // is shown under another linked folder and is handled after this loop.
                         for (int nodeindex = 0; nodeindex < utFolderGraph.Nodes.Count; nodeindex++)
                         {
                             if ((utFolderGraph.Nodes[nodeindex].Tag as BritezaObject).id == gnodeFolder.entity.id)
@@ -364,6 +363,14 @@ namespace Briteza.Pdm.CommonUI
                                 return;
                             }
                         }
+
+                        // The folder is linked but nested under another linked folder, so it is
+                        // unlinked and the tree is rebuilt from the remaining list.
+                        mgr.DeleteTaskAssociatedObject(int.Parse(m_objTask.GetPropVal("wfinstanceid")), int.Parse(m_objTask.GetPropVal("fk_node")), "", new List<BritezaObject>() { m_listRelatedFolder[index] });
+                        m_listRelatedFolder.RemoveAt(index);
+                        _LoadFolderTree();
+                        m_formFile.LoadFileGraph(new BritezaGraph(), null);
+                        return;
                     }
                 }
 
