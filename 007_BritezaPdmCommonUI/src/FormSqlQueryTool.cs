@@ -23,6 +23,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -159,13 +160,7 @@ namespace Briteza.Pdm.CommonUI
                     BritezaFormMessage.Show(this, "出于安全性考虑，仅支持SELECT语句！", emMessageType.Warning);
                     return;
                 }
-                if (m_strSql.ToLower().Contains("delete")||
-                    m_strSql.ToLower().Contains("insert")||
-                    m_strSql.ToLower().Contains("update")||
-                    m_strSql.ToLower().Contains("alter")||
-                    m_strSql.ToLower().Contains("select into")||
-                    m_strSql.ToLower().Contains("create")||
-                    m_strSql.ToLower().Contains("drop"))
+                if (Regex.IsMatch(m_strSql, @"\b(delete|insert|update|alter|into|create|drop|exec|execute|truncate)\b", RegexOptions.IgnoreCase))
                 {
                     BritezaFormMessage.Show(this, "出于安全性考虑，仅支持SELECT语句！", emMessageType.Warning);
                     return;
