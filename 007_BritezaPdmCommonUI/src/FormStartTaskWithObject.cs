@@ -393,7 +393,7 @@ namespace Briteza.Pdm.CommonUI
                         return;
                     }
                 }
-                foreach (Infragistics.Win.UltraWinListView.UltraListViewItem item in ultraListViewFile.SelectedItems)
+                foreach (Infragistics.Win.UltraWinListView.UltraListViewItem item in ultraListViewFile.SelectedItems.Cast<Infragistics.Win.UltraWinListView.UltraListViewItem>().ToList())
                 {
                     BritezaObject objDoc = item.Tag as BritezaObject;
                     for (int i = 0; i < m_listjobj.Count; i++)
@@ -401,9 +401,8 @@ namespace Briteza.Pdm.CommonUI
                         if (m_listjobj[i].id == objDoc.id)
                         {
                             m_listjobj.RemoveAt(i);
-                            // Removing the item while iterating SelectedItems may change that
-                            // collection during enumeration. Any exception from it is caught and
-                            // shown below.
+                            // The loop runs over a copy of SelectedItems, so removing the item
+                            // here does not change the collection being enumerated.
                             ultraListViewFile.Items.Remove(item);
                             break;
                         }
