@@ -93,6 +93,7 @@ namespace Briteza.Pdm.CommonUI
                         _tabPanelItemData.m_strClass = XmlHelper.ReadAttributeNoCase(xnItem, "Class");
                         _tabPanelItemData.m_bIsEmbedTab = CommonFunction.ConvertToBool(XmlHelper.ReadAttributeNoCase(xnItem, "IsEmbedTab"));
                         _tabPanelItemData.m_strMethod = XmlHelper.ReadAttributeNoCase(xnItem, "Method");
+                        _tabPanelItemData.m_strParam = XmlHelper.ReadAttributeNoCase(xnItem, "Param");
                         _tabPanelItemData.m_bInitShow = CommonFunction.ConvertToBool(XmlHelper.ReadAttributeNoCase(xnItem, "InitShow"));
                         _tabPanelItemData.m_strAppName = XmlHelper.ReadAttributeNoCase(xnItem, "AppName");
                         _tabPanelItemData.m_strDomainName = XmlHelper.ReadAttributeNoCase(xnItem, "DomainName");
@@ -164,6 +165,7 @@ namespace Briteza.Pdm.CommonUI
                     XmlElement panel = doc.CreateElement("Panel");
                     panel.SetAttribute("InterName", _panelData.m_strInterName);
                     panel.SetAttribute("DisplayName", _panelData.m_strDisplayName);
+                    panel.SetAttribute("MatchShowKey", _panelData.m_strMatchShowKey);
                     foreach (RibbonItemData _itemData in _panelData.m_lstRibbonItem)
                     {
                         XmlElement item = doc.CreateElement("Item");
@@ -175,9 +177,11 @@ namespace Briteza.Pdm.CommonUI
                         // reads them back when loading.
                         item.SetAttribute("IsEmbedTab", _itemData.m_bIsEmbedTab.ToString());
                         item.SetAttribute("Method", _itemData.m_strMethod);
+                        item.SetAttribute("Param", _itemData.m_strParam);
                         item.SetAttribute("InitShow", _itemData.m_bInitShow.ToString());
-                        // Only these attributes are written. DomainName, AppName, _Hide and the
-                        // panel MatchShowKey are lost on save.
+                        item.SetAttribute("AppName", _itemData.m_strAppName);
+                        item.SetAttribute("DomainName", _itemData.m_strDomainName);
+                        item.SetAttribute("_Hide", _itemData._debug_bHide.ToString());
                         item.SetAttribute("_MustShow", _itemData._debug_bMustShow.ToString());
 
                         panel.AppendChild(item);

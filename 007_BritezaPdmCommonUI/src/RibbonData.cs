@@ -20,10 +20,12 @@ namespace Briteza.Pdm.CommonUI
         public bool m_bIsEmbedTab = false;
         // 调用哪个类的那个方法
         public String m_strMethod = "";
+        // The Param attribute: parameters for the opened class, kept so a save writes it back
+        public String m_strParam = "";
         // 功能名称，采用功能名称/类型（按钮还是tab页）/ 标签(tab页，传递页签标签名称)方式
         public String m_strAppName = "";
         /// <summary>
-        /// Read from the DomainName attribute but not written back when saving.
+        /// Read from the DomainName attribute and written back when saving.
         /// </summary>
         public String m_strDomainName = "";
         // 内嵌时，是否自动点击显示
@@ -32,7 +34,7 @@ namespace Briteza.Pdm.CommonUI
         public bool _debug_bMustShow = false;
 
         /// <summary>
-        /// Read from the _Hide attribute but not written back when saving.
+        /// Read from the _Hide attribute and written back when saving.
         /// </summary>
         public bool _debug_bHide = false;
     }
@@ -49,7 +51,7 @@ namespace Briteza.Pdm.CommonUI
         public String m_strDisplayName = "";
 
         /// <summary>
-        /// Read from the MatchShowKey attribute but not written back when saving.
+        /// Read from the MatchShowKey attribute and written back when saving.
         /// </summary>
         public String m_strMatchShowKey = "";
 
