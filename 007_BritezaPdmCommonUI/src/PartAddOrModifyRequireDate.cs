@@ -36,6 +36,7 @@ namespace Briteza.Pdm.CommonUI
         {
             try
             {
+                m_SelectObj = null;
                 FormMcsCodeQuery obj = new FormMcsCodeQuery("PartAddOrModify_SolidWorks");
 
                 obj.Briteza_EventCodeSelect += new FormMcsCodeQuery.delegateSelectObject(_Frm_Briteza_EventCodeSelect);
