@@ -51,9 +51,8 @@ namespace Briteza.Pdm.CommonUI
             IList<BritezaGraphNode> lstRev = service.QueryRelatedGraphNode(null, _CurNode.entity, "Pdm3DDocumentRevDrawing");
             foreach (BritezaGraphNode node in lstFolder)
             {
-                // Each parent link reuses _CurNode.relation rather than a link of the queried
-                // node.
-                BritezaGraphNode newNode = RecycleObjectHelper.Recycle(node, _CurNode, _CurNode.relation, m_strGroupId, m_strExtend, false, false);
+                // Each parent link uses the link of the queried node.
+                BritezaGraphNode newNode = RecycleObjectHelper.Recycle(node, _CurNode, node.relation, m_strGroupId, m_strExtend, false, false);
                 _lstReturn.Add(newNode);
             }
             foreach (BritezaGraphNode node in lstPart)
@@ -63,7 +62,7 @@ namespace Briteza.Pdm.CommonUI
             }
             foreach (BritezaGraphNode node in lstRev)
             {
-                BritezaGraphNode newNode = RecycleObjectHelper.Recycle(node, _CurNode, _CurNode.relation, m_strGroupId, m_strExtend, false, false);
+                BritezaGraphNode newNode = RecycleObjectHelper.Recycle(node, _CurNode, node.relation, m_strGroupId, m_strExtend, false, false);
                 _lstReturn.Add(newNode);
             }
         }
