@@ -104,9 +104,9 @@ namespace Briteza.Pdm.CommonUI
                 // With no type given, the first configured Item is returned.
                 return m_dctMap[_strExtend].First();
             }
-            // First throws when no Item matches the type, and an Item without a type property
-            // throws as well.
-            return m_dctMap[_strExtend].Where(o => o.entity.GetPropVal("type").Equals(strType,StringComparison.CurrentCultureIgnoreCase)).First();
+            // Null is returned when no Item matches the type, and an Item without a type property
+            // never matches.
+            return m_dctMap[_strExtend].Where(o => string.Equals(o.entity.GetPropVal("type"), strType, StringComparison.CurrentCultureIgnoreCase)).FirstOrDefault();
         }
     }
 }
