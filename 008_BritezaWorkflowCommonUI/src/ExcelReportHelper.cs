@@ -396,7 +396,7 @@ namespace Briteza.Workflow.CommonUI
             }
             else if (string.Equals(_strdataType, "System.Boolean", StringComparison.CurrentCultureIgnoreCase))
             {
-                string nVal = _objVal.ToString();
+                string nVal = Convert.ToString(_objVal);
                 bool bl = CommonFunction.ConvertToBool(nVal);
                 _objVal = bl;
             }
