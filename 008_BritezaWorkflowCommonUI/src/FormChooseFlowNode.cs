@@ -66,12 +66,12 @@ namespace Briteza.Workflow.CommonUI
             string ccrole = jobjNode.GetPropVal("ccrole");
 
             gbCC.Controls.Clear();
-            // When ccrole is "0", no CC form exists, so ValidateData leaves m_strCC2Person as it
-            // was.
+            // When ccrole is "0", no CC form exists, so the CC list of an earlier flow is cleared.
             if (ccrole == "0")
             {
                 gbCC.Enabled = false;
                 m_frmCC = null;
+                m_strCC2Person = "";
             }
             else
             {
@@ -90,6 +90,7 @@ namespace Briteza.Workflow.CommonUI
 
             // A single entry with nodeid "0" is enough to treat the start as a divided flow with
             // several target nodes.
+            m_bIsDivideFlow = false;
             foreach (BritezaObject jobj in _lstNode)
             {
                 if (jobj.GetPropVal("nodeid").Equals("0"))
