@@ -42,6 +42,7 @@ namespace Briteza.Workflow.CommonUI
         private FormCCList m_formCC;
         private string m_strCCType = "0";
         private bool m_bModelEmp = false;//是否是Emp模式 
+        private IList<int> m_listEmpModelNodeIDs = new List<int>();
         private Form m_formNode;
         private Control chromeControl;
         private BritezaObject m_jobjWfInstance;
@@ -270,6 +271,7 @@ namespace Briteza.Workflow.CommonUI
             // _SetNode uses Add, which throws on a node id already present from the previous
             // template.
             m_dictNodeBindAccepters = new Dictionary<int, BritezaGraph>();
+            m_listEmpModelNodeIDs = new List<int>();
             WebWorkflowMgr webWorkflowMgr = new WebWorkflowMgr(null);
             IList<BritezaObject> listobj = webWorkflowMgr.GetStartNodeToNodes(m_jobjCurFlow.GetPropVal("no"));
             this._SetStartToNodes(listobj);
@@ -495,7 +497,7 @@ namespace Briteza.Workflow.CommonUI
                         case WorkflowEnum.NodeSelectorModel.AcceptFromNodeBinding:
                             graphResultAccepter = webWrokflowMgr.GetNodeAcceptersBindEmp(
                                 int.Parse(_node.GetPropVal("nodeid")));
-                            m_bModelEmp = true;
+                            m_listEmpModelNodeIDs.Add(int.Parse(_node.GetPropVal("nodeid")));
                             break;
                         default:
                             graphResultAccepter = null;
@@ -756,6 +758,7 @@ namespace Briteza.Workflow.CommonUI
                             && this.m_dictNodeBindAccepters[Int32.Parse(strNodeID)].roots.Count > 0)//有绑定关系，选择绑定关系中的人员
                         {
                             BritezaGraph graphBindAccepters = this.m_dictNodeBindAccepters[Int32.Parse(strNodeID)];
+                            m_bModelEmp = m_listEmpModelNodeIDs.Contains(Int32.Parse(strNodeID));
                             FormSelectAccepters formBindAccepters = new FormSelectAccepters(graphBindAccepters, objCurAccepters, m_bModelEmp);//通过绑定关系选择人员
                             if (formBindAccepters.ShowDialog() == DialogResult.OK)
                             {
