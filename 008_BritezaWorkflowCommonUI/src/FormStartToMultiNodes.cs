@@ -38,8 +38,8 @@ namespace Briteza.Workflow.CommonUI
         private IDictionary<int, BritezaGraph> m_dictNodeBindAccepters;//nodeid->绑定对象
 
         /// <summary>
-        /// Set once any Emp-bound node is loaded and never reset, so every bound node's selector
-        /// receives true from then on.
+        /// Set from the clicked bound node's selector model before its selector opens, so it is
+        /// true only for an Emp-bound node.
         /// </summary>
         private bool m_bModelEmp = false;//是否是指定员工
         private BritezaUltraGrid britezaUltraGridToNodes;
@@ -173,6 +173,7 @@ namespace Briteza.Workflow.CommonUI
                         if (m_dictNodeBindAccepters.ContainsKey(int.Parse(objTemplateNode.GetPropVal("nodeid"))) && m_dictNodeBindAccepters[int.Parse(objTemplateNode.GetPropVal("nodeid"))] != null)
                         {
                             BritezaGraph objBindAccepter = m_dictNodeBindAccepters[int.Parse(objTemplateNode.GetPropVal("nodeid"))];
+                            m_bModelEmp = (WorkflowEnum.NodeSelectorModel)int.Parse(objTemplateNode.GetPropVal("SelectorModel")) == WorkflowEnum.NodeSelectorModel.Emp;
                             FormSelectAccepters objFormBindSelect = new FormSelectAccepters(objBindAccepter, listAccpter, m_bModelEmp);
                             if (objFormBindSelect.ShowDialog() == DialogResult.OK)
                             {
