@@ -155,16 +155,15 @@ namespace Briteza.Workflow.CommonUI
                     }
 
                     // Finishing first submits with target node 0, no name and no accepters, then
-                    // calls _DoEndTask. That method runs BeforeSubmit, FinishTask and AfterSubmit
-                    // itself, so on this path each hook is called twice.
+                    // calls FinishTask, so each hook runs once on this path.
                     BritezaObject jobjNextinfo = webWorkflowMgr.SubmitTask(m_jobjTask.GetPropVal("fk_flow"), int.Parse(m_jobjTask.GetPropVal("workid")), int.Parse(m_jobjTask.GetPropVal("wfinstanceid")), int.Parse(m_jobjTask.GetPropVal("fk_node")), 0, "", null, textBoxComment.Text);
+
+                    webWorkflowMgr.FinishTask(m_jobjTask.GetPropVal("fk_flow"), int.Parse(m_jobjTask.GetPropVal("workid")), "", null);
 
                     if (m_formTaskInfo != null)
                     {
                         m_formTaskInfo.AfterSubmit(null, textBoxComment.Text);
                     }
-
-                    _DoEndTask();
                 }   //流程结束
                 else 
                 {
