@@ -36,7 +36,7 @@ namespace Briteza.Workflow.CommonUI
             m_currentTask = _objTask;
             InitializeComponent();
             // Runs service calls inside the constructor with no try. A failed lookup or a task
-            // with no single SysTask throws out of new FormTaskComment.
+            // with no SysTask throws out of new FormTaskComment.
             _InitFormTaskComment();
             
         }
@@ -345,9 +345,9 @@ namespace Briteza.Workflow.CommonUI
             #endregion
             IList<BritezaObject> listjobj = webquerymg.QueryObject<BritezaObject>("SysTask", listFilterItems, null);
 
-            // Exactly one SysTask must match. Zero or several matches throw, with the task's JSON
+            // At least one SysTask must match. Zero matches throw, with the task's JSON
             // in the message.
-            if (listjobj.Count != 1)
+            if (listjobj.Count == 0)
             {
                 throw new Exception("当前任务在sys_task中找不到对应关系！\r\n" + m_currentTask.ToJson());
             }
