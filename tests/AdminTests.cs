@@ -139,6 +139,7 @@ namespace PdmTests
             WebPersistenceMgr mgr = new WebPersistenceMgr(null);
             BritezaObject itr = mgr.Store(Obj("PdmDocumentItr", "name", "itr" + g + ".txt"));
             mgr.Store(Obj("PdmDocumentItr", "name", "b" + g + ".txt"));
+            BritezaObject itrC = mgr.Store(Obj("PdmDocumentItr", "name", "c" + g + ".txt"));
             BritezaObject orphan = mgr.Store(Obj("PdmDocumentRev", "name", "orphan" + g));
             string strDir = Path.Combine(Path.GetTempPath(), "fix" + g);
             Directory.CreateDirectory(strDir);
@@ -153,10 +154,18 @@ namespace PdmTests
                     Find<TextBox>(frm, "textBoxPathDir").Text = strDir;
                     Click(frm, "btnDo");
                     Assert.Equal(new[] { "【1】", "【2】" }, Find<TextBox>(frm, "textBoxLog").Lines.Where(l => l.Contains(":（Itr:")).Select(l => l.Substring(0, 3)));
+                    // c's upload fails while the file is held; pressing again with the same folder uploads it
+                    File.WriteAllText(Path.Combine(strDir, "c" + g + ".txt"), "c" + g);
+                    using (new FileStream(Path.Combine(strDir, "c" + g + ".txt"), FileMode.Open, FileAccess.Read, FileShare.None))
+                    {
+                        Click(frm, "btnDo");
+                    }
+                    Click(frm, "btnDo");
                     frm.Hide();
                 }
                 BritezaGraphNode file = Assert.Single(new WebQueryMgr(null).QueryRelatedGraphNode(null, itr, "PdmDocumentItrComp", null, null, false));
                 Assert.Equal("ITR" + g + ".txt", file.entity.GetPropVal("name"));
+                Assert.Single(new WebQueryMgr(null).QueryRelatedGraphNode(null, itrC, "PdmDocumentItrComp", null, null, false));
                 using (FormPdmDocItrMissFileFix frm = new FormPdmDocItrMissFileFix())
                 {
                     frm.Show();
