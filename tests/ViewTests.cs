@@ -520,6 +520,7 @@ namespace PdmTests
         {
             BritezaObject folder = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("F")));
             BritezaObject[] docs = Enumerable.Range(0, 2).Select(i => Data.Link(folder, "PdmFolder3DDocument", CoreTests.Obj("Pdm3DDocumentRev", "name", Data.Name("m") + ".sldprt"))).ToArray();
+            PdmWebDRDocument3DLifeStateMgr.Document3DCheckout_Design(new List<BritezaObject> { docs[0] });
             TestUi.Messages.Clear();
             using (TestUi.AnswerMessageBoxes())
             using (FormFolderMainTree frm = new FormFolderMainTree())
@@ -532,6 +533,7 @@ namespace PdmTests
                 Tab(list).Selected = true;
                 BritezaUltraGrid grid = Data.Field<BritezaUltraGrid>(list, "ultraGridDoc");
                 Assert.True(Data.WaitFor(() => grid.Rows.Count == 2));
+                Assert.Equal(new[] { true, false }, docs.Select(d => grid.Rows.Cast<UltraGridRow>().Single(r => (r.Cells["绑定对象"].Value as BritezaGraphNode).entity.id == d.id).Cells["检出人"].Value as string).Select(s => !string.IsNullOrEmpty(s)));
                 Func<BritezaObject, FormObjectUI3DStructure_Document3D> structure = doc =>
                 {
                     grid.Selected.Rows.Clear();
