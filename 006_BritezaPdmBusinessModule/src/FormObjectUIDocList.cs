@@ -143,7 +143,7 @@ namespace Briteza.Pdm.BusinessModule
             IList<UltraGridRow> lstRow = ultraGridDoc.GetSelectedRows();
             // A: 根据选中与否预处理右键菜单栏
             string strMenuConfigName = "";
-            // This menu name carries no category suffix, unlike the one built in _SetContextMenu.
+            // The category suffix is added as in _SetContextMenu.
             if (lstRow.Count > 0)
             {
                 strMenuConfigName = "对象界面_通用对象_文档列表_选中";
@@ -151,6 +151,10 @@ namespace Briteza.Pdm.BusinessModule
             else
             {
                 strMenuConfigName = "对象界面_通用对象_文档列表_未选中";
+            }
+            if (m_strCategory.Length > 0)
+            {
+                strMenuConfigName = strMenuConfigName + "_" + m_strCategory;
             }
 
             IList<object> objParameter = new List<object>();
@@ -339,6 +343,11 @@ namespace Briteza.Pdm.BusinessModule
             else if(m_nodeData.entity.type.Equals("PdmFolder",StringComparison.CurrentCultureIgnoreCase))
             {
                  m_lstNodeDoc = PdmWebDRFolderMgr.FolderGetDocument(m_nodeData.entity.id,m_strCategory);
+            }
+            m_lstNodeDoc = _ReWriteCheckoutInfo(m_lstNodeDoc);
+            if (m_lstNodeDoc != null)
+            {
+                m_lstNodeDoc = _ReWriteReferenceInfo(m_lstNodeDoc);
             }
         }
 
@@ -653,9 +662,8 @@ namespace Briteza.Pdm.BusinessModule
                 }
 
                 // Nodes are compared by reference. With one row selected before and after, the
-                // event fires only if the node differs. Otherwise it fires only when the count
-                // changes, so swapping rows between two multi-selections of the same size raises
-                // nothing.
+                // event fires only if the node differs. Otherwise it fires when the count or any
+                // selected node changes.
                 if (lstNode.Count == 1 && m_lstNodeDataCurSel.Count == 1)
                 {
                     if (lstNode[0] != m_lstNodeDataCurSel[0])
@@ -665,7 +673,7 @@ namespace Briteza.Pdm.BusinessModule
                 }
                 else
                 {
-                    if (lstNode.Count != m_lstNodeDataCurSel.Count)
+                    if (lstNode.Count != m_lstNodeDataCurSel.Count || !lstNode.SequenceEqual(m_lstNodeDataCurSel))
                     {
                         OnTrigger_EventSelectChanged(lstNode, lstSubItem);
                     }
