@@ -350,6 +350,11 @@ namespace Briteza
                         //读取文件夹相关的图纸数据
                         m_lstNodeDoc = PdmWebDRFolderMgr.FolderGetDrawing(m_nodeData.entity.id, m_strCategory);
                     }
+                    m_lstNodeDoc = _ReWriteCheckoutInfo(m_lstNodeDoc);
+                    if (m_lstNodeDoc != null)
+                    {
+                        m_lstNodeDoc = _ReWriteReferenceInfo(m_lstNodeDoc);
+                    }
                 }
 
                 private IList<BritezaGraphNode> _ReWriteCheckoutInfo(IList<BritezaGraphNode> _lstNode)
@@ -675,8 +680,7 @@ namespace Briteza
                         }
 
                         // An event is raised when a single selected node differs from the previous
-                        // single one, or when the number of selected rows changes. A change
-                        // between equal-sized selections of two or more rows raises nothing.
+                        // single one, or when the number or any of the selected rows changes.
                         if (lstNode.Count == 1 && m_lstNodeDataCurSel.Count == 1)
                         {
                             if (lstNode[0] != m_lstNodeDataCurSel[0])
@@ -684,7 +688,7 @@ namespace Briteza
                                 OnTrigger_EventSelectChanged(lstNode, lstCurRowSel);
                             }
                         }
-                        else if (lstNode.Count != m_lstNodeDataCurSel.Count)
+                        else if (lstNode.Count != m_lstNodeDataCurSel.Count || !lstNode.SequenceEqual(m_lstNodeDataCurSel))
                         {
                             OnTrigger_EventSelectChanged(lstNode, lstCurRowSel);
                         }
