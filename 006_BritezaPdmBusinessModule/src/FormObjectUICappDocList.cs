@@ -313,6 +313,11 @@ namespace Briteza.Pdm.BusinessModule
             {
                 m_lstNodeDoc = PdmWebDRFolderMgr.FolderGetDocumentCapp(this.m_nodeData.entity.id, m_strCategory);
             }
+            m_lstNodeDoc = _ReWriteCheckoutInfo(m_lstNodeDoc);
+            if (m_lstNodeDoc != null)
+            {
+                m_lstNodeDoc = _ReWriteReferenceInfo(m_lstNodeDoc);
+            }
         }
 
         private IList<BritezaGraphNode> _ReWriteCheckoutInfo(IList<BritezaGraphNode> _lstNode)
@@ -610,8 +615,7 @@ namespace Briteza.Pdm.BusinessModule
                 }
 
                 // Nodes are compared by reference. Two single selections of the same node raise
-                // nothing. Selections of equal size where at least one side is multiple also raise
-                // nothing.
+                // nothing. Otherwise the event fires when the count or any selected node changes.
                 if (_lstSelNode.Count == 1 && this.m_lstNodeDataCurSel.Count == 1)
                 {
                     // .当修改的前后都是单选时，1.对象没变时，不触发; 2.对象改变时，触发
@@ -620,7 +624,7 @@ namespace Briteza.Pdm.BusinessModule
                         OnTrigger_EventSelectChanged(_lstSelNode, _lstParam);
                     }
                 }
-                else if (_lstSelNode.Count != this.m_lstNodeDataCurSel.Count) // .当修改的前后至少是1个多项选中，且前后数量不一样时
+                else if (_lstSelNode.Count != this.m_lstNodeDataCurSel.Count || !_lstSelNode.SequenceEqual(this.m_lstNodeDataCurSel)) // .当修改的前后至少是1个多项选中，且前后数量或对象不一样时
                 {
                     OnTrigger_EventSelectChanged(_lstSelNode, _lstParam);
                 }
