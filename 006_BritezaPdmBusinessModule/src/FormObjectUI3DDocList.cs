@@ -696,10 +696,9 @@ namespace Briteza.Pdm.BusinessModule
                         base.OnTrigger_EventSelectChanged(lstNodeSel, lstEventParam);
                     }
                 }
-                else if (lstNodeSel.Count != m_lstNodeDataCurSel.Count)
+                else if (lstNodeSel.Count != m_lstNodeDataCurSel.Count || !lstNodeSel.SequenceEqual(m_lstNodeDataCurSel))
                 {
-                    // Otherwise only a change in count raises the event; moving from one two-row
-                    // selection to another two-row selection does not.
+                    // Otherwise a change in count or in any selected node raises the event.
                     base.OnTrigger_EventSelectChanged(lstNodeSel, lstEventParam);
                 }
                 // Stored even when no event was raised, so the next comparison starts from the
