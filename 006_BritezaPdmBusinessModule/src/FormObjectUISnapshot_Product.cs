@@ -195,6 +195,7 @@ namespace Briteza.Pdm.BusinessModule
                 catch
                 {
                     iResult = -2;
+                    obj.SetPropVal("*index", iResult.ToString());
                 }
 
                 RList.Add(obj);
