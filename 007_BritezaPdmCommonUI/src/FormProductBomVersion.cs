@@ -472,7 +472,7 @@ namespace Briteza.Pdm.CommonUI
                 catch
                 {
                     intIndex = -2;
-
+                    jobj.SetPropVal("*index", intIndex.ToString());
                 }
                 lstSort.Add(jobj);
             }
