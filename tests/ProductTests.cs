@@ -184,6 +184,8 @@ namespace PdmTests
             BritezaObject sn1 = PdmWebDRProductMgr.ProductUpgradeBOM(product.id, 0, true);
             AddParts(product, new[] { c });
             BritezaObject sn2 = PdmWebDRProductMgr.ProductUpgradeBOM(product.id, 0, true);
+            sn1.SetPropVal("name", "V1");
+            new WebPersistenceMgr(null).Update(sn1);
             BritezaGraphNode nodeA1 = Children(sn2, Children(sn2, product, "PdmProductPartLink").Single(n => n.entity.GetPropVal("name") == a).entity, "PdmPartPartLink").Single();
             nodeA1.relation.SetPropVal("count", "5");
             PdmWebDRPartMgr.PartUpdateChild(nodeA1.relation.objIdA, sn2.id, new List<BritezaGraphNode> { nodeA1 });
@@ -576,6 +578,7 @@ namespace PdmTests
                     DataTable dt = Data.Field<DataTable>(page, "m_dataTableDoc");
                     Assert.Equal(new[] { "总结.txt:未完成", "计划_v2.txt:已完成" }, dt.Rows.Cast<DataRow>()
                         .Select(r => r["文档名称"] + ":" + r["完成状态"]).OrderBy(t => t));
+                    Assert.All(dt.Rows.Cast<DataRow>(), r => Assert.Equal(project.GetPropVal("name") + "\\" + fromTpl.GetPropVal("name") + "\\设计\\", r["文档路径"]));
                     host.Close();
                 }
                 Assert.Empty(TestUi.Messages);
