@@ -21,7 +21,7 @@ namespace PdmTests
   <Table InterName=""Tools"" DisplayName=""工具"">
     <Panel InterName=""Empty"" DisplayName=""Empty"" />
     <Panel InterName=""Cfg"" DisplayName=""配置"">
-      <Item InterName=""Ribbon配置"" DisplayName=""Ribbon配置"" AssemblyName=""Briteza.Pdm.CommonUI.dll"" Class=""Briteza.Pdm.CommonUI.MainForm"" IsEmbedTab=""True"" InitShow=""1"" DomainName=""d"" />
+      <Item InterName=""Ribbon配置"" DisplayName=""Ribbon配置"" AssemblyName=""Briteza.Pdm.CommonUI.dll"" Class=""Briteza.Pdm.CommonUI.MainForm"" IsEmbedTab=""True"" Param=""1,2"" InitShow=""1"" DomainName=""d"" />
       <Item InterName=""分隔符"" />
       <Item InterName=""Other"" DisplayName=""其他"" />
     </Panel>
@@ -57,7 +57,8 @@ namespace PdmTests
             MainMgr reread = new MainMgr();
             reread.ReadRibbonSettingXml(m_strXml);
             Assert.Equal(2, reread.m_lstRibbonTab[0].m_lstRibbonPanel[0].m_lstRibbonItem.Count);
-            Assert.DoesNotContain("DomainName", File.ReadAllText(m_strXml));
+            Assert.Contains("DomainName=\"d\"", File.ReadAllText(m_strXml));
+            Assert.Contains("Param=\"1,2\"", File.ReadAllText(m_strXml));
         }
 
         /// <summary>
