@@ -52,8 +52,8 @@ namespace Briteza.Pdm.CommonUI
             foreach (BritezaGraphNode node in lstFolder)
             {
                 // Parent links are recorded with the found node as parent and this revision as
-                // child, reusing _CurNode.relation.
-                BritezaGraphNode newNode = RecycleObjectHelper.Recycle(node, _CurNode, _CurNode.relation, m_strGroupId, m_strExtend, false, false);
+                // child, keeping the parent's own relation.
+                BritezaGraphNode newNode = RecycleObjectHelper.Recycle(node, _CurNode, node.relation, m_strGroupId, m_strExtend, false, false);
                 _lstReturn.Add(newNode);
             }
             foreach (BritezaGraphNode node in lstPart)
