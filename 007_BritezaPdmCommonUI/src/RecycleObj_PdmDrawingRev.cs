@@ -56,8 +56,8 @@ namespace Briteza.Pdm.CommonUI
             foreach (var item in lstNodeParent)
             {
                 // For a parent drawing, the parent is the related item and the current revision is
-                // the child, using the current node's relation.
-                BritezaGraphNode nodeData = RecycleObjectHelper.Recycle(item, _CurNode, _CurNode.relation, m_strGroupId, m_strExtend, false, false);
+                // the child, and the parent's own relation is recorded.
+                BritezaGraphNode nodeData = RecycleObjectHelper.Recycle(item, _CurNode, item.relation, m_strGroupId, m_strExtend, false, false);
                 _lstReturn.Add(nodeData);
             }
             foreach (var item in lstNodeChild)
