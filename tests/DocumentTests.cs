@@ -432,6 +432,19 @@ namespace PdmTests
             }
             Assert.Empty(RecycleRecords(node.entity));
             Assert.Empty(Docs(folder));
+
+            // A document with a linked document: its record of that link keeps the link's own type.
+            Upload(folder, a);
+            node = Docs(folder).Single();
+            BritezaObject sub = new WebPersistenceMgr(null).Store(CoreTests.Obj("PdmDocumentRev", "name", "sub_" + CoreTests.Uid()));
+            BritezaGraph link = new BritezaGraph();
+            link.roots.Add(CoreTests.Node(node.entity, 136, null, CoreTests.Node(sub, 24, "PdmDocumentRevHierarchy")));
+            new WebPersistenceMgr(null).BatchDo(null, link, true);
+            using (TestUi.AnswerMessageBoxes())
+            {
+                Menu("DeleteDocumentClick", folder, node);
+            }
+            Assert.Equal("PdmDocumentRevHierarchy", RecycleRecords(node.entity).Single(o => o.GetLongPropVal("Par_Objid") == sub.id).GetPropVal("Link_Type"));
         }
 
         /// <summary>
