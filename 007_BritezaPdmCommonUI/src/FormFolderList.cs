@@ -112,6 +112,7 @@ namespace Briteza.Pdm.CommonUI
                         if (node.entity != m_objCurDoc)
                         {
                             m_objCurDoc = node.entity;
+                            for (int i = this.gbDocView.Controls.Count - 1; i >= 0; i--) this.gbDocView.Controls[i].Dispose();
                             this.gbDocView.Controls.Clear();
                             FormPreview formview = new FormPreview(m_objCurDoc);
                             formview.Visible = true;
