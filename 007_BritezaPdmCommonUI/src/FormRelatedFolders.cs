@@ -166,6 +166,7 @@ namespace Briteza.Pdm.CommonUI
                     if (gbDocView.Controls.Count == 0 || null != gnodeObject && gnodeObject.entity != m_objCurDoc)
                     {
                         m_objCurDoc = gnodeObject.entity;
+                        for (int i = gbDocView.Controls.Count - 1; i >= 0; i--) gbDocView.Controls[i].Dispose();
                         gbDocView.Controls.Clear();
 
                         FormObjectDocView formDocView = new FormObjectDocView(emViewMode.vmPreview);
