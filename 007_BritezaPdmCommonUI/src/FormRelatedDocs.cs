@@ -639,6 +639,7 @@ namespace Briteza.Pdm.CommonUI
             m_objCurDocView = m_objCurDoc;
 
             // Clears the old preview control before the new one is added.
+            for (int i = this.gbDocView.Controls.Count - 1; i >= 0; i--) this.gbDocView.Controls[i].Dispose();
             this.gbDocView.Controls.Clear();
             // The preview form is hosted as a child control, so it must not be top level and fills
             // the group box.
