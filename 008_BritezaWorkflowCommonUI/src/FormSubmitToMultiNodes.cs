@@ -125,9 +125,6 @@ namespace Briteza.Workflow.CommonUI
                                             break;
                                         case (int)WorkflowEnum.NodeSelectorModel.绑定人员:
                                             _graphMain = _webWorkflowMgr.GetNodeAcceptersBindEmp(int.Parse(_jobjNode.GetPropVal("nodeid")));
-                                            // This flag is shared by the whole form. Once any node
-                                            // binds people, every bound node's selection dialog
-                                            // shows people instead of posts.
                                             m_bModelEmp = true;
                                             break;
                                         default:
@@ -215,6 +212,7 @@ namespace Briteza.Workflow.CommonUI
                 if (m_dictNodeBindAccepters.ContainsKey(int.Parse(_jobjNode.GetPropVal("nodeid"))) && m_dictNodeBindAccepters[int.Parse(_jobjNode.GetPropVal("nodeid"))] != null)
                 {
                     BritezaGraph _graph = m_dictNodeBindAccepters[int.Parse(_jobjNode.GetPropVal("nodeid"))];
+                    m_bModelEmp = int.Parse(_jobjNode.GetPropVal("SelectorModel")) == (int)WorkflowEnum.NodeSelectorModel.绑定人员;
                     FormSelectAccepters f = new FormSelectAccepters(_graph, _listobjAccepter, m_bModelEmp);
                     if (f.ShowDialog() == DialogResult.OK)
                     {
