@@ -159,6 +159,7 @@ namespace Briteza.Workflow.CommonUI
                                 {
                                     case WorkflowEnum.NodeSelectorModel.Department:
                                         m_graphNodeBindAccepters = webWorkflowMgr.GetNodeAcceptersBindDept(int.Parse(m_jobjSelectNode.GetPropVal("nodeid")));
+                                        m_bModelEmp = false;
                                         break;
                                     case WorkflowEnum.NodeSelectorModel.Person:
                                         m_graphNodeBindAccepters = webWorkflowMgr.GetNodeAcceptersBindEmp(int.Parse(m_jobjSelectNode.GetPropVal("nodeid")));
