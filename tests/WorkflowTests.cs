@@ -515,11 +515,22 @@ namespace PdmTests
         /// <summary>
         /// J39/J41 会签流程: FormLaunchFlow's FormStartToMultiNodes sends to 工艺会签 (admin picked) and 质量会签 (bound admin), and admin
         /// gets a task at each; with both back at 会签汇总 the starter returns it to 发起会签, whose FormSubmitToMultiNodes sends it to
-        /// 工艺会签 and 质量会签 again.
+        /// 工艺会签 and 质量会签 again. In both grids the picker of the department-bound 设计会签 is not the single-person one of the
+        /// person-bound 工艺会签.
         /// </summary>
         [Fact]
         public void CountersignFlowSplitsToSeveralNodesAtLaunchAndSubmit()
         {
+            void DeptPickerIsNotSingle(Form _nodeForm)
+            {
+                string text = null;
+                BritezaUltraGrid grid = Find<BritezaUltraGrid>(_nodeForm);
+                DataGridView dgv = All(grid).OfType<DataGridView>().First();
+                int row = grid.Rows.First(r => (string)r.Cells["节点名称"].Value == "设计会签").Index;
+                Modal<FormSelectAccepters>(() => typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(dgv, new object[] { new DataGridViewCellEventArgs(dgv.Columns["接收人"].Index, row) }), dlg => text = dlg.Text);
+                Assert.Equal("选择接收人", text);
+            }
             BritezaObject starter = NewPerson("会签人");
             SignIn(starter);
             string title = "会签-" + NewKey();
@@ -532,6 +543,7 @@ namespace PdmTests
                 TestUi.Pump();
                 All(frm).OfType<RadioButton>().First(r => r.Text == "会签流程").Checked = true;
                 SelectTab(frm, "选择节点");
+                DeptPickerIsNotSingle(Find<FormStartToMultiNodes>(frm));
                 PickBranches(Find<FormStartToMultiNodes>(frm), "工艺会签", "质量会签");
                 Find<TextBox>(frm, "textBoxTitle").Text = title;
                 Click(frm, "启动(&S)");
@@ -554,6 +566,7 @@ namespace PdmTests
             TestUi.Messages.Clear();
             FromTodo(title, info => Modal<FormSubmitTask>(() => Click(info, "提交"), dlg =>
             {
+                DeptPickerIsNotSingle(Find<FormSubmitToMultiNodes>(dlg));
                 PickBranches(Find<FormSubmitToMultiNodes>(dlg), "工艺会签", "质量会签");
                 Find<Button>(dlg, "buttonSure").PerformClick();
                 TestUi.Pump(100);
