@@ -232,7 +232,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J7: FormEmpSignatureCfg saves a person's signature text and picture (uploaded) and shows both when reopened</summary>
+        /// <summary>J7: FormEmpSignatureCfg saves a person's signature text and picture (uploaded), shows both when reopened, and deletes the picture</summary>
         [Fact]
         public void EmpSignatureSavesTextAndPictureAndShowsThemWhenReopened()
         {
@@ -271,6 +271,17 @@ namespace PdmTests
                     Assert.Equal("签名" + g, Find<TextBox>(frm, "tbInputSign").Text);
                     Assert.True(Find<CheckBox>(frm, "cbExist").Checked);
                     Assert.Equal(File.ReadAllBytes(strPng), File.ReadAllBytes(Find<PictureBox>(frm, "picBoxShow").ImageLocation));
+                    // deleting twice, or right after an upload, still deletes the saved picture
+                    Click(frm, "btnDelPic");
+                    Click(frm, "btnDelPic");
+                    Click(frm, "btnEnter");
+                    Assert.Equal("", Load(person).GetPropVal("signPicture"));
+                    AnswerFileDialog(strPng);
+                    Click(frm, "btnUpdatePic");
+                    Click(frm, "btnEnter");
+                    Click(frm, "btnDelPic");
+                    Click(frm, "btnEnter");
+                    Assert.Equal("", Load(person).GetPropVal("signPicture"));
                 }
             }
         }
@@ -361,6 +372,7 @@ namespace PdmTests
                     + "<Rule validateType=\"0\" propName=\"name\" displayName=\"名称\" errMessage=\"名称不能为空\" ForceValidate=\"True\" />"
                     + "<Rule validateType=\"3\" propName=\"weight\" displayName=\"重量\" ForceValidate=\"False\" />"
                     + "<Rule validateType=\"4\" propName=\"plandate\" displayName=\"计划日期\" errMessage=\"不是日期\" />"
+                    + "<Rule propName=\"description\" displayName=\"描述\" />"
                     + "</Class></ImportValidate>");
                 SingleImportValidateCfg.GetInstance().ForceInitWhenNextUse();
                 BritezaObject good = Obj("PdmCappDocumentRev", "name", "ok" + Uid(), "weight", "1.5", "plandate", "2024-03-01");
