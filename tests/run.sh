@@ -9,7 +9,9 @@ export MONO_IOMAP=all
 # deadlocks Mono when a timer thread of that domain is still alive.
 r="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48"
 cp "$r"/xunit.console.exe "$r"/xunit.runner.*.dll tests/bin/ && cp tests/bin/PdmTests.dll.config tests/bin/xunit.console.exe.config
-run() { rm -f tests/bin/results.xml; timeout 1800 xvfb-run -a mono tests/bin/xunit.console.exe tests/bin/PdmTests.dll -parallel none -noshadow -appdomains denied -xml tests/bin/results.xml "$@"; }
+# Each run has a HOME and TMPDIR of its own: Mono's file dialog opens in the last folder saved under HOME, and it can hang making
+# thumbnails of the images that earlier runs left in a shared /tmp.
+run() { t="$PWD/tests/bin/tmp"; rm -rf "$t" tests/bin/results.xml; mkdir "$t"; HOME="$t" TMPDIR="$t" timeout 1800 xvfb-run -a mono tests/bin/xunit.console.exe tests/bin/PdmTests.dll -parallel none -noshadow -appdomains denied -xml tests/bin/results.xml "$@"; }
 # Mono's libgdiplus now and then crashes the runner from its finalizer thread (a signal, exit code 128+); such a run is repeated, twice at most.
 rc=0; run "$@" || rc=$?
 for i in 1 2; do
