@@ -22,7 +22,7 @@ using static PdmTests.CoreTests;
 namespace PdmTests
 {
     /// <summary>
-    /// The admin jobs: reset the configuration (J3), folder templates (J9), iteration file repair and orphan cleaning (J11), audit and print log (J12).
+    /// The admin jobs: reset the configuration, folder templates, iteration file repair and orphan cleaning, audit and print log.
     /// </summary>
     [Collection("server")]
     public class AdminTests
@@ -32,7 +32,7 @@ namespace PdmTests
             WebLoginMgr.Login("admin", "admin");
         }
 
-        /// <summary>J3: FormRemark's property reset, confirmed, puts a changed default property row back</summary>
+        /// <summary>FormRemark's property reset, confirmed, puts a changed default property row back</summary>
         [Fact]
         public void RemarkPropertyResetRestoresAChangedDefaultRow()
         {
@@ -74,7 +74,7 @@ namespace PdmTests
             return frm;
         }
 
-        /// <summary>J9: a template with a folder and a file picked from the template files is saved, and the reopened form and the template config read it back</summary>
+        /// <summary>A template with a folder and a file picked from the template files is saved, and the reopened form and the template config read it back</summary>
         [Fact]
         public void FolderTemplateWithFolderAndPickedFileIsSavedAndReadBack()
         {
@@ -109,7 +109,7 @@ namespace PdmTests
             Assert.Equal(new[] { "PdmFolder", "PdmDocumentRev", "tpl" + g + ".docx" }, new[] { tpl.children[0].entity.type, tpl.children[0].children[0].entity.type, tpl.children[0].children[0].entity.GetPropVal("name") });
         }
 
-        /// <summary>J9 fault path: a template folder's rights survive reopening the rights dialog and closing it unchanged, and are saved</summary>
+        /// <summary>Fault path: a template folder's rights survive reopening the rights dialog and closing it unchanged, and are saved</summary>
         [Fact]
         public void TemplateFolderRightsAreKeptWhenTheRightsDialogClosesUnchanged()
         {
@@ -131,7 +131,7 @@ namespace PdmTests
             Assert.Single(SingleFolderTemplateCfg.GetInstance().GetConfig().SelectNodes("Root/Template[@name='模板" + g + "']/Folder/NonMgr"));
         }
 
-        /// <summary>J11: an iteration without a file is listed and repaired from a local folder; an orphan revision is listed once and cleaned</summary>
+        /// <summary>An iteration without a file is listed and repaired from a local folder; an orphan revision is listed once and cleaned</summary>
         [Fact]
         public void MissingIterationFileIsRepairedAndOrphanRevisionIsCleaned()
         {
@@ -185,7 +185,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J12: a print made in a workflow, recorded by AuditHelper, is listed in the print log with its operator and computer</summary>
+        /// <summary>A print made in a workflow, recorded by AuditHelper, is listed in the print log with its operator and computer</summary>
         [Fact]
         public void AuditedPrintInFlowIsListedInThePrintLog()
         {
@@ -201,7 +201,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J30: 权限报表 by role marks each role only for the rights it holds</summary>
+        /// <summary>权限报表 by role marks each role only for the rights it holds</summary>
         [Fact]
         public void RightReportMarksEachRoleOnlyForItsOwnRights()
         {

@@ -22,7 +22,7 @@ using static PdmTests.CoreTests;
 namespace PdmTests
 {
     /// <summary>
-    /// Issue 5, part 005: the configuration forms (J4-J8), folders from Excel (J16), rights checks (J29),
+    /// Part 005: the configuration forms, folders from Excel, rights checks,
     /// and the property rules and file filters the upload rests on.
     /// </summary>
     [Collection("server")]
@@ -35,7 +35,7 @@ namespace PdmTests
 
         static BritezaObject Load(BritezaObject _obj) => new WebPersistenceMgr(null).Load(new BritezaObject(_obj.id, _obj.type));
 
-        /// <summary>J4: FormObjectUIMgrCfg refuses a row without name, stores a new row, and after reopening shows it in its tree, updates and deletes it</summary>
+        /// <summary>FormObjectUIMgrCfg refuses a row without name, stores a new row, and after reopening shows it in its tree, updates and deletes it</summary>
         [Fact]
         public void ObjectUiCfgAddsShowsAfterReopenUpdatesAndDeletesOnTheServer()
         {
@@ -77,7 +77,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J4: FormObjectUIMgrCfg moves a record up among the records of its own InnerName, past a record of another one</summary>
+        /// <summary>FormObjectUIMgrCfg moves a record up among the records of its own InnerName, past a record of another one</summary>
         [Fact]
         public void ObjectUiCfgMovesARecordUpWithinItsInnerName()
         {
@@ -99,7 +99,7 @@ namespace PdmTests
             Assert.Equal(new[] { "M2" + g, "M0" + g }, names);
         }
 
-        /// <summary>J4: FormObjectTreeUIMgrCfg_Old moves a record from the spare list to the enabled list and back</summary>
+        /// <summary>FormObjectTreeUIMgrCfg_Old moves a record from the spare list to the enabled list and back</summary>
         [Fact]
         public void OldTreeUiCfgEnablesAndDisablesARecord()
         {
@@ -124,7 +124,7 @@ namespace PdmTests
             new WebPersistenceMgr(null).Remove(Assert.Single(Query("SysObjectUICfg", "name", "E" + g)));
         }
 
-        /// <summary>J4: 保存初始化 on FormObjectTreeUIMgrCfg stores the UI records as the factory setting and leaves the property one alone</summary>
+        /// <summary>保存初始化 on FormObjectTreeUIMgrCfg stores the UI records as the factory setting and leaves the property one alone</summary>
         [Fact]
         public void TreeUiCfgSavesTheUiRecordsAsFactorySetting()
         {
@@ -152,7 +152,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J5: FormObjectPropMgrCfg stores a property row built from its fields; reopened, the row shows its values and is deleted</summary>
+        /// <summary>FormObjectPropMgrCfg stores a property row built from its fields; reopened, the row shows its values and is deleted</summary>
         [Fact]
         public void ObjectPropCfgAddsAPropertyRowThatShowsAfterReopenAndDeletes()
         {
@@ -185,7 +185,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J6: FormFilleTypeCfg refuses a row without extension, saves the completed one ("x;"), shows it when reopened and deletes it</summary>
+        /// <summary>FormFilleTypeCfg refuses a row without extension, saves the completed one ("x;"), shows it when reopened and deletes it</summary>
         [Fact]
         public void FileTypeCfgRefusesAnIncompleteRowSavesCompletedExtensionAndDeletes()
         {
@@ -232,7 +232,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J7: FormEmpSignatureCfg saves a person's signature text and picture (uploaded), shows both when reopened, and deletes the picture</summary>
+        /// <summary>FormEmpSignatureCfg saves a person's signature text and picture (uploaded), shows both when reopened, and deletes the picture</summary>
         [Fact]
         public void EmpSignatureSavesTextAndPictureAndShowsThemWhenReopened()
         {
@@ -286,7 +286,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J8: FormAddinPackageMgr adds a package tab, creates its version on the server, refuses an older version, deletes it with its tab</summary>
+        /// <summary>FormAddinPackageMgr adds a package tab, creates its version on the server, refuses an older version, deletes it with its tab</summary>
         [Fact]
         public void AddinPackageIsCreatedWithItsVersionRefusesAnOlderOneAndIsDeletedWithItsTab()
         {
@@ -330,7 +330,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J16: FormFolderBatchCreate makes one folder per sheet row under the chosen folder, skipping repeated values of the check column</summary>
+        /// <summary>FormFolderBatchCreate makes one folder per sheet row under the chosen folder, skipping repeated values of the check column</summary>
         [Fact]
         public void FolderBatchCreateMakesOneFolderPerDistinctRowUnderTheChosenFolder()
         {
@@ -416,7 +416,7 @@ namespace PdmTests
             Assert.Equal(new[] { "a.prt.12", "b.dwg" }, folder.Nodes.Cast<UltraTreeNode>().Select(n => Path.GetFileName(n.Text)).OrderBy(s => s));
         }
 
-        /// <summary>J29: rights decided by the stored role rights; the administrator may do everything</summary>
+        /// <summary>Rights decided by the stored role rights; the administrator may do everything</summary>
         [Fact]
         public void RightsAllowAdminAndRefuseAUserWhoseRoleLacksTheRight()
         {
@@ -448,7 +448,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J4: the bottom panel of FormObjectTreeUIMgrCfg keeps its 保存 / 取消 / 初始化 buttons' height, so they show</summary>
+        /// <summary>The bottom panel of FormObjectTreeUIMgrCfg keeps its 保存 / 取消 / 初始化 buttons' height, so they show</summary>
         [Fact]
         public void TreeUiCfgBottomPanelKeepsItsButtonsHeight()
         {
@@ -464,7 +464,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J5: the shipped ribbon item 新建属性配置 opens FormCreateNewPropCfg listing the object types and the property configurations</summary>
+        /// <summary>The shipped ribbon item 新建属性配置 opens FormCreateNewPropCfg listing the object types and the property configurations</summary>
         [Fact]
         public void NewPropCfgRibbonItemListsObjectsAndPropertyConfigs()
         {

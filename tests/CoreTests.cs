@@ -15,7 +15,7 @@ using Xunit;
 namespace PdmTests
 {
     /// <summary>
-    /// Issues 3 and 4: persistence and queries through the client managers against the server stand-in, the SQL the first commit
+    /// Persistence and queries through the client managers against the server stand-in, the SQL the first commit
     /// sends, and the grid controls filled from shipped layouts by first-commit forms.
     /// </summary>
     [Collection("server")]

@@ -25,7 +25,7 @@ using Xunit;
 namespace PdmTests
 {
     /// <summary>
-    /// J17-J22, J27: documents — upload, check-out/in, auto check-in, clipboard, download, recycle bin — through the running server stand-in.
+    /// Documents — upload, check-out/in, auto check-in, clipboard, download, recycle bin — through the running server stand-in.
     /// </summary>
     [Collection("server")]
     public class DocumentTests : IDisposable
@@ -84,7 +84,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J17: local files uploaded into a folder become documents with their md5; a changed re-upload is a new iteration of the
+        /// Local files uploaded into a folder become documents with their md5; a changed re-upload is a new iteration of the
         /// same document; an unchanged one is ignored. Same name elsewhere: borrowed when the content is equal, refused when not.
         /// </summary>
         [Fact]
@@ -167,7 +167,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J18/J19: check-out through the dialog (with a reason, downloading to a folder) marks the document checked out by the user;
+        /// Check-out through the dialog (with a reason, downloading to a folder) marks the document checked out by the user;
         /// another user's check-in is refused; check-in of the changed local file is a new iteration with its md5; cancel restores.
         /// </summary>
         [Fact]
@@ -220,7 +220,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J17: with extraction on, the upload step applies the non-forced property rules only to files that support extraction.
+        /// With extraction on, the upload step applies the non-forced property rules only to files that support extraction.
         /// </summary>
         [Fact]
         public void ExtractUploadChecksNonForcedRulesOnlyOnExtractableFiles()
@@ -253,7 +253,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>J41: selecting a document in the file graph of a task's folder pane raises AfterFileSelect, on which the host previews it.</summary>
+        /// <summary>Selecting a document in the file graph of a task's folder pane raises AfterFileSelect, on which the host previews it.</summary>
         [Fact]
         public void FileGraphSelectionReachesTheHost()
         {
@@ -286,7 +286,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J20: closing the main window runs the auto check-in (AutoCheckinDocType 1 = documents); the user confirms the list;
+        /// Closing the main window runs the auto check-in (AutoCheckinDocType 1 = documents); the user confirms the list;
         /// a changed checked-out file is checked in as a new iteration, an unchanged one has its check-out cancelled.
         /// </summary>
         [Fact]
@@ -347,7 +347,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J21: a cut document moves to the folder it is pasted in and the clipboard empties; a borrowed one stays and gets a
+        /// A cut document moves to the folder it is pasted in and the clipboard empties; a borrowed one stays and gets a
         /// reference link in the target; pasting where the document already is, or with nothing held, is refused.
         /// </summary>
         [Fact]
@@ -401,7 +401,7 @@ namespace PdmTests
             new WebExecuteSqlMgr().ExecuteSql("PDM", "select * from Pdm_RecycleBin where Cur_Objid='" + _doc.id + "'");
 
         /// <summary>
-        /// J27: deleting a document records it in the recycle bin (the server's default Sys/EnableRecycleObject and RecycleExtend.xml);
+        /// Deleting a document records it in the recycle bin (the server's default Sys/EnableRecycleObject and RecycleExtend.xml);
         /// in the SQL query tool the recycle records get the 还原/彻底删除 buttons: restore brings the document back into its folder
         /// with its file; purge removes the records.
         /// </summary>
@@ -448,7 +448,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J22: the document menu's download (通用下载器) saves the current file into the chosen folder with its md5;
+        /// The document menu's download (通用下载器) saves the current file into the chosen folder with its md5;
         /// the closing question (open the folder?) is answered No.
         /// </summary>
         [Fact]
@@ -480,7 +480,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J39: 添加关联文档 on a flow's start page (FormStartTaskWithObject) opens the document picker (FormPdmDocumentSelect), whose
+        /// 添加关联文档 on a flow's start page (FormStartTaskWithObject) opens the document picker (FormPdmDocumentSelect), whose
         /// tree lists the folder root, its folders and their documents; a document double-clicked into the list and confirmed is added
         /// to the page.
         /// </summary>
@@ -524,7 +524,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J26: a screenshot annotation (添加批注 of a task's document pane: DocContextHelper.AddPostil, a region dragged on the capture
+        /// A screenshot annotation (添加批注 of a task's document pane: DocContextHelper.AddPostil, a region dragged on the capture
         /// tool) is saved as an image in the cache, uploaded and listed on the document's current iteration.
         /// </summary>
         [Fact]

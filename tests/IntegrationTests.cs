@@ -22,7 +22,7 @@ using static PdmTests.WorkflowTests;
 namespace PdmTests
 {
     /// <summary>
-    /// J47-J49, J51: the NX helper exe (001, 003 through the file-type dispatch), the DRS sync tool from a task's documents,
+    /// The NX helper exe (001, 003 through the file-type dispatch), the DRS sync tool from a task's documents,
     /// MCS code matching and write-back, the jrjpdm link of a document and the Web PDM link.
     /// </summary>
     [Collection("server")]
@@ -38,7 +38,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J49: Extract_SameExt picks 003's UGHelper for .prt by the file-type config; it and 001's UGHelper run the helper exe,
+        /// Extract_SameExt picks 003's UGHelper for .prt by the file-type config; it and 001's UGHelper run the helper exe,
         /// which answers one node per file in the input order with the title-block values of the extract rules.
         /// </summary>
         [Fact]
@@ -62,7 +62,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J49/J22: a signature payload reaches the helper exe keyed by the drawing's path (an unknown path is refused by it),
+        /// A signature payload reaches the helper exe keyed by the drawing's path (an unknown path is refused by it),
         /// and the property write-back of a downloaded .prt does not break the download.
         /// </summary>
         [Fact]
@@ -82,7 +82,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J47: from a task's related-documents pane, "发放至发图系统" opens FormDocToDRS; 发放 writes the parameter files, runs the
+        /// From a task's related-documents pane, "发放至发图系统" opens FormDocToDRS; 发放 writes the parameter files, runs the
         /// sync tool (stand-in, which checks the downloaded files and logs) and marks the revision as sent on the server.
         /// </summary>
         [Fact]
@@ -108,7 +108,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J48: the parts' "MCS编码匹配" menu item (MatchMCSCode) opens FormPdmMatchMcs; 执行匹配 finds the MCS code stored for one part and none for the other,
+        /// The parts' "MCS编码匹配" menu item (MatchMCSCode) opens FormPdmMatchMcs; 执行匹配 finds the MCS code stored for one part and none for the other,
         /// 反写匹配结果 saves the code to the matched part only.
         /// </summary>
         [Fact]
@@ -146,7 +146,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J51: DocContextHelper.HyperLink puts the document's jrjpdm link (document, its folder, then the tree's root: the child-to-parent path that
+        /// DocContextHelper.HyperLink puts the document's jrjpdm link (document, its folder, then the tree's root: the child-to-parent path that
         /// FormFolderTree locates) on the clipboard; the start program's parse gives that path back, and refuses a link of another scheme.
         /// </summary>
         [Fact]
@@ -168,7 +168,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J51: the Web PDM ribbon item (FormPdmWebJump, opened as the main window opens it) hands the server's Web PDM address to the desktop's browser (xdg-open runs
+        /// The Web PDM ribbon item (FormPdmWebJump, opened as the main window opens it) hands the server's Web PDM address to the desktop's browser (xdg-open runs
         /// $BROWSER, here a script noting its argument) and closes.
         /// </summary>
         [Fact]

@@ -13,7 +13,7 @@ using Xunit;
 namespace PdmTests
 {
     /// <summary>
-    /// J1: sign-in through the running server stand-in.
+    /// Sign-in through the running server stand-in.
     /// </summary>
     [Collection("server")]
     public class LoginTests
@@ -34,7 +34,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>Issue 20: a person added on the person page with a password signs in with it, also after the person's page is saved unchanged; a wrong one is refused</summary>
+        /// <summary>A person added on the person page with a password signs in with it, also after the person's page is saved unchanged; a wrong one is refused</summary>
         [Fact]
         public void PersonAddedWithPasswordOnThePersonPageSignsIn()
         {

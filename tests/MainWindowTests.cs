@@ -12,7 +12,7 @@ using Xunit;
 namespace PdmTests
 {
     /// <summary>
-    /// J1: the main window builds its ribbon from RibbonSetting.xml and opens an item's class by reflection.
+    /// The main window builds its ribbon from RibbonSetting.xml and opens an item's class by reflection.
     /// </summary>
     [Collection("server")]
     public class MainWindowTests

@@ -30,7 +30,7 @@ using Xunit;
 namespace PdmTests
 {
     /// <summary>
-    /// J31-J33, J35-J38: the product structure tree, BOM baselines, child BOM editing, folders into products, project progress,
+    /// The product structure tree, BOM baselines, child BOM editing, folders into products, project progress,
     /// role members, person/role/department maintenance.
     /// </summary>
     [Collection("server")]
@@ -83,7 +83,7 @@ namespace PdmTests
         static IList<string> Names(IEnumerable<UltraTreeNode> _nodes) => _nodes.Select(n => (n.Tag as BritezaGraphNode).entity.GetPropVal("name")).OrderBy(s => s).ToList();
 
         /// <summary>
-        /// J31/J32: the product structure tree lists a product class with its product; the product's "BOM版本" page (from the
+        /// The product structure tree lists a product class with its product; the product's "BOM版本" page (from the
         /// SysObjectUICfg rows) lists the empty version and the baselines with the current one preselected, and loads the BOM
         /// as each baseline holds it.
         /// </summary>
@@ -121,7 +121,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J32: the BOM version dialog (the product menu's "BOM版本") adds baselines (each new one current), refuses to delete the current one while others
+        /// The BOM version dialog (the product menu's "BOM版本") adds baselines (each new one current), refuses to delete the current one while others
         /// exist, deletes an older one, and sets the empty version current again.
         /// </summary>
         [Fact]
@@ -171,7 +171,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J32: the product's "BOM对比" page compares two baselines by the class's match rule: a part only in the right one is
+        /// The product's "BOM对比" page compares two baselines by the class's match rule: a part only in the right one is
         /// light green there with a "无" placeholder on the left; a part whose quantity changed is paired unmarked, each side
         /// showing its own quantity.
         /// </summary>
@@ -213,7 +213,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J34: "提取BOM" on a product folder extracts its NX models (the stand-in gives a part per file) and imports them into
+        /// "提取BOM" on a product folder extracts its NX models (the stand-in gives a part per file) and imports them into
         /// the product's BOM: merge keeps the parts there, replace leaves only the extracted ones.
         /// </summary>
         [Fact]
@@ -254,7 +254,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J34: "提取BOM" on a plain folder imports the part of its 3D model into the chosen baseline and attaches the model with
+        /// "提取BOM" on a plain folder imports the part of its 3D model into the chosen baseline and attaches the model with
         /// the call of its own class (a non-extractable document beside it does not decide the class).
         /// </summary>
         [Fact]
@@ -294,7 +294,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J30: in a folder template's rights dialog a ticked non-participant right is saved: 保存 returns OK with the right
+        /// In a folder template's rights dialog a ticked non-participant right is saved: 保存 returns OK with the right
         /// (named by its class column) in GetLstObjMgr, as FormFolderTemplateCfg reads it.
         /// </summary>
         [Fact]
@@ -323,7 +323,7 @@ namespace PdmTests
             new WebQueryMgr(null).QueryObjectGraph(_sn, _parent, new List<string> { _strRel }, null, false).roots[0].children;
 
         /// <summary>
-        /// J33: the child BOM page of a part in a baseline lists its children there; the quantity edited on the selected row is
+        /// The child BOM page of a part in a baseline lists its children there; the quantity edited on the selected row is
         /// saved to that baseline only, the working BOM keeps its own.
         /// </summary>
         [Fact]
@@ -359,7 +359,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// Issue 20: the shipped ribbon's 刷新 of the product tree (FormProductMainTree.Refresh on the open tree) brings a
+        /// The shipped ribbon's 刷新 of the product tree (FormProductMainTree.Refresh on the open tree) brings a
         /// baseline made current since the tree was read: the product's parts come from it, with its *currentSN (子BOM saves there).
         /// </summary>
         [Fact]
@@ -394,7 +394,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J35: through the folder menu's "文件夹转产品", the checked sub-folders of a folder become products of the chosen product class; an unchecked one does not, nor
+        /// Through the folder menu's "文件夹转产品", the checked sub-folders of a folder become products of the chosen product class; an unchecked one does not, nor
         /// one whose name (the chosen duplicate check) a product of the class already has.
         /// </summary>
         [Fact]
@@ -425,7 +425,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J37: in role and user administration a role's tab adds a user as a member (moved to the members list, shown under the
+        /// In role and user administration a role's tab adds a user as a member (moved to the members list, shown under the
         /// role in the tree) and removes them again.
         /// </summary>
         [Fact]
@@ -466,7 +466,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J37: a right ticked in a role's rights tab (FormRoleRightMgr, as FormRole embeds it) and saved lets the role's member
+        /// A right ticked in a role's rights tab (FormRoleRightMgr, as FormRole embeds it) and saved lets the role's member
         /// pass that rights check; a member of another role is still refused.
         /// </summary>
         [Fact]
@@ -498,7 +498,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J38: person/role/department maintenance adds a role from the role branch's menu through its property dialog (listed
+        /// Person/role/department maintenance adds a role from the role branch's menu through its property dialog (listed
         /// under the branch, the count in its label follows) and deletes it again; adding on a non-branch node is refused.
         /// </summary>
         [Fact]
@@ -538,7 +538,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J36: a project's progress page matches the documents of its template folders to the folder template's scheduled files
+        /// A project's progress page matches the documents of its template folders to the folder template's scheduled files
         /// (name contained, extension alike): a released one is finished, a missing one is listed unfinished; the percentage follows.
         /// </summary>
         [Fact]

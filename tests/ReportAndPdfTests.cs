@@ -10,7 +10,7 @@ using Xunit;
 
 namespace PdmTests
 {
-    /// <summary>J50: a PDF attached to an uploaded document by the background task of the upload pipeline.</summary>
+    /// <summary>A PDF attached to an uploaded document by the background task of the upload pipeline.</summary>
     [Collection("server")]
     public class ReportAndPdfTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace PdmTests
 {
     /// <summary>
-    /// J2: the ribbon layout editor (MainMgr, MainForm and its dialogs) on RibbonSetting.xml in the test's own folder.
+    /// The ribbon layout editor (MainMgr, MainForm and its dialogs) on RibbonSetting.xml in the test's own folder.
     /// </summary>
     public class RibbonEditorTests
     {

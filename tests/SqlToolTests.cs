@@ -11,7 +11,7 @@ using Xunit;
 namespace PdmTests
 {
     /// <summary>
-    /// J10: the SQL query tool runs a SELECT on rows stored through the persistence manager and refuses anything else.
+    /// The SQL query tool runs a SELECT on rows stored through the persistence manager and refuses anything else.
     /// </summary>
     [Collection("server")]
     public class SqlToolTests

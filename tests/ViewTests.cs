@@ -74,7 +74,7 @@ namespace PdmTests
     }
 
     /// <summary>
-    /// J13-J15, J23-J26, J28, J30: the document structure tree, folder handlers, object pages (history, where-used, workflows), the
+    /// The document structure tree, folder handlers, object pages (history, where-used, workflows), the
     /// file pane, the batch query from Excel and object rights.
     /// </summary>
     [Collection("server")]
@@ -91,7 +91,7 @@ namespace PdmTests
         static FormPdmFolderTree Tree(FormFolderTree _frm) => Data.Field<FormPdmFolderTree>(_frm, "m_frmPdmFolderTree");
 
         /// <summary>
-        /// J13: the document structure tree lists the server's top folders; a folder expands to its sub-folders and its tab's
+        /// The document structure tree lists the server's top folders; a folder expands to its sub-folders and its tab's
         /// document tree lists its documents. Reopened, the tree comes from its cache (expanded as left, new folders not yet
         /// shown) until it is refreshed.
         /// </summary>
@@ -135,7 +135,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J14/J15: the folder tree with object pages lists the top folders; a selected folder's document list page (made from
+        /// The folder tree with object pages lists the top folders; a selected folder's document list page (made from
         /// the SysObjectUICfg rows) shows its documents; the tree's context menu deletes the folder (DeleteFolderClick) and the
         /// tree drops it.
         /// </summary>
@@ -182,7 +182,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J15: in the document structure tree a folder is created under the selected folder through the tree's configured
+        /// In the document structure tree a folder is created under the selected folder through the tree's configured
         /// context menu (CreateFolderClick and its property dialog), renamed in place and deleted with its documents through
         /// the ribbon command (DeleteFolderClick); a duplicate or invalid name and a delete on the root are refused.
         /// </summary>
@@ -262,7 +262,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J23/J24: the folder tree's document pages, made from the seeded SysObjectUICfg rows: the history page lists every
+        /// The folder tree's document pages, made from the seeded SysObjectUICfg rows: the history page lists every
         /// revision with its iterations in order, the same from an old revision; the where-used page lists the folder paths of
         /// the document, borrowed ones marked, and the part that uses it.
         /// </summary>
@@ -317,7 +317,7 @@ namespace PdmTests
             Assert.Empty(TestUi.Messages);
         }
 
-        /// <summary>J25: a document's page "关联流程" (FormObjectDocFlow, seeded for the structure tree's document pages) lists the flow launched on it.</summary>
+        /// <summary>A document's page "关联流程" (FormObjectDocFlow, seeded for the structure tree's document pages) lists the flow launched on it.</summary>
         [Fact]
         public void DocumentFlowPageListsTheFlowLaunchedOnIt()
         {
@@ -340,7 +340,7 @@ namespace PdmTests
             Assert.Empty(TestUi.Messages);
         }
 
-        /// <summary>J26: the file pane (FormFileArea) previews a document's file through AutoViewHelper; its "批注" field saves to the document.</summary>
+        /// <summary>The file pane (FormFileArea) previews a document's file through AutoViewHelper; its "批注" field saves to the document.</summary>
         [Fact]
         public void FilePanePreviewsTheDocumentAndSavesItsAnnotation()
         {
@@ -363,7 +363,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J28: 批量查询下载 reads the picked workbook by the saved Excel mapping and lists each row's stored document, marking a
+        /// 批量查询下载 reads the picked workbook by the saved Excel mapping and lists each row's stored document, marking a
         /// missing one "系统中该文件不存在".
         /// </summary>
         [Fact]
@@ -413,7 +413,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J30: an object's participants (set as FormRightManagement saves them, WebRightsFunctionMgr.RefreshObjMgr) have every right
+        /// An object's participants (set as FormRightManagement saves them, WebRightsFunctionMgr.RefreshObjMgr) have every right
         /// on the folder and what it holds; another member of the same role is refused there but keeps the role's rights elsewhere;
         /// a right ticked for non-participants (SysNonObjMgr) opens only that function; an expired participant is refused.
         /// </summary>
@@ -445,7 +445,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J13: a document double-clicked in the structure tree's search (FormQuery hands it to FormFolderTree.LocationOnTree) is located:
+        /// A document double-clicked in the structure tree's search (FormQuery hands it to FormFolderTree.LocationOnTree) is located:
         /// its folder is selected in the tree (alone: the folder selected before, under another parent, is no longer) and the
         /// document in the folder's document tree.
         /// </summary>
@@ -474,7 +474,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J15: F2 on a folder of the document structure tree starts its in-place rename, as the tree edits labels unless told not to:
+        /// F2 on a folder of the document structure tree starts its in-place rename, as the tree edits labels unless told not to:
         /// the name typed is stored, an empty one is refused (the old name comes back); the root 通用文档 is not edited.
         /// </summary>
         [Fact]
@@ -512,7 +512,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J14: in the folder tree with object pages, a 3D document selected in its folder's 3D list shows its pages below; with its
+        /// In the folder tree with object pages, a 3D document selected in its folder's 3D list shows its pages below; with its
         /// 文档结构 page open, selecting the other 3D document fills that page again, with the other document.
         /// </summary>
         [Fact]
@@ -555,7 +555,7 @@ namespace PdmTests
         }
     }
 
-    /// <summary>J23: editing an iteration's description from the document history page's iteration menu.</summary>
+    /// <summary>Editing an iteration's description from the document history page's iteration menu.</summary>
     [Collection("server")]
     public class DocHistoryMenuTests
     {
@@ -565,7 +565,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J23: "编辑描述" in the history page's iteration menu ("历史版本(选中)" of FormObjectDocHistory) opens
+        /// "编辑描述" in the history page's iteration menu ("历史版本(选中)" of FormObjectDocHistory) opens
         /// FormObjectDocEditDescription on the iteration; the text is saved to the iteration and shown in the history.
         /// </summary>
         [Fact]

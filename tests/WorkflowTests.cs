@@ -22,7 +22,7 @@ using Xunit;
 namespace PdmTests
 {
     /// <summary>
-    /// J39-J45: flow 1 "文档审批流程" (FlowTemplates.json: 审核 -> 批准 -> 归档) launched on a document through FormLaunchFlow,
+    /// Flow 1 "文档审批流程" (FlowTemplates.json: 审核 -> 批准 -> 归档) launched on a document through FormLaunchFlow,
     /// found by FormTaskQuery, handled from the todo list (FormTaskTodo -> FormTaskInformation -> FormSubmitTask / FormTransferTask),
     /// commented and tracked, against the server stand-in's workflow engine.
     /// </summary>
@@ -233,7 +233,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J39/J43/J41: a new person launches the flow on a document, choosing admin at 审核; FormTaskQuery (by 发起人) lists it
+        /// A new person launches the flow on a document, choosing admin at 审核; FormTaskQuery (by 发起人) lists it
         /// as admin's todo at 审核, and pressing its row opens FormTaskInformation read-only with the 流程关联文档 pane listing the document.
         /// </summary>
         [Fact]
@@ -269,7 +269,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J41/J42/J43: admin submits 审核 to 批准 and hands 批准 over to a new person, who submits it to 归档 (the starter's);
+        /// Admin submits 审核 to 批准 and hands 批准 over to a new person, who submits it to 归档 (the starter's);
         /// the starter ends the flow at that last node; FormTaskQuery then lists it as finished only.
         /// </summary>
         [Fact]
@@ -311,7 +311,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J44/J45: in the task window the 评论 tab adds a comment with an attachment (read back from the server),
+        /// In the task window the 评论 tab adds a comment with an attachment (read back from the server),
         /// 流程处理信息 lists the start step, and 日志 shows the engine's track page of this instance.
         /// </summary>
         [Fact]
@@ -347,7 +347,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J39 rules: the flows offered are those whose note names the object's type (or is blank), and a launch without a recipient is refused.
+        /// Rules: the flows offered are those whose note names the object's type (or is blank), and a launch without a recipient is refused.
         /// </summary>
         [Fact]
         public void LaunchOffersTheFlowsOfTheObjectTypeAndNeedsARecipient()
@@ -407,7 +407,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J40: FormLaunchFlowOfReport starts the flow and keeps its report under the new instance (collection "form", as
+        /// FormLaunchFlowOfReport starts the flow and keeps its report under the new instance (collection "form", as
         /// FormAssociatedReport reads it); FormLaunchFlowOfWinformReport does the same through the configured report form WfReport.
         /// Both send the CC picked in the wizard.
         /// </summary>
@@ -427,7 +427,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J41 fault path: with 同时提交给流程启动者 ticked, picking another person and the starter in the submit dialog keeps both.
+        /// Fault path: with 同时提交给流程启动者 ticked, picking another person and the starter in the submit dialog keeps both.
         /// </summary>
         [Fact]
         public void SubmitPickKeepsTheStarterBesideAnother()
@@ -458,7 +458,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J43 paging: 102 todo-grid rows (51 flows: the starter's done start step and admin's 审核 each) make two pages of 100;
+        /// Paging: 102 todo-grid rows (51 flows: the starter's done start step and admin's 审核 each) make two pages of 100;
         /// next page shows the rest once and stops there, and a new query starts again at page 1.
         /// </summary>
         [Fact]
@@ -513,7 +513,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J39/J41 会签流程: FormLaunchFlow's FormStartToMultiNodes sends to 工艺会签 (admin picked) and 质量会签 (bound admin), and admin
+        /// 会签流程: FormLaunchFlow's FormStartToMultiNodes sends to 工艺会签 (admin picked) and 质量会签 (bound admin), and admin
         /// gets a task at each; with both back at 会签汇总 the starter returns it to 发起会签, whose FormSubmitToMultiNodes sends it to
         /// 工艺会签 and 质量会签 again. In both grids the picker of the department-bound 设计会签 is not the single-person one of the
         /// person-bound 工艺会签.
@@ -597,7 +597,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J43: of two flows a starter launched, one finished, FormTaskQuery (by 发起人) lists the running one's task in the todo list and
+        /// Of two flows a starter launched, one finished, FormTaskQuery (by 发起人) lists the running one's task in the todo list and
         /// the finished one in the finished list; a click on each row opens it in the right pane with no error message (the embedded
         /// FormTaskInformation records its node tab once).
         /// </summary>
@@ -647,7 +647,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// J40/J41: the 报表流程 item of the shipped ribbon opens FormLaunchFlowOfReport on the shipped 请假单 template; with the report
+        /// The 报表流程 item of the shipped ribbon opens FormLaunchFlowOfReport on the shipped 请假单 template; with the report
         /// filled, 报表审批流程 chosen and admin picked at 审批, admin's task opens with the report pane (FormWfReport) showing that report.
         /// </summary>
         [Fact]
