@@ -23,14 +23,14 @@ namespace Briteza.Workflow.CommonUI
             {
                 return;
             }
-            BritezaGraphNode root = new BritezaGraphNode { entity = _objOwner, strategy = 0x088 };
+            BritezaGraphNode root = new BritezaGraphNode { entity = _objOwner, strategy = InterfaceOperation.attach };
             foreach (string strPath in _listPathFile)
             {
                 BritezaObject objFile = FileUploadHelper.RawUpload(strPath, null);
                 root.children.Add(new BritezaGraphNode
                 {
                     entity = objFile,
-                    strategy = 0x018,
+                    strategy = emImportStrategy.EXPORTCHILDONLY,
                     relation = new BritezaLink { lType = _strRelation },
                 });
             }
@@ -43,7 +43,7 @@ namespace Briteza.Workflow.CommonUI
         public static void DeleteAttachment(BritezaGraphNode _gnodeAttachment)
         {
             BritezaGraph graph = new BritezaGraph();
-            graph.roots.Add(new BritezaGraphNode { entity = _gnodeAttachment.entity, relation = _gnodeAttachment.relation, strategy = 0x048 });
+            graph.roots.Add(new BritezaGraphNode { entity = _gnodeAttachment.entity, relation = _gnodeAttachment.relation, strategy = InterfaceOperation.detach });
             new WebPersistenceMgr(null).BatchDo(null, graph, false);
         }
 
