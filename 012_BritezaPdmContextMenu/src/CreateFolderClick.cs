@@ -56,9 +56,9 @@ namespace Briteza.Pdm.ContextMenu
             }
             else
             {
-                BritezaGraphNode nodeAnchor = new BritezaGraphNode { entity = new BritezaObject(nodeParent.entity), strategy = 136 };
+                BritezaGraphNode nodeAnchor = new BritezaGraphNode { entity = new BritezaObject(nodeParent.entity), strategy = InterfaceOperation.attach };
                 nodeNew.relation = new BritezaLink { lType = "PdmFolderHierarchy" };
-                nodeNew.strategy = 17;
+                nodeNew.strategy = InterfaceOperation.create;
                 nodeAnchor.AddChildNode(nodeNew);
                 graph.roots.Add(nodeAnchor);
             }

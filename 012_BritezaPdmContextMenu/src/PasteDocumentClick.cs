@@ -29,7 +29,7 @@ namespace Briteza.Pdm.ContextMenu
             string strTarget = PdmContextMenuHelper.GetLabel(nodeTarget.entity);
 
             BritezaGraph graph = new BritezaGraph();
-            BritezaGraphNode nodeAnchor = new BritezaGraphNode { entity = new BritezaObject(nodeTarget.entity), strategy = 136 };
+            BritezaGraphNode nodeAnchor = new BritezaGraphNode { entity = new BritezaObject(nodeTarget.entity), strategy = InterfaceOperation.attach };
             Dictionary<string, HashSet<long>> dicExist = new Dictionary<string, HashSet<long>>();
             foreach (BritezaGraphNode node in lstClip)
             {
@@ -49,13 +49,13 @@ namespace Briteza.Pdm.ContextMenu
                 }
 
                 // 目标下建关系（对象不动：24）
-                BritezaGraphNode nodeNew = new BritezaGraphNode { entity = new BritezaObject(node.entity), strategy = 24, relation = new BritezaLink { lType = strRelation } };
+                BritezaGraphNode nodeNew = new BritezaGraphNode { entity = new BritezaObject(node.entity), strategy = emImportStrategy.EXPORTCHILDONLY, relation = new BritezaLink { lType = strRelation } };
                 if (bCut)
                 {
                     nodeNew.relation.SetPropVal("reference", node.relation.GetPropVal("reference"));
                     nodeNew.relation.SetPropVal("reference_objid", node.relation.GetPropVal("reference_objid"));
                     // 去掉原位置的关系（对象不动：72），按关系 id 删除
-                    graph.roots.Add(new BritezaGraphNode { entity = new BritezaObject(node.entity), strategy = 72, relation = new BritezaLink(node.relation) });
+                    graph.roots.Add(new BritezaGraphNode { entity = new BritezaObject(node.entity), strategy = InterfaceOperation.detach, relation = new BritezaLink(node.relation) });
                 }
                 else
                 {
