@@ -37,8 +37,8 @@ namespace PdmTests
             {
                 link.SetPropVal(_arrRelKeyVal[i], _arrRelKeyVal[i + 1]);
             }
-            BritezaGraphNode root = new BritezaGraphNode { entity = _parent, strategy = 136 };
-            root.AddChildNode(new BritezaGraphNode { entity = _child, relation = link, strategy = _child.id == 0 ? 17 : BritezaStrategyCodes.EntityIgnore | BritezaStrategyCodes.RelationCreate });
+            BritezaGraphNode root = new BritezaGraphNode { entity = _parent, strategy = BritezaStrategyCodes.EntityIgnore | BritezaStrategyCodes.RelationIgnore };
+            root.AddChildNode(new BritezaGraphNode { entity = _child, relation = link, strategy = _child.id == 0 ? BritezaStrategyCodes.EntityStore | BritezaStrategyCodes.RelationCreate : BritezaStrategyCodes.EntityIgnore | BritezaStrategyCodes.RelationCreate });
             return new WebPersistenceMgr(null).BatchDo(null, new BritezaGraph { roots = { root } }, true).roots[0].children[0].entity;
         }
 
@@ -242,11 +242,11 @@ namespace PdmTests
         {
             WebPersistenceMgr mgr = new WebPersistenceMgr(null);
             BritezaObject rev1 = Data.Link(_folder, "PdmFolderDocument", CoreTests.Obj("PdmDocumentRev", "name", Data.Name("h") + ".txt"));
-            mgr.BatchDo(null, new BritezaGraph { roots = { new BritezaGraphNode { entity = new BritezaObject(rev1.id, rev1.type), strategy = 0x1000 } } }, true);
+            mgr.BatchDo(null, new BritezaGraph { roots = { new BritezaGraphNode { entity = new BritezaObject(rev1.id, rev1.type), strategy = emPersistentStrategy.ENGARDE_REVISE } } }, true);
             BritezaObject rel = new BritezaObject(rev1.id, rev1.type);
             rel.SetPropVal("lifestate", "2");
             mgr.Update(rel);
-            BritezaObject rev2 = mgr.BatchDo(null, new BritezaGraph { roots = { new BritezaGraphNode { entity = new BritezaObject(rev1.id, rev1.type), strategy = 0x4000 } } }, true).roots[0].entity;
+            BritezaObject rev2 = mgr.BatchDo(null, new BritezaGraph { roots = { new BritezaGraphNode { entity = new BritezaObject(rev1.id, rev1.type), strategy = emPersistentStrategy.RELEASED_REVISE } } }, true).roots[0].entity;
             return new[] { rev1, rev2 };
         }
 

@@ -98,12 +98,12 @@ namespace PdmTests
         {
             string path = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "wf" + NewKey())).FullName, NewKey() + "_" + _fileName);
             File.WriteAllText(path, _content);
-            BritezaGraphNode root = new BritezaGraphNode { entity = new BritezaObject(0, "PdmFolder"), strategy = 0x001 };
+            BritezaGraphNode root = new BritezaGraphNode { entity = new BritezaObject(0, "PdmFolder"), strategy = BritezaStrategyCodes.EntityStore };
             root.entity.SetPropVal("name", "目录" + NewKey());
             BritezaObject doc = new BritezaObject(0, "PdmDocumentRev");
             doc.SetPropVal("name", NewKey() + _fileName);
             doc.SetPropVal("md5", FileUploadHelper.RawUpload(path, null).GetPropVal("md5"));
-            root.children.Add(new BritezaGraphNode { entity = doc, strategy = 0x011, relation = new BritezaLink { lType = "PdmFolderDocument" } });
+            root.children.Add(new BritezaGraphNode { entity = doc, strategy = BritezaStrategyCodes.EntityStore | BritezaStrategyCodes.RelationCreate, relation = new BritezaLink { lType = "PdmFolderDocument" } });
             BritezaGraph graph = new BritezaGraph();
             graph.roots.Add(root);
             BritezaGraphNode saved = new WebPersistenceMgr(null).BatchDo(null, graph, true).roots[0];
