@@ -195,7 +195,7 @@ namespace Briteza.Pdm.Assistant
                         objSave.SetPropVal(prop, obj.GetPropVal(prop));
                     }
                 }
-                m_allOperation.roots.Add(new BritezaGraphNode { entity = objSave, strategy = 130 });
+                m_allOperation.roots.Add(new BritezaGraphNode { entity = objSave, strategy = emBatchDoStrategy.eRefreshUpdateDirect });
             }
             lblChanged.Text = m_allOperation.roots.Count == 0 ? "" : string.Format("有 {0} 项修改未保存", m_allOperation.roots.Count);
         }

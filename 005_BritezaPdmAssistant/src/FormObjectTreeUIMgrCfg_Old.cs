@@ -240,7 +240,7 @@ namespace Briteza.Pdm.Assistant
                     lBritezaObject2.id = 0;
                     lBritezaObject2.SetPropVal("IsEnable", "1");
                     lGraphLinkSaveDoc.entity = lBritezaObject2;
-                    lGraphLinkSaveDoc.strategy = 129;
+                    lGraphLinkSaveDoc.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
                     lGraphSaveDoc.roots.Add(lGraphLinkSaveDoc);
                     WebPersistenceMgr lMgrPer = new WebPersistenceMgr(null);
                     lMgrPer.BatchDo(null, lGraphSaveDoc, true);
@@ -277,7 +277,7 @@ namespace Briteza.Pdm.Assistant
                     lBritezaObject2.id = 0;
                     lBritezaObject2.SetPropVal("IsEnable", "0");
                     lGraphLinkSaveDoc.entity = lBritezaObject2;
-                    lGraphLinkSaveDoc.strategy = 129;
+                    lGraphLinkSaveDoc.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
                     lGraphSaveDoc.roots.Add(lGraphLinkSaveDoc);
                     WebPersistenceMgr lMgrPer = new WebPersistenceMgr(null);
                     lMgrPer.BatchDo(null, lGraphSaveDoc, true);
@@ -525,7 +525,7 @@ namespace Briteza.Pdm.Assistant
                 lBritezaObjec1.SetPropVal("InnerName", lBritezaObject.GetPropVal("InnerName"));
                 BritezaGraphNode lDocNode1 = new BritezaGraphNode();
                 lDocNode1.entity = lBritezaObjec1;
-                lDocNode1.strategy = 129;
+                lDocNode1.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
                 BritezaGraph lGraph = new BritezaGraph();
                 lGraph.roots.Add(lDocNode1);
                 WebPersistenceMgr lMgr = new WebPersistenceMgr(null);

@@ -264,7 +264,7 @@ namespace Briteza.Pdm.Assistant
                             masterNode.entity.SetPropVal(revItrCfg.customRev, newdeltaString);
                             // The entity is stripped to the two custom properties so the batch
                             // write under strategy 130 carries only them.
-                            masterNode.strategy = 130;
+                            masterNode.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
                             updateMaster.roots.Add(masterNode);
                             persMgr.BatchDo(null, updateMaster, true);
                         }
