@@ -513,7 +513,7 @@ namespace Briteza.Pdm.BusinessModule
             BritezaGraphNode jnodeFolder = new BritezaGraphNode(m_graphHandle.roots[0]);
             BritezaObject jobjSnapshot = _GetNeededSnapshot(jnodeFolder);
             graphInput.roots.Add(jnodeFolder);
-            jnodeFolder.strategy = 136;
+            jnodeFolder.strategy = emBatchDoStrategy.eBatchNothing;
             _ConvertLookupProperties();
             // The extracted roots are hung under the folder with a PdmFolderPart link. This
             // changes the nodes of m_graphExtractResult itself.
@@ -521,7 +521,7 @@ namespace Briteza.Pdm.BusinessModule
             {
                 jnodeRoot.relation = new BritezaLink();
                 jnodeRoot.relation.lType = "PdmFolderPart";
-                jnodeRoot.strategy = 17;
+                jnodeRoot.strategy = emBatchDoStrategy.eRefreshAdd;
                 jnodeFolder.AddChildNode(jnodeRoot);
             }
             emGraphMergeMode mergeMode = emGraphMergeMode.Replace;
@@ -616,7 +616,7 @@ namespace Briteza.Pdm.BusinessModule
             BritezaGraphNode jnodeParent = new BritezaGraphNode();
             graphFolder.roots.Add(jnodeParent);
             jnodeParent.entity = jnodeFolder.entity;
-            jnodeParent.strategy = 136;
+            jnodeParent.strategy = emBatchDoStrategy.eBatchNothing;
             // Folders are made only from the direct children of the first imported root. With no
             // root or no children, nothing is created.
             if (graphInput.roots[0].children.Count == 0)
@@ -645,7 +645,7 @@ namespace Briteza.Pdm.BusinessModule
             BritezaGraph graphSave = new BritezaGraph();
             BritezaGraphNode jnodeSaveRoot = new BritezaGraphNode(jnodeFolder);
             graphSave.roots.Add(jnodeSaveRoot);
-            jnodeSaveRoot.strategy = 136;
+            jnodeSaveRoot.strategy = emBatchDoStrategy.eBatchNothing;
             foreach (BritezaGraphDiffResult diff in diffResult.nextDiffResult)
             {
                 //只保存新增的文件夹
@@ -654,7 +654,7 @@ namespace Briteza.Pdm.BusinessModule
                     BritezaGraphNode jnodeNew = new BritezaGraphNode();
                     jnodeNew.entity = diff.right.entity;
                     jnodeNew.relation = diff.right.relation;
-                    jnodeNew.strategy = 17;
+                    jnodeNew.strategy = emBatchDoStrategy.eRefreshAdd;
                     jnodeSaveRoot.AddChildNode(jnodeNew);
                 }
             }
@@ -700,13 +700,13 @@ namespace Briteza.Pdm.BusinessModule
             // The leaf from the query has no children, so the product root holds only the
             // extracted parts added next.
             graphInput.roots.Add(jnodeProduct);
-            jnodeProduct.strategy = 136;
+            jnodeProduct.strategy = emBatchDoStrategy.eBatchNothing;
             _ConvertLookupProperties();
             foreach (BritezaGraphNode jnodeRoot in m_graphExtractResult.roots)
             {
                 jnodeRoot.relation = new BritezaLink();
                 jnodeRoot.relation.lType = "PdmProductPartLink";
-                jnodeRoot.strategy = 17;
+                jnodeRoot.strategy = emBatchDoStrategy.eRefreshAdd;
                 jnodeProduct.AddChildNode(jnodeRoot);
             }
             emGraphMergeMode mergeMode = emGraphMergeMode.Replace;
@@ -880,7 +880,7 @@ namespace Briteza.Pdm.BusinessModule
                 // Exactly the matching snapshot gets currentSN "1" and all others "0"; then all of
                 // them are saved.
                 jnode.entity.SetPropVal("currentSN", jobjSnapshot.Equals(_jobjSnapshot) ? "1" : "0");
-                jnode.strategy = 130;
+                jnode.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
                 graphSnapshot.roots.Add(jnode);
             }
             WebPersistenceMgr persistenceMgr = new WebPersistenceMgr(null);

@@ -1097,7 +1097,7 @@ namespace Briteza.Pdm.BusinessModule
                 nodeGraphChildCreateNext.entity.id = 0;
                 nodeGraphChildCreateNext.relation = nodeFolderTemplateChildNext.relation;
                 nodeGraphChildCreateNext.relation.lId = 0;
-                nodeGraphChildCreateNext.strategy = 17;
+                nodeGraphChildCreateNext.strategy = emBatchDoStrategy.eRefreshAdd;
                 _nodeParent.AddChildNode(nodeGraphChildCreateNext);
 
                 _RecursionCreateFolderGraphNode(nodeGraphChildCreateNext, nodeFolderTemplateChildNext);
@@ -1120,13 +1120,13 @@ namespace Briteza.Pdm.BusinessModule
             if (_jdiffResult.left == null && _jdiffResult.right != null)
             {
                 _jndoe.entity = _jdiffResult.right.entity;
-                _jndoe.strategy = 17;
+                _jndoe.strategy = emBatchDoStrategy.eRefreshAdd;
                 _jndoe.relation = _jdiffResult.right.relation;
             }
             else if (_jdiffResult.left != null && _jdiffResult.right == null)
             {
                 _jndoe.entity = _jdiffResult.left.entity;
-                _jndoe.strategy = 136;
+                _jndoe.strategy = emBatchDoStrategy.eBatchNothing;
                 _jndoe.relation = _jdiffResult.left.relation;
 
             }

@@ -81,7 +81,7 @@ namespace Briteza.Pdm.BusinessModule
                 m_nodeRole.children.Clear();
                 BritezaGraph _graph = new BritezaGraph();
                 _graph.roots.Add(m_nodeRole);
-                m_nodeRole.strategy = 136;
+                m_nodeRole.strategy = emBatchDoStrategy.eBatchNothing;
 
                 IList<UltraGridRow> lstallrows = this.ultraGridRight.GetAllVisibleRow();
                 IList<UltraGridRow> lstSelectRow = this.ultraGridRight.GetListRowBySelectColumn();//被选中的行
@@ -101,7 +101,7 @@ namespace Briteza.Pdm.BusinessModule
                         ChangeNode.relation = new BritezaLink();
                         ChangeNode.relation.lType = "SysRoleRights";
                         ChangeNode.entity.type = "SysRightsFunction";
-                        ChangeNode.strategy = 17;
+                        ChangeNode.strategy = emBatchDoStrategy.eRefreshAdd;
                     }
                     else if (BritezaOb.id != 0)
                     {
@@ -114,7 +114,7 @@ namespace Briteza.Pdm.BusinessModule
                             ChangeNode.relation = new BritezaLink();
                             ChangeNode.relation.lType = "SysRoleRights";
                             ChangeNode.entity.type = "SysRightsFunction";
-                            ChangeNode.strategy = 130;
+                            ChangeNode.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
                         }
                         else if (CommonFunction.ConvertToBool(BritezaOb.GetPropVal("enableflag")) && !blSelected)
                         {
@@ -125,7 +125,7 @@ namespace Briteza.Pdm.BusinessModule
                             ChangeNode.relation = new BritezaLink();
                             ChangeNode.relation.lType = "SysRoleRights";
                             ChangeNode.entity.type = "SysRightsFunction";
-                            ChangeNode.strategy = 130;
+                            ChangeNode.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
                         }
                     }
                     if (blSelected && !blAuthorized)
@@ -149,11 +149,11 @@ namespace Briteza.Pdm.BusinessModule
                         ChangeNode.relation.objIdA = m_nodeRole.entity.id;
                         if (o.id == 0)
                         {
-                            ChangeNode.strategy = 17;
+                            ChangeNode.strategy = emBatchDoStrategy.eRefreshAdd;
                         }
                         else
                         {
-                            ChangeNode.strategy = 130;
+                            ChangeNode.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
                         }
                     }
                 }
@@ -210,7 +210,7 @@ namespace Briteza.Pdm.BusinessModule
                 if (checkBoxPdmAuthorizer.Checked)
                 {
                     m_nodeFunPdm.entity.SetPropVal("EnableFlag", "1");
-                    m_nodeFunPdm.strategy = 130;
+                    m_nodeFunPdm.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
                 }
                 else
                 {
@@ -232,7 +232,7 @@ namespace Briteza.Pdm.BusinessModule
                     m_nodeFunPdm.relation.lType = "SysRoleRights";
                     m_nodeFunPdm.relation.objIdA = m_nodeRole.entity.id;
                     m_nodeFunPdm.relation.aClassType = "SysRole";
-                    m_nodeFunPdm.strategy = 17;
+                    m_nodeFunPdm.strategy = emBatchDoStrategy.eRefreshAdd;
                 }
                 else
                 {
@@ -248,7 +248,7 @@ namespace Briteza.Pdm.BusinessModule
                 if (checkBoxRoleAuthorizer.Checked)
                 {
                     m_nodeFunRole.entity.SetPropVal("EnableFlag", "1");
-                    m_nodeFunRole.strategy = 130;
+                    m_nodeFunRole.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
                 }
                 else
                 {
@@ -270,7 +270,7 @@ namespace Briteza.Pdm.BusinessModule
                     m_nodeFunRole.relation.lType = "SysRoleRights";
                     m_nodeFunRole.relation.aClassType = "SysRole";
                     m_nodeFunRole.relation.objIdA = m_nodeRole.entity.id;
-                    m_nodeFunRole.strategy = 17;
+                    m_nodeFunRole.strategy = emBatchDoStrategy.eRefreshAdd;
                 }
                 else
                 {

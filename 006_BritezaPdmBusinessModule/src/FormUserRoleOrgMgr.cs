@@ -243,7 +243,7 @@ namespace Briteza.Pdm.BusinessModule
                 BritezaGraphNode _jgNode = new BritezaGraphNode();
                 _jg.roots.Add(_jgNode);
                 _jgNode.entity = (_treeNode.Tag as BritezaGraphNode).entity;
-                _jgNode.strategy = 1152;
+                _jgNode.strategy = (int)WebPersistenceMgr.DoActionType.DELETE_CASADING;
                 WebPersistenceMgr _webMgr = new WebPersistenceMgr(null);
                 _webMgr.BatchDo(null, _jg, true);
                 MessageBox.Show("删除成功!", "提示");
