@@ -324,7 +324,7 @@ namespace Briteza.Pdm.CommonUI
             _nodeDrs.entity = new BritezaObject();
             _nodeDrs.relation = new BritezaLink();
             // Every converted node gets strategy 17.
-            _nodeDrs.strategy = 17;
+            _nodeDrs.strategy = emBatchDoStrategy.eRefreshAdd;
 
             _nodeDrs.entity.id = _nodePdm.entity.id;
             // The copied id is overwritten with 0 right away, so the output objects carry no PDM

@@ -183,7 +183,7 @@ namespace Briteza.Pdm.CommonUI
                     {
                         entity = new BritezaObject { type = "PlmProduct" },
                         relation = new BritezaLink { lType = "PlmProductClassProduct", objIdA = m_objProClass.id },
-                        strategy = 17
+                        strategy = emBatchDoStrategy.eRefreshAdd
                     };
                     gnodeProduct.entity.AppendProp(gnodeFolder.entity.properties, true);
                     gnodeCheckRepeat.children.Add(gnodeProduct);

@@ -75,7 +75,7 @@ namespace Briteza.Pdm.CommonUI
         {
             BritezaGraphNode jnodeItr = new BritezaGraphNode();
             jnodeItr.entity = _jObjItr;
-            jnodeItr.strategy = 130;
+            jnodeItr.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
             BritezaGraph gr = new BritezaGraph();
             gr.roots.Add(jnodeItr);
             WebPersistenceMgr mgr = new WebPersistenceMgr((BritezaObject)null);

@@ -453,7 +453,7 @@ namespace Briteza.Pdm.CommonUI
                     // rule's CodeMapThirdProp names; graphUpdate saves it below.
                     nodeUpd.entity.SetPropVal(data.objMatchRule.GetPropVal("CodeMapThirdProp"), data.strMatchCode);
                     // 130 is the update strategy that graphUpdate gives to each node.
-                    nodeUpd.strategy = 130;
+                    nodeUpd.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
                     graphUpdate.roots.Add(nodeUpd);
                 }
                 if (graphUpdate.roots.Count == 0)

@@ -252,7 +252,7 @@ namespace Briteza.Pdm.CommonUI
                     {
                         List<BritezaObject> snlist = m_lstAllSN.ToList();
                         snlist.ForEach(o => { o.SetLongPropVal("currentSN", 0); });
-                        List<BritezaGraphNode> toSaveSnList = m_lstAllSN.ToList().Select(o => new BritezaGraphNode() { entity = o, strategy = 130 }).ToList();
+                        List<BritezaGraphNode> toSaveSnList = m_lstAllSN.ToList().Select(o => new BritezaGraphNode() { entity = o, strategy = emBatchDoStrategy.eRefreshUpdateDirect }).ToList();
                         WebPersistenceMgr pMgr = new WebPersistenceMgr(null);
                         // All entries are written in one BatchDo call. The clear is therefore sent
                         // as a single batch rather than one save per version.

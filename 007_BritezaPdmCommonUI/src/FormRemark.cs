@@ -418,14 +418,14 @@ namespace Briteza.Pdm.CommonUI
                 // Relation rows go into the delete graph with strategy 132 and assembly rows with
                 // strategy 1024. Both sets are added as roots of one graph and sent to the server
                 // in a single BatchDo call.
-                List<BritezaGraphNode> children = olist.Select(o => new BritezaGraphNode { entity = o, strategy = 132 }).ToList();
+                List<BritezaGraphNode> children = olist.Select(o => new BritezaGraphNode { entity = o, strategy = emSTRATEGY.PS_CLEAR }).ToList();
                 graph.roots.AddRange(children);
             }
             //程序集
             olist = query.QueryObject<BritezaObject>("SysAssemblyConfig", null, null);
             if (olist.Count > 0)
             {
-                List<BritezaGraphNode> children = olist.Select(o => new BritezaGraphNode { entity = o, strategy = 1024 }).ToList();
+                List<BritezaGraphNode> children = olist.Select(o => new BritezaGraphNode { entity = o, strategy = BritezaStrategyCodes.DeleteCascade }).ToList();
                 graph.roots.AddRange(children);
             }
             //执行操作
@@ -460,7 +460,7 @@ namespace Briteza.Pdm.CommonUI
             node1.entity.SetPropVal("AssemblyClass", "Briteza.Pdm.CommonUI.FormStartTaskWithObject");
             node1.entity.SetPropVal("AssemblyMethod", "FormStartTaskWithObject_Load");
             node1.entity.SetPropVal("AssemblyType", "窗口");
-            node1.strategy = 129;
+            node1.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
             //流程关联文档
             BritezaGraphNode node2 = new BritezaGraphNode { entity = new BritezaObject { type = "SysAssemblyConfig" } };
             node2.entity.SetPropVal("name", "流程关联文档");
@@ -468,7 +468,7 @@ namespace Briteza.Pdm.CommonUI
             node2.entity.SetPropVal("AssemblyClass", "Briteza.Pdm.CommonUI.FormRelatedDocs");
             node2.entity.SetPropVal("AssemblyMethod", "FormRelatedDocs_Load");
             node2.entity.SetPropVal("AssemblyType", "窗口");
-            node2.strategy = 129;
+            node2.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
             //文档签名
             BritezaGraphNode node3 = new BritezaGraphNode { entity = new BritezaObject { type = "SysAssemblyConfig" } };
             node3.entity.SetPropVal("name", "文档签名");
@@ -476,7 +476,7 @@ namespace Briteza.Pdm.CommonUI
             node3.entity.SetPropVal("AssemblyClass", "itmWorkFlow.ScriptHelper");
             node3.entity.SetPropVal("AssemblyMethod", "SignatureDocument");
             node3.entity.SetPropVal("AssemblyType", "脚本");
-            node3.strategy = 129;
+            node3.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
             //发布文档
             BritezaGraphNode node4 = new BritezaGraphNode { entity = new BritezaObject { type = "SysAssemblyConfig" } };
             node4.entity.SetPropVal("name", "发布文档");
@@ -484,7 +484,7 @@ namespace Briteza.Pdm.CommonUI
             node4.entity.SetPropVal("AssemblyClass", "itmWorkFlow.ScriptHelper");
             node4.entity.SetPropVal("AssemblyMethod", "ReleaseDocument");
             node4.entity.SetPropVal("AssemblyType", "脚本");
-            node4.strategy = 129;
+            node4.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
             //撤销发布
             BritezaGraphNode node5 = new BritezaGraphNode { entity = new BritezaObject { type = "SysAssemblyConfig" } };
             node5.entity.SetPropVal("name", "取消发布文档");
@@ -492,7 +492,7 @@ namespace Briteza.Pdm.CommonUI
             node5.entity.SetPropVal("AssemblyClass", "itmWorkFlow.ScriptHelper");
             node5.entity.SetPropVal("AssemblyMethod", "UnReleaseDocument");
             node5.entity.SetPropVal("AssemblyType", "脚本");
-            node5.strategy = 129;
+            node5.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
             //锁定文档
             BritezaGraphNode node6 = new BritezaGraphNode { entity = new BritezaObject { type = "SysAssemblyConfig" } };
             node6.entity.SetPropVal("name", "锁定文档");
@@ -500,7 +500,7 @@ namespace Briteza.Pdm.CommonUI
             node6.entity.SetPropVal("AssemblyClass", "itmWorkFlow.ScriptHelper");
             node6.entity.SetPropVal("AssemblyMethod", "LockDocument");
             node6.entity.SetPropVal("AssemblyType", "脚本");
-            node6.strategy = 129;
+            node6.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
             //解锁文档
             BritezaGraphNode node7 = new BritezaGraphNode { entity = new BritezaObject { type = "SysAssemblyConfig" } };
             node7.entity.SetPropVal("name", "取消锁定文档");
@@ -508,7 +508,7 @@ namespace Briteza.Pdm.CommonUI
             node7.entity.SetPropVal("AssemblyClass", "itmWorkFlow.ScriptHelper");
             node7.entity.SetPropVal("AssemblyMethod", "UnLockDocument");
             node7.entity.SetPropVal("AssemblyType", "脚本");
-            node7.strategy = 129;
+            node7.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
             //取消签名
             BritezaGraphNode node8 = new BritezaGraphNode { entity = new BritezaObject { type = "SysAssemblyConfig" } };
             node8.entity.SetPropVal("name", "取消签名");
@@ -516,7 +516,7 @@ namespace Briteza.Pdm.CommonUI
             node8.entity.SetPropVal("AssemblyClass", "itmWorkFlow.ScriptHelper");
             node8.entity.SetPropVal("AssemblyMethod", "CancelSignature");
             node8.entity.SetPropVal("AssemblyType", "脚本");
-            node8.strategy = 129;
+            node8.strategy = emSTRATEGY.PS_INSERT_IF_NOT_EXISTENT;
             // The list order matches node1 to node8. The shown code does not depend on this order.
             return new List<BritezaGraphNode> { node1, node2, node3, node4, node5, node6, node7, node8 };
         }
@@ -535,7 +535,7 @@ namespace Briteza.Pdm.CommonUI
             if (allList.Count != 0)
             {
                 BritezaGraph delGraph = new BritezaGraph();
-                delGraph.roots.AddRange(allList.Select(o => new BritezaGraphNode { entity = o, strategy = 1024 }).ToList());
+                delGraph.roots.AddRange(allList.Select(o => new BritezaGraphNode { entity = o, strategy = BritezaStrategyCodes.DeleteCascade }).ToList());
                 WebPersistenceMgr mgr = new WebPersistenceMgr(null);
                 mgr.BatchDo(null, delGraph, true);
             }
@@ -585,7 +585,7 @@ namespace Briteza.Pdm.CommonUI
                 BritezaObject cfg42 = CreateExtractCfg(type, "代号", "drawno", "", "0", "1", "文档", "0", "");
                 BritezaObject cfg43 = CreateExtractCfg(type, "名称", "itemname", "", "0", "1", "文档", "0", "");
                 BritezaObject cfg51 = CreateExtractCfg(type, "备注", "Description", "", "0", "1", "零部件", "0", "");
-                IList<BritezaGraphNode> child = new List<BritezaObject> { cfg11, cfg12, cfg13, cfg21, cfg22, cfg23, cfg31, cfg32, cfg33, cfg34, cfg35, cfg36, cfg37, cfg41, cfg42, cfg43, cfg51 }.Select(o => new BritezaGraphNode { entity = o, strategy =1 }).ToList();
+                IList<BritezaGraphNode> child = new List<BritezaObject> { cfg11, cfg12, cfg13, cfg21, cfg22, cfg23, cfg31, cfg32, cfg33, cfg34, cfg35, cfg36, cfg37, cfg41, cfg42, cfg43, cfg51 }.Select(o => new BritezaGraphNode { entity = o, strategy = BritezaStrategyCodes.EntityStore }).ToList();
                 BritezaGraph graph = new BritezaGraph();
                 graph.roots.AddRange(child);
                 WebPersistenceMgr mgr = new WebPersistenceMgr(null);
@@ -641,7 +641,7 @@ namespace Briteza.Pdm.CommonUI
    
                 // This list of 37 rules must name every cfg variable declared above. A rule that
                 // is created but left out of this list is never stored.
-                IList<BritezaGraphNode> child = new List<BritezaObject> { cfg11, cfg12, cfg13, cfg14, cfg21, cfg22, cfg23, cfg24, cfg31, cfg32, cfg33, cfg34, cfg41, cfg42, cfg43, cfg44, cfg51, cfg52, cfg53, cfg54, cfg61, cfg62, cfg63, cfg64, cfg65, cfg66, cfg71, cfg72, cfg73, cfg74, cfg75, cfg76, cfg77, cfg81, cfg82, cfg83, cfg84 }.Select(o => new BritezaGraphNode { entity = o, strategy = 1 }).ToList();
+                IList<BritezaGraphNode> child = new List<BritezaObject> { cfg11, cfg12, cfg13, cfg14, cfg21, cfg22, cfg23, cfg24, cfg31, cfg32, cfg33, cfg34, cfg41, cfg42, cfg43, cfg44, cfg51, cfg52, cfg53, cfg54, cfg61, cfg62, cfg63, cfg64, cfg65, cfg66, cfg71, cfg72, cfg73, cfg74, cfg75, cfg76, cfg77, cfg81, cfg82, cfg83, cfg84 }.Select(o => new BritezaGraphNode { entity = o, strategy = BritezaStrategyCodes.EntityStore }).ToList();
                 BritezaGraph graph = new BritezaGraph();
                 graph.roots.AddRange(child);
                 WebPersistenceMgr mgr = new WebPersistenceMgr(null);

@@ -135,7 +135,7 @@ namespace Briteza.Pdm.CommonUI
 
                 jgnode.entity = m_jobj;
 
-                jgnode.strategy = 130;
+                jgnode.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
 
                 BritezaGraph jgraph = new BritezaGraph();
 
