@@ -19,8 +19,7 @@ namespace Briteza.Pdm.Assistant
             string strValue = _jobjTar.GetPropVal(strTarProp);
             DateTime d = DateTime.Now;
             // Parsing follows the current culture's date formats. An empty value fails.
-            bool isDate = DateTime.TryParse(strValue, out d);
-            return isDate;
+            return DateTime.TryParse(strValue, out d);
         }
     }
 }

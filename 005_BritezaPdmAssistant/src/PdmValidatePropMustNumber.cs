@@ -18,8 +18,7 @@ namespace Briteza.Pdm.Assistant
             string strValue = _jobjTar.GetPropVal(strTarProp);
             double value = 0;
             // Parsing follows the current culture's number format. An empty value fails.
-            bool isNumber = double.TryParse(strValue, out value);
-            return isNumber;
+            return double.TryParse(strValue, out value);
         }
     }
 }

@@ -252,8 +252,7 @@ namespace Briteza.Pdm.CommonUI
 
         private string _RecursiveGetFolderPath()
         {
-            string strFolder = "";
-            return strFolder;
+            return "";
         }
         #endregion
 

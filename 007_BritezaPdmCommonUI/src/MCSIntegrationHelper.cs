@@ -62,8 +62,7 @@ namespace Briteza.Pdm.CommonUI
             // Blocks until the dialog closes. The result is true only if the write-back step
             // completed.
             frmMatch.ShowDialog();
-            bool bUpdata = frmMatch.isMatchCodeUpdated;
-            return bUpdata;
+            return frmMatch.isMatchCodeUpdated;
         }
     }
 }

@@ -200,9 +200,7 @@ namespace Briteza.Pdm.CommonUI
         {
             int _nIndex = 1;
             int _nTotal = _jnode.GetAllNodes().Count;
-            var jgraphNew = _PreHandleUploadFile(_jnode, _waitHelper, ref _nIndex, _nTotal);
-
-            return jgraphNew;
+            return _PreHandleUploadFile(_jnode, _waitHelper, ref _nIndex, _nTotal);
         }
 
         private BritezaGraphNode _PreHandleUploadFile(BritezaGraphNode _jnode, WaitHelper _waitHelper, ref int _nIndex, int _nTotal)
