@@ -603,7 +603,7 @@ namespace Briteza.Pdm.BusinessModule
                     if (m_objSNSelect.id == 0)
                     {
                         m_lstAllSN.ToList().ForEach(o => { o.SetLongPropVal("currentSN", 0); });
-                        List<BritezaGraphNode> lstNode = m_lstAllSN.ToList().Select(o => new BritezaGraphNode() { entity = o, strategy = 130 }).ToList();
+                        List<BritezaGraphNode> lstNode = m_lstAllSN.ToList().Select(o => new BritezaGraphNode() { entity = o, strategy = emBatchDoStrategy.eRefreshUpdateDirect }).ToList();
                         WebPersistenceMgr webPersistenceMgr = new WebPersistenceMgr(null);
                         webPersistenceMgr.BatchDo(null, new BritezaGraph() { roots = lstNode }, true);
                         BritezaFormMessage.Show(this, "设置成功！", emMessageType.Information);

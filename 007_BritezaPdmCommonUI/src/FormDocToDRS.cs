@@ -906,7 +906,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 nodeDoc.entity.SetIntPropVal("IsSendDRS", 1);
                 // Each revision is saved with strategy 130 and its IsSendDRS flag set to 1.
-                nodeDoc.strategy = 130;
+                nodeDoc.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
                 graphReturn.roots.Add(nodeDoc);
             }
 
@@ -1371,7 +1371,7 @@ namespace Briteza.Pdm.CommonUI
                         nodeNew.entity.DelAllProp();
                         nodeNew.relation = new BritezaLink();
                         nodeNew.entity.SetIntPropVal("IsSendDRS", 1);
-                        nodeNew.strategy = 130;
+                        nodeNew.strategy = emBatchDoStrategy.eRefreshUpdateDirect;
                         graphReturn.roots.Add(nodeNew);
                     }
 

@@ -151,13 +151,13 @@ namespace Briteza.Pdm.CommonUI
                         // Strategy codes 136 and 24 and the link type "PdmDocumentItrFile" are
                         // passed unchanged to the persistence call. The link type matches the
                         // table queried in _InitData.
-                        objGItr.strategy = 136;
+                        objGItr.strategy = emBatchDoStrategy.eBatchNothing;
                         objGItr.entity = objItr;
                         BritezaGraphNode objGFile = new BritezaGraphNode();
                         objGFile.entity = objFile;
                         objGFile.relation = new BritezaLink();
                         objGFile.relation.lType = "PdmDocumentItrFile";
-                        objGFile.strategy = 24;
+                        objGFile.strategy = emImportStrategy.EXPORTCHILDONLY;
                         objGItr.AddChildNode(objGFile);
                         BritezaGraph graph = new BritezaGraph();
                         graph.roots.Add(objGItr);

@@ -855,7 +855,7 @@ namespace Briteza.Pdm.CommonUI
                 if (_jdiffResult.matchedObj == null)
                 {
                     _jnode.entity = _jdiffResult.right.entity;
-                    _jnode.strategy = 18;
+                    _jnode.strategy = emBatchDoStrategy.eRefreshUpdate;
                     _jnode.relation = _jdiffResult.right.relation;
                 }
                 else
@@ -867,7 +867,7 @@ namespace Briteza.Pdm.CommonUI
             {
                 //对左有 对右无 都使用左的数据
                 _jnode.entity = _jdiffResult.left.entity;
-                _jnode.strategy = 136;
+                _jnode.strategy = emBatchDoStrategy.eBatchNothing;
                 _jnode.relation = _jdiffResult.left.relation;
             }
             else if (_jdiffResult.left != null && _jdiffResult.right != null)
@@ -877,7 +877,7 @@ namespace Briteza.Pdm.CommonUI
                 {
                     // 没比对上属性不一致 使用右的数据生成新的数据(因为切换策略触发矩阵刷新前，已经生成的策略不刷新)
                     _jnode.entity = _jdiffResult.right.entity;
-                    _jnode.strategy = 18;
+                    _jnode.strategy = emBatchDoStrategy.eRefreshUpdate;
                     _jnode.relation = _jdiffResult.right.relation;                    
                 }
                 else
