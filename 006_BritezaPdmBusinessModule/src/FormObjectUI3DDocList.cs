@@ -648,8 +648,7 @@ namespace Briteza.Pdm.BusinessModule
                 strTabName = "*3DDocNumall";
             }
             // The long value is cast to int.
-            int iCount = (int)m_nodeData.entity.GetLongPropVal(strTabName);
-            return iCount;
+            return (int)m_nodeData.entity.GetLongPropVal(strTabName);
         }
 
         /// <summary>

@@ -282,8 +282,7 @@ namespace Briteza.Pdm.BusinessModule
             // The returned node wraps the template node's own entity. The placeholder's LifeState
             // and other properties are read from the template object.
             jobjDoc = _node.entity;
-            BritezaGraphNode jgnodeDoc = new BritezaGraphNode() { entity = jobjDoc };
-            return jgnodeDoc;
+            return new BritezaGraphNode() { entity = jobjDoc };
         }
 
         /// <summary>
