@@ -22,7 +22,7 @@ using static PdmTests.CoreTests;
 namespace PdmTests
 {
     /// <summary>
-    /// Part 005: the configuration forms, folders from Excel, rights checks,
+    /// Briteza.Pdm.Assistant: the configuration forms, folders from Excel, rights checks,
     /// and the property rules and file filters the upload rests on.
     /// </summary>
     [Collection("server")]

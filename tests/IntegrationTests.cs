@@ -22,7 +22,7 @@ using static PdmTests.WorkflowTests;
 namespace PdmTests
 {
     /// <summary>
-    /// The NX helper exe (001, 003 through the file-type dispatch), the DRS sync tool from a task's documents,
+    /// The NX helper exe (UG8 and UG10, UG10 through the file-type dispatch), the DRS sync tool from a task's documents,
     /// MCS code matching and write-back, the jrjpdm link of a document and the Web PDM link.
     /// </summary>
     [Collection("server")]
@@ -38,7 +38,7 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// Extract_SameExt picks 003's UGHelper for .prt by the file-type config; it and 001's UGHelper run the helper exe,
+        /// Extract_SameExt picks the UG10 UGHelper for .prt by the file-type config; it and the UG8 UGHelper run the helper exe,
         /// which answers one node per file in the input order with the title-block values of the extract rules.
         /// </summary>
         [Fact]
