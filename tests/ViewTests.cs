@@ -295,7 +295,7 @@ namespace PdmTests
                 }
 
                 FormObjectUIReference_DocAll used = Page<FormObjectUIReference_DocAll>(mgr, new BritezaGraphNode { entity = revs[1] }, null,
-                    "PDM_FolderTree_Prop_Document", f => Data.Field<IList<BritezaGraphNode>>(f, "m_lstDataShow")?.Count > 0);
+                    "PDM_FolderTree_Prop_Document", f => Data.Field<BritezaUltraGrid>(f, "ultraGrid").Rows.Count > 0);
                 string Label(BritezaObject o) => new Briteza.Base.ObjectRef.BritezaObjectRef(o).GetLabel();
                 string Row(UltraGridRow r) => (r.Cells["绑定对象"].Value as BritezaGraphNode).entity.GetPropVal("path");
                 BritezaUltraGrid grid = Data.Field<BritezaUltraGrid>(used, "ultraGrid");
