@@ -18,13 +18,7 @@ namespace Briteza.Pdm.Assistant
         /// </summary>
         public override void ForceInitWhenNextUse()
         {
-            // Re-initialises when not yet initialised; an already loaded cache is cleared so it
-            // is reloaded on next use.
-            if (!m_bInit)
-            {
-                InitData();
-                return;
-            }
+            // Initialises, or clears an already loaded cache so it is reloaded on next use.
             InitData();
         }
         public override void InitData()
