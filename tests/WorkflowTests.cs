@@ -458,6 +458,30 @@ namespace PdmTests
         }
 
         /// <summary>
+        /// Fault path: in the submit nodes of a task at 审核, switching from 批准 (bound admin) to the range node 审核 keeps none of
+        /// 批准's recipients.
+        /// </summary>
+        [Fact]
+        public void SubmitNodeSwitchStartsFromTheNewNode()
+        {
+            WebWorkflowMgr wf = new WebWorkflowMgr(null);
+            BritezaObject task = wf.StartTask("1", "文档审批流程", 102, "审核", "admin", null, 0, null, "切换-" + NewKey());
+            task.SetPropVal("fk_node", "102");
+            int workId = int.Parse(task.GetPropVal("workid"));
+            using (TestUi.AnswerMessageBoxes())
+            using (FormSubmitToSingleNode frm = new FormSubmitToSingleNode(task, wf.GetCanSubmitNodes("1", workId, 102, 0).Concat(wf.GetCanSubmitNodes("1", workId, 104, 0)).ToList(), "admin", "admin"))
+            {
+                frm.Show();
+                TestUi.Pump();
+                RadioButton Node(string _name) => All(frm).OfType<RadioButton>().First(r => r.Text == _name);
+                Node("批准").Checked = true;
+                Node("审核").Checked = true;
+                Assert.False(frm.GetToNodeAndAccepters(out _, out _, out string accepters), accepters);
+                frm.Hide();
+            }
+        }
+
+        /// <summary>
         /// Paging: 102 todo-grid rows (51 flows: the starter's done start step and admin's 审核 each) make two pages of 100;
         /// next page shows the rest once and stops there, and a new query starts again at page 1.
         /// </summary>

@@ -131,6 +131,7 @@ namespace Briteza.Workflow.CommonUI
                     bool bCanSelectedPerson = false;
                     WebWorkflowMgr webWorkflowMgr = new Briteza.Workflow.WebServiceMgr.WebWorkflowMgr(null);
                     m_jobjSelectNode = (sender as RadioButton).Tag as BritezaObject;
+                    m_listSelectAccepter = new List<BritezaObject>();
 
                     // A DeliveryWay that is empty or not a number throws and is shown by the catch
                     // below. Values not listed fall through to the work-node lookup.
