@@ -459,7 +459,7 @@ namespace PdmTests
 
         /// <summary>
         /// Fault path: in the submit nodes of a task at 审核, switching from 批准 (bound admin) to the range node 审核 keeps none of
-        /// 批准's recipients.
+        /// 批准's recipients, and from 审核 to 退回修改 its picker is the generic one, not 审核's bound graph.
         /// </summary>
         [Fact]
         public void SubmitNodeSwitchStartsFromTheNewNode()
@@ -477,6 +477,9 @@ namespace PdmTests
                 Node("批准").Checked = true;
                 Node("审核").Checked = true;
                 Assert.False(frm.GetToNodeAndAccepters(out _, out _, out string accepters), accepters);
+                Node("退回修改").Checked = true;
+                Assert.Null(Data.Field<BritezaGraph>(frm, "m_graphNodeBindAccepters"));
+                Modal<FormPersonSelect>(() => Click(frm, "..."), _ => { });
                 frm.Hide();
             }
         }

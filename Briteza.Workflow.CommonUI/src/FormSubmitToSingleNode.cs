@@ -132,6 +132,7 @@ namespace Briteza.Workflow.CommonUI
                     WebWorkflowMgr webWorkflowMgr = new Briteza.Workflow.WebServiceMgr.WebWorkflowMgr(null);
                     m_jobjSelectNode = (sender as RadioButton).Tag as BritezaObject;
                     m_listSelectAccepter = new List<BritezaObject>();
+                    m_graphNodeBindAccepters = null;
 
                     // A DeliveryWay that is empty or not a number throws and is shown by the catch
                     // below. Values not listed fall through to the work-node lookup.
@@ -154,7 +155,7 @@ namespace Briteza.Workflow.CommonUI
                             if (m_listSelectAccepter.Count == 0)
                             {
                                 // With no SelectorModel the outer case ends and
-                                // m_graphNodeBindAccepters keeps its previous value.
+                                // m_graphNodeBindAccepters stays null.
                                 if (string.IsNullOrEmpty(m_jobjSelectNode.GetPropVal("SelectorModel"))) break;
                                 switch ((WorkflowEnum.NodeSelectorModel)int.Parse(m_jobjSelectNode.GetPropVal("SelectorModel")))
                                 {
