@@ -184,6 +184,14 @@ namespace PdmTests
             Assert.Equal("1", Reload(doc).GetPropVal("lifestate"));
             BritezaGraphNode locker = Assert.Single(new WebQueryMgr(null).QueryRelatedGraphNode(null, doc, "PdmDocumentRevLocker"));
             Assert.Equal(new[] { "admin", "修改尺寸" }, new[] { locker.entity.GetPropVal("name"), locker.relation.GetPropVal("reason") });
+            // the 3D check-out dialog does not return a root that validation refuses (already checked out)
+            using (TestUi.AnswerMessageBoxes())
+            using (FormCheckOut3D frm = new FormCheckOut3D(new List<BritezaGraphNode> { new BritezaGraphNode { entity = doc } }, false))
+            {
+                frm.Show();
+                CoreTests.Click(frm, "btnEnter");
+                Assert.Empty(frm.LstDocCheckOut);
+            }
 
             File.WriteAllText(strLocal, "v2");
             string strUser = NewAdminUser();

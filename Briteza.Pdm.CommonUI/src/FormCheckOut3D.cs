@@ -237,14 +237,14 @@ namespace Briteza.Pdm.CommonUI
             foreach (DataRow row in m_dataTable.Rows)
             {
                 // A root row has no parent key. A null stored in a DataRow reads back as DBNull,
-                // so "as string" yields null and IsNullOrEmpty matches it. Roots are always
-                // returned, whatever their 选择 cell holds.
+                // so "as string" yields null and IsNullOrEmpty matches it. Roots are returned
+                // whatever their 选择 cell holds, unless validation flagged them *NotAllowed.
                 if (row["parentkeyid"] == null || String.IsNullOrEmpty(row["parentkeyid"] as string))
                 {
                     lstDocRow.Add(row);
 
                     BritezaGraphNode jnodeRow = row["绑定对象"] as BritezaGraphNode;
-                    if (jnodeRow != null)
+                    if (jnodeRow != null && !CommonFunction.ConvertToBool(jnodeRow.entity.GetPropVal("*NotAllowed")))
                     {
                         BritezaGraphNode jnodeCopy = new BritezaGraphNode(jnodeRow);
                         LstDocCheckOut.Add(jnodeCopy);
