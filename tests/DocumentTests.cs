@@ -149,6 +149,14 @@ namespace PdmTests
             }
         }
 
+        /// <summary>Clicks the check box of _node, as the tree's mouse click reports it.</summary>
+        static void ClickCheckBox(UltraTree _tree, UltraTreeNode _node)
+        {
+            Point pt = Enumerable.Range(0, _tree.Height * _tree.Width / 4).Select(i => new Point(i % (_tree.Width / 2) * 2, i / (_tree.Width / 2) * 2)).First(p => _tree.GetNodeFromPoint(p) == _node
+                && (_tree.UIElement.ElementFromPoint(p) is Infragistics.Win.CheckEditorCheckBoxUIElement || _tree.UIElement.ElementFromPoint(p) is Infragistics.Win.CheckIndicatorUIElement));
+            typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0) });
+        }
+
         /// <summary>A new user in the administrators' role (all rights), so that only the document rules stop them.</summary>
         static string NewAdminUser()
         {
@@ -225,6 +233,23 @@ namespace PdmTests
             }
             Assert.Equal(new[] { "0", "2" }, new[] { Reload(doc).GetPropVal("lifestate"), Reload(doc).GetPropVal("itrno") });
             Assert.Empty(new WebQueryMgr(null).QueryRelatedGraphNode(null, doc, "PdmDocumentRevLocker"));
+
+            // 3D check-out: ticking a drawing does not tick its model that is not allowed (not bound to the folder itself)
+            BritezaObject asm = Data.Link(folder.entity, "PdmFolder3DDocument", CoreTests.Obj("Pdm3DDocumentRev", "name", "asm" + Path.GetFileName(a)));
+            BritezaObject drw = Data.Link(folder.entity, "PdmFolder3DDocument", Data.Link(Data.Link(asm, "Pdm3DDocumentRevHierarchy", CoreTests.Obj("Pdm3DDocumentRev", "name", "m" + Path.GetFileName(a), "FileType_3D", "Sw_1")),
+                "Pdm3DDocumentRevModelDrawing", CoreTests.Obj("Pdm3DDocumentRev", "name", "d" + Path.GetFileName(a), "FileType_3D", "Sw_2")));
+            using (TestUi.AnswerMessageBoxes())
+            using (FormCheckOut3DDocumentRev frm = new FormCheckOut3DDocumentRev(folder, new List<BritezaGraphNode> { new BritezaGraphNode { entity = asm } }, l => l))
+            {
+                frm.Show();
+                UltraTree tree = Data.Field<UltraTree>(frm, "ultraTree");
+                tree.ExpandAll();
+                UltraTreeNode node = CoreTests.AllNodes(tree.Nodes.Cast<UltraTreeNode>()).Single(n => (n.Cells["绑定对象"].Value as BritezaGraphNode).entity.id == drw.id);
+                ClickCheckBox(tree, node);
+                ClickCheckBox(tree, node);
+                CoreTests.Click(frm, "btnEnter");
+                Assert.Equal(new[] { asm.id, drw.id }, frm.LstDocCheckOut.Select(o => o.entity.id));
+            }
         }
 
         /// <summary>

@@ -369,14 +369,14 @@ namespace Briteza.Pdm.CommonUI
                 }
             }
             // A Sw_2 node pushes its state up to its parent, so checking or unchecking a drawing
-            // does the same to its model. The parent is not tested for *NotAllowed here.
+            // does the same to its model, unless the model is disallowed.
             if (_jnodeTag.entity.GetPropVal("filetype_3d").Equals("Sw_2", StringComparison.CurrentCultureIgnoreCase))
             {
                 if (CommonFunction.ConvertToBool(_jnodeTag.entity.GetPropVal("*NotAllowed")))
                 {
                     return;
                 }
-                if (node.Parent == null)
+                if (node.Parent == null || CommonFunction.ConvertToBool((node.Parent.Cells["绑定对象"].Value as BritezaGraphNode).entity.GetPropVal("*NotAllowed")))
                 {
                     return;
                 }
