@@ -156,6 +156,12 @@ namespace PdmTests
                 Assert.True(cur == null || cur.id == 0);
                 Assert.Equal(0, (combo.SelectedItem.DataValue as BritezaObject).id);
             });
+            using (FormProductBomVersion frm = new FormProductBomVersion(product, true))
+            {
+                frm.Show();
+                Assert.False(Data.Field<Button>(frm, "btnBOMDelete").Visible);
+                frm.Hide();
+            }
         }
 
         /// <summary>

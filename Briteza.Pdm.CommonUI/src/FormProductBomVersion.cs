@@ -73,6 +73,7 @@ namespace Briteza.Pdm.CommonUI
         {
             InitializeComponent();
             m_objProduct = _product;
+            m_bReadOnly = _bReadOnly;
             // The current snapshot is read once at construction and kept in the readonly field. A
             // later refresh does not change it.
             m_OriSnapshot = new WebSnapshotMgr(null).GetCurrentSnapshot((short)SnapshotType.ProductBOM, m_objProduct);
