@@ -173,9 +173,13 @@ namespace PdmTests
                     frm.Hide();
                 }
 
+                // a revision linked only under a part is shown without a folder link
+                BritezaObject partDoc = Data.Link(mgr.Store(Obj("PlmPart", "name", "part" + g)), "PdmPartDocument", Obj("PdmDocumentRev", "name", "pd" + g));
                 using (FormPdmDelectedDocCleaner frm = new FormPdmDelectedDocCleaner())
                 {
                     frm.Show();
+                    NodeOf(frm, "ultraTreeFalseDoc", partDoc.id).Selected = true;
+                    Assert.Contains("【是否有文件夹关系】否", Find<TextBox>(frm, "textBoxShowSelPath").Text);
                     NodeOf(frm, "ultraTreeFalseDoc", orphan.id).Selected = true;
                     Click(frm, "btnClean");
                     frm.Hide();

@@ -316,7 +316,7 @@ namespace Briteza.Pdm.CommonUI
                         var lstchild = webQueryMgr.QueryRelatedGraphNode(null, tmpGraphNode.entity, "PdmParentDocumentRev", null, null, false);
 
                         var lstParrent = webQueryMgr.QueryRelatedGraphNode(null, tmpGraphNode.entity, "PdmChildDocumentRev", null, null, false);
-                        var lstDocFolderNodes = webQueryMgr.QueryRelatedGraphNode(null, tmpGraphNode.entity, "PdmChildDocumentRev", null, null, false);
+                        var lstDocFolderNodes = lstParrent.Where(o => o.entity.type.Equals("PdmFolder", StringComparison.CurrentCultureIgnoreCase)).ToList();
 
                         #region 信息
                         string showInfo = "【文件版本ID】" + tmpGraphNode.entity.id.ToString();
