@@ -104,9 +104,8 @@ namespace Briteza.Pdm.CommonUI
         }
 
         /// <summary>
-        /// Returns true only when the location lookup gives a non-empty list. A null result, an
-        /// empty list or any exception all return false, so a revision whose lookup fails is
-        /// treated as orphaned.
+        /// Returns false only when the location lookup gives a null or empty list. A lookup that
+        /// throws proves nothing, so it returns true and the revision is not treated as orphaned.
         /// </summary>
         private bool IsParentDocExist(BritezaObject _jobj)
         {
@@ -117,7 +116,7 @@ namespace Briteza.Pdm.CommonUI
             }
             catch (Exception)
             {
-                return false;
+                return true;
             }
 
             if (LstNode != null)
