@@ -411,9 +411,9 @@ namespace PdmTests
 
         /// <summary>
         /// Runs the SQL query tool on the document's recycle records and clicks a button column (BtnFor*, as the seeded grid
-        /// configuration of PdmRecycleBin names them) on the restorable record; the row goes on success.
+        /// configuration of PdmRecycleBin names them) on the restorable record; the row goes on success (stays when _bRefused).
         /// </summary>
-        static void RecycleButton(BritezaObject _doc, string _strColumn)
+        static void RecycleButton(BritezaObject _doc, string _strColumn, bool _bRefused = false)
         {
             using (FormSqlQueryTool frm = new FormSqlQueryTool())
             {
@@ -425,7 +425,7 @@ namespace PdmTests
                 DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((BritezaGraphNode)r.Tag).entity.GetBoolPropVal("CanRestore"));
                 typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.Columns[_strColumn].Index, row.Index) });
-                Assert.Equal(nRows - 1, grid.Rows.Count);
+                Assert.Equal(nRows - (_bRefused ? 0 : 1), grid.Rows.Count);
                 frm.Hide();
             }
         }
@@ -461,6 +461,17 @@ namespace PdmTests
             using (TestUi.AnswerMessageBoxes())
             {
                 Menu("DeleteDocumentClick", folder, restored);
+                // another user whose role lacks the document's remove right may not purge admin's records
+                WebLoginMgr.Login(ViewTests.NewUser(Data.Store(CoreTests.Obj("SysRole", "name", Data.Name("r")))).GetPropVal("staffno"), "pw");
+                try
+                {
+                    RecycleButton(node.entity, "BtnForDelete", true);
+                }
+                finally
+                {
+                    WebLoginMgr.Login("admin", "admin");
+                }
+                Assert.NotEmpty(RecycleRecords(node.entity));
                 RecycleButton(node.entity, "BtnForDelete");
             }
             Assert.Empty(RecycleRecords(node.entity));

@@ -7,6 +7,8 @@ using Briteza.Base.Object;
 using Briteza.Base.FormsEx;
 using Briteza.Base.WebServiceMgr;
 using System.Windows.Forms;
+using Briteza.Pdm.Assistant;
+using Briteza.Base.CommonDataInfo;
 
 namespace Briteza.Pdm.CommonUI
 {
@@ -50,6 +52,13 @@ namespace Briteza.Pdm.CommonUI
             try
             {
                 BritezaObject jobjCurObj = new BritezaObject(CurRowData.entity);
+
+                //检测权限
+                if (!_CheckDeleteRight(jobjCurObj))
+                {
+                    throw new Exception("您没有对象彻底删除权限");
+                }
+
                 // The grid row is removed only after the purge succeeds; on failure the row stays.
                 DeleteRecycleData(jobjCurObj);
 
@@ -105,6 +114,63 @@ select *  from Pdm_RecycleBin where GroupId!='" + _SqlValue(_objCurData.GetPropV
           
             WebPersistenceMgr mgr = new WebPersistenceMgr(null);
             mgr.BatchDo(null, graph, true);
+        }
+
+        /// <summary>
+        /// 检测当前对象是否有彻底删除权限
+        /// 彻底删除权限，即该对象的删除权限
+        /// </summary>
+        /// <param name="_objCurData"></param>
+        private bool _CheckDeleteRight(BritezaObject _objCurData)
+        {
+            BritezaObject jobj = new BritezaObject();
+            jobj.id = _objCurData.GetLongPropVal("Cur_Objid");
+            jobj.type = _objCurData.GetPropVal("Cur_Type");
+
+            string strType = _objCurData.GetPropVal("Cur_Type");
+
+            #region 是否为创建者
+            if (BritezaBaseLoginInfo.m_objLoginUser.id == _objCurData.GetLongPropVal("Person_Id"))
+            {
+                return true;
+            }
+            #endregion
+
+            #region 是否有删除权限
+            if (strType.Equals("PdmDocumentRev", StringComparison.CurrentCultureIgnoreCase))
+            {
+                if (RightObjDocumentHelper.Base.CheckRemove(jobj, null))
+                {
+                    return true;
+                }
+            }
+            else if (strType.Equals("PdmCappDocumentRev", StringComparison.CurrentCultureIgnoreCase))
+            {
+                if (RightObjCappDocumentHelper.Base.CheckRemove(jobj, null))
+                {
+                    return true;
+                }
+            }
+            else if (strType.Equals("PdmDrawingRev", StringComparison.CurrentCultureIgnoreCase))
+            {
+                if (RightObjDrawingHelper.Base.CheckRemove(jobj, null))
+                {
+                    return true;
+                }
+            }
+            else if (strType.Equals("Pdm3DDocumentRev", StringComparison.CurrentCultureIgnoreCase))
+            {
+                if (RightObj3DDocumentHelper.Base.CheckRemove(jobj, null))
+                {
+                    return true;
+                }
+            }
+            else
+            {
+                throw new Exception("对象彻底删除的权限未控制，请联系开发处理");
+            }
+            #endregion
+            return false;
         }
     }
 }
