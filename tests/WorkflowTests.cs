@@ -624,6 +624,29 @@ namespace PdmTests
         }
 
         /// <summary>
+        /// 会签流程 started with no object: at 工艺会签 the 关联对象 pane (FormAssociatedDocument) warns so, and documents picked
+        /// through its 添加文档 are all listed in it and associated with the flow.
+        /// </summary>
+        [Fact]
+        public void ObjectPaneOfATaskWithoutObjectsListsTheAddedDocuments()
+        {
+            BritezaObject a = NewDocInFolder("加一.txt", "a", out _), b = NewDocInFolder("加二.txt", "b", out _);
+            string title = "无对象-" + NewKey();
+            BritezaObject inst = new WebWorkflowMgr(null).StartTask("2", "会签流程", 203, "工艺会签", "admin", new List<BritezaObject>(), 0, null, title);
+            TestUi.Messages.Clear();
+            FromTodo(title, info =>
+            {
+                FormAssociatedDocument pane = Assert.IsType<FormAssociatedDocument>(info.m_formTab);
+                RibbonEditorTests.OnDialog<FormPdmDocumentSelect>(dlg => { dlg.m_lstSelDoc = new List<BritezaObject> { a, b }; dlg.DialogResult = DialogResult.OK; });
+                Data.Field<ToolStripMenuItem>(pane, "添加文档AToolStripMenuItem").PerformClick();
+                Assert.Equal(new[] { a.id, b.id }, Data.Field<Infragistics.Win.UltraWinTree.UltraTree>(pane, "ultraTreeDocs").Nodes["Docs"].Nodes
+                    .Cast<Infragistics.Win.UltraWinTree.UltraTreeNode>().Select(n => ((BritezaObject)n.Tag).id));
+            });
+            Assert.Equal(new[] { a.id, b.id }, new WebWorkflowMgr(null).GetTaskAssociatedObject(int.Parse(inst.GetPropVal("wfinstanceid")), null).Select(o => o.id));
+            Assert.Single(TestUi.Messages);
+        }
+
+        /// <summary>
         /// Of two flows a starter launched, one finished, FormTaskQuery (by 发起人) lists the running one's task in the todo list and
         /// the finished one in the finished list; a click on each row opens it in the right pane with no error message (the embedded
         /// FormTaskInformation records its node tab once).

@@ -476,7 +476,7 @@ namespace Briteza.Pdm.CommonUI
                         // documents are then appended to the tree and to the Tag list. If the
                         // server call throws, neither is changed.
                         new WebWorkflowMgr().AddTaskAssociatedObject(int.Parse(m_objTask.GetPropVal("wfinstanceid")), int.Parse(m_objTask.GetPropVal("fk_node")), m_objTask.GetPropVal("nodename"), formSelect.m_lstSelDoc);
-                        IList<BritezaObject> _theListDoc = ultraTreeDocs.Tag as IList<BritezaObject>;
+                        IList<BritezaObject> _theListDoc = ultraTreeDocs.Tag as IList<BritezaObject> ?? new List<BritezaObject>();
                         foreach (BritezaObject doc in formSelect.m_lstSelDoc)
                         {
                             ultraTreeDocs.Nodes["Docs"].Nodes.Add(_CreateDocumentNode(doc));
