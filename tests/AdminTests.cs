@@ -131,6 +131,29 @@ namespace PdmTests
             Assert.Single(SingleFolderTemplateCfg.GetInstance().GetConfig().SelectNodes("Root/Template[@name='模板" + g + "']/Folder/NonMgr"));
         }
 
+        /// <summary>A File element's id survives the re-save made on load for its missing bCreate</summary>
+        [Fact]
+        public void TemplateFileIdIsKeptByTheReSaveOnLoad()
+        {
+            string g = Uid();
+            System.Xml.XmlDocument xml = SingleFolderTemplateCfg.GetInstance().GetConfig();
+            if (xml.DocumentElement == null)
+            {
+                xml.AppendChild(xml.CreateElement("Root"));
+            }
+            System.Xml.XmlDocumentFragment frag = xml.CreateDocumentFragment();
+            frag.InnerXml = "<Template name=\"模板" + g + "\"><Folder name=\"设计\"><File id=\"77\" name=\"a.txt\" type=\"PdmDocumentRev\" bSchedule=\"1\" /></Folder></Template>";
+            xml.DocumentElement.AppendChild(frag);
+            SingleFolderTemplateCfg.GetInstance().SaveConfig(xml);
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderTemplateCfg frm = new FormFolderTemplateCfg())
+            {
+                frm.Show();
+                frm.Hide();
+            }
+            Assert.Equal("77", SingleFolderTemplateCfg.GetInstance().GetConfig().SelectSingleNode("Root/Template[@name='模板" + g + "']/Folder/File/@id").Value);
+        }
+
         /// <summary>An iteration without a file is listed and repaired from a local folder; an orphan revision is listed once and cleaned</summary>
         [Fact]
         public void MissingIterationFileIsRepairedAndOrphanRevisionIsCleaned()

@@ -197,6 +197,11 @@ namespace Briteza.Pdm.BusinessModule
                         gnode.entity.type = node.Attributes["type"].Value;
                     }
                     gnode.entity.SetPropVal("fileType", gnode.entity.type);
+                    long lFileId;
+                    if (node.Attributes["id"] != null && long.TryParse(node.Attributes["id"].Value, out lFileId))
+                    {
+                        gnode.entity.id = lFileId;
+                    }
                     if (node.Attributes["bCreate"] == null)
                     {
                         // A File element missing bCreate or bSchedule is given the default "1" and
