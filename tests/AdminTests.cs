@@ -131,6 +131,26 @@ namespace PdmTests
             Assert.Single(SingleFolderTemplateCfg.GetInstance().GetConfig().SelectNodes("Root/Template[@name='模板" + g + "']/Folder/NonMgr"));
         }
 
+        /// <summary>Rights set on a saved template's folder make closing ask to save, and Yes saves them</summary>
+        [Fact]
+        public void TemplateFolderRightsEditMakesClosingAskToSave()
+        {
+            string g = Uid();
+            using (TestUi.AnswerMessageBoxes())
+            using (FormFolderTemplateCfg frm = NewTemplateWithFolder(g))
+            {
+                Click(frm, "btnSave");
+                RibbonEditorTests.OnDialog<FormRightManagement>(dlg =>
+                {
+                    All(dlg).OfType<DataGridView>().First().Rows[0].Cells["ColumnSelectSecurity"].Value = true;
+                    Find<Button>(dlg, "buttonOK").PerformClick();
+                });
+                Data.Field<ToolStripMenuItem>(frm, "权限管理ToolStripMenuItem").PerformClick();
+                frm.Close();
+            }
+            Assert.Single(SingleFolderTemplateCfg.GetInstance().GetConfig().SelectNodes("Root/Template[@name='模板" + g + "']/Folder/NonMgr"));
+        }
+
         /// <summary>A File element's id survives the re-save made on load for its missing bCreate</summary>
         [Fact]
         public void TemplateFileIdIsKeptByTheReSaveOnLoad()

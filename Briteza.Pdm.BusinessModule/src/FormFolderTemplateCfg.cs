@@ -707,6 +707,7 @@ namespace Briteza.Pdm.BusinessModule
             // Refreshes the rights panel from the new grants only, not from the folder's
             // documents.
             this._InitUltraTreeSelRight(lstgn);
+            m_bChanged = true;
             
         }
 
@@ -894,6 +895,7 @@ namespace Briteza.Pdm.BusinessModule
                 }).ToList();
                 gn.children = lstgn.ToList();
                 this._InitUltraTreeSelRight(lstgn);
+                m_bChanged = true;
             }
         }
         #endregion
