@@ -325,6 +325,30 @@ namespace PdmTests
             Assert.Equal(new[] { "保存成功!" }, TestUi.Messages);
         }
 
+        /// <summary>On a stored folder a non-participant right ticked and saved, then unticked and saved again, is stored disabled</summary>
+        [Fact]
+        public void ObjectRightsDialogSavesUntickingASavedRight()
+        {
+            BritezaObject folder = Data.Store(CoreTests.Obj("PdmFolder", "name", Data.Name("R")));
+            using (TestUi.AnswerMessageBoxes())
+            {
+                foreach (bool bTick in new[] { true, false })
+                {
+                    using (FormRightManagement frm = new FormRightManagement(new BritezaGraphNode { entity = folder }))
+                    {
+                        RibbonEditorTests.OnDialog<FormRightManagement>(dlg =>
+                        {
+                            Data.Field<DataGridView>(dlg, "dataGridViewNonObjMgrFunction").Rows[0].Cells["ColumnSelectSecurity"].Value = bTick;
+                            Data.Field<Button>(dlg, "buttonOK").PerformClick();
+                            if (dlg.DialogResult != DialogResult.OK) dlg.Close();
+                        });
+                        Assert.Equal(DialogResult.OK, frm.ShowDialog());
+                    }
+                }
+            }
+            Assert.Equal("0", Assert.Single(CoreTests.Query("SysNonObjMgr", "MgrOBJID", folder.id.ToString())).GetPropVal("EnableFlag"));
+        }
+
         static IList<BritezaGraphNode> Children(BritezaObject _sn, BritezaObject _parent, string _strRel) =>
             new WebQueryMgr(null).QueryObjectGraph(_sn, _parent, new List<string> { _strRel }, null, false).roots[0].children;
 

@@ -843,10 +843,10 @@ namespace Briteza.Pdm.BusinessModule
                     link.entity.SetPropVal("EnableFlag", "0");
                 }
                 
-                //对象未改变则不做处理
+                //已保存的行按勾选更新 EnableFlag
                 if (link.entity.id != 0)
                 {
-                    link.strategy = emSTRATEGY.PS_NOTCHANGE;
+                    link.strategy = BritezaStrategyCodes.EntitySave | BritezaStrategyCodes.RelationIgnore;
                 }
                 else if (bSelSecurity)
                 {
