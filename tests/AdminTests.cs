@@ -151,7 +151,7 @@ namespace PdmTests
             Assert.Single(SingleFolderTemplateCfg.GetInstance().GetConfig().SelectNodes("Root/Template[@name='模板" + g + "']/Folder/NonMgr"));
         }
 
-        /// <summary>A File element's id survives the re-save made on load for its missing bCreate</summary>
+        /// <summary>A File element's id survives the re-save made on load for its missing bCreate; unticking its schedule box makes closing ask to save</summary>
         [Fact]
         public void TemplateFileIdIsKeptByTheReSaveOnLoad()
         {
@@ -169,9 +169,21 @@ namespace PdmTests
             using (FormFolderTemplateCfg frm = new FormFolderTemplateCfg())
             {
                 frm.Show();
-                frm.Hide();
+                UltraComboEditor cb = Find<UltraComboEditor>(frm, "ultracbTemps");
+                cb.SelectedItem = cb.Items.Cast<Infragistics.Win.ValueListItem>().Single(i => i.DisplayText == "模板" + g);
+                TreeView tv = All(Find<UltraTree>(frm, "ultraTreeFolder")).OfType<TreeView>().First();
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tv, new object[] { new MouseEventArgs(MouseButtons.Left, 1, tv.Nodes[0].Bounds.X + 5, tv.Nodes[0].Bounds.Y + 2, 0) });
+                Control grid = Find<Control>(frm, "ultraGridFile");
+                DataGridView dgv = All(grid).OfType<DataGridView>().First();
+                DataGridViewColumn col = dgv.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "计划");
+                dgv.Rows[0].Cells[col.Index].Value = false;
+                System.Drawing.Rectangle rc = dgv.GetCellDisplayRectangle(col.Index, 0, false);
+                Cursor.Position = dgv.PointToScreen(new System.Drawing.Point(rc.X + rc.Width / 2, rc.Y + rc.Height / 2));
+                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                frm.Close();
             }
-            Assert.Equal("77", SingleFolderTemplateCfg.GetInstance().GetConfig().SelectSingleNode("Root/Template[@name='模板" + g + "']/Folder/File/@id").Value);
+            System.Xml.XmlNode file = SingleFolderTemplateCfg.GetInstance().GetConfig().SelectSingleNode("Root/Template[@name='模板" + g + "']/Folder/File");
+            Assert.Equal(new[] { "77", "0" }, new[] { file.Attributes["id"].Value, file.Attributes["bSchedule"].Value });
         }
 
         /// <summary>An iteration without a file is listed and repaired from a local folder; an orphan revision is listed once and cleaned</summary>

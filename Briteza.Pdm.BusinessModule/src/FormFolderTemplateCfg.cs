@@ -1132,12 +1132,15 @@ namespace Briteza.Pdm.BusinessModule
                 {
                     UltraGridRow row = (forRClick.SelectableItem as Infragistics.Win.UltraWinGrid.UltraGridCell).Row;
                     BritezaGraphNode gn = row.Cells["绑定对象"].Value as BritezaGraphNode;
+                    string strOldFlags = gn.entity.GetPropVal("bCreate") + gn.entity.GetPropVal("bSchedule");
                     // Cells 0 and 1 are taken to be the create and schedule columns, so this
                     // depends on the column order defined in PDM_模板文件.xml. Convert.ToBoolean
                     // accepts only "True" or "False" in any letter case; any other cell text
                     // throws here, and the exception is not caught in this handler.
                     gn.entity.SetBoolPropVal("bCreate", Convert.ToBoolean((row.Cells.GetItem(0) as UltraGridCell).Text));
                     gn.entity.SetBoolPropVal("bSchedule", Convert.ToBoolean((row.Cells.GetItem(1) as UltraGridCell).Text));
+                    // A changed tick marks the form changed, so closing asks to save.
+                    m_bChanged |= strOldFlags != gn.entity.GetPropVal("bCreate") + gn.entity.GetPropVal("bSchedule");
                 }
             }
         }
