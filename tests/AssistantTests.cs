@@ -185,7 +185,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>FormFilleTypeCfg refuses a row without extension, saves the completed one ("x;"), shows it when reopened and deletes it</summary>
+        /// <summary>FormFilleTypeCfg refuses a row without extension (also when closed with Yes to saving), saves the completed one ("x;"), shows it when reopened and deletes it</summary>
         [Fact]
         public void FileTypeCfgRefusesAnIncompleteRowSavesCompletedExtensionAndDeletes()
         {
@@ -205,6 +205,8 @@ namespace PdmTests
                     Click(frm, "buttonDataGridSave");
                     Assert.Equal("第" + grid.Rows.Count + "行数据不全！", TestUi.Messages.Last());
                     Assert.Empty(Query("SysFileTypeCfg", "Name", "T" + g));
+                    frm.Close();
+                    Assert.False(frm.IsDisposed);
                     row.Cells["ColumnFileExtension"].Value = ".t" + g;
                     row.Cells["ColumnIsSupportSignature"].Value = true;
                     Click(frm, "buttonDataGridSave");

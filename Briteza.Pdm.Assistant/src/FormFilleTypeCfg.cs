@@ -237,8 +237,9 @@ namespace Briteza.Pdm.Assistant
                         this.Cursor = Cursors.WaitCursor;
                         //保存配置
                         _Save();
-                        // Yes saves and lets the form close; an exception from the save is caught
-                        // below and keeps the form open.
+                        // Yes saves and lets the form close; an incomplete row, which leaves the
+                        // configuration marked changed, or an exception caught below keeps it open.
+                        e.Cancel = m_isConfigChanged;
                         return;
                     }
                     else if (result == DialogResult.Cancel)
