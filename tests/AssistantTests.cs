@@ -35,7 +35,7 @@ namespace PdmTests
 
         static BritezaObject Load(BritezaObject _obj) => new WebPersistenceMgr(null).Load(new BritezaObject(_obj.id, _obj.type));
 
-        /// <summary>FormObjectUIMgrCfg refuses a row without name, stores a new row, and after reopening shows it in its tree, updates and deletes it</summary>
+        /// <summary>FormObjectUIMgrCfg refuses a row without name, stores a new row, and after reopening shows it in its tree (a two-part InnerName's fields too), updates and deletes it</summary>
         [Fact]
         public void ObjectUiCfgAddsShowsAfterReopenUpdatesAndDeletesOnTheServer()
         {
@@ -56,6 +56,7 @@ namespace PdmTests
                 BritezaObject stored = Assert.Single(Query("SysObjectUICfg", "name", "UI" + g));
                 Assert.Equal(new[] { "Mes_Area_BOM", "Briteza.Pdm.CommonUI.FormPrintLogManage" }, new[] { stored.GetPropVal("InnerName"), stored.GetPropVal("AssemblyClass") });
                 Assert.True(stored.GetBoolPropVal("IsEnable"));
+                BritezaObject two = new WebPersistenceMgr(null).Store(Obj("SysObjectUICfg", "name", "D" + g, "InnerName", "D" + g + "_X", "IsEnable", "0", "assemblyname", "A" + g, "assemblyclass", "C" + g));
 
                 using (FormObjectUIMgrCfg frm = new FormObjectUIMgrCfg())
                 {
@@ -68,12 +69,15 @@ namespace PdmTests
                     Fill(frm, "textname", "UI2" + g);
                     Click(frm, "btnUpdate");
                     Assert.Equal("UI2" + g, Load(stored).GetPropVal("name"));
+                    NodeOf(frm, "ultraTree", two.id).Selected = true;
+                    Assert.Equal(new[] { "D" + g + "_X", "C" + g, "否" }, new[] { "textInnername", "cmbAssemblyclass", "cmbIsEnable" }.Select(c => Find<Control>(frm, c).Text));
 
                     NodeOf(frm, "ultraTree", stored.id).Selected = true;
                     Click(frm, "btnDelete");
                     Assert.Null(Load(stored));
                     Assert.Null(NodeOf(frm, "ultraTree", stored.id));
                 }
+                new WebPersistenceMgr(null).Remove(two);
             }
         }
 

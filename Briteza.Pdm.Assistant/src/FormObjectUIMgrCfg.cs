@@ -180,12 +180,11 @@ namespace Briteza.Pdm.Assistant
             this.textdescript.Text = jobj.GetPropVal("Description");
             string  innername = jobj.GetPropVal("InnerName");
             string[] spit = innername.Split(new string[] { "_" }, StringSplitOptions.RemoveEmptyEntries);
-            // Only three-part names fill the inner-name controls. "Pdm_ObjProp_Default" gives
-            // "Pdm" and "ObjProp_Default", while the default "Pdm_default" has two parts and stops
-            // here with only name and description shown.
-            if (spit.Length != 3) return;
-            this.cmbInner.Text = spit[0];
-            this.cmbInner2.Text = spit[1]+"_"+spit[2];
+            // Only three-part names fill the two inner-name combos. "Pdm_ObjProp_Default" gives
+            // "Pdm" and "ObjProp_Default", while the default "Pdm_default" has two parts and leaves
+            // them empty; the full name and the other fields are shown for every record.
+            this.cmbInner.Text = spit.Length == 3 ? spit[0] : "";
+            this.cmbInner2.Text = spit.Length == 3 ? spit[1]+"_"+spit[2] : "";
             this.textInnername.Text = innername;
             this.cmbAssemblyname.Text = jobj.GetPropVal("assemblyname");
             this.cmbAssemblyclass.Text = jobj.GetPropVal("assemblyclass");
