@@ -81,7 +81,7 @@ namespace PdmTests
             }
         }
 
-        /// <summary>FormObjectUIMgrCfg moves a record up among the records of its own InnerName, past a record of another one</summary>
+        /// <summary>FormObjectUIMgrCfg moves a record up among the records of its own InnerName, past a record of another one; one whose InnerName changed since is not moved down</summary>
         [Fact]
         public void ObjectUiCfgMovesARecordUpWithinItsInnerName()
         {
@@ -96,11 +96,24 @@ namespace PdmTests
                 Click(frm, "buttonMoveUp");
             }
             string[] names = Query("SysObjectUICfg", "InnerName", "T" + g + "_X").OrderBy(o => o.id).Select(o => o.GetPropVal("name")).ToArray();
+            // Moved down after its InnerName changed on the server, the record is in no list and nothing is swapped
+            using (TestUi.AnswerMessageBoxes())
+            using (FormObjectUIMgrCfg frm = new FormObjectUIMgrCfg())
+            {
+                frm.Show();
+                NodeOf(frm, "ultraTree", objs[0].id).Selected = true;
+                BritezaObject moved = Load(objs[0]);
+                moved.SetPropVal("InnerName", "T" + g + "_Y");
+                mgr.Update(moved);
+                Click(frm, "buttonMoveDown");
+            }
+            string[] namesX = Query("SysObjectUICfg", "InnerName", "T" + g + "_X").Select(o => o.GetPropVal("name")).ToArray();
             foreach (BritezaObject o in objs)
             {
                 mgr.Remove(o);
             }
             Assert.Equal(new[] { "M2" + g, "M0" + g }, names);
+            Assert.Equal(new[] { "M0" + g }, namesX);
         }
 
         /// <summary>FormObjectTreeUIMgrCfg_Old moves a record from the spare list to the enabled list and back</summary>

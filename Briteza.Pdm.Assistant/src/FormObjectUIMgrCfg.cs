@@ -763,9 +763,9 @@ namespace Briteza.Pdm.Assistant
 
                     int index = lstNode.IndexOf(m_node.Tag as BritezaObject);
 
-                    // Covers the last item and also an empty list. With a count of 0 the bound is
-                    // -1, and an index of -1 returns here.
-                    if (index >= lstNode.Count - 1)
+                    // The last item cannot move down, and -1 means IndexOf found no match. Either
+                    // way nothing is changed.
+                    if (index < 0 || index >= lstNode.Count - 1)
                     { return; }
 
 
