@@ -116,12 +116,13 @@ namespace PdmTests
             Assert.Equal(new[] { "M0" + g }, namesX);
         }
 
-        /// <summary>FormObjectTreeUIMgrCfg_Old moves a record from the spare list to the enabled list and back</summary>
+        /// <summary>FormObjectTreeUIMgrCfg_Old moves a record from the spare list to the enabled list and back; one disabled elsewhere is not moved down</summary>
         [Fact]
         public void OldTreeUiCfgEnablesAndDisablesARecord()
         {
             string g = Uid();
             new WebPersistenceMgr(null).Store(Obj("SysObjectUICfg", "name", "E" + g, "InnerName", "PDM_FolderTree_Prop_3DDocument", "IsEnable", "0"));
+            BritezaObject objF = new WebPersistenceMgr(null).Store(Obj("SysObjectUICfg", "name", "F" + g, "InnerName", "PDM_FolderTree_Prop_3DDocument", "IsEnable", "1"));
             BritezaObject Item(ListBox _lb) => _lb.Items.Cast<BritezaObject>().SingleOrDefault(o => o.GetPropVal("name") == "E" + g);
             using (TestUi.AnswerMessageBoxes())
             using (FormObjectTreeUIMgrCfg_Old frm = new FormObjectTreeUIMgrCfg_Old())
@@ -133,12 +134,19 @@ namespace PdmTests
                 lbOff.SelectedItem = Item(lbOff);
                 Click(frm, "btnEnable");
                 Assert.Null(Item(lbOff));
+                // F, disabled elsewhere since the list was filled, is in no list and is not moved down onto another record
+                lbOn.SelectedItem = lbOn.Items.Cast<BritezaObject>().Single(o => o.id == objF.id);
+                objF.SetPropVal("IsEnable", "0");
+                new WebPersistenceMgr(null).Update(objF);
+                Click(frm, "btnDown");
+                Assert.Equal("F" + g, Load(objF).GetPropVal("name"));
                 lbOn.SelectedItem = Assert.IsType<BritezaObject>(Item(lbOn));
                 Click(frm, "btnUnenable");
                 Assert.Null(Item(lbOn));
                 Assert.NotNull(Item(lbOff));
             }
             new WebPersistenceMgr(null).Remove(Assert.Single(Query("SysObjectUICfg", "name", "E" + g)));
+            new WebPersistenceMgr(null).Remove(objF);
         }
 
         /// <summary>保存初始化 on FormObjectTreeUIMgrCfg stores the UI records as the factory setting and leaves the property one alone</summary>

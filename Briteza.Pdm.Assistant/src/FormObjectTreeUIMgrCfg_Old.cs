@@ -378,8 +378,8 @@ namespace Briteza.Pdm.Assistant
                     IList<BritezaObject> lListlEnableData = _GetData(ultraTree.SelectedNodes[0].Key, true);
                     int lIndex = lListlEnableData.IndexOf(listBox1.SelectedItem as BritezaObject);
                     // The last item cannot move further down, so nothing happens when lIndex
-                    // equals Count - 1.
-                    if (lIndex < lListlEnableData.Count - 1)
+                    // equals Count - 1, nor when it is -1 because the record is no longer enabled.
+                    if (lIndex >= 0 && lIndex < lListlEnableData.Count - 1)
                     {
                         BritezaObject lBritezaObject0 = new BritezaObject(listBox1.SelectedItem as BritezaObject);
                         BritezaObject lBritezaObject1 = new BritezaObject(lListlEnableData[lIndex + 1]);
