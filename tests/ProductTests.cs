@@ -569,7 +569,8 @@ namespace PdmTests
 
         /// <summary>
         /// A project's progress page matches the documents of its template folders to the folder template's scheduled files
-        /// (name contained, extension alike): a released one is finished, a missing one is listed unfinished; the percentage follows.
+        /// (name contained, extension alike): a released one is finished, a missing one is listed unfinished (though its template entry
+        /// says released); the percentage follows.
         /// </summary>
         [Fact]
         public void ProgressPageMatchesTemplateFilesAndCountsReleased()
@@ -583,7 +584,7 @@ namespace PdmTests
             }
             XmlDocumentFragment frag = xml.CreateDocumentFragment();
             frag.InnerXml = "<Template name=\"" + strTpl + "\"><Folder name=\"设计\"><File name=\"计划.txt\" type=\"PdmDocumentRev\" bCreate=\"1\" bSchedule=\"1\" />" +
-                "<File name=\"总结.txt\" type=\"PdmDocumentRev\" bCreate=\"1\" bSchedule=\"1\" /><File name=\"备注.txt\" bCreate=\"1\" bSchedule=\"0\" /></Folder></Template>";
+                "<File name=\"总结.txt\" type=\"PdmDocumentRev\" bCreate=\"1\" bSchedule=\"1\" lifestate=\"2\" /><File name=\"备注.txt\" bCreate=\"1\" bSchedule=\"0\" /></Folder></Template>";
             xml.DocumentElement.AppendChild(frag);
             cfg.SaveConfig(xml);
             try

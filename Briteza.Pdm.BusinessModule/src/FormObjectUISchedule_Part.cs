@@ -279,9 +279,9 @@ namespace Briteza.Pdm.BusinessModule
             BritezaObject jobjDoc = new BritezaObject();
             jobjDoc.type = "PdmDocumentRev";
             jobjDoc.id = 0;
-            // The returned node wraps the template node's own entity. The placeholder's LifeState
-            // and other properties are read from the template object.
-            jobjDoc = _node.entity;
+            // The returned node wraps this new empty object, which takes only the template's name,
+            // so the placeholder stays unfinished whatever the template object holds.
+            jobjDoc.SetPropVal("name", _node.entity.GetPropVal("name"));
             return new BritezaGraphNode() { entity = jobjDoc };
         }
 
