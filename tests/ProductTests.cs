@@ -613,6 +613,28 @@ namespace PdmTests
                     host.Close();
                 }
                 Assert.Empty(TestUi.Messages);
+                // The product class's progress page counts the same for a product linked to that folder, and lists its documents.
+                BritezaObject cls = Data.Store(CoreTests.Obj("PlmProductClassification", "name", Data.Name("C")));
+                Data.Link(Data.Link(cls, "PlmProductClassProduct", CoreTests.Obj("PlmProduct", "name", Data.Name("P"))), "PdmProductFolderLink", fromTpl);
+                using (TestUi.AnswerMessageBoxes())
+                using (Form host = new Form())
+                using (FormObjectUIProductShedule_ProductClassification page = new FormObjectUIProductShedule_ProductClassification())
+                {
+                    page.InitDataBeforeShow(new BritezaGraphNode { entity = cls }, null, null, "");
+                    host.Controls.Add(page);
+                    host.Show();
+                    page.ShowMe();
+                    DataGridView grid = Data.Field<DataGridView>(page, "dataGridProductList");
+                    Assert.True(Data.WaitFor(() => grid.Rows.Count == 1));
+                    Assert.Equal("50", grid.Rows[0].Cells["产品进度"].Value);
+                    grid.Rows[0].Selected = true;
+                    typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                    DataTable dt = Data.Field<DataTable>(page, "m_dataTableDoc");
+                    Assert.Equal(new[] { "总结.txt:未完成", "计划_v2.txt:已完成" }, dt.Rows.Cast<DataRow>()
+                        .Select(r => r["文档名称"] + ":" + r["完成状态"]).OrderBy(t => t));
+                    host.Close();
+                }
+                Assert.Empty(TestUi.Messages);
             }
             finally
             {

@@ -254,7 +254,7 @@ namespace Briteza.Pdm.BusinessModule
             BritezaObject jobjDoc = new BritezaObject();
             jobjDoc.type = "PdmDocumentRev";
             jobjDoc.id = 0;
-            jobjDoc = _node.entity;
+            jobjDoc.SetPropVal("name", _node.entity.GetPropVal("name"));
             return new BritezaGraphNode()
             {
                 entity = jobjDoc,
