@@ -613,7 +613,7 @@ namespace PdmTests
                     host.Close();
                 }
                 Assert.Empty(TestUi.Messages);
-                // The product class's progress page counts the same for a product linked to that folder, and lists its documents.
+                // The product class's progress page counts the same for a product linked to that folder, and lists its documents with their folder path.
                 BritezaObject cls = Data.Store(CoreTests.Obj("PlmProductClassification", "name", Data.Name("C")));
                 Data.Link(Data.Link(cls, "PlmProductClassProduct", CoreTests.Obj("PlmProduct", "name", Data.Name("P"))), "PdmProductFolderLink", fromTpl);
                 using (TestUi.AnswerMessageBoxes())
@@ -632,6 +632,7 @@ namespace PdmTests
                     DataTable dt = Data.Field<DataTable>(page, "m_dataTableDoc");
                     Assert.Equal(new[] { "总结.txt:未完成", "计划_v2.txt:已完成" }, dt.Rows.Cast<DataRow>()
                         .Select(r => r["文档名称"] + ":" + r["完成状态"]).OrderBy(t => t));
+                    Assert.All(dt.Rows.Cast<DataRow>(), r => Assert.Equal(fromTpl.GetPropVal("name") + "\\设计\\", r["文档路径"]));
                     host.Close();
                 }
                 Assert.Empty(TestUi.Messages);

@@ -396,14 +396,14 @@ namespace Briteza.Pdm.BusinessModule
                             BritezaGraphNode jgParetTemp;
                             string strFullPath = "";
                             // Names are prepended, each followed by a backslash, so the path ends
-                            // in "\". The immediate parent is always included. The walk stops at
-                            // the next PdmFolder ancestor, which is left out.
+                            // in "\". The immediate parent is always included. The walk goes up
+                            // through the PdmFolder ancestors and stops below the product.
                             do
                             {
                                 jgParetTemp = jgnodeParent;
                                 strFullPath = jgnodeParent.entity.GetPropVal("name")+"\\"+ strFullPath ;
                                 jgnodeParent = jgParetTemp.GetParentObjLink();
-                            } while (!jgnodeParent.entity.type.Equals("PdmFolder"));
+                            } while (jgnodeParent != null && jgnodeParent.entity.type.Equals("PdmFolder"));
                             dr[item.m_strDisplayName] = strFullPath;
                         }
                         else if (item.m_strPropName.Equals("完成状态"))
