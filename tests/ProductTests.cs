@@ -567,6 +567,16 @@ namespace PdmTests
             }
         }
 
+        /// <summary>Clicks a filled grid's first cell with the mouse (that cell is already the grid's current cell).</summary>
+        static void ClickFirstCell(DataGridView _grid)
+        {
+            Rectangle rc = _grid.GetCellDisplayRectangle(0, 0, false);
+            foreach (string strEvent in new[] { "OnMouseDown", "OnMouseUp" })
+            {
+                typeof(DataGridView).GetMethod(strEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, rc.X + 5, rc.Y + 5, 0) });
+            }
+        }
+
         /// <summary>
         /// A project's progress page matches the documents of its template folders to the folder template's scheduled files
         /// (name contained, extension alike): a released one is finished, a missing one is listed unfinished (though its template entry
@@ -627,8 +637,7 @@ namespace PdmTests
                     DataGridView grid = Data.Field<DataGridView>(page, "dataGridProductList");
                     Assert.True(Data.WaitFor(() => grid.Rows.Count == 1));
                     Assert.Equal("50", grid.Rows[0].Cells["产品进度"].Value);
-                    grid.Rows[0].Selected = true;
-                    typeof(DataGridView).GetMethod("OnCellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) });
+                    ClickFirstCell(grid);
                     DataTable dt = Data.Field<DataTable>(page, "m_dataTableDoc");
                     Assert.Equal(new[] { "总结.txt:未完成", "计划_v2.txt:已完成" }, dt.Rows.Cast<DataRow>()
                         .Select(r => r["文档名称"] + ":" + r["完成状态"]).OrderBy(t => t));

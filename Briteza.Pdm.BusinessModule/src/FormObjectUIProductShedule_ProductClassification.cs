@@ -335,7 +335,7 @@ namespace Briteza.Pdm.BusinessModule
             {
                 if (e.RowIndex > -1)
                 {
-                    m_jobjSelectProduct = dataGridProductList.SelectedCells[0].OwningRow.Tag as BritezaObject;
+                    m_jobjSelectProduct = dataGridProductList.Rows[e.RowIndex].Tag as BritezaObject;
                     
                     // The page is reset before filling, so a newly selected product always starts
                     // on its first page. The page count is computed afterwards for the label.
