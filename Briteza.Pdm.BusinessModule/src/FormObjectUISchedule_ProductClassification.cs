@@ -338,10 +338,9 @@ namespace Briteza.Pdm.BusinessModule
             {
                 if (e.RowIndex > -1)
                 {
-                    // With full-row and single selection, the first selected cell gives the
-                    // clicked row, whose Tag holds the entity set in _FillData. Header clicks
+                    // The clicked row's Tag holds the entity set in _FillData. Header clicks
                     // (index -1) are ignored.
-                    m_jobjSelectDoc = this.dataTemplateDoc.SelectedCells[0].OwningRow.Tag as BritezaObject;
+                    m_jobjSelectDoc = this.dataTemplateDoc.Rows[e.RowIndex].Tag as BritezaObject;
                 }
             }
             catch (Exception excep)
