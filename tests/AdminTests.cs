@@ -151,7 +151,7 @@ namespace PdmTests
             Assert.Single(SingleFolderTemplateCfg.GetInstance().GetConfig().SelectNodes("Root/Template[@name='模板" + g + "']/Folder/NonMgr"));
         }
 
-        /// <summary>A File element's id survives the re-save made on load for its missing bCreate; unticking its schedule box makes closing ask to save</summary>
+        /// <summary>A File element's id survives the re-save made on load for its missing bCreate; unticking its schedule box with a click makes closing ask to save</summary>
         [Fact]
         public void TemplateFileIdIsKeptByTheReSaveOnLoad()
         {
@@ -176,8 +176,11 @@ namespace PdmTests
                 Control grid = Find<Control>(frm, "ultraGridFile");
                 DataGridView dgv = All(grid).OfType<DataGridView>().First();
                 DataGridViewColumn col = dgv.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "计划");
-                dgv.Rows[0].Cells[col.Index].Value = false;
                 System.Drawing.Rectangle rc = dgv.GetCellDisplayRectangle(col.Index, 0, false);
+                foreach (string strOn in new[] { "OnMouseDown", "OnMouseClick" })
+                {
+                    typeof(Control).GetMethod(strOn, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dgv, new object[] { new MouseEventArgs(MouseButtons.Left, 1, rc.X + rc.Width / 2, rc.Y + rc.Height / 2, 0) });
+                }
                 Cursor.Position = dgv.PointToScreen(new System.Drawing.Point(rc.X + rc.Width / 2, rc.Y + rc.Height / 2));
                 typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
                 frm.Close();

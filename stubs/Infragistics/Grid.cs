@@ -269,7 +269,8 @@ namespace Infragistics.Win.UltraWinGrid
             get { DataGridViewCell c = DgvCell; return c == null ? null : c.Value; }
             set { DataGridViewCell c = DgvCell; if (c != null) c.Value = value; }
         }
-        public string Text { get { DataGridViewCell c = DgvCell; object v = c == null ? null : c.FormattedValue; return v == null ? "" : v.ToString(); } }
+        /// <summary>显示的文字；正在编辑的单元格（如刚点过的勾选框）取编辑中的值</summary>
+        public string Text { get { DataGridViewCell c = DgvCell; object v = c == null ? null : c.EditedFormattedValue; return v == null ? "" : v.ToString(); } }
         public bool Hidden { get { return Column.Hidden; } }
         public bool Selected
         {
