@@ -70,7 +70,10 @@ namespace PdmTests
             timer.Tick += (s, e) =>
             {
                 Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName.EndsWith("CommonDialog+DialogForm"));
-                if (dlg != null)
+                // The dialog is answered a second after it shows: Mono's file view makes thumbnails of the folder's images on a thread
+                // that calls into the dialog, and closing the dialog while it does so deadlocks.
+                if (dlg != null && timer.Interval == 50) timer.Interval = 1000;
+                else if (dlg != null)
                 {
                     timer.Stop();
                     dlg.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = _strPath;
