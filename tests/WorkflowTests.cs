@@ -53,29 +53,6 @@ namespace PdmTests
         static void Raise(Control _c, string _method, EventArgs _e) =>
             typeof(Control).GetMethod(_method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { _e.GetType() }, null).Invoke(_c, new object[] { _e });
 
-        /// <summary>Answers the next file dialog (Mono's CommonDialog form) with _strPath.</summary>
-        static void OnFileDialog(string _strPath)
-        {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
-                if (dlg != null)
-                {
-                    timer.Stop();
-                    ComboBox name = All(dlg).OfType<ComboBox>().FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
-                    if (name == null)
-                    {
-                        dlg.Close();
-                        return;
-                    }
-                    name.Text = _strPath;
-                    Click(dlg, "Open");
-                }
-            };
-            timer.Start();
-        }
-
         /// <summary>A message box since the last TestUi.Messages.Clear() said _text.</summary>
         internal static bool Said(string _text) => TestUi.Messages.Any(m => m.Contains(_text));
 
@@ -329,7 +306,7 @@ namespace PdmTests
             {
                 SelectTab(info, "评论");
                 FormTaskComment comments = Find<FormTaskComment>(info);
-                OnFileDialog(attach);
+                CoreTests.AnswerFileDialog(attach);
                 Click(comments, "添加附件(&A)");
                 Find<TextBox>(comments, "textBoxComment").Text = "请补充尺寸";
                 Click(comments, "添加评论(&C)");
