@@ -68,8 +68,6 @@ namespace Briteza.Base.Object
     /// <summary>FormRightManagement：非对象权限行（根节点）</summary>
     public static class emSTRATEGY
     {
-        /// <summary>136：已有的行不变</summary>
-        public const int PS_NOTCHANGE = 0x088;
         /// <summary>129：新建该行（还没有 id 的行）</summary>
         public const int PS_INSERT_IF_NOT_EXISTENT = 0x081;
         /// <summary>132：删除该行（调用方不把这种节点放进图）</summary>
