@@ -172,17 +172,17 @@ namespace PdmTests
                 UltraComboEditor cb = Find<UltraComboEditor>(frm, "ultracbTemps");
                 cb.SelectedItem = cb.Items.Cast<Infragistics.Win.ValueListItem>().Single(i => i.DisplayText == "模板" + g);
                 TreeView tv = All(Find<UltraTree>(frm, "ultraTreeFolder")).OfType<TreeView>().First();
-                typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tv, new object[] { new MouseEventArgs(MouseButtons.Left, 1, tv.Nodes[0].Bounds.X + 5, tv.Nodes[0].Bounds.Y + 2, 0) });
+                WorkflowTests.Raise(tv, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, tv.Nodes[0].Bounds.X + 5, tv.Nodes[0].Bounds.Y + 2, 0));
                 Control grid = Find<Control>(frm, "ultraGridFile");
                 DataGridView dgv = All(grid).OfType<DataGridView>().First();
                 DataGridViewColumn col = dgv.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "计划");
                 System.Drawing.Rectangle rc = dgv.GetCellDisplayRectangle(col.Index, 0, false);
                 foreach (string strOn in new[] { "OnMouseDown", "OnMouseClick" })
                 {
-                    typeof(Control).GetMethod(strOn, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dgv, new object[] { new MouseEventArgs(MouseButtons.Left, 1, rc.X + rc.Width / 2, rc.Y + rc.Height / 2, 0) });
+                    WorkflowTests.Raise(dgv, strOn, new MouseEventArgs(MouseButtons.Left, 1, rc.X + rc.Width / 2, rc.Y + rc.Height / 2, 0));
                 }
                 Cursor.Position = dgv.PointToScreen(new System.Drawing.Point(rc.X + rc.Width / 2, rc.Y + rc.Height / 2));
-                typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                WorkflowTests.Raise(grid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                 frm.Close();
             }
             System.Xml.XmlNode file = SingleFolderTemplateCfg.GetInstance().GetConfig().SelectSingleNode("Root/Template[@name='模板" + g + "']/Folder/File");

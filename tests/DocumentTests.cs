@@ -154,7 +154,7 @@ namespace PdmTests
         {
             Point pt = Enumerable.Range(0, _tree.Height * _tree.Width / 4).Select(i => new Point(i % (_tree.Width / 2) * 2, i / (_tree.Width / 2) * 2)).First(p => _tree.GetNodeFromPoint(p) == _node
                 && (_tree.UIElement.ElementFromPoint(p) is Infragistics.Win.CheckEditorCheckBoxUIElement || _tree.UIElement.ElementFromPoint(p) is Infragistics.Win.CheckIndicatorUIElement));
-            typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(_tree, new object[] { new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0) });
+            WorkflowTests.Raise(_tree, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
         }
 
         /// <summary>A new user in the administrators' role (all rights), so that only the document rules stop them.</summary>

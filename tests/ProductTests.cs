@@ -573,7 +573,7 @@ namespace PdmTests
             Rectangle rc = _grid.GetCellDisplayRectangle(0, 0, false);
             foreach (string strEvent in new[] { "OnMouseDown", "OnMouseUp" })
             {
-                typeof(DataGridView).GetMethod(strEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, rc.X + 5, rc.Y + 5, 0) });
+                WorkflowTests.Raise(_grid, strEvent, new MouseEventArgs(MouseButtons.Left, 1, rc.X + 5, rc.Y + 5, 0));
             }
         }
 

@@ -50,7 +50,7 @@ namespace PdmTests
         }
 
         /// <summary>Raises a protected On... handler of a control, as the user's mouse would.</summary>
-        static void Raise(Control _c, string _method, EventArgs _e) =>
+        internal static void Raise(Control _c, string _method, EventArgs _e) =>
             typeof(Control).GetMethod(_method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { _e.GetType() }, null).Invoke(_c, new object[] { _e });
 
         /// <summary>A message box since the last TestUi.Messages.Clear() said _text.</summary>
