@@ -14,6 +14,7 @@ using Briteza.Pdm.CommonUI;
 using Briteza.Pdm.Configuration;
 using Briteza.Pdm.FormsEx;
 using Infragistics.Win.UltraWinEditors;
+using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinListView;
 using Infragistics.Win.UltraWinTree;
 using Xunit;
@@ -74,7 +75,10 @@ namespace PdmTests
             return frm;
         }
 
-        /// <summary>A template with a folder and a file picked from the template files is saved, and the reopened form and the template config read it back</summary>
+        /// <summary>
+        /// A template with a folder and two files picked from the template files is saved, and the reopened form and the template config
+        /// read it back; in the reopened form both files are deleted at once, and every template is deleted without an error
+        /// </summary>
         [Fact]
         public void FolderTemplateWithFolderAndPickedFileIsSavedAndReadBack()
         {
@@ -82,13 +86,17 @@ namespace PdmTests
             string strFile = Path.Combine(SinglePathMgr.GetInstance().GetTemplatePath_App(), "普通文档", "tpl" + g + ".docx");
             Directory.CreateDirectory(Path.GetDirectoryName(strFile));
             File.WriteAllText(strFile, g);
+            File.WriteAllText(strFile.Replace("tpl", "tq"), g);
             using (TestUi.AnswerMessageBoxes())
             {
                 using (FormFolderTemplateCfg frm = NewTemplateWithFolder(g))
                 {
                     RibbonEditorTests.OnDialog<FormSelectFile>(dlg =>
                     {
-                        Data.Field<UltraListView>(dlg, "ulvDocFile").Items.Cast<UltraListViewItem>().Single(i => i.Text == "tpl" + g).CheckState = CheckState.Checked;
+                        foreach (UltraListViewItem item in Data.Field<UltraListView>(dlg, "ulvDocFile").Items.Cast<UltraListViewItem>().Where(i => i.Text.EndsWith(g)))
+                        {
+                            item.CheckState = CheckState.Checked;
+                        }
                         Click(dlg, "btnSure");
                     });
                     Data.Field<ToolStripMenuItem>(frm, "添加ToolStripMenuItem1").PerformClick();
@@ -100,11 +108,25 @@ namespace PdmTests
                     frm.Show();
                     UltraComboEditor cb = Find<UltraComboEditor>(frm, "ultracbTemps");
                     cb.SelectedItem = cb.Items.Cast<Infragistics.Win.ValueListItem>().Single(i => i.DisplayText == "模板" + g);
-                    Assert.Equal("设计" + g + "(1)", Assert.Single(Find<UltraTree>(frm, "ultraTreeFolder").Nodes.Cast<UltraTreeNode>()).Text);
+                    UltraTreeNode folder = Assert.Single(Find<UltraTree>(frm, "ultraTreeFolder").Nodes.Cast<UltraTreeNode>());
+                    Assert.Equal("设计" + g + "(2)", folder.Text);
+                    TreeView tv = All(Find<UltraTree>(frm, "ultraTreeFolder")).OfType<TreeView>().First();
+                    WorkflowTests.Raise(tv, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, tv.Nodes[0].Bounds.X + 5, tv.Nodes[0].Bounds.Y + 2, 0));
+                    UltraGrid grid = Find<UltraGrid>(frm, "ultraGridFile");
+                    grid.Selected.Rows.AddRange(grid.Rows.ToArray());
+                    TestUi.Messages.Clear();
+                    Data.Field<ToolStripMenuItem>(frm, "删除ToolStripMenuItem1").PerformClick();
+                    Assert.Equal("设计" + g + "(0)", folder.Text);
+                    while (cb.Items.Count > 0)
+                    {
+                        Click(frm, "btnDel");
+                    }
+                    Assert.Empty(TestUi.Messages);
                     frm.Hide();
                 }
             }
             File.Delete(strFile);
+            File.Delete(strFile.Replace("tpl", "tq"));
             BritezaGraphNode tpl = SingleFolderTemplateCfg.GetInstance().m_graphFolder.roots.Single(r => r.entity.GetPropVal("name") == "模板" + g);
             Assert.Equal(new[] { "PdmFolder", "PdmDocumentRev", "tpl" + g + ".docx" }, new[] { tpl.children[0].entity.type, tpl.children[0].children[0].entity.type, tpl.children[0].children[0].entity.GetPropVal("name") });
         }

@@ -35,7 +35,7 @@ namespace PdmTests
 
         static BritezaObject Load(BritezaObject _obj) => new WebPersistenceMgr(null).Load(new BritezaObject(_obj.id, _obj.type));
 
-        /// <summary>FormObjectUIMgrCfg refuses a row without name, stores a new row, and after reopening shows it in its tree (a two-part InnerName's fields too), updates and deletes it</summary>
+        /// <summary>FormObjectUIMgrCfg refuses a row without name or inner name, stores a new row, and after reopening shows it in its tree (a two-part InnerName's fields too), updates and deletes it</summary>
         [Fact]
         public void ObjectUiCfgAddsShowsAfterReopenUpdatesAndDeletesOnTheServer()
         {
@@ -48,6 +48,9 @@ namespace PdmTests
                     int nCount = new WebQueryMgr(null).QueryObject<BritezaObject>("SysObjectUICfg").Count;
                     Click(frm, "btnAdd");
                     Assert.Equal("名称不能为空！！！", TestUi.Messages.Last());
+                    Fill(frm, "textname", "UI" + g, "cmbAssemblyname", "Briteza.Pdm.CommonUI.dll", "cmbAssemblyclass", "Briteza.Pdm.CommonUI.FormPrintLogManage");
+                    Click(frm, "btnAdd");
+                    Assert.Equal("内部名称不能为空！！！", TestUi.Messages.Last());
                     Assert.Equal(nCount, new WebQueryMgr(null).QueryObject<BritezaObject>("SysObjectUICfg").Count);
                     Fill(frm, "textname", "UI" + g, "cmbInner", "Mes", "cmbInner2", "Area_BOM", "cmbAssemblyname", "Briteza.Pdm.CommonUI.dll",
                         "cmbAssemblyclass", "Briteza.Pdm.CommonUI.FormPrintLogManage", "cmbIsEnable", "是");
@@ -259,12 +262,12 @@ namespace PdmTests
             }
         }
 
-        /// <summary>FormEmpSignatureCfg saves a person's signature text and picture (uploaded), shows both when reopened, and deletes the picture</summary>
+        /// <summary>FormEmpSignatureCfg saves a person's signature text, picture (uploaded) and restored default font, shows them when reopened, and deletes the picture</summary>
         [Fact]
         public void EmpSignatureSavesTextAndPictureAndShowsThemWhenReopened()
         {
             string g = Uid();
-            BritezaObject person = new WebPersistenceMgr(null).Store(Obj("SysPerson", "name", "P" + g, "staffno", "s" + g));
+            BritezaObject person = new WebPersistenceMgr(null).Store(Obj("SysPerson", "name", "P" + g, "staffno", "s" + g, "font", "Arial, 12pt|#FF0000"));
             string strPng = Path.Combine(Path.GetTempPath(), "sign_" + g + ".png");
             using (Bitmap bmp = new Bitmap(16, 8))
             {
@@ -287,10 +290,12 @@ namespace PdmTests
                     Fill(frm, "tbInputSign", "签名" + g);
                     AnswerFileDialog(strPng);
                     Click(frm, "btnUpdatePic");
+                    Click(frm, "btnReturnDefault");
                     Click(frm, "btnEnter");
                     Assert.Equal("保存完毕！", TestUi.Messages.Last());
                 }
                 BritezaObject saved = Load(person);
+                Assert.Equal("", saved.GetPropVal("font"));
                 Assert.Equal("签名" + g, saved.GetPropVal("signContent"));
                 Assert.False(string.IsNullOrEmpty(saved.GetPropVal("signPicture")));
                 using (FormEmpSignatureCfg frm = Open())

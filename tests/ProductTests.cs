@@ -121,8 +121,9 @@ namespace PdmTests
         }
 
         /// <summary>
-        /// The BOM version dialog (the product menu's "BOM版本") adds baselines (each new one current), refuses to delete the current one while others
-        /// exist, deletes an older one, and sets the empty version current again.
+        /// The BOM version dialog (the product menu's "BOM版本") adds baselines (each new one current), opens the compare dialog on the selected
+        /// and the current one (the two renamed alike), refuses to delete the current one while others exist, deletes an older one, and sets
+        /// the empty version current again.
         /// </summary>
         [Fact]
         public void BomVersionDialogAddsDeletesAndSetsCurrent()
@@ -147,6 +148,17 @@ namespace PdmTests
                 Assert.False(Btn("btnBOMDelete").Enabled);
 
                 combo.SelectedItem = combo.Items.Cast<ValueListItem>().Single(i => (i.DataValue as BritezaObject).id == snOld.id);
+                BritezaObject same = new BritezaObject(snOld.id, snOld.type);
+                same.SetPropVal("name", snNew.GetPropVal("name"));
+                new WebPersistenceMgr(null).Update(same);
+                long[] compared = null;
+                RibbonEditorTests.OnDialog<FormProductBomVerCompare>(dlg =>
+                {
+                    compared = new[] { "ucombLeft", "ucombRight" }.Select(c => (Data.Field<UltraComboEditor>(dlg, c).SelectedItem?.DataValue as BritezaObject)?.id ?? 0).ToArray();
+                    dlg.Close();
+                });
+                Btn("btnVerCompare").PerformClick();
+                Assert.Equal(new[] { snOld.id, snNew.id }, compared);
                 Btn("btnBOMDelete").PerformClick();
                 Assert.Equal(new[] { snNew.id }, mgr.GetAllSnapshot((short)SnapshotType.ProductBOM, product).Select(o => o.id));
 

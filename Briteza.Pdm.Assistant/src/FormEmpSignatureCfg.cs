@@ -249,16 +249,17 @@ namespace Briteza.Pdm.Assistant
             try
             {
                 this._VaildSelPerson();
-                // Reloads from the selected object's properties. These already hold any text and
-                // font edits made here, because TextChanged and the font dialog write through.
+                // Reloads the text from the selected object's properties, which already hold any
+                // text edits made here, because TextChanged writes through.
                 this.tbInputSign.Text = this.m_selEmploree.GetPropVal("signContent");
                 Font font = null;
                 Color color = Color.Empty;
-                FontColorHelper.String2FontColor(this.m_selEmploree.GetPropVal("font"), ref font, ref color);
+                // The default is no stored font: the preview falls back to the form's font and
+                // colour. A change is marked only when a font was stored.
+                this.isContentChange |= !string.IsNullOrEmpty(this.m_selEmploree.GetPropVal("font"));
+                this.m_selEmploree.SetPropVal("font", "");
                 this.tbShowSignContent.Font = font;
                 this.tbShowSignContent.ForeColor = color;
-                // Marks a change every time, even if nothing differs.
-                this.isContentChange = true;
             }
             catch (Exception exception)
             {

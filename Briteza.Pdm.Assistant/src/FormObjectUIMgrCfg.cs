@@ -547,7 +547,8 @@ namespace Briteza.Pdm.Assistant
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
-             // Same required fields as an update, but reported with a plain message box.
+             // Same required fields as an update plus the inner name, which the tree groups by,
+             // reported with a plain message box.
              if (this.textname.Text == "")
             {
                 MessageBox.Show("名称不能为空！！！");
@@ -563,6 +564,11 @@ namespace Briteza.Pdm.Assistant
             {
                 MessageBox.Show("程序集类名不能为空！！！");
                 return; 
+            }
+            else if (this.textInnername.Text == "")
+            {
+                MessageBox.Show("内部名称不能为空！！！");
+                return;
             }
             try
             {

@@ -437,6 +437,8 @@ namespace Briteza.Pdm.BusinessModule
                 ultraTreeFolder.Nodes.Clear();
                 //更改当前模板
                 m_CurTemplate = ultracbTemps.SelectedItem;
+                // Deleting the selected template leaves no selection until another is selected.
+                if (m_CurTemplate == null) return;
                 //模板对象转换
                 IList<UltraTreeNode> lst = this._LoadTemplate(m_CurTemplate.Tag as BritezaGraphNode);
                 ultraTreeFolder.Nodes.AddRange(lst.ToArray());
@@ -546,12 +548,13 @@ namespace Briteza.Pdm.BusinessModule
                     return;
                 }
                 // The grid and folder tree are emptied along with the template. Selecting index 0
-                // afterwards loads the next remaining template.
+                // afterwards loads the next remaining template, if one is left.
                 ultracbTemps.Items.Remove(m_CurTemplate);
                 m_CurTemplate = null;
                 ultraGridFile.FillDataTable(new List<BritezaGraphNode>(), true);
                 ultraTreeFolder.Nodes.Clear();
-                ultracbTemps.SelectedIndex = 0;
+                if (ultracbTemps.Items.Count > 0)
+                    ultracbTemps.SelectedIndex = 0;
                 m_bChanged = true;
             }
             catch (Exception ex)
@@ -819,8 +822,8 @@ namespace Briteza.Pdm.BusinessModule
                 if (lst != null && lst.Count > 0)
                 {
                     // Each selected row removes only the first child whose type and name both
-                    // match, compared without case. The grid is then refilled from the remaining
-                    // document children after every row.
+                    // match, compared without case. The grid is then refilled once from the
+                    // remaining document children, after every selected row has been read.
                     for(int i = lst.Count - 1; i >=0;i--)
                     {
                         BritezaGraphNode gnFile = lst[i].Cells["绑定对象"].Value as BritezaGraphNode;
@@ -835,16 +838,16 @@ namespace Briteza.Pdm.BusinessModule
                                 break;
                             }
                         }
-                        IList<BritezaGraphNode> listgn = gnodeFolder.children.Where(o =>
-                        {
-                            return o.entity.type.Equals("PdmDocumentRev", StringComparison.CurrentCultureIgnoreCase) ||
-                                   o.entity.type.Equals("Pdm3DDocumentRev", StringComparison.CurrentCultureIgnoreCase) ||
-                                   o.entity.type.Equals("PdmCappDocumentRev", StringComparison.CurrentCultureIgnoreCase) ||
-                                   o.entity.type.Equals("PdmDrawingRev", StringComparison.CurrentCultureIgnoreCase);
-                        }).ToList();
-
-                        this.ultraGridFile.FillDataTable(listgn, true);
                     }
+                    IList<BritezaGraphNode> listgn = gnodeFolder.children.Where(o =>
+                    {
+                        return o.entity.type.Equals("PdmDocumentRev", StringComparison.CurrentCultureIgnoreCase) ||
+                               o.entity.type.Equals("Pdm3DDocumentRev", StringComparison.CurrentCultureIgnoreCase) ||
+                               o.entity.type.Equals("PdmCappDocumentRev", StringComparison.CurrentCultureIgnoreCase) ||
+                               o.entity.type.Equals("PdmDrawingRev", StringComparison.CurrentCultureIgnoreCase);
+                    }).ToList();
+
+                    this.ultraGridFile.FillDataTable(listgn, true);
                     int iCount = _SetFileCount(gnodeFolder);
                     m_CurFolder.Text = string.Format("{0}({1})", gnodeFolder.entity.GetPropVal("name"), iCount.ToString());
                     m_bChanged = true;

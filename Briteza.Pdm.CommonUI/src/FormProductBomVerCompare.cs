@@ -104,16 +104,11 @@ namespace Briteza.Pdm.CommonUI
                 ucombLeft.NullText = ""; ucombRight.NullText = "";
                 if (this._leftSnapShot != null && this._rightSnapShot != null)
                 {
-                    // The preselected snapshots arrive from the caller. Text is set afterwards so
-                    // the chosen labels appear in the boxes.
-                    ucombLeft.SelectedItem = new Infragistics.Win.ValueListItem
-                    {
-                        DataValue = _leftSnapShot
-                    };
-                    ucombRight.SelectedItem = new Infragistics.Win.ValueListItem
-                    {
-                        DataValue = _rightSnapShot
-                    };
+                    // The preselected snapshots arrive from the caller and select the listed
+                    // entries with the same id. Text is set afterwards so the chosen labels appear
+                    // in the boxes.
+                    ucombLeft.Value = _leftSnapShot;
+                    ucombRight.Value = _rightSnapShot;
                     ucombLeft.Text = new BritezaObjectRef(_leftSnapShot).GetLabel();
                     ucombRight.Text = new BritezaObjectRef(_rightSnapShot).GetLabel();
 
