@@ -252,14 +252,12 @@ namespace Briteza.Pdm.Assistant
                 // Reloads the text from the selected object's properties, which already hold any
                 // text edits made here, because TextChanged writes through.
                 this.tbInputSign.Text = this.m_selEmploree.GetPropVal("signContent");
-                Font font = null;
-                Color color = Color.Empty;
                 // The default is no stored font: the preview falls back to the form's font and
                 // colour. A change is marked only when a font was stored.
                 this.isContentChange |= !string.IsNullOrEmpty(this.m_selEmploree.GetPropVal("font"));
                 this.m_selEmploree.SetPropVal("font", "");
-                this.tbShowSignContent.Font = font;
-                this.tbShowSignContent.ForeColor = color;
+                this.tbShowSignContent.Font = null;
+                this.tbShowSignContent.ForeColor = Color.Empty;
             }
             catch (Exception exception)
             {
