@@ -128,7 +128,7 @@ namespace PdmTests
             File.Delete(strFile);
             File.Delete(strFile.Replace("tpl", "tq"));
             BritezaGraphNode tpl = SingleFolderTemplateCfg.GetInstance().m_graphFolder.roots.Single(r => r.entity.GetPropVal("name") == "模板" + g);
-            Assert.Equal(new[] { "PdmFolder", "PdmDocumentRev", "tpl" + g + ".docx" }, new[] { tpl.children[0].entity.type, tpl.children[0].children[0].entity.type, tpl.children[0].children[0].entity.GetPropVal("name") });
+            Assert.Equal(new[] { "PdmFolder", "PdmDocumentRev", "tpl" + g + ".docx", "tq" + g + ".docx" }, new[] { tpl.children[0].entity.type, tpl.children[0].children[0].entity.type }.Concat(tpl.children[0].children.Select(c => c.entity.GetPropVal("name")).OrderBy(n => n)));
         }
 
         /// <summary>Fault path: a template folder's rights survive reopening the rights dialog and closing it unchanged, and are saved</summary>
